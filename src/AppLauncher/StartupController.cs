@@ -1,0 +1,332 @@
+namespace AppLauncher
+{
+    using E3QW0bPtpJfUa7r5Ab8;
+    using AWfRNuEr6t8gbpeQLPK;
+    using JGw37HEHMlHvvMSy1u2;
+    using JokWpmEkvd85Nut2QZI;
+    using MrYmlBbf9vpFUxRA85w;
+    using UOwjkOPvjOnnYDF7l1c;
+    using UjjZiEy6jR9xJhdoemE;
+    using VEtm73bTMDROG9JRGEU;
+    using XOmwjcEjovHTFY1L0ei;
+    using YXOMQZPApLyPMneyw0s;
+    using cP28hIE6cV5HcscSaeD;
+    using fHZWO5PoDDlD02huWSc;
+    using Q3tMhAbG66rVBjpc2Ai;
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Forms;
+
+
+    /// <summary>
+    /// Static entry points for startup. InitializeSettings must run before RunStartupSequence,
+    /// because that method reads AppContext.Config.
+    /// </summary>
+    public class StartupController
+    {
+        public static SkinSelector SkinPanel;
+        public static AboutForm AboutWindow;
+
+        internal static IUpdateCheckPolicy Startup;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void RunStartupSequence()
+        {
+            // The skin is read before the selector exists, so the stored index can be applied
+            // before the change handler is attached; applying it therefore does not write the same
+            // value back.
+            int skinSn = ReadSettingInt(AppContext.Config, "Soft_Public", "Skin");
+            SkinPanel = new SkinSelector();
+            ApplySkinIndex(SkinPanel, skinSn);
+            SubscribeSkinChanged(SkinPanel, new SkinSelector.SkinChangedHandler(OnSkinChanged));
+            Startup = new IUpdateCheckPolicy();
+            // ModuleCode must convert to an integer, or Convert.ToInt32 throws and the rest of the
+            // startup sequence is skipped.
+            LaunchMode.LaunchMode = System.Convert.ToInt32(AppInfo.ModuleCode);
+            // The about window is created only for a positive launch mode; zero or a negative
+            // value leaves AboutWindow null.
+            if (LaunchMode.LaunchMode > 0)
+            {
+                AboutWindow = new AboutForm();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void InitializeSettings()
+        {
+            string enginePath;
+            string setsPath;
+            string configPath = "";
+            // The data-path copy of "Soft_Sets.ini" takes precedence over the one in the install
+            // path; the install copy is used only when the data copy is absent.
+            enginePath = (((string)AppInfo.DataPath) + "Soft_Sets.ini");
+            setsPath = (((string)AppInfo.InstallPath) + "Soft_Sets.ini");
+            if (System.IO.File.Exists(enginePath))
+            {
+                configPath = enginePath;
+            }
+            else if (System.IO.File.Exists(setsPath))
+            {
+                configPath = setsPath;
+            }
+            else
+            {
+                ShowMessage("缺少设置文件或是从太老的版本升级，\r\n请重新下载最新版本进行安装。");
+                OpenWebsite("http://" + AppInfo.SiteHost);
+                Application.Exit();
+            }
+            // When neither file exists, Application.Exit only posts the exit request and does not
+            // stop this method, so the settings are still built here from an empty path.
+            AppContext.Config = new IniSettings(configPath);
+            try
+            {
+                //更新信息读取与初始化启动验证
+                string module = (string)GetProductName();
+                // AutoSave is switched off so that the run-time stamp, the update default and the
+                // serial move are written together, then saved once at the end.
+                AppContext.Config.AutoSave = false;
+                // The stamp uses local time to the second, for example "2024-03-05 14:07:09".
+                AppContext.Config.WriteString(module, "_RunTime", GetNow().ToString("yyyy-MM-dd HH:mm:ss"));
+                // Fill in "_UpdateAuto" only when it is empty, so a value the user has already
+                // stored is never overwritten.
+                if ((string)ReadSetting(AppContext.Config, module, "_UpdateAuto") == "")
+                {
+                    WriteSetting(AppContext.Config, module, "_UpdateAuto", "True");
+                }
+                string sn = (string)ReadSetting(AppContext.Config, module, "sn");
+                if (sn != "")
+                {
+                    AppContext.Config.WriteString(module, "_Sn", sn);
+                    // The entered serial is copied to "_Sn" before "sn" is deleted, so if the
+                    // write throws, the original key is still there.
+                    AppContext.Config.DeleteKey(module, "sn");
+                }
+                // AutoSave is restored before the explicit save, so later writes (such as the skin
+                // choice) go to disk on their own.
+                AppContext.Config.AutoSave = true;
+                SaveSettings(AppContext.Config);
+            }
+            catch
+            {
+                MessageBox.Show("当前安装的目录修改文件权限不足,这是因为您的新版的操作系统所导致.\r\n请尝试把此软件安装到其他盘运行(如:D盘等没安装操作系统的盘)", "运行提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                Application.Exit();
+            }
+        }
+
+        //换皮肤
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void OnSkinChanged(int pn)
+        {
+            WriteSkinSetting(AppContext.Config, "Soft_Public", "Skin", pn);
+        }
+
+        //打开链接
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void OpenWebsite(string url)
+        {
+            OpenLink(url);
+        }
+
+        /// <summary>
+        /// 各功能中介
+        /// </summary>
+        /// <param name="pv">功能标识</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void HandleCommand(string pv)
+        {
+            HelpForm frm;
+            if (pv == "skin")
+            {
+                InitializeSkin(SkinPanel);
+            }
+            else if (pv == "about")
+            {
+                AboutDialog frmX = new AboutDialog();
+                ShowDialog2(frmX);
+            }
+            else if (pv == "help")
+            {
+                frm = new HelpForm();
+                // The help address is the service URL followed by the product name and module
+                // code, as in ".../soft_data.aspx?pv=help&pn=Shop&module=2".
+                string webUrl = (string) ConcatParts(new string[]
+                {
+                    (string) GetSiteUrl(), 
+                    "soft_data.aspx?pv=help&pn=",
+                    (string) GetProductName(), 
+                    "&module=", AppInfo.ModuleCode
+                });
+                // Loads the help page with title, address and the value 500 before the form is
+                // shown modally.
+                ShowHelp(frm, "使用帮助", webUrl, 500);
+                ShowFormDialog(frm);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void ShowStartupWindows()
+        {
+            if (LaunchMode.LaunchMode == 1)
+            {
+                StartForm dialog = new StartForm();
+                ShowDialog2(dialog);
+            }
+            if (LaunchMode.LaunchMode == 2)
+            {
+                NoticeForm notice = new NoticeForm();
+                ShowDialog2(notice);
+            }
+            if (LaunchMode.LaunchMode == 3)
+            {
+                // In mode 3 the main window is shown modally, so this call returns only after it
+                // closes.
+                ShowDialog2(new MainWindow());
+            }
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void ShowSplash()
+        {
+            SplashScreen frm = new SplashScreen();
+            // The splash is shown modelessly, so the caller keeps running while it is visible.
+            ShowControl(frm);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static int ReadSettingInt(object this_param, object pn1, object pn2)
+        {
+            return ((IniSettings)this_param).ReadInt((string)pn1, (string)pn2);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void ApplySkinIndex(object this_param, int value)
+        {
+            ((SkinSelector)this_param).ApplySkin(value);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void SubscribeSkinChanged(object this_param, object value)
+        {
+            ((SkinSelector)this_param).SkinChanged += (SkinSelector.SkinChangedHandler)value;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object ConcatStrings(object this_param, object pn2)
+        {
+            return (((string)this_param) + ((string)pn2));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool FileExists(object this_param)
+        {
+            return System.IO.File.Exists((string) this_param);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static DialogResult ShowMessage(object msg)
+        {
+            return System.Windows.Forms.MessageBox.Show((string) msg);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object GetProductName()
+        {
+            return Application.ProductName;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static DateTime GetNow()
+        {
+            return System.DateTime.Now;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object ReadSetting(object this_param, object pn1, object pn2)
+        {
+            return ((IniSettings)this_param).ReadString((string)pn1, (string)pn2);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void WriteSetting(object this_param, object pn1, object pn2, object pn3)
+        {
+            ((IniSettings)this_param).WriteString((string)pn1, (string)pn2, (string)pn3);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool NotEquals(object pn1, object pn2)
+        {
+            return (((string)pn1) != ((string)pn2));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void SaveSettings(object this_param)
+        {
+            ((IniSettings)this_param).Save();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void ExitApplication()
+        {
+            Application.Exit();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void WriteSkinSetting(object this_param, object pn1, object pn2, int value)
+        {
+            ((IniSettings)this_param).WriteInt((string)pn1, (string)pn2, value);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void OpenLink(object pn1)
+        {
+            AppContext.OpenUrl((string)pn1);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool IsSameString(object pn1, object pn2)
+        {
+            return (((string)pn1) == ((string)pn2));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object GetSiteUrl()
+        {
+            return AppInfo.GetServiceUrl();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object ConcatParts(object this_param)
+        {
+            return string.Concat((string[]) this_param);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void ShowHelp(object this_param, object pn1, object pn2, int value)
+        {
+            ((HelpForm)this_param).LoadPage((string)pn1, (string)pn2, value);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static DialogResult ShowFormDialog(object this_param)
+        {
+            return ((Form)this_param).ShowDialog();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static DialogResult ShowDialog2(object this_param)
+        {
+            return ((Form)this_param).ShowDialog();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void InitializeSkin(object this_param)
+        {
+            ((SkinSelector)this_param).ShowSelector();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void ShowControl(object this_param)
+        {
+            ((System.Windows.Forms.Control)this_param).Show();
+        }
+    }
+}

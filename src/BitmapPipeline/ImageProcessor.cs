@@ -1,0 +1,151 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Drawing;
+using System.IO;
+using ImageResizing;
+using ukn4TYoFjssCSk1Oa0D;
+using CT14evoAMQYcSHwdg02;
+using WLQpklon8Tq4rBq6g1E;
+using fjduf6oYUiy1WFBnQOC;
+using Utilities;
+using Configuration2;
+using ItemScraper;
+using wTc1ZpEXPsNgXIICRuG;
+using ActivationStatus;
+
+namespace BitmapPipeline
+{
+    public partial class ImageProcessor
+    {
+        #region MyRegion
+
+        private ImageResizer resizer;
+        private Filter2 filter;
+        private Watermarker watermarker;
+        private Cropper cropper;
+        private SYBaujoabptIghLPLAP converter;
+        private ApiClient apiClient;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ImageProcessor(ApiClient client)
+        {
+            resizer = new ImageResizer();
+            filter = new Filter2();
+            watermarker = new Watermarker();
+            cropper = new Cropper();
+            converter = new SYBaujoabptIghLPLAP();
+            apiClient = new ApiClient();
+            fQl7UOw7y1FbQRVeihZ(this);
+            apiClient = new ApiClient();
+        }
+
+        #endregion
+
+        #region 이미지 처리
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Bitmap ProcessBitmap(Bitmap bitmap)
+        {
+            // The shared options are read once, so every later step uses the same snapshot.
+            ConfigurationLoader settings = ListingScraper.SharedOptions;
+            try
+            {
+                // Conversion and shrinking always run, even when the optional steps below are off.
+                bitmap = (Bitmap)converter.ConvertTo32bpp(bitmap);
+                bitmap = (Bitmap)resizer.ShrinkToPixelLimit(bitmap);
+                // If Completed is false, the picture is returned converted and shrunk but not
+                // watermarked, filtered or cropped.
+                if (!settings.Completed)
+                {
+                    return bitmap;
+                }
+                if (settings.Cancelled)
+                {
+                    bitmap = watermarker.BBuQA45fyw(bitmap);
+                }
+                if (settings.Retried)
+                {
+                    bitmap = (Bitmap)filter.rVsQHMB0wF(bitmap);
+                }
+                if (settings.Locked)
+                {
+                    bitmap = (Bitmap)filter.PZoQkSAoaX(bitmap);
+                }
+                // Cropping runs when either value is nonzero. RetryCount fills the first three
+                // crop arguments and MaxRetries the fourth.
+                if (settings.RetryCount != 0 || settings.MaxRetries != 0)
+                {
+                    bitmap = (Bitmap)cropper.aW0Qv0T2Tf(bitmap, settings.RetryCount, settings.RetryCount, settings.RetryCount, settings.MaxRetries);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            // If any step throws, the bitmap from the last step that succeeded is returned.
+            return bitmap;
+        }
+
+        #endregion
+
+        #region 이미지 정보
+
+        /// <summary>
+        /// Returns the stream length in bytes, or 0 after five failed tries. On failure, image is
+        /// left as it was passed in.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public long LoadImage(string path, ref Image image)
+        {
+            long length = 0;
+            int attempt = 0;
+            while (attempt < 5)
+            {
+                LoadResult result = (LoadResult)apiClient.fnZ8kpbV85(path);
+                // A zero status counts as a failed try, and the request is repeated.
+                if (result.k53uJmbdhq != 0)
+                {
+                    MemoryStream stream = (MemoryStream)result.Aj0uFSlDTM;
+                    try
+                    {
+                        image = Image.FromStream(stream);
+                        length = stream.Length;
+                    }
+                    catch
+                    {
+                        // A picture that cannot be decoded also uses up one of the five tries.
+                        length = 0;
+                        attempt++;
+                        continue;
+                    }
+                    result.Aj0uFSlDTM = null;
+                    result = null;
+                    stream.Close();
+                    stream.Dispose();
+                    return length;
+                }
+                attempt++;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Returns true on the first nonzero status, and false after five zero results.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool IsFileAvailable(string path, string name)
+        {
+            int attempt = 0;
+            while (attempt < 5)
+            {
+                if (((ActivationInfo)apiClient.a0v8C1XUSj(path, name)).k53uJmbdhq != 0)
+                {
+                    return true;
+                }
+                attempt++;
+            }
+            return false;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,24 @@
+namespace Imaging2
+{
+    using System.Collections.Generic;
+    using System.Drawing;
+
+    public  class FrameGenerator {
+        /// <summary>
+        /// Clones the source once per frame and reads every mask pixel, but never adds a frame, so
+        /// the list always comes back empty.
+        /// </summary>
+        public  List<Bitmap> GenerateFrames(int count , Bitmap source,Bitmap mask) {
+            var frames = new List<Bitmap>() ; 
+            for(int frameIndex=0;frameIndex<count;frameIndex++){
+            	Bitmap frame=(Bitmap)source.Clone();
+            	for(int x=0;x<mask.Width;x++){
+            		for(int y=0;y<mask.Height;y++){
+            			Color pixel=mask.GetPixel(x, y);
+            		}
+            	}
+            }
+            return frames;
+        }
+    }
+}

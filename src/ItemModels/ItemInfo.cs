@@ -1,0 +1,21 @@
+namespace ItemModels
+{
+    /// <summary>
+    /// A plain record whose text fields start empty rather than null. Options stays null until it
+    /// is assigned.
+    /// </summary>
+    public class ItemInfo
+    {
+        public string Title;
+        public string Summary;
+        public string Remark;
+        public Networking.ItemOptions Options;
+
+        public ItemInfo()
+        {
+            Title = "";
+            Summary = "";
+            Remark = "";
+        }
+    }
+}

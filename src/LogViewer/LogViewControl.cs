@@ -1,0 +1,159 @@
+using System;
+using System.Drawing;
+using System.Security.Policy;
+using System.Windows.Forms;
+using System.IO;
+
+namespace LogViewer
+{
+    public partial class LogViewControl : UserControl
+    {
+        public int MaxLogEntries = 0,
+            EntriesToRemove = 0;
+
+        private void LogViewControl_Load(object c, EventArgs i)
+        {
+        }
+
+        /// <summary>
+        /// SubItems[0] is the empty icon cell, so each line is "time&lt;TAB&gt;text" ending in
+        /// CRLF. An empty list gives "", which the menu handlers check for.
+        /// </summary>
+        public string GetLogText()
+        {
+            string c = "";
+            int i, s;
+            i = logListView.Items.Count;
+
+            for (s = 0; s < i; s++)
+            {
+                c += logListView.Items[s].SubItems[1].Text + "\t" + logListView.Items[s].SubItems[2].Text + "\r\n";
+            }
+
+            return c;
+        }
+
+        public void ClearLogEntries()
+        {
+            // Calls from other threads are passed to the UI thread through Invoke.
+            if (!this.InvokeRequired)
+            {
+                logListView.Items.Clear();
+            }
+            else
+                this.Invoke(new MethodInvoker(ClearListItems));
+        }
+        public void AddLog(string c)
+        {
+            AddLogEntry(c, null, null, null);
+        }
+
+        public void AddLog(string c, string i)
+        {
+            AddLogEntry(c, i, null, null);
+        }
+
+        public void AddLog(string c, string i, object s)
+        {
+            AddLogEntry(c, i, s, null);
+        }
+
+        /// <summary>
+        /// The colours must be boxed Color values, since any other type makes the casts throw. A
+        /// null icon key falls back to "a1", the first key set in imageList.
+        /// </summary>
+        public void AddLogEntry(string c, string i, object s, object @as)
+        {
+            ListViewItem by;
+            ListViewItem.ListViewSubItem bz, ca;
+            TrimLogEntries();
+            if (i == null)
+                i = "a1";
+            if (s == null)
+                s = Color.DimGray;
+            by = new ListViewItem();
+            bz = new ListViewItem.ListViewSubItem(by, DateTime.Now.ToString("M-d HH:mm:ss"));
+            ca = new ListViewItem.ListViewSubItem(by, c);
+            by.ImageKey = i;
+            by.ForeColor = (Color)s;
+            if (@as != null)
+                by.BackColor = (Color)@as;
+            by.SubItems.Add(bz);
+            by.SubItems.Add(ca);
+            logListView.Items.Add(by);
+            by.EnsureVisible();
+        }
+
+        /// <summary>
+        /// Trimming runs before each add, so the list can reach MaxLogEntries + 1 items. With 100
+        /// and 10, adding to 101 items leaves 92. EntriesToRemove must not exceed the current
+        /// count, or RemoveAt(0) throws. With both fields at their default of 0, nothing is ever
+        /// removed.
+        /// </summary>
+        private void TrimLogEntries()
+        {
+            int c = 0;
+
+            if (logListView.Items.Count > MaxLogEntries)
+            {
+                c = 0;
+
+                while (true)
+                {
+                    if (c < EntriesToRemove)
+                    {
+                        logListView.Items.RemoveAt(0);
+                        c++;
+                    }
+                    else
+                        break;
+                }
+            }
+        }
+
+        private void logListView_SizeChanged(object c, EventArgs i)
+        {
+            // The log column takes the width left over. For a width of 245, that is 245 - (24 +
+            // 100) - 25 = 96.
+            logListView.Columns[2].Width = logListView.Width - (logListView.Columns[0].Width + logListView.Columns[1].Width) - 25;
+        }
+
+        private void copyToClipboardMenuItem_Click(object c, EventArgs i)
+        {
+            string s;
+            s = GetLogText();
+
+            if (s == "")
+            {
+                MessageBox.Show("当前没有任何日志内容可以被保存...");
+                return;
+            }
+
+            Clipboard.SetText(s);
+            MessageBox.Show("当前日志内容已经被保存到剪切板中...");
+        }
+
+        private void saveToFileMenuItem_Click(object c, EventArgs i)
+        {
+            if (GetLogText() == "")
+            {
+                MessageBox.Show("当前没有任何日志内容可以被保存...");
+                return;
+            }
+
+            if (saveFileDialog.ShowDialog() == DialogResult.Cancel)
+                return;
+
+            File.WriteAllText(saveFileDialog.FileName, GetLogText());
+        }
+
+        private void clearMenuItem_Click(object c, EventArgs i)
+        {
+            this.ClearLogEntries();
+        }
+
+        private void logListView_SelectedIndexChanged(object c, EventArgs i)
+        {
+        }
+    }
+}

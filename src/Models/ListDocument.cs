@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+
+namespace Models
+{
+    /// <summary>
+    /// Holds plain text items together with structured entries. Both lists are public fields with
+    /// no initializer here, so they stay null until something assigns them.
+    /// </summary>
+    public class ListDocument : tuOEKfESHNsn0vQKXbG.RecordBase
+    {
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static bool AlwaysTrue() { return true; }
+        
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static bool AlwaysFalse() { return false; }
+        public List<string> TextItems;
+        public List<aHtWeEET5BT2GhoC5W6.SflItem> Entries;
+    }
+}

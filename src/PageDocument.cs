@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+/// <summary>
+/// Holds one page as a size plus image and text entries, each dictionary keyed by the entry's id.
+/// </summary>
+public  class PageDocument : ComponentBase {
+    public  Size       PageSize;
+    public  Dictionary<string,ImageEntry >    Images;
+    public  Dictionary<string,TextEntry>    Texts;
+
+    
+    internal static bool AlwaysTrue() { return true;}
+
+    
+    internal static bool AlwaysFalse() { return false;}
+}

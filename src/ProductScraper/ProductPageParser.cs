@@ -1,0 +1,487 @@
+using ActivationStatus;
+using Entries;
+using Groups;
+using Items;
+using ItemScraper;
+using Json4;
+using Parsing3;
+using Profiles;
+using Serialization;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Web;
+
+namespace ProductScraper
+{
+    internal class ProductPageParser
+    {
+        internal string PageHtml;
+
+        internal string CleanedHtml;
+
+        internal ProductPageParser(string data)
+        {
+            ActivationInfo info = (ActivationInfo)ListingScraper.FetchItemPage(data);
+
+
+            this.PageHtml = "";
+            this.CleanedHtml = "";
+            this.PageHtml = info.aEXuW0LsOg;
+
+            // Removes double spaces and spaces so the tag and key markers searched later match
+            // without whitespace, e.g. "<dtclass=" and "skuMap:{". PageHtml keeps the original
+            // text for the lookups that need spaces.
+            this.CleanedHtml = this.PageHtml.Replace("  ", "").Replace(" ", "").Replace(" ", "");
+        }
+
+        internal Profile BuildProductInfo()
+        {
+            Profile profile = new Profile();
+            profile.Source = "100";
+            profile.Target = this.ParsePrice();
+            profile.Caption = this.ParseCategoryId();
+            profile.Separator = this.ParseSubtitle();
+            profile.Values = this.ParseImages();
+            profile.Changes = this.ParseAttributes();
+
+            this.ParseProperties(profile);
+            this.ParseSkus(profile);
+
+            profile.Replacement = this.ParseSellerNick();
+
+            return profile;
+        }
+
+        internal void ParseProperties(Profile profile)
+        {
+            List<string[]> properties = new List<string[]>();
+            string blocks = "";
+            string[] parts = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(this.CleanedHtml, "<dtclass=\"tb-property-type\">", "</dl>");
+
+            for (int n = 0; n < parts.Length; n++)
+            {
+                // Joins all blocks with a marker so the <li> scan below runs over every block in
+                // one pass.
+                blocks = blocks + parts[n] + "<><>";
+            }
+
+            // The "tb-metatit" layout is only searched when no "tb-property-type" block was found.
+            if (parts.Length == 0)
+            {
+                parts = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(this.CleanedHtml, "<dtclass=\"tb-metatit\">", "</dl>");
+                for (int n = 0; n < parts.Length; n++)
+                {
+                    blocks = blocks + parts[n] + "<><>";
+                }
+            }
+
+            string[] items = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(blocks, "<li", "</li>");
+
+            for (int k = 0; k < items.Length; k++)
+            {
+                string item = items[k];
+
+                string value = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(item, "data-value=\"", "\"").Replace("\r", "").Replace("\n", "");
+                string name = (F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(item, "<span>", "</span>").Replace("\r", "")).Replace("\n", "");
+                string image = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(item, "background:url(", ")").Replace("\r", "").Replace("\n", "");
+
+                // Items without a data-value or visible name are skipped. The swatch image may be
+                // empty.
+                if (value == "" || name == "")
+                {
+                    continue;
+                }
+
+                properties.Add(new string[]
+				{
+					this.TrimSemicolons(value),
+					name,
+					image
+				});
+            }
+
+            // Groups by the part before the colon. A Dictionary does not promise that its
+            // enumeration order is the order of insertion, so first-seen order is not guaranteed
+            // for EntryGroups.
+            Dictionary<string, EntryGroup> groups = new Dictionary<string, EntryGroup>();
+            foreach (string[] property in properties)
+            {
+                // The data-value is "groupId:valueId". A value with no colon gives a single part,
+                // so keyParts[1] throws and ends the whole method.
+                string[] keyParts = property[0].Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                if (groups.ContainsKey(keyParts[0]) == false)
+                {
+                    groups.Add(keyParts[0], new EntryGroup
+                    {
+                        GroupName = keyParts[0]
+                    });
+                }
+                groups[keyParts[0]].GroupItems.Add(new GroupItem
+                {
+                    Value = property[1],
+                    NewValue = property[2],
+                    Key = keyParts[1]
+                });
+            }
+            foreach (string key in groups.Keys)
+            {
+                profile.EntryGroups.Add(groups[key]);
+            }
+        }
+
+        internal void ParseSkus(Profile profile)
+        {
+            List<ConfigEntry> entries = new List<ConfigEntry>();
+            string html = this.CleanedHtml.Replace("\r", "").Replace("\n", "");
+            string skuMap = "";
+
+            // Tries the quoted JSON key first, then the unquoted script form.
+            skuMap = (string)GetBetween(html, "\"skuMap\":{", "}}");
+
+            if (skuMap == "")
+            {
+                skuMap = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(html, "skuMap:{", "}}");
+            }
+
+
+            if (skuMap != "")
+            {
+                // The extracted text lacks the opening brace and the closing "}}" used as the end
+                // marker, so both are put back to form a parseable JSON object.
+                skuMap = "{" + skuMap + "}}";
+                // Any parse or cast failure, or a SKU without "skuId" or "price", drops all SKUs
+                // read so far, because entries is only assigned after the loop and the catch
+                // leaves it as collected, possibly partial.
+                try
+                {
+                    Dictionary<string, IJsonWritable> skus = (Dictionary<string, IJsonWritable>)ReadToDictionary(new JsonReader(new StringReader(skuMap), false));
+                    foreach (KeyValuePair<string, IJsonWritable> sku in skus)
+                    {
+                        ConfigEntry entry = new ConfigEntry();
+                        entry.Content = this.TrimSemicolons(sku.Key);
+                        JsonObject skuData = (JsonObject)sku.Value;
+                        entry.Identifier = skuData["skuId"].ToString();
+                        entry.Section = skuData["price"].ToString();
+                        // Stock defaults to "100" when the SKU object has no "stock" field.
+                        entry.Option = "100";
+                        if (skuData.ContainsKey("stock"))
+                        {
+                            entry.Option = skuData["stock"].ToString();
+                        }
+                        if (skuData.ContainsKey("bid"))
+                        {
+                            entry.Scope = skuData["bid"].ToString();
+                        }
+                        entries.Add(entry);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            profile.ConfigEntries = entries;
+        }
+
+        /// <summary>
+        /// Strips one leading and one trailing ";" from SKU and property keys, e.g.
+        /// ";1627207:28341;" becomes "1627207:28341". Only strings of length two or more are
+        /// trimmed.
+        /// </summary>
+        private string TrimSemicolons(string text)
+        {
+            string result = text;
+            if (result.Length >= 2 && result.Substring(0, 1) == ";")
+            {
+                result = result.Substring(1, result.Length - 1);
+            }
+            // The length check uses the untrimmed text. For ";;" the first step leaves ";", which
+            // this step then turns into "".
+            if (text.Length >= 2 && result.Substring(result.Length - 1, 1) == ";")
+            {
+                result = result.Substring(0, result.Length - 1);
+            }
+            return result;
+        }
+
+        private string ParseSellerNick()
+        {
+            string nick = "";
+            nick = (string)GetBetween(this.CleanedHtml, "sellerNick:'", "'");
+
+            if (nick == "")
+            {
+                nick = (string)GetBetween(this.CleanedHtml, "sellerNick:\"", "\"");
+            }
+            // Nicknames outside 5 to 50 characters are treated as a failed extraction and return
+            // "".
+            if (nick.Length > 50)
+            {
+                return "";
+            }
+            if (nick.Length < 5)
+            {
+                return "";
+            }
+
+            return nick;
+        }
+
+        private string ParsePrice()
+        {
+            string price = "";
+            string[] range = null;
+            decimal amount = 0m;
+
+            // Each fallback runs only when the earlier patterns gave "". The first match wins,
+            // even if it is not a numeric price.
+            price = (string)TrimText(GetBetween(PageHtml, "price:", ","));
+
+            if (price == "")
+            {
+                price = (string)TrimText(ReplaceText(GetBetween(PageHtml, "\"defaultItemPrice\":", ","), "\"", ""));
+                // A range like "99.00-159.00" keeps its lower bound.
+                range = (string[])SplitByChars(price, ToCharArray4("-"), StringSplitOptions.RemoveEmptyEntries);
+                if (range.Length == 2)
+                {
+                    price = range[0];
+                }
+            }
+            if (price == "")
+            {
+                price = (string)TrimText(GetBetween(PageHtml, "name=\"current_price\" value= \"", "\""));
+            }
+            if (price == "")
+            {
+                // This form is in cents, e.g. "&price=12900" gives "129.00". If conversion fails
+                // or yields zero, the raw text is returned.
+                price = (string)TrimText(GetBetween(PageHtml, "&price=", "&"));
+                amount = 0m;
+                try
+                {
+                    // Convert.ToDecimal uses the current culture, so "." versus "," decimal
+                    // separators depend on machine settings.
+                    amount = Convert.ToDecimal(price) / 100m;
+                }
+                catch
+                {
+                }
+                if (amount != 0m)
+                {
+                    price = amount.ToString("F2");
+                }
+            }
+
+            return price;
+        }
+
+        private string ParseCategoryId()
+        {
+            string categoryId = "";
+            categoryId = (string)GetBetween(PageHtml, "data-catid=\"", "\"");
+
+            if (categoryId == "")
+            {
+                categoryId = ((string)GetBetween(PageHtml, "categoryId:", ",")).Trim();
+            }
+            if (categoryId == "")
+            {
+                categoryId = (string)TrimText(GetBetween(PageHtml, "catid=\"", "\""));
+            }
+            if (categoryId == "")
+            {
+                categoryId = (string)TrimText(GetBetween(PageHtml, "&categoryId=", "&"));
+            }
+            return categoryId;
+        }
+
+        private string ParseSubtitle()
+        {
+            string subtitle = "";
+
+
+            subtitle = (string)GetBetween(PageHtml, "<p class=\"tb-subtitle\">", "</p>");
+
+            if (subtitle == "")
+            {
+                subtitle = (string)GetBetween(PageHtml, "<div class=\"tb-detail-hd\">", "</div>");
+                subtitle = (string)GetBetween(subtitle, "<p>", "</p>");
+            }
+            // Removes tabs, line breaks, quotes and double spaces so the subtitle can be stored as
+            // a single line without quote characters.
+            subtitle = ((string)ReplaceText(((string)ReplaceText(ReplaceText(subtitle.Replace("\t", ""), "\r", ""), "\n", "")).Replace("\"", ""), "'", "")).Replace("  ", "");
+
+
+            return subtitle;
+        }
+
+        private List<string> ParseImages()
+        {
+            List<string> images = new List<string>();
+            // The script image array is preferred. The thumbnail list is only read when that array
+            // is empty.
+            string[] parts = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(this.CleanedHtml, "auctionImages:[", "]").Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0)
+            {
+                string thumbs = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(this.CleanedHtml, "class=\"tb-thumbtm-clear\"", "</ul>");
+                parts = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(thumbs, "<imgsrc=\"", "\"");
+            }
+
+            for (int n = 0; n < parts.Length; n++)
+            {
+                // Strips quotes left from the JSON array entries.
+                string image = parts[n].Replace("\r", "").Replace("\n", "").Replace("\"", "").Replace("'", "");
+                images.Add(image);
+            }
+            return images;
+        }
+
+        /// <summary>
+        /// Returns [name, value] pairs. Each later source is tried only when the one before it
+        /// found no items at all, even if those items yielded no valid pair.
+        /// </summary>
+        private List<string[]> ParseAttributes()
+        {
+            List<string[]> attributes = new List<string[]>();
+            string line = null;
+            string[] items = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(this.PageHtml, "class=\"attributes-list\">", "</ul>"), "<li", "/li>");
+            foreach (string item in items)
+            {
+                // Converts the full-width colon to ASCII so name and value split on the same
+                // character.
+                line = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(item, ">", "<").Replace("：", ":");
+                // Values containing further colons lose everything after the second part, because
+                // only pair[0] and pair[1] are used.
+                string[] pair = line.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                if (pair.Length >= 2)
+                {
+                    pair[0] = pair[0].Trim();
+                    pair[1] = pair[1].Trim();
+                    if (pair[0] != "" && pair[1] != "")
+                    {
+                        attributes.Add(pair);
+                    }
+                }
+            }
+            if (items.Length == 0)
+            {
+                items = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(this.PageHtml, "<table class=\"tm-tableAttr\">", "</table>"), "<tr><th>", "</td>");
+                // Each split row loses the markers it was cut on, so they are added back before
+                // reading the th and td cells.
+                string[] rows = items;
+                foreach (string row in rows)
+                {
+                    line = "<tr><th>" + row + "</td>";
+                    string[] cells = new string[2];
+                    cells[0] = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(line, "<th>", "</th>").Replace("：", ":");
+                    cells[1] = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(line, "<td>", "</td>").Replace("：", ":");
+                    if (cells.Length >= 2)
+                    {
+                        cells[0] = cells[0].Trim();
+                        cells[1] = HttpUtility.HtmlDecode(cells[1]).Trim();
+                        if (cells[0] != "" && cells[1] != "")
+                        {
+                            attributes.Add(cells);
+                        }
+                    }
+                }
+            }
+            if (items.Length == 0)
+            {
+                items = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(PageHtml, "id=\"J_AttrUL\">", "</ul>"), "<li", "/li>");
+                foreach (string listItem in items)
+                {
+                    line = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(listItem, ">", "<").Replace("：", ":");
+                    string[] listPair = line.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                    if (listPair.Length >= 2)
+                    {
+                        listPair[0] = listPair[0].Trim();
+                        listPair[1] = HttpUtility.HtmlDecode(listPair[1]).Trim();
+                        if (listPair[0] != "" && listPair[1] != "")
+                        {
+                            attributes.Add(listPair);
+                        }
+                    }
+                }
+            }
+
+            if (items.Length == 0)
+            {
+                // The last fallback reads name/value objects from embedded JSON. These values are
+                // not HTML-decoded.
+                string[] attrBlocks = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(this.PageHtml, "\"attrs\":[", "]");
+                foreach (string attrBlock in attrBlocks)
+                {
+                    string[] attrObjects = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(attrBlock, "{", "}");
+                    foreach (string attrObject in attrObjects)
+                    {
+                        string[] nameValue = new string[2];
+                        nameValue[0] = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(attrObject, "\"name\":\"", "\"");
+                        nameValue[1] = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(attrObject, "\"value\":\"", "\"");
+
+                        if (nameValue[0] != "" && nameValue[1] != "")
+                        {
+                            attributes.Add(nameValue);
+                        }
+                    }
+                }
+            }
+
+            foreach (string[] attribute in attributes)
+            {
+                // Removes non-breaking space entities left in values from every source.
+                attribute[1] = attribute[1].Replace("&nbsp;", "");
+            }
+            return attributes;
+        }
+
+        internal string ParseSellerId()
+        {
+            string sellerId = "";
+            sellerId = (string)GetBetween(PageHtml, "data-sellerid=\"", "\"");
+
+            if (sellerId == "")
+            {
+                sellerId = (string)GetBetween(PageHtml, "sellerId:\"", "\"");
+            }
+            return sellerId;
+        }
+
+        internal string ParseValPointRate()
+        {
+            return (string)ReplaceText(((string)GetBetween(PageHtml, "\"valPointRate\":", ",")).Replace("\"", ""), " ", "");
+        }
+
+        internal string ParseAuctionStatus()
+        {
+            string status = "";
+            status = (string)GetBetween(PageHtml, "status:", ",");
+
+            if (status == "")
+            {
+                status = (string)GetBetween(PageHtml, "\"auctionStatus\":\"", "\"");
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// The static object-typed helpers below cast their arguments and throw
+        /// InvalidCastException when given a non-string or non-matching type.
+        /// </summary>
+        internal static object DeserializeJson(object text) { return ListingScraper.FetchItemPage(((string)text)); }
+		internal static object ReplaceText(object text, object oldValue, object newValue) { return (((string)text).Replace(((string)oldValue), ((string)newValue))); }
+		internal static object SplitBetween(object text, object start, object end) { return ((F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(((string)text), ((string)start), ((string)end)))); }
+		internal static object ConcatThree(object first, object second, object third) { return ((((string)first) + ((string)second) + ((string)third))); }
+		internal static object GetBetween(object text, object start, object end) { return ((F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(((string)text), ((string)start), ((string)end)))); }
+		internal static bool IsNotEqual(object left, object right) { return (((string)left) != ((string)right)); }
+		internal static object ToCharArray4(object text) { return ((((string)text).ToCharArray())); }
+		internal static object SplitByChars(object text, object separators, StringSplitOptions options) { return ((((string)text).Split(((char[])separators), (options)))); }
+		internal static bool IsEqual(object left, object right) { return ((((string)left) == ((string)right))); }
+		internal static object ReadToDictionary(object reader) { return (((JsonReader)reader).q6IqRqUQtR()); }
+		internal static int GetLength(object text) { return ((((string)text).Length)); }
+		internal static object Substring3(object text, int start, int length) { return ((((string)text)).Substring(start, length)); }
+		internal static object TrimText(object text) { return ((((string)text).Trim())); }
+		internal static bool IsNotEqualDecimal(decimal left, decimal right) { return (left != right); }
+    }
+}

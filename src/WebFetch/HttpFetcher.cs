@@ -1,0 +1,174 @@
+using System;
+using System.Text;
+using System.Net;
+using System.IO;
+using qpIe0KbiIg63ZoZ3O59;
+
+namespace WebFetch
+{
+	public class HttpFetcher
+	{
+		public Encoding ResponseEncoding;
+		public int TimeoutMs;
+		public string UserAgent;
+		public string ProxyHost;
+		public int ProxyPort;
+		public HttpFetcher()
+		{
+			TimeoutMs = 60000;
+			UserAgent = "";
+			ProxyHost = "";
+			ProxyPort = 8080;
+		}
+		public HttpResult Get(string url)
+		{
+			HttpResult result;
+			HttpWebRequest request;
+			StreamReader reader;
+			result = new HttpResult();
+			result.EWehhUOYMs = "";
+			result.aQjhvXnypU = 0;
+			// A blank url returns an empty result with aQjhvXnypU at 0 and sends no request.
+			if (url.Trim() != "")
+			{
+				request = (HttpWebRequest)WebRequest.Create(url);
+				request.Timeout = TimeoutMs;
+				request.UserAgent = UserAgent;
+				request.Method = "GET";
+				if (ProxyHost != "")
+				{
+					request.Proxy = new WebProxy(ProxyHost, ProxyPort);
+				}
+				try
+				{
+					HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+					Stream stream = response.GetResponseStream();
+					Encoding encoding;
+					if (ResponseEncoding == null)
+					{
+						// CharacterSet can be null; it is lowercased only for the checks, and
+						// GetEncoding still gets the header value as sent.
+						string charset = (response.CharacterSet ?? "").ToLower();
+						if(charset.Length > 3)
+						{
+							// A charset starting with "iso", such as "iso-8859-1", is read with
+							// the system ANSI code page (Encoding.Default), not the named
+							// encoding.
+							if (charset.Substring(0, 3) == "iso")
+							{
+								encoding = Encoding.Default;
+							}
+							else
+							{
+								encoding = Encoding.GetEncoding(response.CharacterSet);
+							}
+						}
+						else
+						{
+							encoding = charset == "" ? Encoding.Default : Encoding.GetEncoding(response.CharacterSet);
+						}
+
+						if (charset == "")
+						{
+							encoding = Encoding.Default;
+						}
+					}
+					else
+					{
+						encoding = ResponseEncoding;
+					}
+					reader = new StreamReader(stream, encoding);
+					result.EWehhUOYMs = reader.ReadToEnd();
+					// aQjhvXnypU becomes 1 only after the whole body is read; on any exception it
+					// stays 0 and EWehhUOYMs holds the error text.
+					result.aQjhvXnypU = 1;
+				}
+				catch (Exception ex)
+				{
+					result.EWehhUOYMs = "错误:" + ex.Message;
+				}
+			}
+			return result;
+		}
+		public HttpResult Post(string url, string postData)
+		{
+			HttpResult result;
+			result = new HttpResult();
+			result.EWehhUOYMs = "";
+			result.aQjhvXnypU = 0;
+			if (url.Trim() == "")
+			{
+				return result;
+			}
+			StreamReader reader;
+			try
+			{
+				// Post needs ResponseEncoding set. A null value is caught by the outer catch and
+				// comes back as an error message, and no request is sent.
+				byte[] data = ResponseEncoding.GetBytes(postData);
+				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+				request.Method = "POST";
+				request.ContentType = "application/x-www-form-urlencoded";
+				// ContentLength must be the byte count of the encoded data, not postData.Length,
+				// because multibyte characters make them differ.
+				request.ContentLength = data.Length;
+				request.Timeout = TimeoutMs;
+				request.UserAgent = UserAgent;
+				if (ProxyHost != "")
+				{
+					request.Proxy = new WebProxy(ProxyHost, ProxyPort);
+				}
+				// The body has to be written and the stream closed before GetResponse is called.
+				Stream requestStream = request.GetRequestStream();
+				requestStream.Write(data, 0, data.Length);
+				requestStream.Close();
+				try
+				{
+					HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+					Stream stream = response.GetResponseStream();
+					Encoding encoding;
+					if (ResponseEncoding == null)
+					{
+						string charset = (response.CharacterSet ?? "").ToLower();
+						if(charset.Length > 3)
+						{
+							if (charset.Substring(0, 3) == "iso")
+							{
+								encoding = Encoding.Default;
+							}
+							else
+							{
+								encoding = Encoding.GetEncoding(response.CharacterSet);
+							}
+						}
+						else
+						{
+							encoding = charset == "" ? Encoding.Default : Encoding.GetEncoding(response.CharacterSet);
+						}
+
+						if (charset == "")
+						{
+							encoding = Encoding.Default;
+						}
+					}
+					else
+					{
+						encoding = ResponseEncoding;
+					}
+					reader = new StreamReader(stream, encoding);
+					result.EWehhUOYMs = reader.ReadToEnd();
+					result.aQjhvXnypU = 1;
+				}
+				catch (Exception ex)
+				{
+					result.EWehhUOYMs = "错误：" + ex.Message;
+				}
+			}
+			catch (Exception ex)
+			{
+				result.EWehhUOYMs = "错误：" + ex.Message;
+			}
+			return result;
+		}
+	}
+}

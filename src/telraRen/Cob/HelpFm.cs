@@ -1,0 +1,228 @@
+using System;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+using System.Threading;
+using telraRen.Cur.NET;
+using telraRen.Cur;
+
+namespace telraRen.Cob
+{
+    /// <summary>
+    ///  用WebBrower展示帮助类
+    /// </summary>
+    public partial class HelpFm : Form
+    {
+        public HelpFm()
+        {
+            InitializeComponent();
+        }
+        private static string _PName = "";
+        public void  ShowXml(string _Titile,string _PName,int _Height)
+        {
+            this.SetupWindow(_Titile, _Height);
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.XmlResolver = null;
+            xmlDoc.LoadXml(_PName);
+            BindHelp(xmlDoc);
+        }
+
+        public void ShowUrl(string _Titile, string _Url, int _Height)
+        {
+            SetupWindow(_Titile, _Height);
+            _PName = _Url;
+            lblLoading.Visible = true;
+            Thread tst = new Thread(LoadHelpData);
+            tst.Priority = ThreadPriority.Normal;tst.IsBackground = false;tst.Start();
+        }
+
+
+
+
+        private void SetupWindow(string _Titile,int _Height)
+        {
+            this.Text = _Titile;
+            if(_Height >500)
+            {
+              _Height=500;
+            }
+            this.Height=_Height;
+            llUrl.Text = llUrl.Text.Replace("{ViewSite}", GClass6.string_8);
+        }
+
+       private void LoadHelpData()
+        {
+
+            try
+            {
+                MethodInvoker update = null;
+                Encoding tmpcode = Encoding.UTF8;
+                GClass69 tmp = new GClass69(tmpcode);
+                GClass0 gc = tmp.method_3(_PName);
+                XmlDocument xmlDoc = new XmlDocument();
+                xmlDoc.XmlResolver = null;
+                xmlDoc.LoadXml(gc.string_0);
+            
+                if (this.InvokeRequired)
+                {
+                    if (update == null)
+                    {
+                        update = delegate()
+                        {
+                            this.BindHelp(xmlDoc);
+
+                        };
+                    }
+                    this.Invoke(update);
+                    
+                }
+            }
+            catch
+            {
+                MethodInvoker update = null;
+                if (this.InvokeRequired)
+                {
+                    if (update == null)
+                    {
+                        update = delegate()
+                        {
+                           ShowNoHelp();
+
+                        };
+                    }
+                    this.Invoke(update);
+
+                }
+            }
+ 
+        }
+
+
+        private void BindHelp(XmlDocument xmlDocument_0)
+        {
+            AddNodes(null, xmlDocument_0.DocumentElement);
+            lblLoading.Visible = false;
+            scDef.Visible = true;
+            if (treDef.Nodes.Count > 1)
+            {
+                treDef.SelectedNode = treDef.Nodes[0];
+            }
+        }
+
+        private void AddNodes(TreeNode treeNode_0, XmlNode xmlNode_0)
+        {
+            
+            for (int i = 0; i < xmlNode_0.ChildNodes.Count; i++)
+            {
+                TreeNode xTreeNode = new TreeNode();
+                XmlNode xmlNode = xmlNode_0.ChildNodes[i];
+                xTreeNode.Text = xmlNode.Attributes["title"].Value;
+                if (treeNode_0 != null)
+                {
+                    treeNode_0.Nodes.Add(xTreeNode);
+                }
+                else
+                {
+                    treDef.Nodes.Add(xTreeNode);
+                }
+                if (xmlNode.Name == "n")
+                {
+                    if (xmlNode.Attributes["icon"] == null)
+                    {
+                        xTreeNode.ImageKey = "n";
+                        xTreeNode.SelectedImageKey = "n2";
+                    }
+                    else
+                    {
+                        string tmpmsg = xmlNode.Attributes["icon"].Value;
+                        xTreeNode.ImageKey = tmpmsg;
+                        xTreeNode.SelectedImageKey = tmpmsg;
+                        if (tmpmsg == "history" && GClass6.string_10 != "")
+                        {
+                            GClass25 g25 = new GClass25();
+                            xmlNode.InnerText=g25.method_0(xmlNode.InnerText, GClass6.string_10);
+                         
+                        }
+
+
+                        }
+                    xTreeNode.Tag = xmlNode.InnerText;
+
+                }
+                if (xmlNode.Name == "f")
+                {
+                    xTreeNode.ImageKey = "f"; xTreeNode.SelectedImageKey = "f";
+                    AddNodes(xTreeNode, xmlNode);
+                    bool expand=true;
+                    if (xmlNode.Attributes["expand"] != null)
+                    {
+                        if (xmlNode.Attributes["expand"].Value == "0")
+                        {
+                            expand = false;
+                        }
+                    }
+                    if (expand)
+                    {
+                        xTreeNode.Expand();
+                    }
+                    
+
+                }
+
+            }
+        }
+
+        private void ShowContent(string _titile,string _Content)
+        {
+            string str = "";
+            if (webDef.Document.Body != null)
+            {
+                 
+                str += "<span style=\"color: #003300; font-size: 11pt;\"><strong>"+System.Net.WebUtility.HtmlEncode(_titile)+"</strong></span><hr style=\"height:1px;\">";
+                str += "<span style=\"line-height: 20pt;font-size: 11pt;\">" + System.Net.WebUtility.HtmlEncode(_Content).Replace("\r\n", "<br />")+"</span>";
+                webDef.Document.Body.InnerHtml = str;
+            }
+        
+        }
+        private void HelpFm_Load(object sender, EventArgs e)
+        {
+          
+        }
+
+        private void treDef_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            if (!treDef.Visible)
+            {
+                return;
+            }
+
+            TreeNode xnode = e.Node;
+            if (xnode != null && xnode.Tag != null)
+            {
+                ShowContent(xnode.Text,xnode.Tag.ToString());
+            }
+
+        }
+
+        private void webDef_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            if (e.Url.ToString()=="about:blank" && treDef.SelectedNode != null)
+            {
+                
+                this.treDef_AfterSelect(null, new TreeViewEventArgs(treDef.SelectedNode));
+            }
+
+        }
+
+        private void llUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            GClass8.smethod_0(llUrl.Text);
+        }
+
+        private void ShowNoHelp()
+        {
+            lblLoading.Text = "暂时没有可用的帮助信息.";
+            lblLoading.Visible = true;
+        }
+    }
+}

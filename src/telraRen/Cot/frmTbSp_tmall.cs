@@ -1,0 +1,230 @@
+using telraRen.Cob;
+using telraRen.Cob.JR;
+using telraRen.Cur;
+using telraRen.Cur.NET;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+namespace telraRen.Cot
+{
+	/// <summary>
+	/// Progress form that runs the marketplace search on a worker thread, fills list_0 and closes
+	/// itself through closeTimer once isDone is set.
+	/// </summary>
+	public class frmTbSp_tmall : Form
+	{
+		private bool isDone;
+		private string keyword = "";
+		private string shopKeyword = "";
+		private Thread workThread;
+		public List<GClass29> list_0;
+		private IContainer components;
+		private Label label1;
+		private ProgressBar pbDef;
+		private System.Windows.Forms.Timer closeTimer;
+		public frmTbSp_tmall()
+		{
+			this.InitializeComponent();
+		}
+		private void frmTbSp_tmall_Load(object sender, EventArgs e)
+		{
+			this.Icon = GClass30.icon_0;
+		}
+		/// <summary>
+		/// The caller must assign list_0 before calling, because the worker only appends to it. The
+		/// worker is a foreground thread.
+		/// </summary>
+		public void method_0(string string_2, string string_3)
+		{
+			this.keyword = string_2;
+			this.shopKeyword = string_3;
+			this.workThread = new Thread(new ThreadStart(this.method_1));
+			this.workThread.Priority = ThreadPriority.Highest;
+			this.workThread.IsBackground = false;
+			this.workThread.Start();
+		}
+		internal void method_1()
+		{
+			MethodInvoker methodInvoker = null;
+			GClass69 client = new GClass69();
+			string encodedKeyword = GClass27.smethod_3(this.keyword, Encoding.Default);
+			GClass27.smethod_3(this.shopKeyword, Encoding.Default);
+			string searchUrl = "http://list.tmall.com/search_product.htm?q=" + encodedKeyword + "&user_action=initiative&at_topsearch=1&sort=st&type=p&cat=&style=";
+			int pageCount = 0;
+			int pageSize = 60;
+			// This first request is read only for totalPage and user_id. Products come from the
+			// per-page requests below.
+			GClass0 searchResult = client.method_3(searchUrl);
+			string totalPageText = GClass65.smethod_0(searchResult.string_0, "<input type=\"hidden\" name=\"totalPage\" value=\"", "\"");
+			string userId = GClass65.smethod_0(searchResult.string_0, "<input type=\"hidden\" name=\"user_id\" value=\"", "\"");
+			try
+			{
+				// If totalPage is missing or not numeric, pageCount stays 0 and the failure branch
+				// runs.
+				pageCount = Convert.ToInt32(totalPageText);
+			}
+			catch
+			{
+			}
+
+			bool hasPages = pageCount != 0;
+			if (hasPages)
+			{
+				List<string> list = new List<string>();
+				bool invokeRequired = base.InvokeRequired;
+				if (invokeRequired)
+				{
+					if (methodInvoker == null)
+					{
+						methodInvoker = delegate
+						{
+							this.pbDef.Minimum = 0;
+							this.pbDef.Maximum = pageCount;
+						};
+					}
+					base.Invoke(methodInvoker);
+				}
+				else
+				{
+					this.pbDef.Minimum = 0;
+					this.pbDef.Maximum = pageCount;
+				}
+				for (int i = 1; i <= pageCount; i++)
+				{
+					// This is the result offset for page i; for example, page 3 with 60 per page
+					// gives (3 - 1) * 60 = 120.
+					int offset = (i - 1) * pageSize;
+					bool invokeRequired2 = base.InvokeRequired;
+					if (invokeRequired2)
+					{
+						base.Invoke(new MethodInvoker(delegate
+						{
+							this.pbDef.Value = i;
+						}));
+					}
+					else
+					{
+						this.pbDef.Value = i;
+					}
+					string pageUrl = "http://list.tmall.com/search_shopitem.htm?s=" + offset.ToString() + "&oq=" + encodedKeyword + "&style=sg&user_id=" + userId + "&stype=search";
+					GClass0 pageResult = client.method_3(pageUrl);
+					// Pages whose int_0 is not 1 add nothing, but the progress bar has already
+					// advanced for them.
+					bool pageLoaded = pageResult.int_0 == 1;
+					if (pageLoaded)
+					{
+						string[] products = GClass65.smethod_1(pageResult.string_0, "<div class=\"product\">", "<div class=\"productShop\">");
+						for (int j = 0; j < products.Length; j++)
+						{
+							string product = products[j];
+							GClass29 item = new GClass29();
+							item.string_0 = GClass65.smethod_0(product, "item.htm?id=", "&");
+							item.string_1 = GClass65.smethod_0(product, "title=\"", "\"");
+							item.string_2 = GClass65.smethod_0(product, "<em><b>&yen;</b>", "</em>");
+							item.string_3 = "0";
+							// "&amp;" becomes a space before the highlight spans are stripped from
+							// the title.
+							item.string_1 = item.string_1.Replace("&amp;", " ").Replace("\r", "").Replace("\n", "").Replace("\\", "");
+							item.string_1 = item.string_1.Replace("<span class='h'>", "").Replace("</span>", "");
+							// Items without an id or a title are dropped, and an id already seen
+							// on any earlier page is not added again.
+							bool isNew = item.string_0 != "" && item.string_1 != "" && !list.Contains(item.string_0);
+							if (isNew)
+							{
+								list.Add(item.string_0);
+								this.list_0.Add(item);
+							}
+						}
+					}
+				}
+				// isDone is set on both paths so the timer closes the form either way.
+				this.isDone = true;
+			}
+			else
+			{
+				MessageBox.Show("天猫数据获取失败..");
+				this.isDone = true;
+			}
+		}
+		private void SetDefaultIcon(object sender, EventArgs e)
+		{
+			this.Icon = GClass6.icon_0;
+		}
+		private void AbortOnClosing(object sender, FormClosingEventArgs e)
+		{
+			this.workThread.Abort();
+		}
+		private void closeTimer_Tick(object sender, EventArgs e)
+		{
+			bool done = this.isDone;
+			if (done)
+			{
+				this.closeTimer.Enabled = false;
+				base.Close();
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			bool disposeComponents = disposing && this.components != null;
+			if (disposeComponents)
+			{
+				this.components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+		private void InitializeComponent()
+		{
+            this.components = new System.ComponentModel.Container();
+            this.label1 = new System.Windows.Forms.Label();
+            this.pbDef = new System.Windows.Forms.ProgressBar();
+            this.closeTimer = new System.Windows.Forms.Timer(this.components);
+            this.SuspendLayout();
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(34, 37);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(143, 12);
+            this.label1.TabIndex = 5;
+            this.label1.Text = "正在从服务器获取数据...";
+            // 
+            // pbDef
+            // 
+            this.pbDef.Location = new System.Drawing.Point(26, 59);
+            this.pbDef.Name = "pbDef";
+            this.pbDef.Size = new System.Drawing.Size(424, 13);
+            this.pbDef.TabIndex = 4;
+            // 
+            // closeTimer
+            // 
+            this.closeTimer.Enabled = true;
+            this.closeTimer.Interval = 300;
+            this.closeTimer.Tick += new System.EventHandler(this.closeTimer_Tick);
+            // 
+            // frmTbSp_tmall
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(478, 111);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.pbDef);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "frmTbSp_tmall";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "正在列表天猫宝贝.";
+            this.Load += new System.EventHandler(this.frmTbSp_tmall_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+		}
+
+	}
+}
