@@ -144,5 +144,7 @@ namespace As661AZX1JTpW34yo2A
 			byte[] bytes = this.TextEncoding.GetBytes(s);
 			return BitConverter.ToString(md5CryptoServiceProvider.ComputeHash(bytes));
 		}
+
+		static void InitializeInstance(object o) { }
 	}
 }

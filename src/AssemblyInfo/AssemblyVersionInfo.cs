@@ -64,5 +64,7 @@ namespace AssemblyInfo
 		{
 			return string.Concat((string)first, (string)second);
 		}
+
+		static void CeveSQPr0bDZjbW7p59(object o) { }
 	}
 }

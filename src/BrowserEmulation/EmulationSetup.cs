@@ -194,5 +194,7 @@ namespace BrowserEmulation
             key.DeleteValue(valueName);
             key.Close();
         }
+
+        static void InitializeInstance(object o) { }
     }
 }

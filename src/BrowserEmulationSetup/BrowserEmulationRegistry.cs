@@ -162,5 +162,7 @@ namespace BrowserEmulationSetup
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void DeleteRegistryValue(object key, object name) { ((global::Microsoft.Win32.RegistryKey)key).DeleteValue((global::System.String)name); }
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object OpenSubKeyWithWrite(object key, object name, bool writable) { return ((global::Microsoft.Win32.RegistryKey)key).OpenSubKey((global::System.String)name, (global::System.Boolean)writable); }
         #endregion
+
+        static void InitializeInstance(object o) { }
     }
 }

@@ -172,5 +172,7 @@ namespace Buffering
 		{
 			((Stream)target).Write((byte[])data, offset, count);
 		}
+
+		static void jV9l2E0fcRPgaROyb91(object o) { }
 	}
 }

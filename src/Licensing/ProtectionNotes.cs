@@ -54,5 +54,7 @@ namespace Licensing
         {
             return false;
         }
+
+        static void CompleteConstruction(object o) { }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SkinSoft.ControlSkin.Uitl;
 using System.Linq;
 using System.Data.OleDb;
 using System.Web;

@@ -20,5 +20,7 @@ namespace PrimaryText
 			Note = "";
 			xEeb2JOMeH08O8FuAbY(this);
 		}
+
+		static void xEeb2JOMeH08O8FuAbY(object o) { }
 	}
 }

@@ -25,5 +25,7 @@ namespace SecondaryText
 			Tail = "";
 			w0n5OL2frNUk6Ij8bvD(this);
 		}
+
+		static void w0n5OL2frNUk6Ij8bvD(object o) { }
 	}
 }

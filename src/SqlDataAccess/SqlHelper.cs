@@ -292,5 +292,7 @@ namespace SqlDataAccess
         {
             return ((System.Data.Common.DataAdapter)adapter).Fill((System.Data.DataSet)dataSet);
         }
+
+        static void InitializeInstance(object o) { }
     }
 }

@@ -287,5 +287,7 @@ namespace TextTools
 		{
 			return Left((string)text, length);
 		}
+
+		static void QRtJbY58knwaCXmDAIK(object o) { }
 	}
 }

@@ -44,5 +44,7 @@ namespace Timing
 			this.stopTime = new DateTime(2000, 1, 1);
 			dcbI9YsOlIpQPHbl4O5(this);
 		}
+
+		static void dcbI9YsOlIpQPHbl4O5(object o) { }
 	}
 }

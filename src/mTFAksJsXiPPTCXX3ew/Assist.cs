@@ -132,5 +132,7 @@ namespace mTFAksJsXiPPTCXX3ew
         {
             return System.Diagnostics.Process.Start((string)fileName);
         }
+
+        static void aDkqZkliyKwHwHNOl4X(object o) { }
     }
 }

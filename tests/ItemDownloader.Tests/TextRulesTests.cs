@@ -1,0 +1,48 @@
+using CityRegions;
+using TextTools;
+using Xunit;
+
+namespace ItemDownloader.Tests
+{
+    // The rules every scraped page and every CSV row rest on.
+    public class TextRulesTests
+    {
+        [Fact]
+        public void ExtractBetween_IgnoresCase_AndGivesEmptyWhenATagIsMissing()
+        {
+            Assert.Equal("9.90", TextExtractor.ExtractBetween("a PRICE:9.90, b", "price:", ","));
+            Assert.Equal("", TextExtractor.ExtractBetween("price:9.90", "price:", ","));
+            Assert.Equal("", TextExtractor.ExtractBetween("9.90,", "price:", ","));
+        }
+
+        [Fact]
+        public void ExtractAllBetween_GivesEachPairInOrder()
+        {
+            Assert.Equal(new[] { "a", "b" }, TextExtractor.ExtractAllBetween("<i>a</i><I>b</I><i>c", "<i>", "</i>"));
+        }
+
+        [Fact]
+        public void TruncateToBytes_NeverSplitsAWideCharacter()
+        {
+            Assert.Equal("中", TextExtractor.TruncateToBytes("中文", 3));
+            Assert.Equal("ab中", TextExtractor.TruncateToBytes("ab中文", 5));
+            Assert.Equal("short", TextExtractor.TruncateToBytes("short", 60));
+        }
+
+        [Fact]
+        public void FindCityRegion_SplitsShipFromIntoProvinceAndCity()
+        {
+            var locator = new CityLocator();
+            Assert.Equal(new[] { "浙江", "杭州" }, locator.FindCityRegion("浙江杭州"));
+            Assert.Equal(new[] { "北京", "北京" }, locator.FindCityRegion(""));
+        }
+
+        [Fact]
+        public void NormalizeUrl_AddsSchemeAndStripsTheSizeSuffix()
+        {
+            var locator = new CityLocator();
+            Assert.Equal("https://img.example/p/a.jpg", locator.NormalizeUrl("//img.example/p/a.jpg_60x60q90.jpg"));
+            Assert.Equal("http://img.example/a.jpg", locator.NormalizeUrl("http://img.example/a.jpg"));
+        }
+    }
+}
