@@ -117,12 +117,12 @@ namespace HttpClientKit
     #endregion
 
     #region HEAD方式请求public
-        public HttpResponses.HttpResult RequestHead(string url)
+        public ActivationStatus.ActivationInfo RequestHead(string url)
         {
-            HttpResponses.HttpResult result = new HttpResponses.HttpResult();
+            ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
             // Starts as an empty string so a successful but empty read still leaves a non-null
             // value.
-            result.ETc4nZC8uZ = "";
+            result.aEXuW0LsOg = "";
             System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
             request.Method = "HEAD";
             ConfigureRequest(request);
@@ -131,13 +131,13 @@ namespace HttpClientKit
                 // HEAD responses carry no body, so the text read here is normally empty; only the
                 // success value is informative.
                 System.IO.StreamReader reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream(), TextEncoding);
-                result.ETc4nZC8uZ = reader.ReadToEnd();
-                result.yEk4con8NM = 1;
+                result.aEXuW0LsOg = reader.ReadToEnd();
+                result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)
             {
-                result.yEk4con8NM = 0;
-                result.ETc4nZC8uZ = "错误:" + ex.Message;
+                result.k53uJmbdhq = 0;
+                result.aEXuW0LsOg = "错误:" + ex.Message;
             }
             return result;
         }
@@ -202,7 +202,7 @@ namespace HttpClientKit
     #endregion
 
     #region GET方式请求public
-        public HttpResponses.HttpResult RequestGet(string url)
+        public ActivationStatus.ActivationInfo RequestGet(string url)
         {
             // With UseCookies set, SyncCookies runs before the request is built, so the expired
             // cookie and the restored savedCookie already apply to this request.
@@ -210,34 +210,34 @@ namespace HttpClientKit
             {
                 SyncCookies(url);
             }
-            HttpResponses.HttpResult result = new HttpResponses.HttpResult();
-            result.ETc4nZC8uZ = "";
+            ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
+            result.aEXuW0LsOg = "";
             System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
             request.Method = "GET";
             ConfigureRequest(request);
             try
             {
                 System.IO.StreamReader reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream(), TextEncoding);
-                result.ETc4nZC8uZ = reader.ReadToEnd();
-                result.yEk4con8NM = 1;
+                result.aEXuW0LsOg = reader.ReadToEnd();
+                result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)
             {
-                result.yEk4con8NM = 0;
-                result.ETc4nZC8uZ = "错误:" + ex.Message;
+                result.k53uJmbdhq = 0;
+                result.aEXuW0LsOg = "错误:" + ex.Message;
             }
             return result;
         }
     #endregion
 
     #region POST方式请求-POST字符串public
-        public HttpResponses.HttpResult PostForm(string url, string data)
+        public ActivationStatus.ActivationInfo PostForm(string url, string data)
         {
             if (UseCookies)
             {
                 SyncCookies(url);
             }
-            HttpResponses.HttpResult result = new HttpResponses.HttpResult();
+            ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
             byte[] bytes = TextEncoding.GetBytes(data);
             System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
             request.Method = "POST";
@@ -251,26 +251,26 @@ namespace HttpClientKit
                 requestStream.Write(bytes, 0, bytes.Length);
                 requestStream.Close();
                 System.IO.StreamReader reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream(), TextEncoding);
-                result.ETc4nZC8uZ = reader.ReadToEnd();
-                result.yEk4con8NM = 1;
+                result.aEXuW0LsOg = reader.ReadToEnd();
+                result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)
             {
-                result.yEk4con8NM = 0;
-                result.ETc4nZC8uZ = "错误:" + ex.Message;
+                result.k53uJmbdhq = 0;
+                result.aEXuW0LsOg = "错误:" + ex.Message;
             }
             return result;
         }
     #endregion
 
     #region POST方式请求-POSTbyte[]public
-        public MultipartResponses.MultipartResult PostMultipart(string url, byte[] data)
+        public ActivationResponses.ActivationReply PostMultipart(string url, byte[] data)
         {
             if (UseCookies)
             {
                 SyncCookies(url);
             }
-            MultipartResponses.MultipartResult result = new MultipartResponses.MultipartResult();
+            ActivationResponses.ActivationReply result = new ActivationResponses.ActivationReply();
             System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
             request.Method = "POST";
             // The boundary is fixed, so data must already be framed with this exact boundary
@@ -287,14 +287,14 @@ namespace HttpClientKit
                 System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
                 System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream(), TextEncoding);
                 // ResponseUri gives the final address after any redirects, not necessarily url.
-                result.ApV45f5kw1 = response.ResponseUri.ToString();
-                result.ETc4nZC8uZ = reader.ReadToEnd();
-                result.yEk4con8NM = 1;
+                result.Tq2uTH7tAL = response.ResponseUri.ToString();
+                result.aEXuW0LsOg = reader.ReadToEnd();
+                result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)
             {
-                result.yEk4con8NM = 0;
-                result.ETc4nZC8uZ = "错误:" + ex.Message;
+                result.k53uJmbdhq = 0;
+                result.aEXuW0LsOg = "错误:" + ex.Message;
             }
             return result;
         }
@@ -337,13 +337,13 @@ namespace HttpClientKit
     #endregion
 
     #region 下载文件public
-        public HttpResponses.HttpResult DownloadFile(string url, string filePath)
+        public ActivationStatus.ActivationInfo DownloadFile(string url, string filePath)
         {
             if (UseCookies)
             {
                 SyncCookies(url);
             }
-            HttpResponses.HttpResult result = new HttpResponses.HttpResult();
+            ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
             try
             {
                 // An existing file is deleted before the download starts, so it is gone even if
@@ -365,11 +365,11 @@ namespace HttpClientKit
                 }
                 fileStream.Close();
                 responseStream.Close();
-                result.yEk4con8NM = 1;
+                result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)
             {
-                result.ETc4nZC8uZ = "错误：" + ex.Message;
+                result.aEXuW0LsOg = "错误：" + ex.Message;
             }
             return result;
         }

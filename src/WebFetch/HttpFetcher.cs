@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Net;
 using System.IO;
-using qpIe0KbiIg63ZoZ3O59;
 
 namespace WebFetch
 {
@@ -20,14 +19,14 @@ namespace WebFetch
 			ProxyHost = "";
 			ProxyPort = 8080;
 		}
-		public HttpResult Get(string url)
+		public ActivationStatus.ActivationInfo Get(string url)
 		{
-			HttpResult result;
+			ActivationStatus.ActivationInfo result;
 			HttpWebRequest request;
 			StreamReader reader;
-			result = new HttpResult();
-			result.EWehhUOYMs = "";
-			result.aQjhvXnypU = 0;
+			result = new ActivationStatus.ActivationInfo();
+			result.aEXuW0LsOg = "";
+			result.k53uJmbdhq = 0;
 			// A blank url returns an empty result with aQjhvXnypU at 0 and sends no request.
 			if (url.Trim() != "")
 			{
@@ -78,24 +77,24 @@ namespace WebFetch
 						encoding = ResponseEncoding;
 					}
 					reader = new StreamReader(stream, encoding);
-					result.EWehhUOYMs = reader.ReadToEnd();
+					result.aEXuW0LsOg = reader.ReadToEnd();
 					// aQjhvXnypU becomes 1 only after the whole body is read; on any exception it
 					// stays 0 and EWehhUOYMs holds the error text.
-					result.aQjhvXnypU = 1;
+					result.k53uJmbdhq = 1;
 				}
 				catch (Exception ex)
 				{
-					result.EWehhUOYMs = "错误:" + ex.Message;
+					result.aEXuW0LsOg = "错误:" + ex.Message;
 				}
 			}
 			return result;
 		}
-		public HttpResult Post(string url, string postData)
+		public ActivationStatus.ActivationInfo Post(string url, string postData)
 		{
-			HttpResult result;
-			result = new HttpResult();
-			result.EWehhUOYMs = "";
-			result.aQjhvXnypU = 0;
+			ActivationStatus.ActivationInfo result;
+			result = new ActivationStatus.ActivationInfo();
+			result.aEXuW0LsOg = "";
+			result.k53uJmbdhq = 0;
 			if (url.Trim() == "")
 			{
 				return result;
@@ -156,17 +155,17 @@ namespace WebFetch
 						encoding = ResponseEncoding;
 					}
 					reader = new StreamReader(stream, encoding);
-					result.EWehhUOYMs = reader.ReadToEnd();
-					result.aQjhvXnypU = 1;
+					result.aEXuW0LsOg = reader.ReadToEnd();
+					result.k53uJmbdhq = 1;
 				}
 				catch (Exception ex)
 				{
-					result.EWehhUOYMs = "错误：" + ex.Message;
+					result.aEXuW0LsOg = "错误：" + ex.Message;
 				}
 			}
 			catch (Exception ex)
 			{
-				result.EWehhUOYMs = "错误：" + ex.Message;
+				result.aEXuW0LsOg = "错误：" + ex.Message;
 			}
 			return result;
 		}

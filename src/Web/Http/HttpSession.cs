@@ -49,13 +49,11 @@ namespace Web.Http
         {
             ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
             result.aEXuW0LsOg = "";
-            // Create and ApplySettings sit outside the try, so a bad URL or a rejected header
-            // reaches the caller as an exception instead of an error text.
-            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
-            httpWebRequest.Method = "HEAD";
-            this.ApplySettings(httpWebRequest);
             try
             {
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                httpWebRequest.Method = "HEAD";
+                this.ApplySettings(httpWebRequest);
                 // A HEAD response has no body, so the text read here is normally empty. Success is
                 // judged by k53uJmbdhq alone.
                 result.aEXuW0LsOg = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream(), this.Encoding).ReadToEnd();
@@ -136,11 +134,11 @@ namespace Web.Http
             }
             ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
             result.aEXuW0LsOg = "";
-            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
-            httpWebRequest.Method = "GET";
-            this.ApplySettings(httpWebRequest);
             try
             {
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                httpWebRequest.Method = "GET";
+                this.ApplySettings(httpWebRequest);
                 result.aEXuW0LsOg = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream(), this.Encoding).ReadToEnd();
                 result.k53uJmbdhq = 1;
             }
@@ -162,13 +160,13 @@ namespace Web.Http
             // The form body is encoded with the session Encoding, so i must already be URL-encoded
             // for that charset.
             byte[] bytes = this.Encoding.GetBytes(i);
-            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
-            httpWebRequest.Method = "POST";
-            // This is set before ApplySettings, so a non-null ContentType property replaces it.
-            httpWebRequest.ContentType = "application/x-www-form-urlencoded";
-            this.ApplySettings(httpWebRequest);
             try
             {
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                httpWebRequest.Method = "POST";
+                // This is set before ApplySettings, so a non-null ContentType property replaces it.
+                httpWebRequest.ContentType = "application/x-www-form-urlencoded";
+                this.ApplySettings(httpWebRequest);
                 System.IO.Stream requestStream = httpWebRequest.GetRequestStream();
                 requestStream.Write(bytes, 0, bytes.Length);
                 requestStream.Close();
@@ -191,15 +189,15 @@ namespace Web.Http
                 this.RestoreCookies(c);
             }
             ActivationResponses.ActivationReply reply = new ActivationResponses.ActivationReply();
-            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
-            httpWebRequest.Method = "POST";
-            // The boundary is fixed, so the caller's body bytes must already be framed with this
-            // exact boundary. ContentLength is the full byte count of i.
-            httpWebRequest.ContentType = "multipart/form-data; boundary=---------------------------7d82af228002fc";
-            httpWebRequest.ContentLength = i.Length;
-            this.ApplySettings(httpWebRequest);
             try
             {
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                httpWebRequest.Method = "POST";
+                // The boundary is fixed, so the caller's body bytes must already be framed with this
+                // exact boundary. ContentLength is the full byte count of i.
+                httpWebRequest.ContentType = "multipart/form-data; boundary=---------------------------7d82af228002fc";
+                httpWebRequest.ContentLength = i.Length;
+                this.ApplySettings(httpWebRequest);
                 System.IO.Stream requestStream = httpWebRequest.GetRequestStream();
                 requestStream.Write(i, 0, i.Length);
                 requestStream.Close();
