@@ -57,6 +57,6 @@ namespace Configuration2
         public long EMhpFmmMyQ = 90L;
 
         /// <summary>The picture-move folder.</summary>
-        public string ImageMoveDirectory = "";
+        public string ImageMoveDirectory = SoftwareActivation.SoftwareCheck.DataPath + "Temp\\";
     }
 }

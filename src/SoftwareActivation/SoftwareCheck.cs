@@ -5,10 +5,9 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
-using Codec;
-using HttpResponses;
-using Networking;
-using Security;
+using ActivationStatus;
+using Web.Http;
+using TextCipher;
 using Storage;
 using Timing;
 
@@ -67,17 +66,17 @@ namespace SoftwareActivation
 
 		private static void CheckServers()
 		{
-			ItemOptions options = new ItemOptions();
-			new PayloadEncryptor();
-			HttpResult result = new HttpResult();
+			HttpSession options = new HttpSession();
+			new StringCipher();
+			ActivationInfo result = new ActivationInfo();
 			DateTime now = DateTime.Now;
 			long ticks = now.Ticks;
 			string rnd = ticks.ToString();
 			for (int index = 0; index < ServerHosts.Length; index++)
 			{
 				string baseUrl = "http://" + ServerHosts[index] + "/site_service/";
-				result = options.Request(baseUrl + "soft_service.aspx?cz=check&rnd=" + rnd);
-				if (result.Status == 1 && result.Content.IndexOf(rnd + "ok") > -1)
+				result = options.Get(baseUrl + "soft_service.aspx?cz=check&rnd=" + rnd);
+				if (result.k53uJmbdhq == 1 && result.aEXuW0LsOg.IndexOf(rnd + "ok") > -1)
 				{
 					serviceUrl = baseUrl;
 					return;
@@ -128,7 +127,7 @@ namespace SoftwareActivation
 
 		public static void ParseOemXml(string c)
 		{
-			string text = DesCrypto.Decrypt(c, "OEM_KEY_PLACEHOLDER", "DES");
+			string text = new As661AZX1JTpW34yo2A.CryptoHelper().DecryptWithAlgorithm(c, "OEM_KEY_PLACEHOLDER", "DES");
 			XmlDocument xmlDocument = new XmlDocument();
 			xmlDocument.LoadXml(text);
 			XmlNode xmlNode = xmlDocument.SelectSingleNode("xr/name");
@@ -237,5 +236,7 @@ namespace SoftwareActivation
 			DataPath = "";
 			serviceUrl = "";
 		}
+
+		static void InitializeInstance(object o) { }
 	}
 }
