@@ -5,11 +5,11 @@ using System.Text;
 using System.Windows.Forms;
 using System.Threading;
 using System.IO;
-using ActionHost;
+using AppLauncher;
 using ActivationStatus;
 using ArticleExport;
 using Configuration2;
-using F2kRweESB1oakS8OMva;
+using TextTools;
 using Initialization;
 using ItemDescriptionExport;
 using ItemImages;
@@ -35,7 +35,7 @@ namespace ItemDownloader
             }
 
             //试用版只保留前两个宝贝
-            if (((ActivationInfo)ActionRunner.yJeW39c2Wv).k53uJmbdhq == 0)
+            if (StartupController.AboutWindow.GetLicenseInfo().k53uJmbdhq == 0)
             {
                 MessageBox.Show("当前软件是试用版,最多只能下载2个载宝贝！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
@@ -63,10 +63,10 @@ namespace ItemDownloader
             }
 
             itemsLoader = new ItemExporter();
-            W2OvedHViE = new ArticleExporter();
+            articleExporter = new ArticleExporter();
 
             //写入资料头
-            if (!W2OvedHViE.SaveTextFile(saveFileDialog.FileName, "宝贝名称\t宝贝类目\t店铺类目\t新旧程度\t省\t城市\t出售方式\t宝贝价格\t加价幅度\t宝贝数量\t有效期\t运费承担\t平邮\tEMS\t快递\t付款方式\t支付宝\t发票\t保修\t自动重发\t放入仓库\t橱窗推荐\t发布时间\t宝贝描述\t宝贝属性\t团购价\t最小团购件数\t邮费模版ID\t会员打折\t修改时间\t上传状态\t图片状态\t返点比例\t新图片\t销售属性组合\t用户输入ID串\t用户输入名-值对\t销售属性别名\t自定义属性值\t属性值备注\t商家编码\t宝贝卖点\t无线详情\n"))
+            if (!articleExporter.SaveTextFile(saveFileDialog.FileName, "宝贝名称\t宝贝类目\t店铺类目\t新旧程度\t省\t城市\t出售方式\t宝贝价格\t加价幅度\t宝贝数量\t有效期\t运费承担\t平邮\tEMS\t快递\t付款方式\t支付宝\t发票\t保修\t自动重发\t放入仓库\t橱窗推荐\t发布时间\t宝贝描述\t宝贝属性\t团购价\t最小团购件数\t邮费模版ID\t会员打折\t修改时间\t上传状态\t图片状态\t返点比例\t新图片\t销售属性组合\t用户输入ID串\t用户输入名-值对\t销售属性别名\t自定义属性值\t属性值备注\t商家编码\t宝贝卖点\t无线详情\n"))
             {
                 // If the header cannot be written, no worker is started and the panels stay
                 // enabled.
@@ -89,11 +89,11 @@ namespace ItemDownloader
                 string categoryId = (string)itemsGrid.Rows[i].Cells[@"cid"].Value;
 
                 ItemInfo item = new ItemInfo();
-                item.L4NRH82Goa = itemId;
-                item.Y7cRkFwjat = itemTitle;
-                item.r2NRCoRKht = itemPrice;
-                item.uQiRfCde7r = categoryId;
-                W2OvedHViE.Entries.Add(item);
+                item.id = itemId;
+                item.title = itemTitle;
+                item.price = itemPrice;
+                item.cid = categoryId;
+                articleExporter.Entries.Add(item);
             }
 
             SetPanelsEnabled(false);
@@ -120,10 +120,10 @@ namespace ItemDownloader
                 AppendLog("图片搬家功能开启.将把宝贝描述中的所有图片下载到本地");
             }
 
-            int j = W2OvedHViE.Entries.Count;
+            int j = articleExporter.Entries.Count;
 
             //试用版最多下载3个宝贝
-            if (((ActivationInfo)ActionRunner.yJeW39c2Wv).k53uJmbdhq == 0 && j > 3)
+            if (StartupController.AboutWindow.GetLicenseInfo().k53uJmbdhq == 0 && j > 3)
             {
                 // This caps the loop at three entries however many were queued, so an unactivated
                 // copy downloads at most three items.
@@ -134,7 +134,7 @@ namespace ItemDownloader
             {
                 AppendLog("正在下载的宝贝:[" + (i + 1) + " / " + j + "]");
 
-                TextBufferSet itemData = itemsLoader.K0F4OjSd36WPI8oLd1O(W2OvedHViE.Entries[i].L4NRH82Goa, W2OvedHViE.Entries[i].Y7cRkFwjat);
+                TextBufferSet itemData = itemsLoader.BuildExportRecord(articleExporter.Entries[i].id, articleExporter.Entries[i].title);
 
                 // An empty first text buffer is treated as a failed fetch, and the item is skipped
                 // without writing a row.
@@ -148,7 +148,7 @@ namespace ItemDownloader
                 {
                     // This rebuilds buffer 39 from buffer 46 before parsing, so the asset scan
                     // below sees the regenerated content.
-                    itemData.TextBuffer39 = W2OvedHViE.ap7nqASw9bsJs8EHvAa(itemData.TextBuffer46);
+                    itemData.TextBuffer39 = articleExporter.ExtractPageDescription(itemData.TextBuffer46);
                 }
 
                 //获取宝贝描述里面所有的图片和链接
@@ -156,10 +156,10 @@ namespace ItemDownloader
                 PageAssets assets = new PageAssets();
                 // Assets are collected from buffers 24 and 39 before any link stripping, so the
                 // link list still matches the original hrefs.
-                assets = parser.nle7fimt6x(itemData.TextBuffer24, itemData.TextBuffer39);
+                assets = parser.ParseUrls(itemData.TextBuffer24, itemData.TextBuffer39);
                 // This second pass takes the first result, so it must run after the collection
                 // step above.
-                assets = parser.t5H0G6S2UOFNNKXCDLS(assets);
+                assets = parser.FilterAssets(assets);
 
                 if (!ListingScraper.SharedOptions.HasPrefix)
                 {
@@ -186,7 +186,7 @@ namespace ItemDownloader
 
                     // Anchor tags are renamed only after the hrefs are removed, so the Replace
                     // calls above still match the original markup.
-                    itemData.TextBuffer24 = StringHelper.X4xub7TWI1(itemData.TextBuffer24, "<a ", "<a2a ");
+                    itemData.TextBuffer24 = TextExtractor.ReplaceIgnoreCase(itemData.TextBuffer24, "<a ", "<a2a ");
                 }
 
                 ShowStatus("宝贝数据获取完毕.", Color.Silver);
@@ -195,7 +195,7 @@ namespace ItemDownloader
                 ShowStatus("正在下载主图和销售属性图片共:" + itemData.Options.atqGqk8Lv3.ToString() + "张.", Color.Silver);
                 // Main and sales-attribute images are always downloaded, whatever the options; the
                 // result is stored on the item before the record is built.
-                itemData.C0rSFckmoQ = imageExporter.HvQkfYSqH7VgY9BmGs7(itemData.Options, W2OvedHViE.TargetDirectory);
+                itemData.TextBuffer34 = imageExporter.BuildItemIndex(itemData.Options, articleExporter.TargetDirectory);
 
                 //下载宝贝描述中的图片
                 if (ListingScraper.SharedOptions.Started)
@@ -208,28 +208,28 @@ namespace ItemDownloader
 
                 if (ListingScraper.SharedOptions.Verified)
                 {
-                    itemsLoader.yMGHWcSS9iHQI4JVGPL(itemData);
+                    itemsLoader.RemoveSmallImages(itemData);
                 }
 
                 // The record is built only after the image, description and optional item steps,
                 // so it reflects every change made to itemData above.
-                string record = itemsLoader.jwd8ADSj0W8UPEXrpSJ(itemData);
+                string record = itemsLoader.FormatRow(itemData);
 
                 //批量视频文件下载
                 if (ListingScraper.SharedOptions.Failed)
                 {
-                    int videoCount = itemData.Options.pLtGhPNO6P.Count;
+                    int videoCount = itemData.Options.Exclusions.Count;
                     if (videoCount > 0)
                     {
                         ShowStatus("正在下载宝贝视频,共" + videoCount + "个.", Color.Silver);
                         // Videos are fetched after the record is built, so nothing from this step
                         // is written into the row.
-                        imageExporter.vNGGenSRnSCDPPNji1d(itemData.Options, W2OvedHViE.TargetDirectory);
+                        imageExporter.DownloadItemImages(itemData.Options, articleExporter.TargetDirectory);
                     }
                 }
 
                 //保存数据到保存文件
-                System.IO.File.AppendAllText(W2OvedHViE.LastWrittenPath, record + "\n", Encoding.UTF8);
+                System.IO.File.AppendAllText(articleExporter.LastWrittenPath, record + "\n", Encoding.Unicode);
                 // One row is appended per item, so items finished before a failure remain in the
                 // file.
                 ShowStatus("宝贝下载完毕:" + itemData.TextBuffer01, Color.Silver);
@@ -241,7 +241,7 @@ namespace ItemDownloader
             AppendLog("已经全部下载完毕.");
 
             // Invoke runs the completion handler on the UI thread and blocks until it returns.
-            this.Invoke(new MethodInvoker(dOyvEllLoY));
+            this.Invoke(new MethodInvoker(LoadData));
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace ItemDownloader
             else
             {
                 logLabel.Text = message;
-                logWriter.AppendText(message);
+                logWriter.AddLog(message);
             }
         }
 
@@ -275,7 +275,7 @@ namespace ItemDownloader
             else
             {
                 logLabel.Text = text;
-                logWriter.s5jmQd17H6(text, null, color);
+                logWriter.AddLog(text, null, color);
             }
         }
 
@@ -338,7 +338,7 @@ namespace ItemDownloader
         /// </summary>
         private void OnMenuButtonClick(object sender, EventArgs e)
         {
-            logWriter.PEymrftwcA.Show(downloadButton, new System.Drawing.Point(0, 0));
+            logWriter.contextMenu.Show(downloadButton, new System.Drawing.Point(0, 0));
         }
 
         /// <summary>
@@ -355,7 +355,7 @@ namespace ItemDownloader
             chkIncludeTitle.Checked = settings.HasPrefix;
             chkIncludeId.Checked = settings.Initialized;
             autoRefreshCheckBox.Checked = settings.Started;
-            vN8XfTAbad.Checked = settings.Pending;
+            mobileDescriptionCheckBox.Checked = settings.Pending;
             chkIncludeShop.Checked = settings.Failed;
             chkIncludeSales.Checked = settings.Paused;
             attributeImagesCheckBox.Checked = settings.Stopped;

@@ -30,7 +30,7 @@ namespace ItemDownloader {
             settings.Started = this.autoRefreshCheckBox.Checked;
             settings.Paused = this.chkIncludeSales.Checked;
             settings.Stopped = this.attributeImagesCheckBox.Checked;
-            settings.Pending = this.vN8XfTAbad.Checked;
+            settings.Pending = this.mobileDescriptionCheckBox.Checked;
             settings.Failed = this.chkIncludeShop.Checked;
 
             ItemScraper.ListingScraper.SaveOptions();
@@ -87,8 +87,8 @@ namespace ItemDownloader {
             // Trimming first means both parts of the signature are computed over the same text.
             text = text.Trim();
 
-            string encrypted = new As661AZX1JTpW34yo2A.DesEncryptor().Encrypt(text, "AS", "DES" );
-            string hash = new Hashing.HashHelper().ComputeHash(text );
+            string encrypted = new As661AZX1JTpW34yo2A.CryptoHelper().EncryptWithAlgorithm(text, "AS", "DES" );
+            string hash = new Hashing.HashHelper().ComputeSha1Hex(text );
 
             // Result is the encrypted text and the hash joined by "|".
             return encrypted + "|" + hash;
@@ -107,12 +107,12 @@ namespace ItemDownloader {
             // Header clicks report a row index of -1 and are ignored.
             if (e.RowIndex < 0) return;
             //双击才打开地址
-            Browsing.ItemPageOpener.Open((string)this.itemsGrid.Rows[e.RowIndex].Cells["iid"].Value);
+            mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser("https://item.taobao.com/item.htm?id=" + this.itemsGrid.Rows[e.RowIndex].Cells["iid"].Value);
         }
 
         //刷新。
         private void FillGridFromItems(object sender, EventArgs e) {
-            ItemListHolder holder = new ItemListHolder();
+            telraRen.Shop_EvleRen.frmAddBao holder = new telraRen.Shop_EvleRen.frmAddBao();
             List<Models.ItemInfo> items = new List<Models.ItemInfo>();
             holder.Items = items;
             // The dialog fills the shared list while it is open; rows are added only after it
@@ -129,7 +129,7 @@ namespace ItemDownloader {
 
         private void ReloadGrid(object sender, EventArgs e) {
             List<Models.ItemInfo> items = new List<Models.ItemInfo>();
-            new ItemBatch() { Items = items }.ShowDialog();
+            new telraRen.Cot.frmTbSp_tao() { Items = items }.ShowDialog();
 
             for (int k = 0; k < items.Count; k++) {
                 Models.ItemInfo item = items[k];
@@ -151,8 +151,8 @@ namespace ItemDownloader {
                 return;
             }
 
-            // Level 0 is the trial licence limited to ten exported items.
-            if (ActionHost.ActionRunner.License.Info.Level == 0) {
+            // Code 0 is the trial licence limited to ten exported items.
+            if (AppLauncher.StartupController.AboutWindow.GetLicenseInfo().k53uJmbdhq == 0) {
                 if (count > 10) {
                     count = 10;
                     MessageBox.Show( "当前软件是试用版,只能导出" + count + "个宝贝\r\n\r\n购买后才可使用完整的功能.", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information );
@@ -166,7 +166,7 @@ namespace ItemDownloader {
             if (this.exportFileDialog.FileName != "") {
                 //导出的字符串。
                 string content = "";
-                // count may be capped below the row total for trial licences (Level 0), so only
+                // count may be capped below the row total for trial licences (code 0), so only
                 // the first ten grid rows are written, in display order.
                 for (int k = 0; k < count; k++) {
                     // Export order is id|price|title|cid, while grid columns are id, title, price,
@@ -183,7 +183,7 @@ namespace ItemDownloader {
 
             if (this.openFileDialog.FileName != "") {
                 //先解析...
-                string[] lines = new PageDownloader().Download(this.openFileDialog.FileName).Replace("\r", "").Split('\n');
+                string[] lines = System.IO.File.ReadAllText(this.openFileDialog.FileName, Encoding.Default).Replace("\r", "").Split('\n');
 
                 for (int n = 0; n < lines.Length; n++) {
                     string[] parts = lines[n].Split('|');

@@ -24,9 +24,9 @@ namespace ItemDownloader
 
             i = shopData.Products[c];
 
-            // The cell order ItemId, Title, Price, Url must match the grid's column order, because
+            // The cell order id, title, price, cid must match the grid's column order, because
             // Rows.Add(object[]) fills the columns by position.
-            s = new object[] { i.ItemId, i.Title, i.Price, i.Url };
+            s = new object[] { i.id, i.title, i.price, i.cid };
 
             itemsGrid.Rows.Add(s);
          }
@@ -130,9 +130,6 @@ namespace ItemDownloader
     internal static int IndexOfText(object c, object i)
     { return ((string)c).IndexOf((string)i); }
 
-    internal static object GetCharAt(object c, int i)
-    { return Utilities.StringHelper.CharAt((string)c, i); }
-
     internal static object ConcatTwo(object c, object i)
     { return (string)c + (string)i; }
 
@@ -146,16 +143,16 @@ namespace ItemDownloader
     { return ((string)c).Substring(i, s); }
 
     internal static object ReplaceInText(object c, object i, object s)
-    { return Utilities.StringHelper.ReplaceAll((string)c, (string)i, (string)s); }
+    { return TextTools.TextExtractor.ReplaceIgnoreCase((string)c, (string)i, (string)s); }
 
     internal static object CutText(object c, int i)
-    { return Utilities.StringHelper.Truncate((string)c, i); }
+    { return TextTools.TextExtractor.TruncateToBytes((string)c, i); }
 
     internal static object GetProductName()
     { return Application.ProductName; }
 
     internal static void PostTriple(object c, object i, object s, object @as)
-    { ((Settings.ConfigStore)c).WriteValue((string)i, (string)s, (string)@as); }
+    { ((Settings.ConfigStore)c).WriteString((string)i, (string)s, (string)@as); }
 
     internal static void ClearGridRows(object c)
     { ((DataGridViewRowCollection)c).Clear(); }
@@ -168,9 +165,6 @@ namespace ItemDownloader
 
     internal static object GetProvidedValue(object c)
     { return ((Licensing.LicenseManager)c).GetLicenseInfo(); }
-
-    internal static void RunWorker(object c)
-    { ((Background.Worker)c).Run(); }
 
     internal static void AddStatusChangedHandler(object c, object i)
     { ((TaobaoScraper.ProductScraper2)c).LogMessage += (TaobaoScraper.ProductScraper2.LogHandler)i; }
@@ -208,10 +202,10 @@ namespace ItemDownloader
     { return System.Drawing.Color.Red; }
 
     internal static void WriteReport(object c, object i, object s, object @as)
-    { ((Logging.LogControl)c).WriteEntry((string)i, (string)s, @as); }
+    { ((LogViewer.LogViewerControl)c).AddLog((string)i, (string)s, @as); }
 
     internal static void WriteMessage(object c, object i)
-    { ((Logging.LogControl)c).WriteLine((string)i); }
+    { ((LogViewer.LogViewerControl)c).AddLog((string)i); }
 
     internal static System.Drawing.Color GetSilverColor()
     { return System.Drawing.Color.Silver; }
@@ -364,9 +358,6 @@ namespace ItemDownloader
     internal static void SetVisible(object c, bool i)
     { ((Control)c).Visible = i; }
 
-    internal static object TranslateText(object c, object i, object s, object @as)
-    { return ((Encryption.Encryptor)c).EncryptWithAlgorithm((string)i, (string)s, (string)@as); }
-
     internal static object ResolveName(object c, object i)
     { return ((Hashing.HashHelper)c).ComputeSha1Hex((string)i); }
 
@@ -387,9 +378,6 @@ namespace ItemDownloader
 
     internal static void DisposeObject(object c)
     { ((IDisposable)c).Dispose(); }
-
-    internal static void DisposeForm(object c, bool i)
-    { ((Form)c).Dispose(i); }
 
     internal static Type GetTypeFromHandle(RuntimeTypeHandle c)
     { return Type.GetTypeFromHandle(c); }

@@ -8,7 +8,7 @@ public partial class MainForm : System.Windows.Forms.Form
     /// Designer variable used to keep track of non-visual components.
     /// </summary>
     private System.ComponentModel.IContainer components;
-    public TopBar configStore;
+    public TopBarControl.TopBar configStore;
     public System.Windows.Forms.TabControl mainTabs;
     public System.Windows.Forms.TabPage settingsTab;
     public System.Windows.Forms.TabPage advancedTab;
@@ -55,9 +55,9 @@ public partial class MainForm : System.Windows.Forms.Form
     public System.Windows.Forms.NotifyIcon trayIcon;
     public System.Windows.Forms.ToolTip hintTooltip;
     public System.Windows.Forms.Button browseButton;
-    public Logging.LogControl logWriter;
-    public UploadBar taobaoClient;
-    public DownloadBar registryHelper;
+    public LogViewer.LogViewerControl logWriter;
+    public telraRen.Cow.CT.CtcUpBar taobaoClient;
+    public UpdateNotice.UpdateBar registryHelper;
     public System.Windows.Forms.Button exportButton;
     public System.Windows.Forms.SaveFileDialog exportFileDialog;
     public System.Windows.Forms.SaveFileDialog saveFileDialog;
@@ -121,7 +121,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.fetchButton = new System.Windows.Forms.Button();
 	this.downloadTab = new System.Windows.Forms.TabPage();
 	this.downloadButton = new System.Windows.Forms.Button();
-	this.logWriter = new Logging.LogControl();
+	this.logWriter = new LogViewer.LogViewerControl();
 	this.startButton = new System.Windows.Forms.Button();
 	this.trayIcon = new System.Windows.Forms.NotifyIcon(this.components);
 	this.hintTooltip = new System.Windows.Forms.ToolTip(this.components);
@@ -130,9 +130,9 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.itemContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
 	this.openLinkMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 	this.copyLinkMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-	this.configStore = new TopBar();
-	this.taobaoClient = new UploadBar();
-	this.registryHelper = new DownloadBar();
+	this.configStore = new TopBarControl.TopBar();
+	this.taobaoClient = new telraRen.Cow.CT.CtcUpBar();
+	this.registryHelper = new UpdateNotice.UpdateBar();
 	this.mainTabs.SuspendLayout();
 	this.itemsTab.SuspendLayout();
 	this.listPanel.SuspendLayout();
@@ -532,7 +532,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.selectAllButton.TabIndex = 76;
 	this.selectAllButton.Text = "开始下载这些宝贝为CSV文件";
 	this.selectAllButton.UseVisualStyleBackColor = true;
-	this.selectAllButton.Click += new System.EventHandler(this.StartDownload);
+	this.selectAllButton.Click += new System.EventHandler(this.OnDownloadClick);
 	// 
 	// selectPricesCheckBox
 	// 
@@ -730,6 +730,8 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.Text = "{on} - {sn}软件出品";
 	this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ConfirmExit);
 	this.Load += new System.EventHandler(this.OnFormLoad);
+	this.SizeChanged += new System.EventHandler(this.MinimizeToTray);
+	this.trayIcon.Click += new System.EventHandler(this.RestoreFromTray);
 	this.mainTabs.ResumeLayout(false);
 	this.itemsTab.ResumeLayout(false);
 	this.listPanel.ResumeLayout(false);

@@ -4,19 +4,17 @@ using System.Threading;
 using System.Windows.Forms;
 using Models;
 using TaobaoScraper;
-using Logging;
-using TextUtilities;
-using Utilities;
+using ItemScraper;
+using TextTools;
+using Web.Http;
 using ScrapeRequests;
 using ActivationStatus;
 using AccountLogin;
-using DownloadBarControl;
 using TopBarControl;
-using UploadBarControl;
 using ItemDescriptionExport;
-using AppGlobals;
+using SoftwareActivation;
 using ScrapeModels;
-using ActionHost;
+using AppLauncher;
 using BrowserEmulation;
 using BrowserLauncherApp;
 using DownloadOptions;
@@ -31,63 +29,6 @@ namespace ItemDownloader
     private ItemExporter itemsLoader;
     private Thread workerThread;
     private ArticleExporter articleExporter;
-    private IContainer components;
-    private TopBar configStore;
-    private DownloadBar registryHelper;
-    private UploadBar taobaoClient;
-    private Button listButton;
-    private SaveFileDialog saveFileDialog;
-    private Label statusLabel;
-    private TabControl mainTabs;
-    private TabPage itemsTab;
-    private Label logLabel;
-    private DataGridView itemsGrid;
-    private TabPage downloadTab;
-    private Button downloadButton;
-    private LogControl logWriter;
-    private Button selectAllButton;
-    private Button selectNoneButton;
-    private Button exportButton;
-    private Button clearButton;
-    private Label countLabel;
-    private CheckBox chkIncludeTitle;
-    private CheckBox selectPricesCheckBox;
-    private TabPage settingsTab;
-    private Button browseButton;
-    private GroupBox optionsGroup;
-    private Button startButton;
-    private NotifyIcon trayIcon;
-    private Button minimizeButton;
-    private CheckBox autoRefreshCheckBox;
-    private ToolTip hintTooltip;
-    private Button menuButton;
-    private OpenFileDialog openFileDialog;
-    private SaveFileDialog exportFileDialog;
-    private DataGridViewTextBoxColumn titleColumn;
-    private DataGridViewTextBoxColumn priceColumn;
-    private DataGridViewTextBoxColumn linkColumn;
-    private DataGridViewTextBoxColumn salesColumn;
-    private TabControl optionTabs;
-    private TabPage generalTab;
-    private TabPage advancedTab;
-    private Panel shopPanel;
-    private Label shopLabel;
-    private Button fetchButton;
-    private CheckBox chkIncludeId;
-    private CheckBox attributeImagesCheckBox;
-    private Label urlHintLabel;
-    private CheckBox chkIncludeSales;
-    private CheckBox extraOptionCheckBox;
-    private TextBox keywordTextBox;
-    private Label shopUrlLabel;
-    private Button copyButton;
-    private ContextMenuStrip itemContextMenu;
-    private ToolStripMenuItem copyLinkMenuItem;
-    private ToolStripMenuItem openLinkMenuItem;
-    private Button closeButton;
-    private Panel listPanel;
-    private Panel buttonPanel;
-    private CheckBox chkIncludeShop;
 
     public MainForm()
     {
@@ -101,11 +42,11 @@ namespace ItemDownloader
       try
       {
         PathHelper.MainWindow = this;
-        this.Icon = AppInfo.AppIcon;
-        this.trayIcon.Icon = AppInfo.AppIcon;
-        this.Text = this.Text.Replace("{on}", AppInfo.OldName).Replace("{sn}", AppInfo.SoftName);
+        this.Icon = SoftwareCheck.AppIcon;
+        this.trayIcon.Icon = SoftwareCheck.AppIcon;
+        this.Text = this.Text.Replace("{on}", SoftwareCheck.ProductName).Replace("{sn}", SoftwareCheck.CompanyName);
         this.trayIcon.Text = this.Text;
-        this.SetupForm();
+        ListingScraper.LoadOptions();
         this.LoadSettingsIntoForm();
         EmulationSetup emulation = new EmulationSetup(8);
         if (!emulation.ShouldApplyEmulation())
@@ -120,7 +61,7 @@ namespace ItemDownloader
     private void SetPanelsEnabled(bool c)
     {
       this.listPanel.Enabled = c;
-      this.buttonPanel.Enabled = c;
+      this.optionPanel.Enabled = c;
     }
 
     private void UpdateItemCount()
@@ -169,10 +110,10 @@ namespace ItemDownloader
       // just as for Taobao.
       if (num > -1)
         text = text.Substring(0, num + 11);
-      text = text.Replace("http://http://", "");
-      text = text.Replace("https://https://", "");
+      text = text.Replace("http://http://", "http://");
+      text = text.Replace("https://https://", "https://");
       // Mobile hosts containing ".m." are mapped to the desktop host.
-      text = StringHelper.ReplaceText(text, ".m.", ".");
+      text = TextExtractor.ReplaceIgnoreCase(text, ".m.", ".");
       // The trim runs twice, so at most two trailing slashes are removed.
       if (text.EndsWith("/"))
         text = text.Substring(0, text.Length - 1);
@@ -197,7 +138,7 @@ namespace ItemDownloader
       // The tidied address is written back to the box and saved before listing, so it survives a
       // restart.
       this.keywordTextBox.Text = text;
-      this.SaveSetting(PathHelper.ConfigFile, ConfigIO.DirPath, "shop", this.keywordTextBox.Text);
+      PathHelper.M8anrdbUAV.WriteString(Application.ProductName, "shop", this.keywordTextBox.Text);
       this.itemsGrid.Rows.Clear();
       this.shopData.Products.Clear();
       this.shopData.Categories.Clear();
@@ -212,8 +153,8 @@ namespace ItemDownloader
         request.ShopType = 1;
       if (request.Url.IndexOf(".tmall.com") > -1)
         request.ShopType = 2;
-      // Only a LicenseType above 0 counts as licensed. Otherwise the trial warning below is shown.
-      if (((ActivationInfo) ActionRunner.GetState(ActionRunner.StateKey)).LicenseType > 0)
+      // Only a licence code above 0 counts as licensed. Otherwise the trial warning below is shown.
+      if (StartupController.AboutWindow.GetLicenseInfo().k53uJmbdhq > 0)
         request.IsLicensed = true;
       DownloadOptionsForm optionsForm = new DownloadOptionsForm();
       optionsForm.SetRequest(request);
@@ -230,11 +171,11 @@ namespace ItemDownloader
       // The scraper fills shopData's own lists directly, and FillItemGrid then reads those lists.
       ProductScraper2 scraper = new ProductScraper2()
       {
-        products = this.shopData.Products,
+        items = this.shopData.Products,
         categories = this.shopData.Categories,
         request = request
       };
-      request.Client = new ApiClient();
+      request.Client = new HttpSession();
       if (request.NeedLogin)
       {
         request.NeedLogin = true;
@@ -255,22 +196,22 @@ namespace ItemDownloader
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke(new MethodInvoker(this.RefreshItemGrid));
+        this.BeginInvoke(new MethodInvoker(this.PopulateGrid));
         return;
       }
       this.SetPanelsEnabled(true);
       this.itemsGrid.Rows.Clear();
       // The grid is rebuilt from scratch so repeated calls never duplicate rows. Column order is
-      // title, price, link, sales.
+      // id, title, price, cid.
       for (int index = 0; index < this.shopData.Products.Count; ++index)
       {
         ItemInfo s = this.shopData.Products[index];
         object[] values = new object[4]
         {
-          s.Title,
-          s.Price,
-          s.Link,
-          s.Sales
+          s.id,
+          s.title,
+          s.price,
+          s.cid
         };
         this.itemsGrid.Rows.Add(values);
       }
@@ -306,11 +247,11 @@ namespace ItemDownloader
         return;
       }
       if (c == -1)
-        this.logWriter.WriteError(i, null, null);
+        this.logWriter.AddLog(i, null, System.Drawing.Color.Red);
       if (c == 1)
         this.logWriter.AddLog(i);
       if (c == 2)
-        this.logWriter.WriteWarning(i, null, null);
+        this.logWriter.AddLog(i, null, System.Drawing.Color.Silver);
       this.logLabel.Text = i;
     }
   }
