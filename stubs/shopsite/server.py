@@ -22,13 +22,13 @@ import math
 import os
 import random
 import re
-import socket
 import ssl
 import struct
 import subprocess
 import sys
 import threading
 import time
+import traceback
 import zlib
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import parse_qsl, quote, urlsplit
@@ -277,7 +277,7 @@ class Site:
         self.state_dir = state_dir
         self.state_lock = threading.Lock()
 
-    def route(self, method, scheme, host, path, query, body, cookies):
+    def route(self, method, host, path, query, body, cookies):
         host = host.lower()
         q = parse_params(query)
         form = parse_params(body.decode("latin-1")) if body else {}
@@ -285,7 +285,7 @@ class Site:
         low = path.lower()
 
         if low.startswith("/site_service/"):
-            return self.maker_service(low[len("/site_service/"):], params, body)
+            return self.maker_service(low[len("/site_service/"):], params)
         if host == "login.taobao.com":
             return self.login(method, params)
         if host == "member1.taobao.com":
@@ -323,7 +323,7 @@ class Site:
 
     # ---- the maker's service, any host
 
-    def maker_service(self, name, p, body):
+    def maker_service(self, name, p):
         cz, pv = p.get("cz", ""), p.get("pv", "")
         if name == "soft_service.aspx" and cz == "check":
             return text_reply(p.get("rnd", "") + "ok", ctype="text/plain")
@@ -691,20 +691,17 @@ class Handler(BaseHTTPRequestHandler):
 
     def serve(self):
         body = self.read_body()
+        parts = urlsplit(self.path)
         if self.tunnel:
-            scheme, host = "https", (self.headers.get("Host") or self.tunnel).split(":")[0]
-            parts = urlsplit(self.path)
+            host = (self.headers.get("Host") or self.tunnel).split(":")[0]
         elif re.match(r"^https?://", self.path, re.I):
-            parts = urlsplit(self.path)
-            scheme, host = parts.scheme.lower(), parts.hostname or ""
+            host = parts.hostname or ""
         else:
-            parts = urlsplit(self.path)
-            scheme, host = "http", (self.headers.get("Host") or "").split(":")[0]
+            host = (self.headers.get("Host") or "").split(":")[0]
         try:
-            reply = self.server.site.route(self.command, scheme, host, parts.path or "/", parts.query, body,
+            reply = self.server.site.route(self.command, host, parts.path or "/", parts.query, body,
                                            self.headers.get("Cookie", ""))
         except Exception as e:  # a stand-in fault: say so, keep serving
-            import traceback
             traceback.print_exc()
             reply = Reply("stand-in error: %s" % e, "text/plain; charset=utf-8", 500)
         self.send_response(reply.status)
