@@ -30,11 +30,11 @@ namespace AboutDialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void AboutForm_Load(object c, EventArgs i)
 		{
-			Icon = (Icon)AppGlobals.AppInfo.dmsV1Dxwws;
+			Icon = SoftwareActivation.SoftwareCheck.AppIcon;
 			// The designer text holds "{ViewComp}" and "{ViewSite}" placeholders; they must stay
 			// in InitializeComponent for these replacements to fill in the supplier name and site.
-			lInfo.Text = lInfo.Text.Replace("{ViewComp}", AppGlobals.AppInfo.tshV9O2r82);
-			llUrl.Text = llUrl.Text.Replace("{ViewSite}", AppGlobals.AppInfo.AB8VehcOee);
+			lInfo.Text = lInfo.Text.Replace("{ViewComp}", SoftwareActivation.SoftwareCheck.CompanyName);
+			llUrl.Text = llUrl.Text.Replace("{ViewSite}", SoftwareActivation.SoftwareCheck.SiteName);
 			// Non-zero flag shows the activation link and purchase notice, which
 			// InitializeComponent leaves hidden.
 			if (StartupApp.StartupFlags.dwTWbWhJxf != 0)
@@ -42,17 +42,17 @@ namespace AboutDialogs
 				llSn.Visible = true;
 				lSale.Visible = true;
 			}
-			string s = "  本软件版本:" + AppGlobals.AppInfo.SvoVxflyer + "  微构架版本:Net4.5 CV";
+			string s = "  本软件版本:" + SoftwareActivation.SoftwareCheck.AppProductVersion + "  微构架版本:Net4.5 CV";
 			lblVer.Text = s;
 			// An empty base URL skips navigation, so the browser keeps showing about:blank.
-			string baseUrl = AppGlobals.AppInfo.gdFVi9IePr();
+			string baseUrl = SoftwareActivation.SoftwareCheck.ServiceUrl();
 			if (baseUrl != "")
 			{
 				// Each value is UTF-8 URL-encoded so spaces, ampersands or Chinese characters in
 				// the name cannot break the query string.
-				string comp = HttpUtility.UrlEncode(AppGlobals.AppInfo.tshV9O2r82, Encoding.UTF8);
-				string name = HttpUtility.UrlEncode(AppGlobals.AppInfo.HBGVymaqwg, Encoding.UTF8);
-				string site = HttpUtility.UrlEncode(AppGlobals.AppInfo.AB8VehcOee, Encoding.UTF8);
+				string comp = HttpUtility.UrlEncode(SoftwareActivation.SoftwareCheck.CompanyName, Encoding.UTF8);
+				string name = HttpUtility.UrlEncode(SoftwareActivation.SoftwareCheck.ProductName, Encoding.UTF8);
+				string site = HttpUtility.UrlEncode(SoftwareActivation.SoftwareCheck.SiteName, Encoding.UTF8);
 				string uRL = baseUrl + "soft_data.aspx?pv=swf&meta=about&name=" + name + "&comp=" + comp + "&site=" + site;
 				web.Navigate(uRL);
 			}
@@ -61,13 +61,13 @@ namespace AboutDialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void llSysInfo_LinkClicked(object c, LinkLabelLinkClickedEventArgs i)
 		{
-			new HelpApp.HelpForm().Show();
+			new telraRen.Cob.InfoFm().Show();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void llSn_LinkClicked(object c, LinkLabelLinkClickedEventArgs i)
 		{
-			ActionHost.ActionRunner.n97WoWIFcn();
+			AppLauncher.StartupController.ShowStartupWindows();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -84,7 +84,7 @@ namespace AboutDialogs
 		{
 			// Opens the label text, which only holds a real address after the load handler
 			// replaced "{ViewSite}".
-			BrowserLauncherApp.PathHelper.AjSn9oOCRA(llUrl.Text);
+			mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser(llUrl.Text);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -212,5 +212,7 @@ namespace AboutDialogs
 			ResumeLayout(false);
 			PerformLayout();
 		}
+
+		static void kZJErTHbJqYYnUhkgbB(object o) { }
 	}
 }

@@ -6,9 +6,9 @@ using System.Web;
 using telraRen.Cow;
 using ActivationResponses;
 using ActivationServices;
-using HelpWindows;
 using AppGlobals;
-using ActionHost;
+using AppLauncher;
+using SoftwareActivation;
 using ActivationStatus;
 using Licensing;
 
@@ -24,12 +24,12 @@ namespace Activation
 
         private void ActivationForm_Load(object sender, EventArgs e)
         {
-            this.Text = this.Text + " - " + AppInfo.HBGVymaqwg;
-            ActivationInfo info = (ActivationInfo)ActionRunner.yJeW39c2Wv.GetLicenseInfo();//激活器信息
+            this.Text = this.Text + " - " + SoftwareCheck.ProductName;
+            ActivationInfo info = (ActivationInfo)StartupController.AboutWindow.GetLicenseInfo();//激活器信息
             // Any state other than 1 counts as not activated.
             if (info.k53uJmbdhq != 1) { this.pbIcon.Image = telraRen.Cow.Properties.Resources.ActionNoIcon(); return; }//未激活返回
             this.pbIcon.Image = telraRen.Cow.Properties.Resources.ActionYesIcon();//设置激活状态ICON
-            string key = (string)ActionRunner.yJeW39c2Wv.GetKeySegment();
+            string key = (string)StartupController.AboutWindow.GetKeySegment();
             // A "KEY" segment in any letter case marks serial-number activation, and the user box
             // is left blank.
             if (key.ToUpper() == "KEY"){
@@ -60,7 +60,7 @@ namespace Activation
                 // If the reply has an empty key, nothing is saved and the form stays open; only
                 // the server message is shown.
                 if (reply.Tq2uTH7tAL == "") { System.Windows.Forms.MessageBox.Show(reply.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk); return; }
-                ActionRunner.yJeW39c2Wv.SaveLicenseKey(reply.Tq2uTH7tAL);
+                StartupController.AboutWindow.SaveLicenseKey(reply.Tq2uTH7tAL);
                 this.pbIcon.Image = telraRen.Cow.Properties.Resources.ActionYesIcon();//设置激活状态ICON
                 
                 System.Windows.Forms.MessageBox.Show("激活成功.现在将自动关闭,\n\n待下次运行本软件将改为已激活状态.", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -76,11 +76,11 @@ namespace Activation
         private void btnHelpTxz_Click(object sender, EventArgs e)
         {
             //显示帮助
-            HelpWindow helpWindow = new HelpWindow();
+            telraRen.Cob.HelpFm helpWindow = new telraRen.Cob.HelpFm();
             // This is plain concatenation, so the base address must already end with a path
             // separator.
-            string url = AppInfo.gdFVi9IePr() + "soft_data.aspx?pv=help&pn=shop_txz";
-            helpWindow.V4BVjoLpu7("账号激活相关帮助", url, 350);
+            string url = SoftwareCheck.ServiceUrl() + "soft_data.aspx?pv=help&pn=shop_txz";
+            helpWindow.ShowUrl("账号激活相关帮助", url, 350);
             helpWindow.Show();
         }
     }

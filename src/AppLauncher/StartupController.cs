@@ -1,18 +1,10 @@
 namespace AppLauncher
 {
-    using E3QW0bPtpJfUa7r5Ab8;
-    using AWfRNuEr6t8gbpeQLPK;
-    using JGw37HEHMlHvvMSy1u2;
-    using JokWpmEkvd85Nut2QZI;
-    using MrYmlBbf9vpFUxRA85w;
-    using UOwjkOPvjOnnYDF7l1c;
-    using UjjZiEy6jR9xJhdoemE;
-    using VEtm73bTMDROG9JRGEU;
-    using XOmwjcEjovHTFY1L0ei;
-    using YXOMQZPApLyPMneyw0s;
-    using cP28hIE6cV5HcscSaeD;
-    using fHZWO5PoDDlD02huWSc;
-    using Q3tMhAbG66rVBjpc2Ai;
+    using BrowserLauncherApp;
+    using Licensing;
+    using Settings;
+    using SoftwareActivation;
+    using StartupApp;
     using System;
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
@@ -20,47 +12,53 @@ namespace AppLauncher
 
     /// <summary>
     /// Static entry points for startup. InitializeSettings must run before RunStartupSequence,
-    /// because that method reads AppContext.Config.
+    /// because that method reads PathHelper.M8anrdbUAV.
     /// </summary>
     public class StartupController
     {
         public static SkinSelector SkinPanel;
-        public static AboutForm AboutWindow;
+        public static LicenseManager AboutWindow;
 
-        internal static IUpdateCheckPolicy Startup;
+        internal static AutoUpdate.UpdateChecker Startup;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void RunStartupSequence()
+        public static bool RunStartupSequence()
         {
             // The skin is read before the selector exists, so the stored index can be applied
             // before the change handler is attached; applying it therefore does not write the same
             // value back.
-            int skinSn = ReadSettingInt(AppContext.Config, "Soft_Public", "Skin");
+            int skinSn = ReadSettingInt(PathHelper.M8anrdbUAV, "Soft_Public", "Skin");
             SkinPanel = new SkinSelector();
             ApplySkinIndex(SkinPanel, skinSn);
             SubscribeSkinChanged(SkinPanel, new SkinSelector.SkinChangedHandler(OnSkinChanged));
-            Startup = new IUpdateCheckPolicy();
+            Startup = new AutoUpdate.UpdateChecker();
             // ModuleCode must convert to an integer, or Convert.ToInt32 throws and the rest of the
             // startup sequence is skipped.
-            LaunchMode.LaunchMode = System.Convert.ToInt32(AppInfo.ModuleCode);
+            StartupFlags.dwTWbWhJxf = System.Convert.ToInt32(SoftwareCheck.SystemSerialNumber);
             // The about window is created only for a positive launch mode; zero or a negative
             // value leaves AboutWindow null.
-            if (LaunchMode.LaunchMode > 0)
+            if (StartupFlags.dwTWbWhJxf > 0)
             {
-                AboutWindow = new AboutForm();
+                AboutWindow = new LicenseManager();
+                // The trial reminder runs only while the licence reads as trial.
+                if (AboutWindow.GetLicenseInfo().k53uJmbdhq == 0)
+                {
+                    new FormPlacement.WindowCentering(AboutWindow.ExpiryDate);
+                }
             }
+            return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void InitializeSettings()
+        public static bool InitializeSettings()
         {
             string enginePath;
             string setsPath;
             string configPath = "";
             // The data-path copy of "Soft_Sets.ini" takes precedence over the one in the install
             // path; the install copy is used only when the data copy is absent.
-            enginePath = (((string)AppInfo.DataPath) + "Soft_Sets.ini");
-            setsPath = (((string)AppInfo.InstallPath) + "Soft_Sets.ini");
+            enginePath = (((string)SoftwareCheck.DataPath) + "Soft_Sets.ini");
+            setsPath = (((string)SoftwareCheck.InstallPath) + "Soft_Sets.ini");
             if (System.IO.File.Exists(enginePath))
             {
                 configPath = enginePath;
@@ -72,52 +70,51 @@ namespace AppLauncher
             else
             {
                 ShowMessage("缺少设置文件或是从太老的版本升级，\r\n请重新下载最新版本进行安装。");
-                OpenWebsite("http://" + AppInfo.SiteHost);
-                Application.Exit();
+                OpenWebsite("http://" + SoftwareCheck.SiteName);
+                return false;
             }
-            // When neither file exists, Application.Exit only posts the exit request and does not
-            // stop this method, so the settings are still built here from an empty path.
-            AppContext.Config = new IniSettings(configPath);
+            PathHelper.M8anrdbUAV = new ConfigStore(configPath);
             try
             {
                 //更新信息读取与初始化启动验证
                 string module = (string)GetProductName();
                 // AutoSave is switched off so that the run-time stamp, the update default and the
                 // serial move are written together, then saved once at the end.
-                AppContext.Config.AutoSave = false;
+                PathHelper.M8anrdbUAV.AutoSave = false;
                 // The stamp uses local time to the second, for example "2024-03-05 14:07:09".
-                AppContext.Config.WriteString(module, "_RunTime", GetNow().ToString("yyyy-MM-dd HH:mm:ss"));
+                PathHelper.M8anrdbUAV.WriteString(module, "_RunTime", GetNow().ToString("yyyy-MM-dd HH:mm:ss"));
                 // Fill in "_UpdateAuto" only when it is empty, so a value the user has already
                 // stored is never overwritten.
-                if ((string)ReadSetting(AppContext.Config, module, "_UpdateAuto") == "")
+                if ((string)ReadSetting(PathHelper.M8anrdbUAV, module, "_UpdateAuto") == "")
                 {
-                    WriteSetting(AppContext.Config, module, "_UpdateAuto", "True");
+                    WriteSetting(PathHelper.M8anrdbUAV, module, "_UpdateAuto", "True");
                 }
-                string sn = (string)ReadSetting(AppContext.Config, module, "sn");
+                string sn = (string)ReadSetting(PathHelper.M8anrdbUAV, module, "sn");
                 if (sn != "")
                 {
-                    AppContext.Config.WriteString(module, "_Sn", sn);
+                    PathHelper.M8anrdbUAV.WriteString(module, "_Sn", sn);
                     // The entered serial is copied to "_Sn" before "sn" is deleted, so if the
                     // write throws, the original key is still there.
-                    AppContext.Config.DeleteKey(module, "sn");
+                    PathHelper.M8anrdbUAV.DeleteKey(module, "sn");
                 }
                 // AutoSave is restored before the explicit save, so later writes (such as the skin
                 // choice) go to disk on their own.
-                AppContext.Config.AutoSave = true;
-                SaveSettings(AppContext.Config);
+                PathHelper.M8anrdbUAV.AutoSave = true;
+                SaveSettings(PathHelper.M8anrdbUAV);
             }
             catch
             {
                 MessageBox.Show("当前安装的目录修改文件权限不足,这是因为您的新版的操作系统所导致.\r\n请尝试把此软件安装到其他盘运行(如:D盘等没安装操作系统的盘)", "运行提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                Application.Exit();
+                return false;
             }
+            return true;
         }
 
         //换皮肤
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnSkinChanged(int pn)
         {
-            WriteSkinSetting(AppContext.Config, "Soft_Public", "Skin", pn);
+            WriteSkinSetting(PathHelper.M8anrdbUAV, "Soft_Public", "Skin", pn);
         }
 
         //打开链接
@@ -134,19 +131,19 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void HandleCommand(string pv)
         {
-            HelpForm frm;
+            telraRen.Cob.HelpFm frm;
             if (pv == "skin")
             {
                 InitializeSkin(SkinPanel);
             }
             else if (pv == "about")
             {
-                AboutDialog frmX = new AboutDialog();
+                AboutDialogs.AboutForm frmX = new AboutDialogs.AboutForm();
                 ShowDialog2(frmX);
             }
             else if (pv == "help")
             {
-                frm = new HelpForm();
+                frm = new telraRen.Cob.HelpFm();
                 // The help address is the service URL followed by the product name and module
                 // code, as in ".../soft_data.aspx?pv=help&pn=Shop&module=2".
                 string webUrl = (string) ConcatParts(new string[]
@@ -154,7 +151,7 @@ namespace AppLauncher
                     (string) GetSiteUrl(), 
                     "soft_data.aspx?pv=help&pn=",
                     (string) GetProductName(), 
-                    "&module=", AppInfo.ModuleCode
+                    "&module=", SoftwareCheck.SystemSerialNumber
                 });
                 // Loads the help page with title, address and the value 500 before the form is
                 // shown modally.
@@ -166,27 +163,27 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ShowStartupWindows()
         {
-            if (LaunchMode.LaunchMode == 1)
+            if (StartupFlags.dwTWbWhJxf == 1)
             {
-                StartForm dialog = new StartForm();
+                Shop_EvleRen.ActivateSerialForm dialog = new Shop_EvleRen.ActivateSerialForm();
                 ShowDialog2(dialog);
             }
-            if (LaunchMode.LaunchMode == 2)
+            if (StartupFlags.dwTWbWhJxf == 2)
             {
-                NoticeForm notice = new NoticeForm();
+                Activation.ActivationForm notice = new Activation.ActivationForm();
                 ShowDialog2(notice);
             }
-            if (LaunchMode.LaunchMode == 3)
+            if (StartupFlags.dwTWbWhJxf == 3)
             {
-                // In mode 3 the main window is shown modally, so this call returns only after it
-                // closes.
-                ShowDialog2(new MainWindow());
+                // In mode 3 the choice of activation method is shown modally, so this call returns
+                // only after it closes.
+                ShowDialog2(new telraRen.Cow.CS.ifrmActSel());
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ShowSplash()
         {
-            SplashScreen frm = new SplashScreen();
+            SplashNotice.NoticeForm frm = new SplashNotice.NoticeForm();
             // The splash is shown modelessly, so the caller keeps running while it is visible.
             ShowControl(frm);
         }
@@ -194,7 +191,7 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int ReadSettingInt(object this_param, object pn1, object pn2)
         {
-            return ((IniSettings)this_param).ReadInt((string)pn1, (string)pn2);
+            return ((ConfigStore)this_param).ReadInt((string)pn1, (string)pn2);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -242,13 +239,13 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ReadSetting(object this_param, object pn1, object pn2)
         {
-            return ((IniSettings)this_param).ReadString((string)pn1, (string)pn2);
+            return ((ConfigStore)this_param).ReadString((string)pn1, (string)pn2);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void WriteSetting(object this_param, object pn1, object pn2, object pn3)
         {
-            ((IniSettings)this_param).WriteString((string)pn1, (string)pn2, (string)pn3);
+            ((ConfigStore)this_param).WriteString((string)pn1, (string)pn2, (string)pn3);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -260,7 +257,7 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SaveSettings(object this_param)
         {
-            ((IniSettings)this_param).Save();
+            ((ConfigStore)this_param).Save();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -272,13 +269,13 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void WriteSkinSetting(object this_param, object pn1, object pn2, int value)
         {
-            ((IniSettings)this_param).WriteInt((string)pn1, (string)pn2, value);
+            ((ConfigStore)this_param).WriteInt((string)pn1, (string)pn2, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void OpenLink(object pn1)
         {
-            AppContext.OpenUrl((string)pn1);
+            mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser((string)pn1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -290,7 +287,7 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetSiteUrl()
         {
-            return AppInfo.GetServiceUrl();
+            return SoftwareCheck.ServiceUrl();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -302,7 +299,7 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ShowHelp(object this_param, object pn1, object pn2, int value)
         {
-            ((HelpForm)this_param).LoadPage((string)pn1, (string)pn2, value);
+            ((telraRen.Cob.HelpFm)this_param).ShowUrl((string)pn1, (string)pn2, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

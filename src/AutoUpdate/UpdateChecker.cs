@@ -31,7 +31,7 @@ namespace AutoUpdate {
         string BuildUpdateUrl() {
             // The tick count makes each URL unique so no cache answers in place of the server,
             // e.g. "&t=638..." changes every call.
-            return AppGlobals.AppInfo.gdFVi9IePr() + "soft_update.aspx?cz=ver&pname=" + Application
+            return SoftwareActivation.SoftwareCheck.ServiceUrl() + "soft_update.aspx?cz=ver&pname=" + Application
             .ProductName + "&pver=" + Application
             .ProductVersion + "&t=" + DateTime.Now.Ticks.ToString();
         }
@@ -64,9 +64,14 @@ namespace AutoUpdate {
                 checkTimer = null;
             }
 
-            // Detaches the quiet handler so a manual check does not open a second window.
+            // Detaches the quiet handler so a manual check does not open a second window, and the
+            // previous window's handler so a later result does not reach a closed window.
             downloader.gnXnSuiY7Z
             -= new afRWGxlBVeYRqGMMp26.UpdateDownloader.ProgressHandler(this.OnUpdateChecked);
+            if (updateForm != null) {
+                downloader.gnXnSuiY7Z
+                -= new afRWGxlBVeYRqGMMp26.UpdateDownloader.ProgressHandler(updateForm.ShowStatus);
+            }
             updateForm = new UpdateNotifier.UpdateForm();
             updateForm.qhenINSPlU = downloader;
             downloader.gnXnSuiY7Z
@@ -108,5 +113,6 @@ namespace AutoUpdate {
 
             this.CheckForUpdates(false);
         }
+        static void RGUfRtHprU0SivokfOS(object o) { }
     }
 }

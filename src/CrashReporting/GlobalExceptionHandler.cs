@@ -55,7 +55,7 @@ namespace CrashReporting
 				text,
 				(string)GlobalExceptionHandler.GetExceptionSource(ex),
 				" -- ",
-				ex.TargetSite.ToString(),
+				Convert.ToString(ex.TargetSite),
 				" -- ",
 				(string)GlobalExceptionHandler.GetExceptionMessage(ex),
 				"\r\n\r\n"
@@ -74,9 +74,9 @@ namespace CrashReporting
 			{
 				text,
 				"软件识标:",
-				AppGlobals.AppInfo.SoftwareId,
+				SoftwareActivation.SoftwareCheck.AppProductName,
 				"  版本:",
-				AppGlobals.AppInfo.Version,
+				SoftwareActivation.SoftwareCheck.AppProductVersion,
 				"\r\n"
 			});
 			text = (string)GlobalExceptionHandler.ConcatFourStrings(text, "操作系统:", this.GetOsDescription(), "\r\n");
@@ -197,5 +197,7 @@ namespace CrashReporting
 		{
 			return ((Form)form).ShowDialog();
 		}
+
+		static void InitializeHandler(object o) { }
 	}
 }

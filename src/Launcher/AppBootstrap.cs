@@ -17,18 +17,20 @@ namespace Launcher
             }
             // Must run before any window is created, or Windows Forms throws.
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+            // Reports errors on any thread from here on through the feedback form.
+            new CrashReporting.GlobalExceptionHandler();
 
             if (!BrowserLauncherApp.PathHelper.XQNn1ye4hs())
             {
                 return;
             }
-            AppGlobals.AppInfo.rB6VwKHPt7("淘宝宝贝下载", "x28247d");
+            SoftwareActivation.SoftwareCheck.ApplyConfiguration("淘宝宝贝下载", "x28247d");
 
-            if (!ActionHost.ActionRunner.SW2WJXJ5Am())
+            if (!AppLauncher.StartupController.InitializeSettings())
             {
                 return;
             }
-            if (!ActionHost.ActionRunner.UQ0WMBaiJL())
+            if (!AppLauncher.StartupController.RunStartupSequence())
             {
                 return;
             }
@@ -41,9 +43,9 @@ namespace Launcher
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
             // The embedded icon is assigned only when no icon file exists in that folder.
-            if (!System.IO.File.Exists(AppGlobals.AppInfo.Wh8Vzt5X3u + "Soft_Scob.ic"))
+            if (!System.IO.File.Exists(SoftwareActivation.SoftwareCheck.InstallPath + "Soft_Scob.ic"))
             {
-                AppGlobals.AppInfo.dmsV1Dxwws = telraRen.Shop_EvleRen.Properties.Resources.icon;
+                SoftwareActivation.SoftwareCheck.AppIcon = telraRen.Shop_EvleRen.Properties.Resources.icon;
             }
             System.Windows.Forms.Application.Run(new ItemDownloader.MainForm());
         }

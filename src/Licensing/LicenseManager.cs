@@ -1,6 +1,12 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
+using ActivationStatus;
+using ActivationServices;
+using BrowserLauncherApp;
+using StartupApp;
+using Settings;
+using TextCipher;
 
 namespace Licensing
 {
@@ -416,5 +422,7 @@ namespace Licensing
         {
             return ((string)c).ToUpper();
         }
+
+        static void MrbtcNHE3hYkJbyR0EW(object o) { }
     }
 }

@@ -7,8 +7,10 @@ using telraRen.Cow.Properties;
 
 using Devices;
 using Registration;
-using Results;
-using WebApi;
+using ActivationResponses;
+using ActivationServices;
+using ActivationStatus;
+using SoftwareActivation;
 using AppLauncher;
 
 namespace Shop_EvleRen
@@ -60,26 +62,26 @@ namespace Shop_EvleRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ActivateSerialForm_Load(object sender, EventArgs e)
         {
-            Text = Text + " - " + AppInfo.VersionText;
-            HttpResult status = StartupController.AboutWindow.GetActivationStatus();
-            if (status.Code != 1)
+            Text = Text + " - " + SoftwareCheck.ProductName;
+            ActivationInfo status = StartupController.AboutWindow.GetLicenseInfo();
+            if (status.k53uJmbdhq != 1)
             {
-                pbIcon.Image = Resources.InactiveIcon;
+                pbIcon.Image = Resources.ActionNoIcon();
             }
             else
             {
-                pbIcon.Image = Resources.ActivatedIcon;
-                string userName = StartupController.AboutWindow.GetUserName();
+                pbIcon.Image = Resources.ActionYesIcon();
+                string userName = StartupController.AboutWindow.GetKeySegment();
                 // The user name "KEY", in any letter case, means activation by serial rather than
                 // by account. Only then is the masked serial shown.
                 if (userName.ToUpper() == "KEY")
                 {
-                    txtSn.Text = MaskSerial(StartupController.AboutWindow.SerialNumber);
-                    lInfo.Text = status.Message + ",当前是通过文本框中的序列号来激活.";
+                    txtSn.Text = MaskSerial(StartupController.AboutWindow.LicenseKey);
+                    lInfo.Text = status.aEXuW0LsOg + ",当前是通过文本框中的序列号来激活.";
                 }
                 else
                 {
-                    lInfo.Text = status.Message + ",当前激活通行证用户名 (" + userName + ")";
+                    lInfo.Text = status.aEXuW0LsOg + ",当前激活通行证用户名 (" + userName + ")";
                 }
             }
             Request request = new Request();
@@ -93,23 +95,23 @@ namespace Shop_EvleRen
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ShowActivationResult(ReqResult result)
+        private void ShowActivationResult(ActivationReply result)
         {
-            if (result.Code == -1 || result.Code == 0)
+            if (result.k53uJmbdhq == -1 || result.k53uJmbdhq == 0)
             {
-                MessageBox.Show(result.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(result.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
-            if (result.Code == 1)
+            if (result.k53uJmbdhq == 1)
             {
                 // Code 1 with empty Data shows the server message and saves nothing.
-                if (result.Data == "")
+                if (result.Tq2uTH7tAL == "")
                 {
-                    MessageBox.Show(result.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(result.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
-                StartupController.AboutWindow.SaveActivation(result.Data);
-                pbIcon.Image = Resources.ActivatedIcon;
+                StartupController.AboutWindow.SaveLicenseKey(result.Tq2uTH7tAL);
+                pbIcon.Image = Resources.ActionYesIcon();
                 MessageBox.Show("激活成功.现在将自动关闭,\n\n待下次运行本软件将改为已激活状态.", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // The timer exits the application only after the message box is closed. The saved
                 // activation applies on the next start.
@@ -143,7 +145,7 @@ namespace Shop_EvleRen
             // serial from another machine never reaches the server.
             if (request.IsSameMachine(serialMachine, machineCode))
             {
-                ReqResult result = new ApiClient("").Post("key", txtSn.Text);
+                ActivationReply result = new ActivationService("").HOU2MYSp7W("key", txtSn.Text);
                 ShowActivationResult(result);
                 return;
             }
@@ -153,9 +155,9 @@ namespace Shop_EvleRen
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnHelp_Click(object sender, EventArgs e)
         {
-            HelpForm help = new HelpForm();
-            string url = AppInfo.GetSiteUrl() + "soft_data.aspx?pv=help&pn=shop_sn";
-            help.LoadPage("激活码激活相关帮助", url, 350);
+            telraRen.Cob.HelpFm help = new telraRen.Cob.HelpFm();
+            string url = SoftwareCheck.ServiceUrl() + "soft_data.aspx?pv=help&pn=shop_sn";
+            help.ShowUrl("激活码激活相关帮助", url, 350);
             help.Show();
         }
 

@@ -46,10 +46,10 @@ namespace SplashNotice
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void NoticeForm_Load(global::System.Object c, global::System.EventArgs i)
         {
-            // The title becomes the designer caption, " - ", and an AppInfo value, added once per
+            // The title becomes the designer caption, " - ", and the product name, added once per
             // Load.
-            this.Text = string.Concat(this.Text, " - ", AppGlobals.AppInfo.HBGVymaqwg);
-            llUrl.Text = llUrl.Text.Replace("{ViewSite}", AppGlobals.AppInfo.AB8VehcOee);
+            this.Text = string.Concat(this.Text, " - ", SoftwareActivation.SoftwareCheck.ProductName);
+            llUrl.Text = llUrl.Text.Replace("{ViewSite}", SoftwareActivation.SoftwareCheck.SiteName);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -82,7 +82,7 @@ namespace SplashNotice
         {
             // The visible link text is passed along as it is. Changing llUrl.Text elsewhere also
             // changes what gets opened.
-            global::ActionHost.ActionRunner.CHAWFEs8iU(llUrl.Text);
+            global::AppLauncher.StartupController.OpenWebsite(llUrl.Text);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -174,5 +174,7 @@ namespace SplashNotice
             ResumeLayout(false);
             PerformLayout();
         }
+
+        static void PrepareInstance(object o) { }
     }
 }

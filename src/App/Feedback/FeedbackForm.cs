@@ -64,7 +64,7 @@ namespace App.Feedback
         private void FeedbackForm_Load(object c, EventArgs i)
         {
             // Load appends to whatever title ShowFeedbackPrompt set before the form was shown.
-            this.Text=this.Text+" - "+AppGlobals.AppInfo.HBGVymaqwg;
+            this.Text=this.Text+" - "+SoftwareActivation.SoftwareCheck.ProductName;
         }
         
         private void btnNo_Click(object c, EventArgs i)
@@ -83,7 +83,7 @@ namespace App.Feedback
                 lRet.Visible=true;
                 
                 //这里开始向服务器发送一些特定数据.
-                String serverUrl=AppGlobals.AppInfo.gdFVi9IePr();
+                String serverUrl=SoftwareActivation.SoftwareCheck.ServiceUrl();
                 
                 // An empty server address skips the post and shows a cannot-connect message, yet
                 // the dialog still closes below.

@@ -53,6 +53,14 @@ namespace App.Http
             ProxyHost = "";
             ProxyPort = 8080;
         }
+
+        /// <summary>
+        /// 指定网页编码的构造函数。
+        /// </summary>
+        public HttpFetcher(Encoding e) : this()
+        {
+            PageEncoding = e;
+        }
         #endregion
 
         #region 用 GET 方式获取一个 URL 的源码

@@ -139,7 +139,11 @@ namespace Web.Http
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
                 httpWebRequest.Method = "GET";
                 this.ApplySettings(httpWebRequest);
-                result.aEXuW0LsOg = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream(), this.Encoding).ReadToEnd();
+                // The response is closed once read, or it keeps one of the host's two connections busy.
+                using (System.IO.StreamReader streamReader = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream(), this.Encoding))
+                {
+                    result.aEXuW0LsOg = streamReader.ReadToEnd();
+                }
                 result.k53uJmbdhq = 1;
             }
             catch (Exception ex)
@@ -170,8 +174,10 @@ namespace Web.Http
                 System.IO.Stream requestStream = httpWebRequest.GetRequestStream();
                 requestStream.Write(bytes, 0, bytes.Length);
                 requestStream.Close();
-                System.IO.StreamReader streamReader = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream(), this.Encoding);
-                result.aEXuW0LsOg = streamReader.ReadToEnd();
+                using (System.IO.StreamReader streamReader = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream(), this.Encoding))
+                {
+                    result.aEXuW0LsOg = streamReader.ReadToEnd();
+                }
                 result.k53uJmbdhq = 1;
             }
             catch (Exception ex)

@@ -3,8 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Threading;
-using telraRen.Cur.NET;
-using telraRen.Cur;
 
 namespace telraRen.Cob
 {
@@ -47,7 +45,7 @@ namespace telraRen.Cob
               _Height=500;
             }
             this.Height=_Height;
-            llUrl.Text = llUrl.Text.Replace("{ViewSite}", GClass6.string_8);
+            llUrl.Text = llUrl.Text.Replace("{ViewSite}", SoftwareActivation.SoftwareCheck.SiteName);
         }
 
        private void LoadHelpData()
@@ -57,11 +55,11 @@ namespace telraRen.Cob
             {
                 MethodInvoker update = null;
                 Encoding tmpcode = Encoding.UTF8;
-                GClass69 tmp = new GClass69(tmpcode);
-                GClass0 gc = tmp.method_3(_PName);
+                Web.Http.HttpSession tmp = new Web.Http.HttpSession(tmpcode);
+                ActivationStatus.ActivationInfo gc = tmp.Get(_PName);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                xmlDoc.LoadXml(gc.string_0);
+                xmlDoc.LoadXml(gc.aEXuW0LsOg);
             
                 if (this.InvokeRequired)
                 {
@@ -137,10 +135,10 @@ namespace telraRen.Cob
                         string tmpmsg = xmlNode.Attributes["icon"].Value;
                         xTreeNode.ImageKey = tmpmsg;
                         xTreeNode.SelectedImageKey = tmpmsg;
-                        if (tmpmsg == "history" && GClass6.string_10 != "")
+                        if (tmpmsg == "history" && SoftwareActivation.SoftwareCheck.OemVersion != "")
                         {
-                            GClass25 g25 = new GClass25();
-                            xmlNode.InnerText=g25.method_0(xmlNode.InnerText, GClass6.string_10);
+                            CmbLphly35DUXyNGcgM.VersionHistoryFormatter g25 = new CmbLphly35DUXyNGcgM.VersionHistoryFormatter();
+                            xmlNode.InnerText=g25.FormatHistory(xmlNode.InnerText, SoftwareActivation.SoftwareCheck.OemVersion);
                          
                         }
 
@@ -216,7 +214,7 @@ namespace telraRen.Cob
 
         private void llUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            GClass8.smethod_0(llUrl.Text);
+            mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser(llUrl.Text);
         }
 
         private void ShowNoHelp()

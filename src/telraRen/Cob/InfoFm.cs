@@ -1,10 +1,8 @@
 using System;
 using telraRen.Cob;
-using telraRen.Cob.JR;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Drawing;
-using telraRen.Cow.CF;
 using telraRen.Cow.CT;
 using System.Data;
 namespace telraRen.Cob
@@ -67,19 +65,19 @@ namespace telraRen.Cob
             // okC ends at 0 or 1. The second address is probed only when the first fails, and any
             // success makes the test pass.
             int okC = 0;
-            telraRen.Cur.NET.GClass11 c = new telraRen.Cur.NET.GClass11();
-            telraRen.Cur.GClass0 rsl = new telraRen.Cur.GClass0();
-            rsl = c.method_0("http://www.baidu.com");
-            // Only an int_0 of exactly 1 counts as reachable. Any other value moves on to the
+            Web.Http.HttpSession c = new Web.Http.HttpSession();
+            ActivationStatus.ActivationInfo rsl = new ActivationStatus.ActivationInfo();
+            rsl = c.Get("http://www.baidu.com");
+            // Only a code of exactly 1 counts as reachable. Any other value moves on to the
             // second address.
-            if (rsl.int_0 == 1)
+            if (rsl.k53uJmbdhq == 1)
             {
                 okC++;
             }
             else
             {
-                rsl = c.method_0("http://www.google.cn");
-                if(rsl.int_0==1)
+                rsl = c.Get("http://www.google.cn");
+                if(rsl.k53uJmbdhq==1)
                 {
                     okC++;
                 }
@@ -107,14 +105,14 @@ namespace telraRen.Cob
         internal string getInfo_SoftBase()
         {
             string msg = "";
-            msg += "本软件名称:" + GClass6.string_4 + "\r\n";
-            msg += "本软件识标:" + GClass6.string_6 + "\r\n";
+            msg += "本软件名称:" + SoftwareActivation.SoftwareCheck.ProductName + "\r\n";
+            msg += "本软件识标:" + SoftwareActivation.SoftwareCheck.AppProductName + "\r\n";
             // This framework label is a fixed literal. The version of the running runtime is read
             // separately in getSysInfoText_A.
             msg += "微构架版本:Net2.0 CV\r\n";
-            msg += "本软件版本:" + GClass6.string_7 + "\r\n";
-            msg += "软件运行目录:" + GClass6.string_13 + "\r\n";
-            msg += "用户数据目录:" + GClass6.string_14 + "\r\n";
+            msg += "本软件版本:" + SoftwareActivation.SoftwareCheck.AppProductVersion + "\r\n";
+            msg += "软件运行目录:" + SoftwareActivation.SoftwareCheck.InstallPath + "\r\n";
+            msg += "用户数据目录:" + SoftwareActivation.SoftwareCheck.DataPath + "\r\n";
             return msg;
         }
 

@@ -20,7 +20,7 @@ namespace telraRen.Cow.CS
 
         private void ifrmActSel_Load(object sender, EventArgs e)
         {
-            this.Text += " - " + GClass6.string_4;
+            this.Text += " - " + SoftwareActivation.SoftwareCheck.ProductName;
         }
 
         private void btnSn_Click(object sender, EventArgs e)

@@ -5,9 +5,6 @@ using System.Management;
 using System.ServiceProcess;
 using Microsoft.Win32;
 
-using telraRen.Cur;
-
-using telraRen.Cur.NET;
 using telraRen.Cow;
 namespace telraRen.Cow.CS
 
@@ -46,32 +43,32 @@ namespace telraRen.Cow.CS
 
         private void ifrmActSn_Load(object sender, EventArgs e)
         {
-            Text += " - " + telraRen.Cob.GClass6.string_4;
-            GClass0 gc = GClass17.gclass20_0.method_1();
-            if (gc.int_0 != 1)
+            Text += " - " + SoftwareActivation.SoftwareCheck.ProductName;
+            ActivationStatus.ActivationInfo gc = AppLauncher.StartupController.AboutWindow.GetLicenseInfo();
+            if (gc.k53uJmbdhq != 1)
             {
-                pbIcon.Image = telraRen.Cow.Properties.Resources.Action_No;
+                pbIcon.Image = telraRen.Cow.Properties.Resources.ActionNoIcon();
             }
             else
             {
-                pbIcon.Image = telraRen.Cow.Properties.Resources.Action_Yes;
-                string xActType = GClass17.gclass20_0.method_3();
+                pbIcon.Image = telraRen.Cow.Properties.Resources.ActionYesIcon();
+                string xActType = AppLauncher.StartupController.AboutWindow.GetKeySegment();
                 if (xActType.ToUpper() == "KEY")
                 {
                   
-                    txtSn.Text = this.GetSnMask(GClass17.gclass20_0.string_0);
-                    lInfo.Text = gc.string_0 + ",当前是通过文本框中的序列号来激活.";
+                    txtSn.Text = this.GetSnMask(AppLauncher.StartupController.AboutWindow.LicenseKey);
+                    lInfo.Text = gc.aEXuW0LsOg + ",当前是通过文本框中的序列号来激活.";
              
                 }
                 else
                 {
-                    lInfo.Text = gc.string_0 + ",当前激活通行证用户名 (" + xActType + ")";
+                    lInfo.Text = gc.aEXuW0LsOg + ",当前激活通行证用户名 (" + xActType + ")";
                 }
       
             }
             
-            Class4 gh = new Class4();
-            this.txtUss.Text = gh.method_3(gh.method_2());
+            Registration.Request gh = new Registration.Request();
+            this.txtUss.Text = gh.FormatMachineCode(gh.GetMachineCode());
         }
 
         private void timer_Tick(object sender, EventArgs e)
@@ -79,25 +76,25 @@ namespace telraRen.Cow.CS
             Application.Exit();
          }
 
-        private void HandleActResult(GClass1 result)
+        private void HandleActResult(ActivationResponses.ActivationReply result)
         {
-            if (result.int_0 == -1 || result.int_0 == 0)
+            if (result.k53uJmbdhq == -1 || result.k53uJmbdhq == 0)
             {
-                MessageBox.Show(result.string_0, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);return;
+                MessageBox.Show(result.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);return;
             }
-            else if (result.int_0 == 1)
+            else if (result.k53uJmbdhq == 1)
             {
-                if (result.string_1 != "")
+                if (result.Tq2uTH7tAL != "")
                 {
-                    GClass17.gclass20_0.method_0(result.string_1);
-                    pbIcon.Image = telraRen.Cow.Properties.Resources.Action_Yes;
+                    AppLauncher.StartupController.AboutWindow.SaveLicenseKey(result.Tq2uTH7tAL);
+                    pbIcon.Image = telraRen.Cow.Properties.Resources.ActionYesIcon();
                     MessageBox.Show("激活成功.现在将自动关闭,\n\n待下次运行本软件将改为已激活状态.", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                   
                     timer.Enabled = true;
                 }
                 else
                 {
-                    MessageBox.Show(result.string_0, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(result.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
                 return;
             }
@@ -119,25 +116,25 @@ namespace telraRen.Cow.CS
                 return;
             }
             //检查当前序列号是不是这台机器的?
-            Class4 xmyr = new Class4();
-            GClass24 g24 = new GClass24(this.txtSn.Text);
-            string str1 = xmyr.method_4(g24.String_6);
-            string str2 = xmyr.method_2();
-            if (xmyr.method_5(str1, str2) == false)
+            Registration.Request xmyr = new Registration.Request();
+            Devices.Device2 g24 = new Devices.Device2(this.txtSn.Text);
+            string str1 = xmyr.DecodeMachineCode(g24.GetMachinePart());
+            string str2 = xmyr.GetMachineCode();
+            if (xmyr.IsSameMachine(str1, str2) == false)
             {
                 MessageBox.Show("当前输入的序列号不是您这台电脑的,无法使用", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
 
-            GClass23 gf = new GClass23("");
-            GClass1 gg = gf.method_2("key", this.txtSn.Text);
+            ActivationServices.ActivationService gf = new ActivationServices.ActivationService("");
+            ActivationResponses.ActivationReply gg = gf.HOU2MYSp7W("key", this.txtSn.Text);
             HandleActResult(gg);
 
         }
 
         private void btnHelp_Click(object sender, EventArgs e)
         {
-            string url = telraRen.Cob.GClass6.String_0 + "soft_data.aspx?pv=help&pn=shop_sn";
+            string url = SoftwareActivation.SoftwareCheck.ServiceUrl() + "soft_data.aspx?pv=help&pn=shop_sn";
             telraRen.Cob.HelpFm gg = new telraRen.Cob.HelpFm();
             gg.ShowUrl("", url, 350);
             gg.Show();
@@ -147,8 +144,8 @@ namespace telraRen.Cow.CS
         private void txtSn_MouseDown(object sender, MouseEventArgs e)
         {
             string tmp = Clipboard.GetText().Trim();
-            GClass24 g24=new GClass24(tmp);
-            if(g24.String_1=="V3"){
+            Devices.Device2 g24=new Devices.Device2(tmp);
+            if(g24.V3=="V3"){
                 txtSn.Text = tmp;}
         }
  

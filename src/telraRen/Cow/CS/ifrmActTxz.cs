@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using telraRen.Cob;
 using telraRen.Cow.Properties;
-using telraRen.Cur;
 
 namespace telraRen.Cow.CS
 {
@@ -27,20 +26,20 @@ namespace telraRen.Cow.CS
 
         private void ifrmActTxz_Load(object sender, EventArgs e)
         {
-            this.Text += " - " + GClass6.string_4;
+            this.Text += " - " + SoftwareActivation.SoftwareCheck.ProductName;
 
-            GClass0 status = GClass17.gclass20_0.method_1();
-            if (status.int_0 == 1) {
-                this.pbIcon.Image = (Image)Resources.Action_Yes;
-                string str = GClass17.gclass20_0.method_3();
+            ActivationStatus.ActivationInfo status = AppLauncher.StartupController.AboutWindow.GetLicenseInfo();
+            if (status.k53uJmbdhq == 1) {
+                this.pbIcon.Image = Resources.ActionYesIcon();
+                string str = AppLauncher.StartupController.AboutWindow.GetKeySegment();
                 if (str.ToUpper() == "KEY") {
-                    this.lInfo.Text = status.string_0 + ",当前已通过序列号方式激活.";
+                    this.lInfo.Text = status.aEXuW0LsOg + ",当前已通过序列号方式激活.";
                 } else {
                     this.txtUser.Text = str;
-                    this.lInfo.Text = status.string_0 + ",当前激活通行证用户名 (" + str + ")";
+                    this.lInfo.Text = status.aEXuW0LsOg + ",当前激活通行证用户名 (" + str + ")";
                 }
             } else
-                this.pbIcon.Image = (Image)Resources.Action_No;
+                this.pbIcon.Image = Resources.ActionNoIcon();
         }
 
         private void closeTimer_Tick(object sender, System.EventArgs e)
@@ -48,18 +47,18 @@ namespace telraRen.Cow.CS
             System.Windows.Forms.Application.Exit();
         }
 
-        private void ShowActivationResult(GClass1 result)
+        private void ShowActivationResult(ActivationResponses.ActivationReply result)
         {
-            if (result.int_0 == -1 || result.int_0 == 0)
-                MessageBox.Show(result.string_0, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-            else if (result.int_0 == 1 && !(result.string_1 == "")) {
-                GClass17.gclass20_0.method_0(result.string_1);
+            if (result.k53uJmbdhq == -1 || result.k53uJmbdhq == 0)
+                MessageBox.Show(result.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            else if (result.k53uJmbdhq == 1 && !(result.Tq2uTH7tAL == "")) {
+                AppLauncher.StartupController.AboutWindow.SaveLicenseKey(result.Tq2uTH7tAL);
 
-                this.pbIcon.Image = (Image)Resources.Action_Yes;
+                this.pbIcon.Image = Resources.ActionYesIcon();
                 MessageBox.Show("激活成功.现在将自动关闭,\n\n待下次运行本软件将改为已激活状态.", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 this.closeTimer.Enabled = true;
-            } else if (result.int_0 == 1)
-                MessageBox.Show(result.string_0, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            } else if (result.k53uJmbdhq == 1)
+                MessageBox.Show(result.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         private void btnActTxz_Click(object sender, EventArgs e)
@@ -71,16 +70,16 @@ namespace telraRen.Cow.CS
                 return;
             }
 
-            GClass23 passport = new GClass23("");
+            ActivationServices.ActivationService passport = new ActivationServices.ActivationService("");
 
-            ShowActivationResult(passport.method_2(this.txtUser.Text, this.txtPass.Text));
+            ShowActivationResult(passport.HOU2MYSp7W(this.txtUser.Text, this.txtPass.Text));
         }
 
         private void btnHelpTxz_Click(object sender, EventArgs e)
         {
             HelpFm helpFm = new HelpFm();
-            string url = GClass6.String_0 + "soft_data.aspx?pv=help&pn=shop_txz";
-            helpFm.method_1("", url, 350);
+            string url = SoftwareActivation.SoftwareCheck.ServiceUrl() + "soft_data.aspx?pv=help&pn=shop_txz";
+            helpFm.ShowUrl("", url, 350);
             helpFm.Show();
         }
 
