@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using ActivationServices;
+using afRWGxlBVeYRqGMMp26;
 using AppLauncher;
 using BrowserLauncherApp;
 using Configuration2;
@@ -14,7 +19,7 @@ using Xunit;
 namespace ItemDownloader.Tests
 {
     // What the entry point runs before the main window: the settings file, the two startup steps,
-    // the licence holder and the download options. One class, so the program's statics are not
+    // the licence holder and its service, the update check and the download options. One class, so the program's statics are not
     // shared between parallel tests.
     public class StartupTests
     {
@@ -61,13 +66,14 @@ namespace ItemDownloader.Tests
             string ini = NewInstall("[" + Pn + "]\r\nsn=AB-CD\r\n");
             SoftwareCheck.SystemSerialNumber = "2";
             Assert.True(StartupController.InitializeSettings());
-            Assert.True(StartupController.RunStartupSequence());
-
             var saved = new ConfigStore(ini);
             Assert.Equal(19, saved.ReadString(Pn, "_RunTime").Length);
             Assert.Equal("True", saved.ReadString(Pn, "_UpdateAuto"));
-            Assert.Equal("", saved.ReadString(Pn, "sn"));
-            // The moved serial is not confirmed (no licence service), so the licence holder wiped it.
+            Assert.Equal(new[] { "", "AB-CD" }, new[] { saved.ReadString(Pn, "sn"), saved.ReadString(Pn, "_Sn") });
+
+            Assert.True(StartupController.RunStartupSequence());
+            saved = new ConfigStore(ini);
+            // The moved serial is not confirmed by the licence service, so the licence holder wiped it.
             Assert.Equal("", saved.ReadString(Pn, "_Sn"));
 
             // First run: trial start and its check value stored, licence reads as trial.
@@ -117,15 +123,54 @@ namespace ItemDownloader.Tests
         }
 
         [Fact]
-        public void StoredKey_NotConfirmed_IsWiped()
+        public void StoredKey_NotConfirmed_IsWiped_WhetherTheServiceIsUnreachableOrRefuses()
         {
             PathHelper.M8anrdbUAV = new ConfigStore(NewInstall(""));
-            PathHelper.M8anrdbUAV.WriteString(Pn, "_Sn", "V3-1-2-3-4-5-6-7-AAAAAAAA-BBBBBBBB");
-            // No service host: no request is made, code 0.
-            var holder = new LicenseManager();
-            Assert.Equal(0, holder.GetLicenseInfo().k53uJmbdhq);
-            Assert.Equal("", holder.LicenseKey);
-            Assert.Equal("", PathHelper.M8anrdbUAV.ReadString(Pn, "_Sn"));
+            // First no service host (no request, code 0), then the stand-in service, which refuses.
+            typeof(SoftwareCheck).GetField("serviceUrl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "");
+            SoftwareCheck.ServerHosts = new string[0];
+            foreach (bool reachable in new[] { false, true })
+            {
+                if (reachable)
+                {
+                    UseService();
+                }
+                PathHelper.M8anrdbUAV.WriteString(Pn, "_Sn", "V3-1-2-3-4-5-6-7-AAAAAAAA-BBBBBBBB");
+                var holder = new LicenseManager();
+                Assert.Equal(0, holder.GetLicenseInfo().k53uJmbdhq);
+                Assert.Equal("", holder.LicenseKey);
+                Assert.Equal("", PathHelper.M8anrdbUAV.ReadString(Pn, "_Sn"));
+            }
+            // The refusal is the service's own reply, not a connection error.
+            var check = new ActivationService("V3-1-2-3-4-5-6-7-AAAAAAAA-BBBBBBBB").pn22OyHMaY();
+            Assert.False(check.aEXuW0LsOg == "" || check.aEXuW0LsOg.StartsWith("错误:"), check.aEXuW0LsOg);
+            var act = new ActivationService("").HOU2MYSp7W("key", "V3-1-2-3-4-5-6-7-AAAAAAAA-BBBBBBBB");
+            Assert.Equal(new object[] { 0, "" }, new object[] { act.k53uJmbdhq, act.Tq2uTH7tAL });
+        }
+
+        [Fact]
+        public void UpdateCheck_ReportsTheServicesNewerVersion_AndAnUnknownProduct_OnEveryCheck()
+        {
+            UseService();
+            var results = new List<string>();
+            var got = new AutoResetEvent(false);
+            var downloader = new UpdateDownloader();
+            downloader.gnXnSuiY7Z += (status, message) => { results.Add(status + ":" + message); got.Set(); };
+            // The product's own check, three times (each one must still get a connection), then an unknown product.
+            foreach (string pn in new[] { Pn, Pn, Pn, "NoSuchSoft" })
+            {
+                downloader.cWIGrMBeX5(SoftwareCheck.ServiceUrl() + "soft_update.aspx?cz=ver&pname=" + pn + "&pver=1.0.0&t=1");
+                Assert.True(got.WaitOne(20000), "no answer to check " + results.Count);
+            }
+            Assert.All(results.GetRange(0, 3), r => Assert.StartsWith("1:新版本", r));
+            Assert.Equal("0:没有此软件的更新信息...", results[3]);
+        }
+
+        private static void UseService()
+        {
+            ShopSite.Start();
+            // The host text as ApplyConfiguration passes it; the stand-in answers any host.
+            SoftwareCheck.ServerHosts = new[] { "d3d3LmFzb2Z0LmNu" };
         }
 
         [Fact]
