@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ItemDownloader.Tests
 {
     // Starts the stand-in web server (stubs/shopsite/server.py) once per test process and routes
