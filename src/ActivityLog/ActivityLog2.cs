@@ -1,6 +1,6 @@
 namespace ActivityLog
 {
-    using YKh7mDbPohR6Jdo1Syj;
+    using Notifications;
     using System;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
@@ -56,8 +56,10 @@ namespace ActivityLog
                 // because each call adds exactly one entry.
                 if (GetCount(entries) > maxEntries)                  RemoveEntryAt(entries, 0);
             }
-            AppendLog(new LogWriter(), cnt, ms);
+            AppendLog(new ReminderPopup(), cnt, ms);
         }
+
+        static void InitializeBase(object o) { }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ShowView(object this_param)
@@ -80,7 +82,7 @@ namespace ActivityLog
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void AppendLog(object this_param, object result, object msg)
         {
-            ((LogWriter) this_param).Write((string) result, (string) msg);
+            ((ReminderPopup) this_param).ShowMessage((string) result, (string) msg, false);
         }
     }
 }

@@ -15,29 +15,29 @@ namespace CaptchaDialog
 
 		private string checkUrl = "", sessionId = "", codeImageUrl = "";
 
-		public ResponseData Result;
+		public ActivationResponses.ActivationReply Result;
 
-		public HttpGateway Gateway;
+		public Web.Http.HttpSession Gateway;
 
 		private void CaptchaForm_Load(object sender, EventArgs e)
 		{
-			Icon = AppResources.AppIcon;
+			Icon = SoftwareActivation.SoftwareCheck.AppIcon;
 		}
 
 		public void ProcessResponse(string response)
 		{
-			sessionId = StringUtil.GetBetween(response,
+			sessionId = TextTools.TextExtractor.ExtractBetween(response,
 											  "sessionID\":\"",
 											  "\"");
-			codeImageUrl = StringUtil.GetBetween(response,
+			codeImageUrl = TextTools.TextExtractor.ExtractBetween(response,
 												 "codeimg\":\"",
 												 "\"");
-			checkUrl = StringUtil.GetBetween(response,
+			checkUrl = TextTools.TextExtractor.ExtractBetween(response,
 											 "\"checkurl\":\"",
 											 "\"");
 			// The check address arrives encoded inside the response text and must be decoded
 			// before query parameters are appended to it.
-			checkUrl = TextDecoder.Decode(checkUrl);
+			checkUrl = AppGlobals.Decoder.Decode(checkUrl);
 			txtCode.Text = "";
 			pbCode.ImageLocation = codeImageUrl;
 		}
@@ -49,19 +49,19 @@ namespace CaptchaDialog
 			// four characters.
 			if (txtCode.Text.Length == 4)
 			{
-				var response = (ResponseData)Gateway.Get(checkUrl + "&sessionID=" + sessionId + "&code=" + txtCode.Text);
+				var response = Gateway.Get(checkUrl + "&sessionID=" + sessionId + "&code=" + txtCode.Text);
 				// A response carrying another code image means the code was rejected, so the new
 				// image is shown and the box cleared.
-				if (response.Html.IndexOf("\"codeimg\"") > -1)
+				if (response.aEXuW0LsOg.IndexOf("\"codeimg\"") > -1)
 				{
-					ProcessResponse(response.Html);
+					ProcessResponse(response.aEXuW0LsOg);
 				}
 				else
 				{
 					// Result and Gateway must be assigned by the caller, since this form never
 					// creates them.
-					Result.Html = response.Html;
-					Result.Cookie = response.Cookie;
+					Result.aEXuW0LsOg = response.aEXuW0LsOg;
+					Result.Tq2uTH7tAL = Gateway.CookieJar.GetCookieHeader(new Uri(checkUrl));
 					Close();
 				}
 			}

@@ -44,7 +44,7 @@ namespace CreditRatingSelection
 
         private void Form_Load(object sender, EventArgs e)
         {
-            SetFormIcon(this, O85mBw9o7L1NfSp2f6D.DATdAQ9LtC8Wfb57riT.OdBOvjsJ2b);
+            SetFormIcon(this, SoftwareActivation.SoftwareCheck.AppIcon);
         }
 
         /// <summary>

@@ -13,18 +13,18 @@ namespace ItemParsing
         {
             List<Recommendations.RecommendItem> result = new List<Recommendations.RecommendItem>();
 
-            string[] blocks = HtmlTools.HtmlHelper.GetAllBetween(html, "name=\"selectedIds\"", ">编辑宝贝</a>");//读取多个商品
+            string[] blocks = TextTools.TextExtractor.ExtractAllBetween(html, "name=\"selectedIds\"", ">编辑宝贝</a>");//读取多个商品
 
             for (int index = 0; index < blocks.Length; index++)
             {
                 Recommendations.RecommendItem item = new Recommendations.RecommendItem();
-                item.RecommendId = HtmlTools.HtmlHelper.GetBetween(blocks[index], "<input type=\"hidden\" name=\"recommend:", "\"");
+                item.RecommendId = TextTools.TextExtractor.ExtractBetween(blocks[index], "<input type=\"hidden\" name=\"recommend:", "\"");
               
                 //检查推广时间
                 if (checkExpiry)
                 {
-                    string timeText = HtmlTools.HtmlHelper.GetBetween(blocks[index], "<td width=\"10%\" align=\"right\">", "<td class=\"col-right\">");
-                    timeText = HtmlTools.HtmlHelper.GetBetween(timeText, "<td>", "</td>");
+                    string timeText = TextTools.TextExtractor.ExtractBetween(blocks[index], "<td width=\"10%\" align=\"right\">", "<td class=\"col-right\">");
+                    timeText = TextTools.TextExtractor.ExtractBetween(timeText, "<td>", "</td>");
                     // The line break between date and time becomes a space, and seconds are
                     // appended so a date-time can parse.
                     timeText = timeText.Replace("<br />", " ") + ":00";//目前推广计划到期时间

@@ -97,7 +97,7 @@ namespace MessageHistory
 
         private void btnTest_Click(object sender, EventArgs e)
         {
-            new ReminderPopup().ShowMessage(AppInfo.AppName + "软件提醒您.", "这个是测试消息提醒,用于看效果.\r\n\r\n此消息窗口被鼠标拖动或被点击\r\n\r\n后将不自动消失.", false);
+            new ReminderPopup().ShowMessage(SoftwareActivation.SoftwareCheck.CompanyName + "软件提醒您.", "这个是测试消息提醒,用于看效果.\r\n\r\n此消息窗口被鼠标拖动或被点击\r\n\r\n后将不自动消失.", false);
         }
 
         protected override void Dispose(bool disposing)

@@ -25,7 +25,7 @@ namespace OptionListUi
         {
 			// The icon is applied on Load, after InitializeComponent has finished building the
 			// form.
-			SetIcon(this, fgqT8PPzeVwDZZ3Dgkb.Resources.O5wr9XG3Dh);
+			SetIcon(this, SoftwareActivation.SoftwareCheck.AppIcon);
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] 
@@ -66,6 +66,8 @@ namespace OptionListUi
             }
             base.Dispose(c);
         }
+
+		static void kWvEZm8TCBTI0k9cxlC(object o) { }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool AlwaysTrue() { return true; }

@@ -66,8 +66,10 @@ namespace ReminderHistory
 
 		private void btnTest_Click(object sender, EventArgs e)
 		{
-			new ActivityLog2().LogMessage(UOwjkOPvjOnnYDF7l1c.AppInfo.CE2yVxMdr1 + "软件提醒您.", "这个是测试消息提醒,用于看效果.\r\n\r\n此消息窗口被鼠标拖动或被点击\r\n\r\n后将不自动消失.", false);
+			new ActivityLog2().LogMessage(SoftwareActivation.SoftwareCheck.CompanyName + "软件提醒您.", "这个是测试消息提醒,用于看效果.\r\n\r\n此消息窗口被鼠标拖动或被点击\r\n\r\n后将不自动消失.", false);
 		}
+
+		void JPqPH92kIvke9G4fyUd(object o) { }
 
 		protected override void Dispose(bool disposing)
 		{

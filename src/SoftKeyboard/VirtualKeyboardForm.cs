@@ -116,6 +116,8 @@ namespace SoftKeyboard
 			this.InitializeComponent();
 		}
 
+		static void Ammp3be2HCD3aUbJnRQ(object o) { }
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && this.components != null)

@@ -5,7 +5,7 @@ namespace TextUtilities
     /// </summary>
     public class ConnectionInfo
     {
-        public Utilities.ApiClient Endpoint;
+        public Web.Http.HttpSession Endpoint;
 
         public string Prefix;
         public string Suffix;

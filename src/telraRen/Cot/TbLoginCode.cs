@@ -41,7 +41,7 @@ namespace telraRen.Cot
 				return;
 			}
 			
-			AppResources.LoginCode = this.txtCode.Text;
+			Soft_Skin.AppResources.LoginCode = this.txtCode.Text;
 			this.Close();
 		}
 		

@@ -1,0 +1,13 @@
+namespace BHNCT0EzXR3EbuV7RUp
+{
+    /// <summary>
+    /// What VirtualKeyboardForm hands back: whether the entry was confirmed, and the text typed.
+    /// The caller creates it and puts it in the form's Result.
+    /// </summary>
+    public class InputResult
+    {
+        public bool LAFu2TWQZf;
+
+        public string UPsuuGaTsn = "";
+    }
+}
