@@ -1,6 +1,6 @@
 using System;
 using Models;
-using Utilities;
+using Web.Http;
 using ItemScraper;
 using System.IO;
 using System.Text;
@@ -26,9 +26,9 @@ namespace ArticleExport
 
 		internal List<ItemInfo> Entries;
 
-		private ApiClient client;
+		private HttpSession client;
 
-		private ApiClient utf8Client;
+		private HttpSession utf8Client;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal bool SaveTextFile(string path, string content)
@@ -115,9 +115,9 @@ namespace ArticleExport
 			TargetDirectory = "";
 			ImageDirectory = "";
 			Entries = new List<ItemInfo>();
-			client = new ApiClient();
+			client = new HttpSession();
 			// The second client decodes responses as UTF-8.
-			utf8Client = new ApiClient(Encoding.UTF8);
+			utf8Client = new HttpSession(Encoding.UTF8);
 			InitializeInstance(this);
 		}
 
@@ -136,7 +136,7 @@ namespace ArticleExport
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object NormalizePath(object path)
 		{
-			return PathHelper.NormalizePath((string)path);
+			return mTFAksJsXiPPTCXX3ew.Assist.EnsureTrailingBackslash((string)path);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -192,5 +192,7 @@ namespace ArticleExport
 		{
 			return string.Concat((string)openTag, (string)content, (string)closeTag);
 		}
+
+		static void InitializeInstance(object o) { }
 	}
 }

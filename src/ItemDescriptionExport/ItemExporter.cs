@@ -6,7 +6,7 @@ namespace ItemDescriptionExport
 {
     internal partial class ItemExporter
     {
-        internal Utilities.ApiClient pageLoader;
+        internal Web.Http.HttpSession pageLoader;
         internal cbQHZ19yTwMPCWe97cS.ItemService itemService;
         internal CityRegions.CityLocator pictureRepository;
         /// <summary>
@@ -18,7 +18,7 @@ namespace ItemDescriptionExport
             itemService = new cbQHZ19yTwMPCWe97cS.ItemService();
             pictureRepository = new CityRegions.CityLocator();
             InitializeState(this);
-            pageLoader = new Utilities.ApiClient((System.Text.Encoding)ItemExporter.GetEncoding("GBK"));
+            pageLoader = new Web.Http.HttpSession((System.Text.Encoding)ItemExporter.GetEncoding("GBK"));
         }
         /// <summary>
         /// Wraps a field in double quotes without escaping. An inner quote must already be doubled,
@@ -62,7 +62,7 @@ namespace ItemDescriptionExport
             // The spaced JSON form ("descUrl": ") is tried before the compact form ("descUrl":"),
             // and descUrl before httpsDescUrl. Reordering the checks changes which address wins
             // when a page contains more than one.
-            url = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(html, "\"descUrl\": \"", "\"");
+            url = TextTools.TextExtractor.ExtractBetween(html, "\"descUrl\": \"", "\"");
             if (url != "")
             {
                 // Matched addresses are protocol-relative ("//host/path"), so a scheme has to be
@@ -71,7 +71,7 @@ namespace ItemDescriptionExport
             }
             if (ItemExporter.StringEquals(url, ""))
             {
-                url = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(html, "\"httpsDescUrl\": \"", "\"");
+                url = TextTools.TextExtractor.ExtractBetween(html, "\"httpsDescUrl\": \"", "\"");
                 if (url != "")
                 {
                     url = (String)ItemExporter.ConcatStrings("https:", url);
@@ -139,7 +139,7 @@ namespace ItemDescriptionExport
             }
             if (ItemExporter.StringEquals(url, ""))
             {
-                url = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(html, "\"//dsc.taobaocdn.com", "\"");
+                url = TextTools.TextExtractor.ExtractBetween(html, "\"//dsc.taobaocdn.com", "\"");
                 if (ItemExporter.StringNotEquals(url, ""))
                 {
                     url = (String)ItemExporter.ConcatStrings("http://dsc.taobaocdn.com", url);
@@ -173,13 +173,13 @@ namespace ItemDescriptionExport
         /// </summary>
         internal String FetchDescriptionText(String url)
         {
-            Utilities.ApiClient loader = new Utilities.ApiClient((System.Text.Encoding)ItemExporter.GetEncoding("GBK"));
+            Web.Http.HttpSession loader = new Web.Http.HttpSession((System.Text.Encoding)ItemExporter.GetEncoding("GBK"));
             // A protocol-relative address gets https so the loader receives an absolute URL.
             if (ItemExporter.StringEquals(ItemExporter.FirstChars(url, 2), "//"))
             {
                 url = (String)ItemExporter.ConcatStrings("https:", url);
             }
-            String script = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(loader.P0V88Qrd0f(url).aEXuW0LsOg, "var desc='", "';");
+            String script = TextTools.TextExtractor.ExtractBetween(loader.Get(url).aEXuW0LsOg, "var desc='", "';");
             // The order of these replacements matters. Backslash-newline continuations are removed
             // first, before bare newlines become spaces; otherwise the backslashes would remain in
             // the text. Tabs, carriage returns and newlines become spaces so the text cannot split
@@ -195,7 +195,7 @@ namespace ItemDescriptionExport
         {
             Initialization.TextBufferSet record = new Initialization.TextBufferSet();
             uePEafll7sobqnWVFma.owCTWnlp9jkcCEBiodE builder = new uePEafll7sobqnWVFma.owCTWnlp9jkcCEBiodE();
-            Profiles.Profile profile = (Profiles.Profile)ItemExporter.ParseJson(new hUOqDDl4Wh4uw597dyS.ySTtvplRfA1UUveCnt3(html));
+            Profiles.Profile profile = (Profiles.Profile)ItemExporter.ParseJson(new hUOqDDl4Wh4uw597dyS.ProductDetail(html));
             ProductScraper.ProductPageParser parser = new ProductScraper.ProductPageParser(html);
             Profiles.Profile pageProfile = (Profiles.Profile)ItemExporter.ReadImageSpec(parser);
             // If one source returns null, the other is used for both. If both are null, the access
@@ -223,7 +223,7 @@ namespace ItemDescriptionExport
             record.TextBuffer46 = html;
             record.TextBuffer01 = profile.Suffix;
             record.TextBuffer02 = profile.Caption;
-            record.XETS4UXaEB = pageProfile.Separator;
+            record.TextBuffer44 = pageProfile.Separator;
             record.Options = profile;
             // The lookup uses TextBuffer02, which was just set to the caption, so this line must
             // stay after that assignment.
@@ -240,7 +240,7 @@ namespace ItemDescriptionExport
             // Only the first value is exported; an empty list leaves the field unset.
             if (profile.Values.Count > 0)
             {
-                record.C0rSFckmoQ = profile.Values[0];
+                record.TextBuffer34 = profile.Values[0];
             }
             // These fields are fixed defaults for every exported row.
             record.TextBuffer07 = "b";
@@ -271,9 +271,9 @@ namespace ItemDescriptionExport
             record.TextBuffer36 = metadata.SecondaryText;
             record.TextBuffer37 = metadata.TertiaryText;
             // Length limits are applied last so earlier steps see the full text: 60 for
-            // TextBuffer01 and 150 for XETS4UXaEB.
-            record.TextBuffer01 = F2kRweESB1oakS8OMva.StringHelper.tKeuVciIK9(record.TextBuffer01, 60);
-            record.XETS4UXaEB = (String)ItemExporter.TruncateField(record.XETS4UXaEB, 150);
+            // TextBuffer01 and 150 for TextBuffer44.
+            record.TextBuffer01 = TextTools.TextExtractor.TruncateToBytes(record.TextBuffer01, 60);
+            record.TextBuffer44 = (String)ItemExporter.TruncateField(record.TextBuffer44, 150);
             return record;
         }
         /// <summary>
@@ -286,6 +286,12 @@ namespace ItemDescriptionExport
             for (Int32 index = 0; index < paths.Length; index++)
             {
                 String path = paths[index];
+                // Only downloaded pictures are checked; an address (description pictures not
+                // moved) stays as it is.
+                if (path.IndexOf("//") > -1)
+                {
+                    continue;
+                }
                 System.Drawing.Image image = null;
                 // A file that cannot be opened or decoded leaves image null and is removed instead
                 // of stopping the loop.
@@ -317,6 +323,10 @@ namespace ItemDescriptionExport
                     remove = ItemExporter.DecimalAtLeast(widthRatio, 8)
                         || heightRatio >= 8
                         || ((System.Drawing.Imaging.ImageFormat)ItemExporter.GetImageFormat(image)).Guid == ItemExporter.GetFormatGuid(ItemExporter.GetGifFormat());
+                }
+                if (image != null)
+                {
+                    image.Dispose();
                 }
                 if (remove)
                 {
@@ -350,9 +360,9 @@ namespace ItemDescriptionExport
             row = (String)ItemExporter.ConcatThree(row, record.TextBuffer12, "\t");
             row = (String)ItemExporter.ConcatThree(row, record.TextBuffer13, "\t");
             row = (String)ItemExporter.ConcatThree(row, record.TextBuffer14, "\t");
-            row = (String)ItemExporter.ConcatThree(row, record.RS2SvjCepe, "\t");
+            row = (String)ItemExporter.ConcatThree(row, record.TextBuffer15, "\t");
             row = (String)ItemExporter.ConcatThree(row, record.TextBuffer16, "\t");
-            row = (String)ItemExporter.ConcatThree(row, record.kCUSS6ZgoS, "\t");
+            row = (String)ItemExporter.ConcatThree(row, record.TextBuffer17, "\t");
             row = (String)ItemExporter.ConcatThree(row, record.TextBuffer18, "\t");
             row = (String)ItemExporter.ConcatThree(row, record.TextBuffer19, "\t");
             row = (String)ItemExporter.ConcatThree(row, record.TextBuffer20, "\t");
@@ -371,7 +381,7 @@ namespace ItemDescriptionExport
             row = (String)ItemExporter.ConcatThree(row, record.TextBuffer33, "\t");
             // This field sits between TextBuffer33 and TextBuffer35, in the column slot numbered
             // 34.
-            row = (String)ItemExporter.ConcatThree(row, Quote(record.C0rSFckmoQ), "\t");
+            row = (String)ItemExporter.ConcatThree(row, Quote(record.TextBuffer34), "\t");
             row = (String)ItemExporter.ConcatThree(row, record.TextBuffer35, "\t");
             row = (String)ItemExporter.ConcatThree(row, Quote(record.TextBuffer36), "\t");
             row = (String)ItemExporter.ConcatThree(row, Quote(record.TextBuffer37), "\t");
@@ -380,7 +390,7 @@ namespace ItemDescriptionExport
             row = (String)ItemExporter.ConcatThree(row, Quote(record.TextBuffer42), "\t");
             row = (String)ItemExporter.ConcatThree(row, Quote(record.TextBuffer43), "\t");
             row = (String)ItemExporter.ConcatThree(row, Quote(record.TextBuffer38), "\t");
-            row = (String)ItemExporter.ConcatThree(row, Quote(record.XETS4UXaEB), "\t");
+            row = (String)ItemExporter.ConcatThree(row, Quote(record.TextBuffer44), "\t");
             row = (String)ItemExporter.ConcatThree(row, Quote(record.TextBuffer39), "\t");
             return row;
         }
@@ -406,7 +416,7 @@ namespace ItemDescriptionExport
         }
         internal static Object ExtractBetween(Object text, Object start, Object end)
         {
-            return F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m((String)text, (String)start, (String)end);
+            return TextTools.TextExtractor.ExtractBetween((String)text, (String)start, (String)end);
         }
         internal static Boolean StringNotEquals(Object left, Object right)
         {
@@ -414,7 +424,7 @@ namespace ItemDescriptionExport
         }
         internal static Object LoadPage(Object loader, Object url)
         {
-            return ((Utilities.ApiClient)loader).P0V88Qrd0f((String)url);
+            return ((Web.Http.HttpSession)loader).Get((String)url);
         }
         internal static Object ReplaceText(Object text, Object oldValue, Object newValue)
         {
@@ -422,11 +432,11 @@ namespace ItemDescriptionExport
         }
         internal static Object FirstChars(Object text, Int32 count)
         {
-            return F2kRweESB1oakS8OMva.StringHelper.ompuRbgN1v((String)text, count);
+            return TextTools.TextExtractor.Left((String)text, count);
         }
         internal static Object ParseJson(Object parser)
         {
-            return ((hUOqDDl4Wh4uw597dyS.ySTtvplRfA1UUveCnt3)parser).ParseItem();
+            return ((hUOqDDl4Wh4uw597dyS.ProductDetail)parser).ParseItem();
         }
         internal static Object ReadImageSpec(Object parser)
         {
@@ -466,15 +476,16 @@ namespace ItemDescriptionExport
         }
         internal static Object TruncateField(Object text, Int32 length)
         {
-            return F2kRweESB1oakS8OMva.StringHelper.tKeuVciIK9((String)text, length);
+            return TextTools.TextExtractor.TruncateToBytes((String)text, length);
         }
         internal static Object SplitBetween(Object text, Object start, Object end)
         {
-            return F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw((String)text, (String)start, (String)end);
+            return TextTools.TextExtractor.ExtractAllBetween((String)text, (String)start, (String)end);
         }
         internal static Object LoadImageFile(Object path)
         {
-            return System.Drawing.Image.FromFile((String)path);
+            // Read through a managed stream, so the file is not held open and a "\" path is mapped.
+            return System.Drawing.Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes((String)path)));
         }
         internal static Object ConcatThree(Object first, Object second, Object third)
         {
@@ -516,5 +527,6 @@ namespace ItemDescriptionExport
         {
             return ((System.Drawing.Imaging.ImageFormat)format).Guid;
         }
+        static void InitializeState(object o) { }
     }
 }

@@ -47,7 +47,7 @@ namespace Parsing
                 string taget = "";
 
                 string str_url = "";
-                foreach (string item in StringHelper.ze4uBaWHYw(_htmltext, "<img ", ">"))
+                foreach (string item in TextTools.TextExtractor.ExtractAllBetween(_htmltext, "<img ", ">"))
                 {
                  
                     // Quotes are stripped so src='a' and src="a" both end at the first space.
@@ -58,7 +58,7 @@ namespace Parsing
                     taget += " }";
 
 
-                    str_url = StringHelper.ucOuST4a4m(taget, "src=", " ");
+                    str_url = TextTools.TextExtractor.ExtractBetween(taget, "src=", " ");
 
                     str_url = TrimTrailingSlash(str_url);
                     if (str_url != "" && !kns_singles.Images.ContainsKey(str_url))
@@ -69,7 +69,7 @@ namespace Parsing
                     }
                 }
 
-                foreach (string item in StringHelper.ze4uBaWHYw(_htmltext, " background=", ">"))
+                foreach (string item in TextTools.TextExtractor.ExtractAllBetween(_htmltext, " background=", ">"))
                 {
 
                     taget = item.Replace("'", "").Replace("\"", "").Trim();
@@ -79,7 +79,7 @@ namespace Parsing
                     taget = "{" + taget + " }";
 
 
-                    str_url = StringHelper.ucOuST4a4m(taget, "{", " ");
+                    str_url = TextTools.TextExtractor.ExtractBetween(taget, "{", " ");
 
                     str_url = TrimTrailingSlash(str_url);
                     if (str_url != "" && !kns_singles.Images.ContainsKey(str_url))
@@ -92,7 +92,7 @@ namespace Parsing
 
                 // Text between literal img tags goes to ImageTags, kept apart from attribute URLs
                 // in Images.
-                foreach (string item in StringHelper.ze4uBaWHYw(_htmltext, "<img>", "</img>"))
+                foreach (string item in TextTools.TextExtractor.ExtractAllBetween(_htmltext, "<img>", "</img>"))
                 {
 
                     str_url = item.Replace("'", "").Replace("\"", "").Trim();
@@ -110,7 +110,7 @@ namespace Parsing
 
 
                 //href
-                foreach (string item in StringHelper.ze4uBaWHYw(_htmltext, "href=", ">"))
+                foreach (string item in TextTools.TextExtractor.ExtractAllBetween(_htmltext, "href=", ">"))
                 {
 
                     taget = item.Replace("'", "").Replace("\"", "").Trim();
@@ -118,7 +118,7 @@ namespace Parsing
                     taget = "{" + taget + " }";
 
 
-                    str_url = StringHelper.ucOuST4a4m(taget, "{", " ");
+                    str_url = TextTools.TextExtractor.ExtractBetween(taget, "{", " ");
 
 
 

@@ -57,7 +57,7 @@ namespace ProductScraper
         {
             List<string[]> properties = new List<string[]>();
             string blocks = "";
-            string[] parts = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(this.CleanedHtml, "<dtclass=\"tb-property-type\">", "</dl>");
+            string[] parts = TextTools.TextExtractor.ExtractAllBetween(this.CleanedHtml, "<dtclass=\"tb-property-type\">", "</dl>");
 
             for (int n = 0; n < parts.Length; n++)
             {
@@ -69,22 +69,22 @@ namespace ProductScraper
             // The "tb-metatit" layout is only searched when no "tb-property-type" block was found.
             if (parts.Length == 0)
             {
-                parts = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(this.CleanedHtml, "<dtclass=\"tb-metatit\">", "</dl>");
+                parts = TextTools.TextExtractor.ExtractAllBetween(this.CleanedHtml, "<dtclass=\"tb-metatit\">", "</dl>");
                 for (int n = 0; n < parts.Length; n++)
                 {
                     blocks = blocks + parts[n] + "<><>";
                 }
             }
 
-            string[] items = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(blocks, "<li", "</li>");
+            string[] items = TextTools.TextExtractor.ExtractAllBetween(blocks, "<li", "</li>");
 
             for (int k = 0; k < items.Length; k++)
             {
                 string item = items[k];
 
-                string value = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(item, "data-value=\"", "\"").Replace("\r", "").Replace("\n", "");
-                string name = (F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(item, "<span>", "</span>").Replace("\r", "")).Replace("\n", "");
-                string image = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(item, "background:url(", ")").Replace("\r", "").Replace("\n", "");
+                string value = TextTools.TextExtractor.ExtractBetween(item, "data-value=\"", "\"").Replace("\r", "").Replace("\n", "");
+                string name = (TextTools.TextExtractor.ExtractBetween(item, "<span>", "</span>").Replace("\r", "")).Replace("\n", "");
+                string image = TextTools.TextExtractor.ExtractBetween(item, "background:url(", ")").Replace("\r", "").Replace("\n", "");
 
                 // Items without a data-value or visible name are skipped. The swatch image may be
                 // empty.
@@ -141,7 +141,7 @@ namespace ProductScraper
 
             if (skuMap == "")
             {
-                skuMap = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(html, "skuMap:{", "}}");
+                skuMap = TextTools.TextExtractor.ExtractBetween(html, "skuMap:{", "}}");
             }
 
 
@@ -321,11 +321,11 @@ namespace ProductScraper
             List<string> images = new List<string>();
             // The script image array is preferred. The thumbnail list is only read when that array
             // is empty.
-            string[] parts = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(this.CleanedHtml, "auctionImages:[", "]").Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = TextTools.TextExtractor.ExtractBetween(this.CleanedHtml, "auctionImages:[", "]").Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0)
             {
-                string thumbs = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(this.CleanedHtml, "class=\"tb-thumbtm-clear\"", "</ul>");
-                parts = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(thumbs, "<imgsrc=\"", "\"");
+                string thumbs = TextTools.TextExtractor.ExtractBetween(this.CleanedHtml, "class=\"tb-thumbtm-clear\"", "</ul>");
+                parts = TextTools.TextExtractor.ExtractAllBetween(thumbs, "<imgsrc=\"", "\"");
             }
 
             for (int n = 0; n < parts.Length; n++)
@@ -345,12 +345,12 @@ namespace ProductScraper
         {
             List<string[]> attributes = new List<string[]>();
             string line = null;
-            string[] items = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(this.PageHtml, "class=\"attributes-list\">", "</ul>"), "<li", "/li>");
+            string[] items = TextTools.TextExtractor.ExtractAllBetween(TextTools.TextExtractor.ExtractBetween(this.PageHtml, "class=\"attributes-list\">", "</ul>"), "<li", "/li>");
             foreach (string item in items)
             {
                 // Converts the full-width colon to ASCII so name and value split on the same
                 // character.
-                line = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(item, ">", "<").Replace("：", ":");
+                line = TextTools.TextExtractor.ExtractBetween(item, ">", "<").Replace("：", ":");
                 // Values containing further colons lose everything after the second part, because
                 // only pair[0] and pair[1] are used.
                 string[] pair = line.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
@@ -366,7 +366,7 @@ namespace ProductScraper
             }
             if (items.Length == 0)
             {
-                items = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(this.PageHtml, "<table class=\"tm-tableAttr\">", "</table>"), "<tr><th>", "</td>");
+                items = TextTools.TextExtractor.ExtractAllBetween(TextTools.TextExtractor.ExtractBetween(this.PageHtml, "<table class=\"tm-tableAttr\">", "</table>"), "<tr><th>", "</td>");
                 // Each split row loses the markers it was cut on, so they are added back before
                 // reading the th and td cells.
                 string[] rows = items;
@@ -374,8 +374,8 @@ namespace ProductScraper
                 {
                     line = "<tr><th>" + row + "</td>";
                     string[] cells = new string[2];
-                    cells[0] = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(line, "<th>", "</th>").Replace("：", ":");
-                    cells[1] = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(line, "<td>", "</td>").Replace("：", ":");
+                    cells[0] = TextTools.TextExtractor.ExtractBetween(line, "<th>", "</th>").Replace("：", ":");
+                    cells[1] = TextTools.TextExtractor.ExtractBetween(line, "<td>", "</td>").Replace("：", ":");
                     if (cells.Length >= 2)
                     {
                         cells[0] = cells[0].Trim();
@@ -389,10 +389,10 @@ namespace ProductScraper
             }
             if (items.Length == 0)
             {
-                items = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(PageHtml, "id=\"J_AttrUL\">", "</ul>"), "<li", "/li>");
+                items = TextTools.TextExtractor.ExtractAllBetween(TextTools.TextExtractor.ExtractBetween(PageHtml, "id=\"J_AttrUL\">", "</ul>"), "<li", "/li>");
                 foreach (string listItem in items)
                 {
-                    line = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(listItem, ">", "<").Replace("：", ":");
+                    line = TextTools.TextExtractor.ExtractBetween(listItem, ">", "<").Replace("：", ":");
                     string[] listPair = line.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     if (listPair.Length >= 2)
                     {
@@ -410,15 +410,15 @@ namespace ProductScraper
             {
                 // The last fallback reads name/value objects from embedded JSON. These values are
                 // not HTML-decoded.
-                string[] attrBlocks = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(this.PageHtml, "\"attrs\":[", "]");
+                string[] attrBlocks = TextTools.TextExtractor.ExtractAllBetween(this.PageHtml, "\"attrs\":[", "]");
                 foreach (string attrBlock in attrBlocks)
                 {
-                    string[] attrObjects = F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(attrBlock, "{", "}");
+                    string[] attrObjects = TextTools.TextExtractor.ExtractAllBetween(attrBlock, "{", "}");
                     foreach (string attrObject in attrObjects)
                     {
                         string[] nameValue = new string[2];
-                        nameValue[0] = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(attrObject, "\"name\":\"", "\"");
-                        nameValue[1] = F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(attrObject, "\"value\":\"", "\"");
+                        nameValue[0] = TextTools.TextExtractor.ExtractBetween(attrObject, "\"name\":\"", "\"");
+                        nameValue[1] = TextTools.TextExtractor.ExtractBetween(attrObject, "\"value\":\"", "\"");
 
                         if (nameValue[0] != "" && nameValue[1] != "")
                         {
@@ -471,14 +471,14 @@ namespace ProductScraper
         /// </summary>
         internal static object DeserializeJson(object text) { return ListingScraper.FetchItemPage(((string)text)); }
 		internal static object ReplaceText(object text, object oldValue, object newValue) { return (((string)text).Replace(((string)oldValue), ((string)newValue))); }
-		internal static object SplitBetween(object text, object start, object end) { return ((F2kRweESB1oakS8OMva.StringHelper.ze4uBaWHYw(((string)text), ((string)start), ((string)end)))); }
+		internal static object SplitBetween(object text, object start, object end) { return ((TextTools.TextExtractor.ExtractAllBetween(((string)text), ((string)start), ((string)end)))); }
 		internal static object ConcatThree(object first, object second, object third) { return ((((string)first) + ((string)second) + ((string)third))); }
-		internal static object GetBetween(object text, object start, object end) { return ((F2kRweESB1oakS8OMva.StringHelper.ucOuST4a4m(((string)text), ((string)start), ((string)end)))); }
+		internal static object GetBetween(object text, object start, object end) { return ((TextTools.TextExtractor.ExtractBetween(((string)text), ((string)start), ((string)end)))); }
 		internal static bool IsNotEqual(object left, object right) { return (((string)left) != ((string)right)); }
 		internal static object ToCharArray4(object text) { return ((((string)text).ToCharArray())); }
 		internal static object SplitByChars(object text, object separators, StringSplitOptions options) { return ((((string)text).Split(((char[])separators), (options)))); }
 		internal static bool IsEqual(object left, object right) { return ((((string)left) == ((string)right))); }
-		internal static object ReadToDictionary(object reader) { return (((JsonReader)reader).q6IqRqUQtR()); }
+		internal static object ReadToDictionary(object reader) { return (((JsonReader)reader).Parse()); }
 		internal static int GetLength(object text) { return ((((string)text).Length)); }
 		internal static object Substring3(object text, int start, int length) { return ((((string)text)).Substring(start, length)); }
 		internal static object TrimText(object text) { return ((((string)text).Trim())); }

@@ -15,9 +15,7 @@ using Parsing3;
 using Profiles;
 using Psdi5ylXOjDohMidQpT;
 using Serialization;
-using Utilities;
-using vZ5RhGi0ORxYUDkn2rF;
-using XSMIgxZ1dD0N3yHI02N;
+using Web.Http;
 
 namespace hUOqDDl4Wh4uw597dyS
 {
@@ -39,8 +37,8 @@ namespace hUOqDDl4Wh4uw597dyS
             stykNc6D0Q2xdIbAldm(this);
             string responseStr = "";
             RequestSigner s = new RequestSigner();
-            ApiClient httpRest = new ApiClient((Encoding)GetUtf8Encoding());
-            httpRest.JHm8wpVqlQ = "https://m.taobao.com";
+            HttpSession httpRest = new HttpSession((Encoding)GetUtf8Encoding());
+            httpRest.Referer = "https://m.taobao.com";
             string reqApi = "https://h5api.m.taobao.com/h5/mtop.taobao.detail.getdetail/6.0/?";
             // The timestamp is read twice, once for "t" and once as input to the signature, so
             // both must yield the same value for the sign to match.
@@ -358,7 +356,7 @@ namespace hUOqDDl4Wh4uw597dyS
                 reader = new JsonReader(new StringReader(value), true);
                 // Calls the reader directly instead of ReadJson; the result is already typed as
                 // JsonObject.
-                stackData = reader.q6IqRqUQtR();
+                stackData = reader.Parse();
             }
             catch
             {
@@ -441,7 +439,7 @@ namespace hUOqDDl4Wh4uw597dyS
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object SendRequest(object client, object url)
         {
-            return ((ApiClient)client).P0V88Qrd0f((string)url);
+            return ((HttpSession)client).Get((string)url);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -453,7 +451,7 @@ namespace hUOqDDl4Wh4uw597dyS
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ReadJson(object reader)
         {
-            return ((JsonReader)reader).q6IqRqUQtR();
+            return ((JsonReader)reader).Parse();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -482,5 +480,7 @@ namespace hUOqDDl4Wh4uw597dyS
             // type throws InvalidCastException.
             return ((Collection<IJsonWritable>)collection).Count;
         }
+
+        static void stykNc6D0Q2xdIbAldm(object o) { }
     }
 }

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace Groups
+{
+    /// <summary>
+    /// One sale property (pid and name) with its values.
+    /// </summary>
+    public class EntryGroup
+    {
+        /// <summary>Property id.</summary>
+        public string GroupName = "";
+        /// <summary>Property name.</summary>
+        public string Description = "";
+        public List<Items.GroupItem> GroupItems = new List<Items.GroupItem>();
+    }
+}

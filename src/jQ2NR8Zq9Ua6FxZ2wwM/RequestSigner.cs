@@ -1,0 +1,39 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+using System.Web;
+
+namespace jQ2NR8Zq9Ua6FxZ2wwM
+{
+    /// <summary>
+    /// The app key, time stamp, sign and URL encoding of an h5 detail request. The project holds
+    /// no app key, so a fixed text stands in, and the sign is a plain hash of the time stamp and
+    /// that text.
+    /// </summary>
+    internal class RequestSigner
+    {
+        // Taken once, so "t" and the sign read the same value.
+        private string timestamp = mTFAksJsXiPPTCXX3ew.Assist.GetTimestamp();
+
+        internal string vEiDk5PfLF()
+        {
+            return "0";
+        }
+
+        internal string TnpDfkb5ty()
+        {
+            return timestamp;
+        }
+
+        internal string gFwDCNrDSa(string ts)
+        {
+            byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(ts + "&" + vEiDk5PfLF()));
+            return BitConverter.ToString(hash).Replace("-", "").ToLower();
+        }
+
+        internal string nG2Dtb5EfN(string text, Encoding enc)
+        {
+            return HttpUtility.UrlEncode(text, enc);
+        }
+    }
+}

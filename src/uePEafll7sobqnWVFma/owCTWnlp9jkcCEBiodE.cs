@@ -1,0 +1,103 @@
+using Content;
+using Documents;
+using Entries;
+using Groups;
+using Items;
+using Profiles;
+
+namespace uePEafll7sobqnWVFma
+{
+    /// <summary>
+    /// Builds the CSV texts of one item from its profile (model: ProductScraper/ProductPage.cs).
+    /// </summary>
+    internal class owCTWnlp9jkcCEBiodE
+    {
+        /// <summary>
+        /// Gives the main pictures and the sale-property pictures a scheme and strips their size
+        /// suffix; an empty picture stays empty.
+        /// </summary>
+        internal void lEdG5UsZCG(Profile profile, CityRegions.CityLocator locator)
+        {
+            for (int i = 0; i < profile.Values.Count; i++)
+            {
+                profile.Values[i] = locator.NormalizeUrl(profile.Values[i]);
+            }
+            foreach (EntryGroup group in profile.EntryGroups)
+            {
+                foreach (GroupItem item in group.GroupItems)
+                {
+                    if (item.NewValue != "")
+                    {
+                        item.NewValue = locator.NormalizeUrl(item.NewValue);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Names each sale property that has no name yet from the template section with its pid.
+        /// </summary>
+        internal void Xf4GOVubB6(Profile profile, Document template)
+        {
+            foreach (EntryGroup group in profile.EntryGroups)
+            {
+                if (group.Description != "")
+                {
+                    continue;
+                }
+                foreach (ContentSection section in template.Blocks)
+                {
+                    if (section.Id == group.GroupName)
+                    {
+                        group.Description = section.Caption;
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// "price:stock:code:path;" per SKU (销售属性组合), with the "-1:-1;" to "-1:-5;" pairs
+        /// removed from the path.
+        /// </summary>
+        internal string KkpGYVrBks(Profile profile)
+        {
+            string result = "";
+            foreach (ConfigEntry entry in profile.ConfigEntries)
+            {
+                string path = entry.Content;
+                path = path.Replace("-1:-1;", "");
+                path = path.Replace("-1:-2;", "");
+                path = path.Replace("-1:-3;", "");
+                path = path.Replace("-1:-4;", "");
+                path = path.Replace("-1:-5;", "");
+                result = result + entry.Section + ":" + entry.Option + ":" + entry.Comment + ":" + path + ";";
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// "pid:vid:name;" per sale-property value when withNames (销售属性别名), else "pid:vid;"
+        /// (added to 宝贝属性).
+        /// </summary>
+        internal string yhRGDP0qQA(Profile profile, bool withNames)
+        {
+            string result = "";
+            foreach (EntryGroup group in profile.EntryGroups)
+            {
+                foreach (GroupItem item in group.GroupItems)
+                {
+                    if (withNames)
+                    {
+                        result = result + group.GroupName + ":" + item.Key + ":" + item.Value + ";";
+                    }
+                    else
+                    {
+                        result = result + group.GroupName + ":" + item.Key + ";";
+                    }
+                }
+            }
+            return result;
+        }
+    }
+}
