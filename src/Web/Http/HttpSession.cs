@@ -170,8 +170,12 @@ namespace Web.Http
                 System.IO.Stream requestStream = httpWebRequest.GetRequestStream();
                 requestStream.Write(bytes, 0, bytes.Length);
                 requestStream.Close();
-                System.IO.StreamReader streamReader = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream(), this.Encoding);
-                result.aEXuW0LsOg = streamReader.ReadToEnd();
+                // The response is closed so its connection goes back to the pool; on Mono an unclosed
+                // POST reply keeps it, and after a few calls to one host the next one times out.
+                using (HttpWebResponse response = (HttpWebResponse)httpWebRequest.GetResponse())
+                {
+                    result.aEXuW0LsOg = new System.IO.StreamReader(response.GetResponseStream(), this.Encoding).ReadToEnd();
+                }
                 result.k53uJmbdhq = 1;
             }
             catch (Exception ex)
