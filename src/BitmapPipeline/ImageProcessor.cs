@@ -7,10 +7,9 @@ using ukn4TYoFjssCSk1Oa0D;
 using CT14evoAMQYcSHwdg02;
 using WLQpklon8Tq4rBq6g1E;
 using fjduf6oYUiy1WFBnQOC;
-using Utilities;
+using Web.Http;
 using Configuration2;
 using ItemScraper;
-using wTc1ZpEXPsNgXIICRuG;
 using ActivationStatus;
 
 namespace BitmapPipeline
@@ -23,20 +22,20 @@ namespace BitmapPipeline
         private Filter2 filter;
         private Watermarker watermarker;
         private Cropper cropper;
-        private SYBaujoabptIghLPLAP converter;
-        private ApiClient apiClient;
+        private BitmapHelper converter;
+        private HttpSession apiClient;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public ImageProcessor(ApiClient client)
+        public ImageProcessor(HttpSession client)
         {
             resizer = new ImageResizer();
             filter = new Filter2();
             watermarker = new Watermarker();
             cropper = new Cropper();
-            converter = new SYBaujoabptIghLPLAP();
-            apiClient = new ApiClient();
+            converter = new BitmapHelper();
+            apiClient = new HttpSession();
             fQl7UOw7y1FbQRVeihZ(this);
-            apiClient = new ApiClient();
+            apiClient = new HttpSession();
         }
 
         #endregion
@@ -100,11 +99,13 @@ namespace BitmapPipeline
             int attempt = 0;
             while (attempt < 5)
             {
-                LoadResult result = (LoadResult)apiClient.fnZ8kpbV85(path);
+                ActivationInfo result = new ActivationInfo { Aj0uFSlDTM = apiClient.DownloadBytes(path) };
+                result.k53uJmbdhq = ((MemoryStream)result.Aj0uFSlDTM).Length > 0 ? 1 : 0;
                 // A zero status counts as a failed try, and the request is repeated.
                 if (result.k53uJmbdhq != 0)
                 {
                     MemoryStream stream = (MemoryStream)result.Aj0uFSlDTM;
+                    stream.Position = 0;
                     try
                     {
                         image = Image.FromStream(stream);
@@ -117,10 +118,9 @@ namespace BitmapPipeline
                         attempt++;
                         continue;
                     }
+                    // The stream stays open: GDI+ reads from it for as long as the image lives.
                     result.Aj0uFSlDTM = null;
                     result = null;
-                    stream.Close();
-                    stream.Dispose();
                     return length;
                 }
                 attempt++;
@@ -137,7 +137,7 @@ namespace BitmapPipeline
             int attempt = 0;
             while (attempt < 5)
             {
-                if (((ActivationInfo)apiClient.a0v8C1XUSj(path, name)).k53uJmbdhq != 0)
+                if (apiClient.DownloadFile(path, name).k53uJmbdhq != 0)
                 {
                     return true;
                 }
@@ -147,5 +147,7 @@ namespace BitmapPipeline
         }
 
         #endregion
+
+        static void fQl7UOw7y1FbQRVeihZ(object o) { }
     }
 }

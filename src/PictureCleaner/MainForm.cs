@@ -58,7 +58,7 @@ namespace PictureCleaner
 
         private void SavePath(object sender, EventArgs e)
         {
-            string defaultPath = AppGlobals.AppInfo.PApmceYLw2 + "Temp\\";
+            string defaultPath = SoftwareActivation.SoftwareCheck.DataPath + "Temp\\";
             string path = txtPath.Text.Trim();
             if (path == "")
             {
@@ -66,7 +66,7 @@ namespace PictureCleaner
             }
             // Normalizes the path before the existence check so the same string is stored and
             // shown.
-            path = BrowserLauncherApp.PathHelper.vhlnxUbYAi(path);
+            path = mTFAksJsXiPPTCXX3ew.Assist.EnsureTrailingBackslash(path);
             try
             {
                 if (!Directory.Exists(path))
@@ -81,20 +81,20 @@ namespace PictureCleaner
                 path = defaultPath;
                 MessageBox.Show("设置的图片搬家路径不存在,已经自动变更为默认路径。", "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
-            ItemScraper.ListingScraper.SharedOptions.IGtppOiCyo = path;
+            ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory = path;
             txtPath.Text = path;
             // Persists the shared options once the new path is set.
-            ItemScraper.ListingScraper.LQvBN0vliR();
+            ItemScraper.ListingScraper.SaveOptions();
         }
 
         private void LoadPath()
         {
-            txtPath.Text = ItemScraper.ListingScraper.SharedOptions.IGtppOiCyo;
+            txtPath.Text = ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory;
         }
 
         private void MainForm_Load(object sender, EventArgs e)
         {
-            Icon = AppGlobals.AppInfo.dmsV1Dxwws;
+            Icon = SoftwareActivation.SoftwareCheck.AppIcon;
             LoadPath();
             RefreshStats();
         }
@@ -105,7 +105,7 @@ namespace PictureCleaner
             monthOldFiles.Clear();
             weekOldFiles.Clear();
             // Throws if the saved folder no longer exists; nothing here catches it.
-            FileInfo[] files = new DirectoryInfo(ItemScraper.ListingScraper.SharedOptions.IGtppOiCyo).GetFiles();
+            FileInfo[] files = new DirectoryInfo(ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory).GetFiles();
             DateTime now = System.DateTime.Now;
             for (int index = 0; index < files.Length; index++)
             {
@@ -195,11 +195,11 @@ namespace PictureCleaner
 
         private void btnOpen_Click(object sender, EventArgs e)
         {
-            if (Directory.Exists(ItemScraper.ListingScraper.SharedOptions.IGtppOiCyo))
+            if (Directory.Exists(ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory))
             {
                 try
                 {
-                    System.Diagnostics.Process.Start("explorer.exe", ItemScraper.ListingScraper.SharedOptions.IGtppOiCyo);
+                    System.Diagnostics.Process.Start("explorer.exe", ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory);
                 }
                 catch
                 {
@@ -209,7 +209,7 @@ namespace PictureCleaner
 
         private void btnPath_Click(object sender, EventArgs e)
         {
-            folderBrowserDialog1.SelectedPath = ItemScraper.ListingScraper.SharedOptions.IGtppOiCyo;
+            folderBrowserDialog1.SelectedPath = ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory;
             folderBrowserDialog1.ShowDialog();
             // Cancelling leaves SelectedPath as the preset current path, so the same path is saved
             // again.
@@ -223,7 +223,7 @@ namespace PictureCleaner
         private void btnCancel_Click(object sender, EventArgs e)
         {
             // Same default as SavePath uses for an empty box.
-            txtPath.Text = AppGlobals.AppInfo.PApmceYLw2 + "Temp\\";
+            txtPath.Text = SoftwareActivation.SoftwareCheck.DataPath + "Temp\\";
             SavePath(null, null);
         }
 
