@@ -20,18 +20,18 @@ namespace ItemImages
     {
         private List<string> downloadedUrls;
         private List<string> savedPaths;
-        internal Utilities.ApiClient browser;
+        internal Web.Http.HttpSession browser;
         private QYYAPpZ3PnfH761p1Ut.RandomHexSource randomSource;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal ItemImageExporter(Utilities.ApiClient client)
+        internal ItemImageExporter(Web.Http.HttpSession client)
         {
             downloadedUrls = new List<string>();
             savedPaths = new List<string>();
             randomSource = new QYYAPpZ3PnfH761p1Ut.RandomHexSource();
             uOcgyBRUQejb61GHxH4(this);
             browser = client;
-            browser.JHm8wpVqlQ = "https://item.taobao.com/item.htm";
+            browser.Referer = "https://item.taobao.com/item.htm";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -56,7 +56,7 @@ namespace ItemImages
                 // The folder string is concatenated directly, so it has to end with a separator.
                 // The index keeps names distinct among files of the same profile.
                 string path = string.Concat(new string[] { folder, "_ID", profile.AHOG7oF3aY, "_", name, "_", index.ToString(), ".mp4" });
-                browser.a0v8C1XUSj(url, path);
+                browser.DownloadFile(url, path);
             }
         }
 
@@ -78,7 +78,7 @@ namespace ItemImages
                 // index entry refers to an existing file.
                 if (!DownloadImage(url, path))
                 {
-                    Resources.nT1pNfL6cd().Save(path);
+                    SavePlaceholder(path);
                 }
 
                 // Each entry reads "name:0:position:|;", e.g. "3fa9...:0:2:|;" for the third
@@ -88,7 +88,7 @@ namespace ItemImages
 
             // Group images are indexed only when this option is set; otherwise only the plain
             // values are returned.
-            if (!ListingScraper.SharedOptions.OiMpGW6bvr)
+            if (!ListingScraper.SharedOptions.Initialized)
             {
                 return result;
             }
@@ -109,7 +109,7 @@ namespace ItemImages
                     path = string.Concat(folder, name, ".tbi");
                     if (!DownloadImage(url, path))
                     {
-                        Resources.nT1pNfL6cd().Save(path);
+                        SavePlaceholder(path);
                     }
 
                     // Group entries use "name:1:0:" followed by "GroupName:Key", e.g.
@@ -119,6 +119,14 @@ namespace ItemImages
             }
 
             return result;
+        }
+
+        private static void SavePlaceholder(string path)
+        {
+            using (FileStream file = File.Create(path))
+            {
+                Resources.nT1pNfL6cd().Save(file, ImageFormat.Png);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -185,13 +193,17 @@ namespace ItemImages
             // path as written even when it may not exist.
             try
             {
-                if (encoder == null)
+                // Saved through a managed stream, so a "\" path is mapped under Mono.
+                using (FileStream file = File.Create(path))
                 {
-                    processed.Save(path, format);
-                }
-                else
-                {
-                    processed.Save(path, encoder, parameters);
+                    if (encoder == null)
+                    {
+                        processed.Save(file, format);
+                    }
+                    else
+                    {
+                        processed.Save(file, encoder, parameters);
+                    }
                 }
             }
             catch
@@ -225,7 +237,7 @@ namespace ItemImages
             // for the same URL tries the download again.
             string url = asset.Url;
             string fileName = string.Concat(CreateTimestampedName(), asset.Extension);
-            string path = string.Concat(ListingScraper.SharedOptions.IGtppOiCyo, fileName);
+            string path = string.Concat(ListingScraper.SharedOptions.ImageMoveDirectory, fileName);
             if (!DownloadImage(url, path))
             {
                 return;
@@ -300,5 +312,7 @@ namespace ItemImages
             // Random text plus the current tick count keeps names distinct across repeated calls.
             return string.Concat(randomSource.LenhOQZkko(32), DateTime.Now.Ticks.ToString());
         }
+
+        static void uOcgyBRUQejb61GHxH4(object o) { }
     }
 }
