@@ -13,11 +13,15 @@ namespace telraRen.Shop_EvleRen.Properties {
                 return resourceMan;
             }
         }
-        /// <summary>The program's own icon, used when no icon file ships beside the program.</summary>
+        /// <summary>The program icon, used when no icon file sits beside the program.</summary>
         internal static Icon icon {
             get {
                 return (Icon)ResourceManager.GetObject("icon", resourceCulture);
             }
+        }
+        /// <summary>The picture saved in place of one that can't be downloaded.</summary>
+        internal static Image nT1pNfL6cd() {
+            return (Image)ResourceManager.GetObject("nopic", resourceCulture);
         }
     }
 }
