@@ -2,12 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ActivationStatus;
 using AppLauncher;
-using AWfRNuEr6t8gbpeQLPK;
-using JGw37HEHMlHvvMSy1u2;
-using JokWpmEkvd85Nut2QZI;
-using qpIe0KbiIg63ZoZ3O59;
-using UOwjkOPvjOnnYDF7l1c;
+using SoftwareActivation;
+using StartupApp;
 
 namespace UpdateNotice
 {
@@ -43,21 +41,21 @@ namespace UpdateNotice
         private void InitState()
         {
             String downloadUrl = "";
-            // Update details are fetched only when LaunchMode is non-zero; otherwise the label
-            // shows just the version, e.g. "  当前版本:" followed by AppInfo.MxTy7A7XFC.
-            if (LaunchMode.LaunchMode != 0)
+            // The licence status is read only when the activation mode is non-zero; otherwise the label
+            // shows just the version, e.g. "  当前版本:" followed by SoftwareCheck.AppProductVersion.
+            if (StartupFlags.dwTWbWhJxf != 0)
             {
-                HttpResult updateInfo = (HttpResult)((AboutForm)StartupController.AboutWindow).V8XLPghr3o();
+                ActivationInfo updateInfo = StartupController.AboutWindow.GetLicenseInfo();
                 // Wraps the fetched value in parentheses ahead of the version text.
-                downloadUrl = downloadUrl + "(" + updateInfo.EWehhUOYMs + ")";
+                downloadUrl = downloadUrl + "(" + updateInfo.aEXuW0LsOg + ")";
             }
-            downloadUrl += "  当前版本:" + AppInfo.MxTy7A7XFC;
+            downloadUrl += "  当前版本:" + SoftwareCheck.AppProductVersion;
             lblCopy.Text = downloadUrl;
         }
 
         private void btnUpdate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            ((IUpdateCheckPolicy)StartupController.Startup).teDLYuGNHj(true);
+            StartupController.Startup.CheckForUpdates(true);
         }
 
         private void btnSn_LinkClicked_1(object sender, LinkLabelLinkClickedEventArgs e)

@@ -331,6 +331,9 @@ class Site:
             entry = self.cat.data["versions"].get(p.get("pname", ""))
             if entry is None:
                 return text_reply("no pname.", ctype="text/plain")
+            pinned = os.path.join(self.state_dir, "ver.txt")
+            if os.path.exists(pinned):  # a test can pin the version answered (e.g. equal to its own)
+                entry = dict(entry, ver=open(pinned, encoding="utf-8").read().strip())
             tag = p["pname"]
             inner = "".join("<%s>%s</%s>" % (k, xml_text(entry[k]), k) for k in ("ver", "news", "info", "name", "hist"))
             return text_reply('<?xml version="1.0" encoding="utf-8"?><xr><%s>%s</%s></xr>' % (tag, inner, tag),
@@ -726,7 +729,7 @@ def main():
     global VERBOSE
     ap = argparse.ArgumentParser(description=__doc__.splitlines()[0])
     ap.add_argument("--port", type=int, default=8899, help="0 picks a free port")
-    ap.add_argument("--state", default=os.path.join(HERE, "state"), help="where feedback is appended")
+    ap.add_argument("--state", default=os.path.join(HERE, "state"), help="where feedback is appended (and ver.txt, if present, pins the update version)")
     ap.add_argument("--catalog", default=os.path.join(HERE, "catalog.json"))
     ap.add_argument("--make-ca", action="store_true", help="create the CA if missing, print its path, exit")
     ap.add_argument("--verbose", action="store_true", help="log each request to stderr")

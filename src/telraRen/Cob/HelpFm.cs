@@ -31,7 +31,9 @@ namespace telraRen.Cob
             _PName = _Url;
             lblLoading.Visible = true;
             Thread tst = new Thread(LoadHelpData);
-            tst.Priority = ThreadPriority.Normal;tst.IsBackground = false;tst.Start();
+            tst.Priority = ThreadPriority.Normal;tst.IsBackground = false;
+            // Started once the window has its handle, so the loader's Invoke can deliver the result.
+            this.Load += delegate { tst.Start(); };
         }
 
 
@@ -173,7 +175,9 @@ namespace telraRen.Cob
         private void ShowContent(string _titile,string _Content)
         {
             string str = "";
-            if (webDef.Document.Body != null)
+            // No document yet (the blank page still loading): webDef_DocumentCompleted shows the
+            // selected node once it is there.
+            if (webDef.Document != null && webDef.Document.Body != null)
             {
                  
                 str += "<span style=\"color: #003300; font-size: 11pt;\"><strong>"+System.Net.WebUtility.HtmlEncode(_titile)+"</strong></span><hr style=\"height:1px;\">";

@@ -6,7 +6,6 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using telraRen.Cur.NET;
 using telraRen.Cob.Properties;
 using System.Xml;
 using Timer = System.Windows.Forms.Timer;
@@ -56,20 +55,20 @@ namespace telraRen.Cob
 
         private void CheckUpdate()
         {
-            GClass69 client = new GClass69(Encoding.UTF8);
-            telraRen.Cur.GClass0 response = client.method_3(updateUrl);
-            if (response.int_0 == 0) {
+            Web.Http.HttpSession client = new Web.Http.HttpSession(Encoding.UTF8);
+            ActivationStatus.ActivationInfo response = client.Get(updateUrl);
+            if (response.k53uJmbdhq == 0) {
                 SetInfo("网络问题,暂时无法连接到更新服务器...");
                 return;
             }
-            if (response.string_0 == "no pname.") {
+            if (response.aEXuW0LsOg == "no pname.") {
                 SetInfo("没有此软件的更新信息...");
                 return;
             }
             try {
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.XmlResolver = null;
-                xmlDocument.LoadXml(response.string_0);
+                xmlDocument.LoadXml(response.aEXuW0LsOg);
                 XmlNode nodeLs = xmlDocument.GetElementsByTagName("xr")[0];
                 XmlNode nodeEditor = nodeLs.SelectSingleNode(Application.ProductName);
                 string _remoteVer = nodeEditor.SelectSingleNode("ver").InnerText;
@@ -80,14 +79,14 @@ namespace telraRen.Cob
                     return;
                 }
 
-                GClass25 versionHelper = new GClass25();
-                nodeEditor.SelectSingleNode("name").InnerText = GClass6.string_4;
-                if (GClass6.string_10 != "") {
-                    nodeEditor.SelectSingleNode("ver").InnerText = versionHelper.method_1(_remoteVer,GClass6.string_10);
-                    nodeEditor.SelectSingleNode("hist").InnerText = versionHelper.method_0(nodeEditor.SelectSingleNode("hist").InnerText, GClass6.string_10);
+                CmbLphly35DUXyNGcgM.VersionHistoryFormatter versionHelper = new CmbLphly35DUXyNGcgM.VersionHistoryFormatter();
+                nodeEditor.SelectSingleNode("name").InnerText = SoftwareActivation.SoftwareCheck.ProductName;
+                if (SoftwareActivation.SoftwareCheck.OemVersion != "") {
+                    nodeEditor.SelectSingleNode("ver").InnerText = versionHelper.ComputeNextVersion(_remoteVer,SoftwareActivation.SoftwareCheck.OemVersion);
+                    nodeEditor.SelectSingleNode("hist").InnerText = versionHelper.FormatHistory(nodeEditor.SelectSingleNode("hist").InnerText, SoftwareActivation.SoftwareCheck.OemVersion);
                 }
 
-                string _updatetmp = GClass6.string_14 + "Soft_Update.exe";
+                string _updatetmp = SoftwareActivation.SoftwareCheck.DataPath + "Soft_Update.exe";
                 if (System.IO.File.Exists(_updatetmp)) {
                     File.Delete(_updatetmp);
                 }
@@ -100,13 +99,13 @@ namespace telraRen.Cob
                 _fs.Close();
 
                 XmlNode nodeLs1 = xmlDocument.CreateElement("path");
-                nodeLs1.InnerText = GClass6.string_13;
+                nodeLs1.InnerText = SoftwareActivation.SoftwareCheck.InstallPath;
                 nodeLs.AppendChild(nodeLs1);
                 XmlNode nodeLs2 = xmlDocument.CreateElement("exec");
                 nodeLs2.InnerText = Application.ExecutablePath;
                 nodeLs.AppendChild(nodeLs2);
 
-                string xmlFile = GClass6.string_14 + "Soft_Update_" + DateTime.Now.Ticks.ToString() + ".xml";
+                string xmlFile = SoftwareActivation.SoftwareCheck.DataPath + "Soft_Update_" + DateTime.Now.Ticks.ToString() + ".xml";
                 xmlDocument.Save(xmlFile);
 
                 this.run_as(_updatetmp, "-run " + xmlFile);

@@ -25,12 +25,12 @@ namespace telraRen.Cow.CS
 
         private void btnSn_Click(object sender, EventArgs e)
         {
-            new ifrmActSn().ShowDialog();
+            new global::Shop_EvleRen.ActivateSerialForm().ShowDialog();
         }
 
         private void btnTxz_Click(object sender, EventArgs e)
         {
-            new ifrmActTxz().ShowDialog();
+            new Activation.ActivationForm().ShowDialog();
         }
 
         protected override void Dispose(bool disposing)

@@ -29,7 +29,7 @@ namespace telraRen.Cow.CT
 		{
             // The new checkbox state is passed on every change, including the one made while
             // loading.
-            GClass17.class8_0.method_0(chkUpdate.Checked);
+            AppLauncher.StartupController.Startup.SetAutoUpdateEnabled(chkUpdate.Checked);
         }
 		#endregion			
 		
@@ -40,7 +40,7 @@ namespace telraRen.Cow.CT
 			if (System.Windows.Forms.Application.ProductName.IndexOf("Microsoft") > -1) return;
             // Setting Checked here fires chkUpdate_CheckedChanged, which writes the same value
             // straight back.
-            chkUpdate.Checked = GClass17.class8_0.method_1();						
+            chkUpdate.Checked = AppLauncher.StartupController.Startup.IsAutoUpdateEnabled();						
 		}
 
 		/// <summary> 
