@@ -2,8 +2,8 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Web;
 using System.Windows.Forms;
-using HtmlTools;
-using MathUtils;
+using TextTools;
+using mTFAksJsXiPPTCXX3ew;
 
 namespace HtmlParsing
 {
@@ -93,7 +93,7 @@ namespace HtmlParsing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ExtractBetween(object c, object i, object s)
 		{
-			return HtmlHelper.vyp4SXjErT((string)c, (string)i, (string)s);
+			return TextExtractor.ExtractBetween((string)c, (string)i, (string)s);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -117,7 +117,7 @@ namespace HtmlParsing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int CeilingDivide(int c, int i)
 		{
-			return IntArithmetic.kQCwH2xyll(c, i);
+			return Assist.DivideRoundUp(c, i);
 		}
 
 		internal string Html = "";

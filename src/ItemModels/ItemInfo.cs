@@ -9,7 +9,7 @@ namespace ItemModels
         public string Title;
         public string Summary;
         public string Remark;
-        public Networking.ItemOptions Options;
+        public Web.Http.HttpSession Options;
 
         public ItemInfo()
         {

@@ -8,12 +8,12 @@ using System.Text;
 using System.Threading;
 using System.Web;
 using System.Windows.Forms;
-using HtmlTools;
-using Networking;
+using TextTools;
+using Web.Http;
 using QueueModels;
 using ItemModels;
 using HtmlParsing;
-using ShopModels;
+using ScrapeRequests;
 using SoftwareActivation;
 
 namespace ShopItemScraper
@@ -36,13 +36,13 @@ namespace ShopItemScraper
 
         private string categoryName = "";
 
-        public List<ShopItem> Items;
+        public List<Models.ItemInfo> Items;
 
         public bool IsLoggedIn;
 
         public int RetryDelayMs = 30000;
 
-        public ItemOptions Session;
+        public HttpSession Session;
 
         private int pageFormat;
 
@@ -84,13 +84,18 @@ namespace ShopItemScraper
         private void ItemListForm_Load(object sender, EventArgs e)
         {
             this.Icon = SoftwareCheck.AppIcon;
+            // The worker reports through the window, so it starts once the window exists.
+            if (this.workerThread != null)
+            {
+                this.workerThread.Start();
+            }
         }
 
         public void StartSearch(string url, string searchKeyword, int pageMode, string catId, string catName)
         {
             if (this.Session == null)
             {
-                this.Session = new ItemOptions(Encoding.GetEncoding("gbk"));
+                this.Session = new HttpSession(Encoding.GetEncoding("gbk"));
             }
             this.shopUrl = url;
             this.keyword = searchKeyword;
@@ -116,7 +121,15 @@ namespace ShopItemScraper
             this.workerThread.Priority = ThreadPriority.Highest;
             this.workerThread.IsBackground = false;
             this.workerThread.SetApartmentState(ApartmentState.STA);
-            this.workerThread.Start();
+        }
+
+        public void StartRequest(ScrapeRequest req)
+        {
+            this.Items = req.iycRAR9I3a;
+            this.Session = req.Client;
+            this.IsLoggedIn = req.NeedLogin;
+            this.RetryDelayMs = req.AptRxJ1hAo;
+            StartSearch(req.sd1RKT7vKR, "", req.NTsRi1kXn9, "", "");
         }
 
         internal void SetProgressMaximum(int maximum)
@@ -174,7 +187,7 @@ namespace ShopItemScraper
 
         private PageParser FetchPage(string url)
         {
-            PageParser page = new PageParser(this.Session.oWvXHS5u1P(url).ETc4nZC8uZ);
+            PageParser page = new PageParser(this.Session.Get(url).aEXuW0LsOg);
             if (!this.IsLoggedIn || page.Status == 0)
             {
                 return page;
@@ -191,7 +204,7 @@ namespace ShopItemScraper
                 Thread.Sleep(this.RetryDelayMs);
                 queue.ShowDialog();
                 Thread.Sleep(this.RetryDelayMs);
-                page = new PageParser(this.Session.oWvXHS5u1P(url).ETc4nZC8uZ);
+                page = new PageParser(this.Session.Get(url).aEXuW0LsOg);
                 Thread.Sleep(5000);
                 if (page.Status == 0)
                 {
@@ -212,8 +225,8 @@ namespace ShopItemScraper
             bool fetchPage;
             string progress;
 
-            this.Session.oWvXHS5u1P("https://member1.taobao.com/member/fresh/account_security.htm");
-            this.Session.Yr9XWG6JTx = this.shopUrl;
+            this.Session.Get("https://member1.taobao.com/member/fresh/account_security.htm");
+            this.Session.Referer = this.shopUrl;
 
             url = "";
             if (this.shopType == 1)
@@ -233,7 +246,7 @@ namespace ShopItemScraper
                 url = url + "&catId=" + this.categoryId + "&catName=" + HttpUtility.UrlEncode(this.categoryName, Encoding.Default);
             }
 
-            searchUrl = HtmlHelper.vyp4SXjErT(this.Session.oWvXHS5u1P(url).ETc4nZC8uZ, "<input id=\"J_ShopAsynSearchURL\" type=\"hidden\" value=\"", "\" />");
+            searchUrl = TextExtractor.ExtractBetween(this.Session.Get(url).aEXuW0LsOg, "<input id=\"J_ShopAsynSearchURL\" type=\"hidden\" value=\"", "\" />");
             searchUrl = this.shopUrl + searchUrl;
             searchUrl = searchUrl.Replace("&amp;", "&").Replace("path=/search.htm", "path=%2Fsearch.htm");
             UpdateStatus(0, "正在准备,请耐心等待......");
@@ -243,7 +256,7 @@ namespace ShopItemScraper
                 searchUrl = searchUrl.Replace("&tbpm=3", "");
             }
 
-            this.Session.Yr9XWG6JTx = this.shopUrl + "/search.htm";
+            this.Session.Referer = this.shopUrl + "/search.htm";
             page = FetchPage(searchUrl);
             pageCount = page.PageCount;
             if (pageCount == 0)
@@ -257,6 +270,7 @@ namespace ShopItemScraper
                     MessageBox.Show("暂时无法获取宝贝,请尝试以登录方式列表,或过几个小时后再试.");
                 }
                 UpdateStatus(0, "准备就绪......");
+                this.isFinished = true;
                 return;
             }
 
@@ -283,14 +297,15 @@ namespace ShopItemScraper
                         failures++;
                         if (failures >= 5)
                         {
-                            this.Session.JTMXAE0VYY = new CookieContainer();
+                            this.Session.CookieJar = new CookieContainer();
                             failures = 0;
                         }
                         if (page.Status != 0)
                         {
-                            this.Session.JTMXAE0VYY = new CookieContainer();
+                            this.Session.CookieJar = new CookieContainer();
                             failures = 0;
                             ShowFetchStatus(5);
+                            Thread.Sleep(5 * 60 * 1000);
                         }
                     }
                     if (page.Status == 0)
@@ -339,14 +354,14 @@ namespace ShopItemScraper
             if (html.IndexOf("J_ShopAsynSearchURL") > -1)
             {
                 this.pageFormat = 2;
-                this.asyncSearchUrl = HtmlHelper.vyp4SXjErT(html, "<input id=\"J_ShopAsynSearchURL\" type=\"hidden\" value=\"", "\" />");
+                this.asyncSearchUrl = TextExtractor.ExtractBetween(html, "<input id=\"J_ShopAsynSearchURL\" type=\"hidden\" value=\"", "\" />");
                 this.asyncSearchUrl = this.asyncSearchUrl.Replace("&amp;", "&");
                 this.asyncSearchUrl = this.shopUrl + this.asyncSearchUrl;
             }
             if (html.IndexOf("://sec.taobao.com/query.htm?") > -1)
             {
                 this.pageFormat = -1;
-                this.asyncSearchUrl = HtmlHelper.vyp4SXjErT(html, "://sec.taobao.com/query.htm?", "'");
+                this.asyncSearchUrl = TextExtractor.ExtractBetween(html, "://sec.taobao.com/query.htm?", "'");
                 this.asyncSearchUrl = "://sec.taobao.com/query.htm?" + this.asyncSearchUrl;
             }
             if (html.IndexOf("name=\"TPL_password\"") > -1)
@@ -363,22 +378,22 @@ namespace ShopItemScraper
             {
                 if (text == "")
                 {
-                    text = HtmlHelper.vyp4SXjErT(html, "<span class=\"page-info\">1/", "</span>").Trim();
+                    text = TextExtractor.ExtractBetween(html, "<span class=\"page-info\">1/", "</span>").Trim();
                 }
                 if (text == "")
                 {
-                    text = HtmlHelper.vyp4SXjErT(html, "<b class=\"ui-page-s-len\">1/", "</b>").Trim();
+                    text = TextExtractor.ExtractBetween(html, "<b class=\"ui-page-s-len\">1/", "</b>").Trim();
                 }
             }
             if (this.pageFormat == 2)
             {
                 if (text == "")
                 {
-                    text = HtmlHelper.vyp4SXjErT(html, "<span class=\\\"page-info\\\">1/", "</span>").Trim();
+                    text = TextExtractor.ExtractBetween(html, "<span class=\\\"page-info\\\">1/", "</span>").Trim();
                 }
                 if (text == "")
                 {
-                    text = HtmlHelper.vyp4SXjErT(html, "<b class=\\\"ui-page-s-len\\\">1/", "</b>").Trim();
+                    text = TextExtractor.ExtractBetween(html, "<b class=\\\"ui-page-s-len\\\">1/", "</b>").Trim();
                 }
             }
             try
@@ -401,31 +416,31 @@ namespace ShopItemScraper
 
             if (this.pageFormat == 2)
             {
-                string[] blocks = HtmlHelper.h2n4wNxaCF(html, "<dl class=\"item", "</dl>");
+                string[] blocks = TextExtractor.ExtractAllBetween(html, "<dl class=\"item", "</dl>");
                 for (int n = 0; n < blocks.Length; n++)
                 {
                     string block = blocks[n];
-                    ShopItem item = new ShopItem();
-                    item.oayYXdZAdr = HtmlHelper.vyp4SXjErT(block, "data-id=\"", "\"");
-                    item.lOAYM3PXg7 = HtmlHelper.vyp4SXjErT(block, "<img alt=\"", "\"");
-                    item.CnrYUiJJcN = HtmlHelper.vyp4SXjErT(block, " class=\"c-price\">", "</span>").Trim();
-                    item.sKIYFYHMac = "";
+                    Models.ItemInfo item = new Models.ItemInfo();
+                    item.id = TextExtractor.ExtractBetween(block, "data-id=\"", "\"");
+                    item.title = TextExtractor.ExtractBetween(block, "<img alt=\"", "\"");
+                    item.price = TextExtractor.ExtractBetween(block, " class=\"c-price\">", "</span>").Trim();
+                    item.cid = "";
                     CleanItem(item);
                     AddItem(item);
                 }
                 if (blocks.Length == 0)
                 {
-                    blocks = HtmlHelper.h2n4wNxaCF(html, "<div class=\"item", "<div class=\"sales-amount");
+                    blocks = TextExtractor.ExtractAllBetween(html, "<div class=\"item", "<div class=\"sales-amount");
                     for (int n = 0; n < blocks.Length; n++)
                     {
                         string block = blocks[n];
-                        ShopItem item = new ShopItem();
-                        item.oayYXdZAdr = HtmlHelper.vyp4SXjErT(block, "taobao.com/item.htm?id=", "\"");
-                        string link = HtmlHelper.vyp4SXjErT(block, "class=\"permalink\"", "</a>") + "</a>";
-                        item.lOAYM3PXg7 = HtmlHelper.vyp4SXjErT(link, ">", "<").Trim();
-                        string price = HtmlHelper.vyp4SXjErT(block, "<div class=\"price\">", "</div>");
-                        item.CnrYUiJJcN = HtmlHelper.vyp4SXjErT(price, "<strong>", "元</strong>").Trim();
-                        item.sKIYFYHMac = "";
+                        Models.ItemInfo item = new Models.ItemInfo();
+                        item.id = TextExtractor.ExtractBetween(block, "taobao.com/item.htm?id=", "\"");
+                        string link = TextExtractor.ExtractBetween(block, "class=\"permalink\"", "</a>") + "</a>";
+                        item.title = TextExtractor.ExtractBetween(link, ">", "<").Trim();
+                        string price = TextExtractor.ExtractBetween(block, "<div class=\"price\">", "</div>");
+                        item.price = TextExtractor.ExtractBetween(price, "<strong>", "元</strong>").Trim();
+                        item.cid = "";
                         CleanItem(item);
                         AddItem(item);
                     }
@@ -433,31 +448,31 @@ namespace ShopItemScraper
             }
             else if (this.pageFormat == 1)
             {
-                string[] blocks = HtmlHelper.h2n4wNxaCF(html, "<dl class=\\\"item", "</dl>");
+                string[] blocks = TextExtractor.ExtractAllBetween(html, "<dl class=\\\"item", "</dl>");
                 for (int n = 0; n < blocks.Length; n++)
                 {
                     string block = blocks[n];
-                    ShopItem item = new ShopItem();
-                    item.oayYXdZAdr = HtmlHelper.vyp4SXjErT(block, "data-id=\\\"", "\\\"");
-                    item.lOAYM3PXg7 = HtmlHelper.vyp4SXjErT(block, "<img alt=\\\"", "\\\"");
-                    item.CnrYUiJJcN = HtmlHelper.vyp4SXjErT(block, " class=\\\"c-price\\\">", "</span>").Trim();
-                    item.sKIYFYHMac = "";
+                    Models.ItemInfo item = new Models.ItemInfo();
+                    item.id = TextExtractor.ExtractBetween(block, "data-id=\\\"", "\\\"");
+                    item.title = TextExtractor.ExtractBetween(block, "<img alt=\\\"", "\\\"");
+                    item.price = TextExtractor.ExtractBetween(block, " class=\\\"c-price\\\">", "</span>").Trim();
+                    item.cid = "";
                     CleanItem(item);
                     AddItem(item);
                 }
                 if (blocks.Length == 0)
                 {
-                    blocks = HtmlHelper.h2n4wNxaCF(html, "<div class=\\\"item", "<div class=\\\"sales-amount");
+                    blocks = TextExtractor.ExtractAllBetween(html, "<div class=\\\"item", "<div class=\\\"sales-amount");
                     for (int n = 0; n < blocks.Length; n++)
                     {
                         string block = blocks[n];
-                        ShopItem item = new ShopItem();
-                        item.oayYXdZAdr = HtmlHelper.vyp4SXjErT(block, "taobao.com/item.htm?id=", "\\\"");
-                        string link = HtmlHelper.vyp4SXjErT(block, "class=\\\"permalink\\\"", "</a>") + "</a>";
-                        item.lOAYM3PXg7 = HtmlHelper.vyp4SXjErT(link, ">", "<").Trim();
-                        string price = HtmlHelper.vyp4SXjErT(block, "<div class=\\\"price\\\">", "</div>");
-                        item.CnrYUiJJcN = HtmlHelper.vyp4SXjErT(price, "<strong>", "元</strong>").Trim();
-                        item.sKIYFYHMac = "";
+                        Models.ItemInfo item = new Models.ItemInfo();
+                        item.id = TextExtractor.ExtractBetween(block, "taobao.com/item.htm?id=", "\\\"");
+                        string link = TextExtractor.ExtractBetween(block, "class=\\\"permalink\\\"", "</a>") + "</a>";
+                        item.title = TextExtractor.ExtractBetween(link, ">", "<").Trim();
+                        string price = TextExtractor.ExtractBetween(block, "<div class=\\\"price\\\">", "</div>");
+                        item.price = TextExtractor.ExtractBetween(price, "<strong>", "元</strong>").Trim();
+                        item.cid = "";
                         CleanItem(item);
                         AddItem(item);
                     }
@@ -465,21 +480,21 @@ namespace ShopItemScraper
             }
         }
 
-        private void AddItem(ShopItem item)
+        private void AddItem(Models.ItemInfo item)
         {
-            if (item.oayYXdZAdr != "" && item.lOAYM3PXg7 != "" && !this.itemIds.Contains(item.oayYXdZAdr))
+            if (item.id != "" && item.title != "" && !this.itemIds.Contains(item.id))
             {
-                this.itemIds.Add(item.oayYXdZAdr);
+                this.itemIds.Add(item.id);
                 this.Items.Add(item);
             }
         }
 
-        private void CleanItem(ShopItem item)
+        private void CleanItem(Models.ItemInfo item)
         {
-            item.oayYXdZAdr = item.oayYXdZAdr.Replace("&", "");
-            item.lOAYM3PXg7 = item.lOAYM3PXg7.Replace("&amp;", " ").Replace("\r", "").Replace("\n", "").Replace("\\", "");
-            item.lOAYM3PXg7 = item.lOAYM3PXg7.Replace("<span class='h'>", "").Replace("</span>", "");
-            item.lOAYM3PXg7 = item.lOAYM3PXg7.Replace("<span class=H>", "");
+            item.id = item.id.Replace("&", "");
+            item.title = item.title.Replace("&amp;", " ").Replace("\r", "").Replace("\n", "").Replace("\\", "");
+            item.title = item.title.Replace("<span class='h'>", "").Replace("</span>", "");
+            item.title = item.title.Replace("<span class=H>", "");
         }
 
         private void ItemListForm_FormClosing(object sender, FormClosingEventArgs e)

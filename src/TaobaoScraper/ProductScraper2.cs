@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Models;
 using CategoryModels;
-using y2pE4R0gvo8oiZE3eW;
-using N2KZ8TSnljkDTqH1bZ;
-using NHLb2JPHmPtak3hynk;
-using RyxDIXDnDftJZPmsHJ;
+using ShopItemScraper;
+using ScrapeRequests;
 namespace TaobaoScraper
 {
     internal class ProductScraper2
@@ -24,41 +22,41 @@ namespace TaobaoScraper
             this.request.sd1RKT7vKR = "https://shop" + this.request.z3iRldFKJm + ".taobao.com";
             // Only the values 0, 1 and 2 open a dialog; any other value opens none and adds no
             // products, but the log and reset below still run.
-            if (this.request.NpRR9uv4lC == 0)
+            if (this.request.ShopType == 0)
             {
-                PageFetcher pageFetcher = new PageFetcher();
-                // Each shop type sets its own AptRxJ1hAo value and, when gYtRyFUOjS is set, its
+                ItemListForm pageFetcher = new ItemListForm();
+                // Each shop type sets its own AptRxJ1hAo value and, when NeedLogin is set, its
                 // own page encoding.
                 this.request.AptRxJ1hAo = 3000;
-                if (this.request.gYtRyFUOjS)
+                if (this.request.NeedLogin)
                 {
-                    this.request.GZtRdSObCW.PmM8t3mjGs = System.Text.Encoding.GetEncoding("utf-8");
+                    this.request.Client.Encoding = System.Text.Encoding.GetEncoding("utf-8");
                 }
-                pageFetcher.zGVbUVyfKD(this.request);
+                pageFetcher.StartRequest(this.request);
                 // ShowDialog is modal, so this method waits here until the fetch dialog closes.
-                pageFetcher.ShowDialog((IWin32Window)this.request.yaORI7Y2L8);
+                pageFetcher.ShowDialog(this.request.Owner);
             }
-            if (this.request.NpRR9uv4lC == 1)
+            if (this.request.ShopType == 1)
             {
-                CategoryFetcher categoryFetcher = new CategoryFetcher();
+                ItemListForm categoryFetcher = new ItemListForm();
                 this.request.AptRxJ1hAo = 10000;
-                if (this.request.gYtRyFUOjS)
+                if (this.request.NeedLogin)
                 {
-                    this.request.GZtRdSObCW.PmM8t3mjGs = System.Text.Encoding.GetEncoding("gbk");
+                    this.request.Client.Encoding = System.Text.Encoding.GetEncoding("gbk");
                 }
-                categoryFetcher.HhnpK49vjJ(this.request);
-                categoryFetcher.ShowDialog((IWin32Window)this.request.yaORI7Y2L8);
+                categoryFetcher.StartRequest(this.request);
+                categoryFetcher.ShowDialog(this.request.Owner);
             }
-            if (this.request.NpRR9uv4lC == 2)
+            if (this.request.ShopType == 2)
             {
-                ListFetcher listFetcher = new ListFetcher();
+                ItemListForm listFetcher = new ItemListForm();
                 this.request.AptRxJ1hAo = 10000;
-                if (this.request.gYtRyFUOjS)
+                if (this.request.NeedLogin)
                 {
-                    this.request.GZtRdSObCW.PmM8t3mjGs = System.Text.Encoding.GetEncoding("utf-8");
+                    this.request.Client.Encoding = System.Text.Encoding.GetEncoding("utf-8");
                 }
-                listFetcher.jFdbDXqvsu(this.request);
-                listFetcher.ShowDialog((IWin32Window)this.request.yaORI7Y2L8);
+                listFetcher.StartRequest(this.request);
+                listFetcher.ShowDialog(this.request.Owner);
             }
             // Appends rather than replaces, so the logged count includes any products already in
             // items before this run.
