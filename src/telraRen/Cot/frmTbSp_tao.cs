@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text;
+using System.Web;
 using System.Windows.Forms;
-using telraRen.Cur.NET;
-using telraRen.Cob.JR;
+using ActivationStatus;
+using SoftwareActivation;
+using TextTools;
+using Web.Http;
 
 namespace telraRen.Cot
 {
@@ -15,6 +18,9 @@ namespace telraRen.Cot
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.ProgressBar pbDef;
         private System.Windows.Forms.Timer timerCheck;
+        private System.Windows.Forms.TextBox txtNick;
+        private System.Windows.Forms.TextBox txtKey;
+        private System.Windows.Forms.Button btnSearch;
 
         public frmTbSp_tao()
         {
@@ -22,7 +28,7 @@ namespace telraRen.Cot
         }
         private void frmTbSp_tao_Load(object sender, EventArgs e)
         {
-            this.Icon = telraRen.Cot.GClass30.icon_0;
+            this.Icon = SoftwareCheck.AppIcon;
         }
 
         #region 函数列表 ==============================================================
@@ -31,10 +37,11 @@ namespace telraRen.Cot
 
         string arg_shop = "";
         string arg_keyname = "";
-        public List<GClass29> list_0;
+        public List<Models.ItemInfo> Items;
+        private HttpSession aCUrl;
         /// <summary>
         /// Starts the worker thread that lists the items of shop p1 matching keyword p2 into
-        /// list_0.
+        /// Items.
         /// </summary>
         public void method_0(string p1, string p2)
         {
@@ -53,6 +60,15 @@ namespace telraRen.Cot
         }
 
 
+        /// <summary>
+        /// Starts the search for the seller nick (may be empty) and keyword typed in the boxes.
+        /// </summary>
+        private void btnSearch_Click(object sender, EventArgs e)
+        {
+            btnSearch.Enabled = false;
+            method_0(txtNick.Text.Trim(), txtKey.Text.Trim());
+        }
+
         #endregion
 
 
@@ -60,11 +76,11 @@ namespace telraRen.Cot
         #region 函数动作 =============================================================
         internal void method_1()
         {
-            GClass69 aCUrl = new GClass69();
+            aCUrl = new HttpSession();
 
 
-            string okey = GClass27.smethod_3(arg_shop, Encoding.UTF8);
-            string kk =GClass27.smethod_3( arg_keyname, Encoding.UTF8);
+            string okey = HttpUtility.UrlEncode(arg_shop, Encoding.UTF8);
+            string kk =HttpUtility.UrlEncode( arg_keyname, Encoding.UTF8);
 
             string turlAll = "http://list.taobao.com/itemlist/default.htm?cat=0&nick=" + okey + "&viewIndex=1&as=0&commend=all&atype=b&style=list&same_info=1&tid=0&isnew=2&filter=reserve_price%5B0%2C100000000%5D&json=on&tid=0&module=page&_input_charset=utf-8&q=" +kk + "&callback=jsonp621";
 
@@ -121,39 +137,39 @@ namespace telraRen.Cot
                 {
                     pbDef.Value = i;
                 }
-                telraRen.Cur.GClass0 cs = this.FetchPage(aCUrl, turlAll, "&data-key=s&data-value=" + k);
+                ActivationInfo cs = this.FetchPage(aCUrl, turlAll, "&data-key=s&data-value=" + k);
 
-                if (cs.int_0 == 1)
+                if (cs.k53uJmbdhq == 1)
                 {
-                    string returnValue = telraRen.Cur.GClass65.smethod_0(cs.string_0, "\"currentPage\":\"", "\"");
-                    string s1 = telraRen.Cur.GClass65.smethod_0(cs.string_0, "\"itemList\":", "\"page\":");
+                    string returnValue = TextExtractor.ExtractBetween(cs.aEXuW0LsOg, "\"currentPage\":\"", "\"");
+                    string s1 = TextExtractor.ExtractBetween(cs.aEXuW0LsOg, "\"itemList\":", "\"page\":");
 
-                    string[] arr = telraRen.Cur.GClass65.smethod_1(s1, "\"image\":", "\"icon\":");
-                    GClass29 bt;
+                    string[] arr = TextExtractor.ExtractAllBetween(s1, "\"image\":", "\"icon\":");
+                    Models.ItemInfo bt;
                     foreach (string v in arr)
                     {
 
-                        bt = new GClass29();
-                        bt.string_0 = telraRen.Cur.GClass65.smethod_0(v, "\"itemId\":\"", "\"");
-                        bt.string_1 = telraRen.Cur.GClass65.smethod_0(v, "\"title\":\"", "\"");
+                        bt = new Models.ItemInfo();
+                        bt.id = TextExtractor.ExtractBetween(v, "\"itemId\":\"", "\"");
+                        bt.title = TextExtractor.ExtractBetween(v, "\"title\":\"", "\"");
 
-                        bt.string_2 = telraRen.Cur.GClass65.smethod_0(v, "\"currentPrice\":\"", "\"");
-                        bt.string_3 = telraRen.Cur.GClass65.smethod_0(v, "\"sellerId\":\"", "\"");
+                        bt.price = TextExtractor.ExtractBetween(v, "\"currentPrice\":\"", "\"");
+                        bt.cid = TextExtractor.ExtractBetween(v, "\"sellerId\":\"", "\"");
 
 
                         // The title is cleaned of escaped ampersands, line breaks and backslashes,
                         // then the highlight span tags are removed.
-                        bt.string_1 = bt.string_1.Replace("&amp;", " ").Replace("\r", "").Replace("\n", "").Replace("\\", "");
-                        bt.string_1 = bt.string_1.Replace("<span class='h'>", "").Replace("</span>", "");
+                        bt.title = bt.title.Replace("&amp;", " ").Replace("\r", "").Replace("\n", "").Replace("\\", "");
+                        bt.title = bt.title.Replace("<span class='h'>", "").Replace("</span>", "");
 
                         // Items without an id or title are dropped, and ex_gid keeps an id from
                         // being added twice when pages overlap.
-                        if (bt.string_0 != "" && bt.string_1 != "" && !ex_gid.Contains(bt.string_0))
+                        if (bt.id != "" && bt.title != "" && !ex_gid.Contains(bt.id))
                         {
-                            ex_gid.Add(bt.string_0);
-                            // list_0 is never created here, so the caller must assign it before
+                            ex_gid.Add(bt.id);
+                            // Items is never created here, so the caller must assign it before
                             // method_0 starts the thread.
-                            list_0.Add(bt);
+                            Items.Add(bt);
 
                         }
 
@@ -177,28 +193,28 @@ namespace telraRen.Cot
         /// <param name="url"></param>
         /// <returns></returns>
 
-        private int[] GetPageInfo(GClass69 client, string url)
+        private int[] GetPageInfo(HttpSession client, string url)
         {
             int[] reint = new int[0];
 
-            telraRen.Cur.GClass0 reCS = this.FetchPage(client, url, "");
+            ActivationInfo reCS = this.FetchPage(client, url, "");
 
 
 
-            string rehtml = reCS.string_0;
+            string rehtml = reCS.aEXuW0LsOg;
 
 
 
-            string sDM = telraRen.Cur.GClass65.smethod_0(rehtml, "&viewIndex=", "&");
+            string sDM = TextExtractor.ExtractBetween(rehtml, "&viewIndex=", "&");
 
             // Both "totalPage" and "pageSize" are tried with and without a space after the colon,
             // since either form may appear.
-            string ps = telraRen.Cur.GClass65.smethod_0(rehtml, "\"totalPage\": \"", "\"");
-            if (ps =="") ps = telraRen.Cur.GClass65.smethod_0(rehtml, "\"totalPage\":\"", "\"");
-            string lg = telraRen.Cur.GClass65.smethod_0(rehtml, "\"pageSize\": \"", "\"");
+            string ps = TextExtractor.ExtractBetween(rehtml, "\"totalPage\": \"", "\"");
+            if (ps =="") ps = TextExtractor.ExtractBetween(rehtml, "\"totalPage\":\"", "\"");
+            string lg = TextExtractor.ExtractBetween(rehtml, "\"pageSize\": \"", "\"");
             switch (lg)
             {
-                case "": lg = telraRen.Cur.GClass65.smethod_0(rehtml, "\"pageSize\":\"", "\""); break;
+                case "": lg = TextExtractor.ExtractBetween(rehtml, "\"pageSize\":\"", "\""); break;
             }
 
             // Any empty or non-numeric value makes Convert throw, and the result falls back to an
@@ -220,23 +236,24 @@ namespace telraRen.Cot
             return reint;
 
         }
-        private telraRen.Cur.GClass0 FetchPage(GClass69 client, string url, string postData)
+        private ActivationInfo FetchPage(HttpSession client, string url, string postData)
         {
-            telraRen.Cur.GClass0 reCS = new telraRen.Cur.GClass0();
+            ActivationInfo reCS = new ActivationInfo();
             string  rehtml = "";
-            // At most five attempts; a "code":302 reply replaces the client with a fresh one that
-            // first visits the login page, and any other reply is returned at once.
+            // At most five attempts; a "code":302 reply replaces the client, for this and the later
+            // requests, with a fresh one that first visits the login page, and any other reply is
+            // returned at once.
             for (int ip = 0; ip < 5; ip++)
             {
-                reCS = client.method_4(url, postData);
+                reCS = client.PostForm(url, postData);
                 // Spaces are removed only for the 302 check; the returned object keeps the raw
                 // text.
-                rehtml = reCS.string_0.Replace(" ", "");
+                rehtml = reCS.aEXuW0LsOg.Replace(" ", "");
 
                 if (rehtml.IndexOf("\"code\":302") > -1)
                 {
-                    client = new GClass69();
-                    client.method_3("http://login.taobao.com");
+                    client = this.aCUrl = new HttpSession();
+                    client.Get("http://login.taobao.com");
                 }
                 else
                 {
@@ -286,7 +303,24 @@ namespace telraRen.Cot
             this.label1 = new System.Windows.Forms.Label();
             this.pbDef = new System.Windows.Forms.ProgressBar();
             this.timerCheck = new System.Windows.Forms.Timer(this.components);
+            this.txtNick = new System.Windows.Forms.TextBox();
+            this.txtKey = new System.Windows.Forms.TextBox();
+            this.btnSearch = new System.Windows.Forms.Button();
             this.SuspendLayout();
+            // 
+            // txtNick, txtKey, btnSearch: seller nick (optional), keyword, start
+            // 
+            this.txtNick.Location = new System.Drawing.Point(26, 8);
+            this.txtNick.Name = "txtNick";
+            this.txtNick.Size = new System.Drawing.Size(120, 21);
+            this.txtKey.Location = new System.Drawing.Point(152, 8);
+            this.txtKey.Name = "txtKey";
+            this.txtKey.Size = new System.Drawing.Size(200, 21);
+            this.btnSearch.Location = new System.Drawing.Point(360, 7);
+            this.btnSearch.Name = "btnSearch";
+            this.btnSearch.Size = new System.Drawing.Size(90, 23);
+            this.btnSearch.Text = "卖家/关键词搜索";
+            this.btnSearch.Click += new System.EventHandler(this.btnSearch_Click);
             // 
             // label1
             // 
@@ -317,6 +351,9 @@ namespace telraRen.Cot
             this.ClientSize = new System.Drawing.Size(478, 111);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.pbDef);
+            this.Controls.Add(this.txtNick);
+            this.Controls.Add(this.txtKey);
+            this.Controls.Add(this.btnSearch);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

@@ -1,18 +1,20 @@
 using telraRen.Cob;
-using telraRen.Cob.JR;
-using telraRen.Cur;
-using telraRen.Cur.NET;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Threading;
+using System.Web;
 using System.Windows.Forms;
+using ActivationStatus;
+using SoftwareActivation;
+using TextTools;
+using Web.Http;
 namespace telraRen.Cot
 {
 	/// <summary>
-	/// Progress form that runs the marketplace search on a worker thread, fills list_0 and closes
+	/// Progress form that runs the marketplace search on a worker thread, fills Items and closes
 	/// itself through closeTimer once isDone is set.
 	/// </summary>
 	public class frmTbSp_tmall : Form
@@ -21,7 +23,7 @@ namespace telraRen.Cot
 		private string keyword = "";
 		private string shopKeyword = "";
 		private Thread workThread;
-		public List<GClass29> list_0;
+		public List<Models.ItemInfo> Items;
 		private IContainer components;
 		private Label label1;
 		private ProgressBar pbDef;
@@ -32,10 +34,10 @@ namespace telraRen.Cot
 		}
 		private void frmTbSp_tmall_Load(object sender, EventArgs e)
 		{
-			this.Icon = GClass30.icon_0;
+			this.Icon = SoftwareCheck.AppIcon;
 		}
 		/// <summary>
-		/// The caller must assign list_0 before calling, because the worker only appends to it. The
+		/// The caller must assign Items before calling, because the worker only appends to it. The
 		/// worker is a foreground thread.
 		/// </summary>
 		public void method_0(string string_2, string string_3)
@@ -50,17 +52,17 @@ namespace telraRen.Cot
 		internal void method_1()
 		{
 			MethodInvoker methodInvoker = null;
-			GClass69 client = new GClass69();
-			string encodedKeyword = GClass27.smethod_3(this.keyword, Encoding.Default);
-			GClass27.smethod_3(this.shopKeyword, Encoding.Default);
+			HttpSession client = new HttpSession();
+			string encodedKeyword = HttpUtility.UrlEncode(this.keyword, Encoding.Default);
+			HttpUtility.UrlEncode(this.shopKeyword, Encoding.Default);
 			string searchUrl = "http://list.tmall.com/search_product.htm?q=" + encodedKeyword + "&user_action=initiative&at_topsearch=1&sort=st&type=p&cat=&style=";
 			int pageCount = 0;
 			int pageSize = 60;
 			// This first request is read only for totalPage and user_id. Products come from the
 			// per-page requests below.
-			GClass0 searchResult = client.method_3(searchUrl);
-			string totalPageText = GClass65.smethod_0(searchResult.string_0, "<input type=\"hidden\" name=\"totalPage\" value=\"", "\"");
-			string userId = GClass65.smethod_0(searchResult.string_0, "<input type=\"hidden\" name=\"user_id\" value=\"", "\"");
+			ActivationInfo searchResult = client.Get(searchUrl);
+			string totalPageText = TextExtractor.ExtractBetween(searchResult.aEXuW0LsOg, "<input type=\"hidden\" name=\"totalPage\" value=\"", "\"");
+			string userId = TextExtractor.ExtractBetween(searchResult.aEXuW0LsOg, "<input type=\"hidden\" name=\"user_id\" value=\"", "\"");
 			try
 			{
 				// If totalPage is missing or not numeric, pageCount stays 0 and the failure branch
@@ -111,32 +113,32 @@ namespace telraRen.Cot
 						this.pbDef.Value = i;
 					}
 					string pageUrl = "http://list.tmall.com/search_shopitem.htm?s=" + offset.ToString() + "&oq=" + encodedKeyword + "&style=sg&user_id=" + userId + "&stype=search";
-					GClass0 pageResult = client.method_3(pageUrl);
+					ActivationInfo pageResult = client.Get(pageUrl);
 					// Pages whose int_0 is not 1 add nothing, but the progress bar has already
 					// advanced for them.
-					bool pageLoaded = pageResult.int_0 == 1;
+					bool pageLoaded = pageResult.k53uJmbdhq == 1;
 					if (pageLoaded)
 					{
-						string[] products = GClass65.smethod_1(pageResult.string_0, "<div class=\"product\">", "<div class=\"productShop\">");
+						string[] products = TextExtractor.ExtractAllBetween(pageResult.aEXuW0LsOg, "<div class=\"product\">", "<div class=\"productShop\">");
 						for (int j = 0; j < products.Length; j++)
 						{
 							string product = products[j];
-							GClass29 item = new GClass29();
-							item.string_0 = GClass65.smethod_0(product, "item.htm?id=", "&");
-							item.string_1 = GClass65.smethod_0(product, "title=\"", "\"");
-							item.string_2 = GClass65.smethod_0(product, "<em><b>&yen;</b>", "</em>");
-							item.string_3 = "0";
+							Models.ItemInfo item = new Models.ItemInfo();
+							item.id = TextExtractor.ExtractBetween(product, "item.htm?id=", "&");
+							item.title = TextExtractor.ExtractBetween(product, "title=\"", "\"");
+							item.price = TextExtractor.ExtractBetween(product, "<em><b>&yen;</b>", "</em>");
+							item.cid = "0";
 							// "&amp;" becomes a space before the highlight spans are stripped from
 							// the title.
-							item.string_1 = item.string_1.Replace("&amp;", " ").Replace("\r", "").Replace("\n", "").Replace("\\", "");
-							item.string_1 = item.string_1.Replace("<span class='h'>", "").Replace("</span>", "");
+							item.title = item.title.Replace("&amp;", " ").Replace("\r", "").Replace("\n", "").Replace("\\", "");
+							item.title = item.title.Replace("<span class='h'>", "").Replace("</span>", "");
 							// Items without an id or a title are dropped, and an id already seen
 							// on any earlier page is not added again.
-							bool isNew = item.string_0 != "" && item.string_1 != "" && !list.Contains(item.string_0);
+							bool isNew = item.id != "" && item.title != "" && !list.Contains(item.id);
 							if (isNew)
 							{
-								list.Add(item.string_0);
-								this.list_0.Add(item);
+								list.Add(item.id);
+								this.Items.Add(item);
 							}
 						}
 					}
@@ -152,7 +154,7 @@ namespace telraRen.Cot
 		}
 		private void SetDefaultIcon(object sender, EventArgs e)
 		{
-			this.Icon = GClass6.icon_0;
+			this.Icon = SoftwareCheck.AppIcon;
 		}
 		private void AbortOnClosing(object sender, FormClosingEventArgs e)
 		{

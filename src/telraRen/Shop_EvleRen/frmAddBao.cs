@@ -1,8 +1,10 @@
 using telraRen.Cob;
 using telraRen.Cta;
-using telraRen.Cur;
 using telraRen.Cur.DAT;
-using telraRen.Cur.NET;
+using ActivationStatus;
+using SoftwareActivation;
+using TextTools;
+using Web.Http;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,14 +15,14 @@ using System.Xml;
 namespace telraRen.Shop_EvleRen
 {
     /// <summary>
-    /// Turns pasted product links into {num_iid, title} pairs in list_0. The caller must assign
-    /// list_0 before the batches run.
+    /// Turns pasted product links into {id, title} items in Items. The caller must assign
+    /// Items before the batches run.
     /// </summary>
     internal class frmAddBao : Form
     {
-		private GClass69 webClient = new GClass69();
+		private HttpSession webClient = new HttpSession();
 		private List<string> itemIds = new List<string>();
-		internal List<string[]> list_0;
+		internal List<Models.ItemInfo> Items;
 		private bool isDone;
 		private IContainer components;
 		private Label label1;
@@ -47,7 +49,7 @@ namespace telraRen.Shop_EvleRen
 		}
 		private void frmAddBao_Load(object sender, EventArgs e)
 		{
-            this.Icon = GClass6.icon_0;
+            this.Icon = SoftwareCheck.AppIcon;
 		}
 		private void btnSave_Click(object sender, EventArgs e)
 		{
@@ -67,12 +69,13 @@ namespace telraRen.Shop_EvleRen
 				if (isValid)
 				{
 					string itemId = "";
-					bool hasId = url.IndexOf("id=") > -1;
+					// Only a whole "id" parameter counts, not one ending in id such as "refid=".
+					bool hasId = url.IndexOf("?id=") > -1 || url.IndexOf("&id=") > -1;
 					if (hasId)
 					{
-						itemId = GClass65.smethod_0(url, "id=", "&");
+						itemId = TextExtractor.ExtractBetween(url.Replace("?id=", "&id="), "&id=", "&");
 					}
-					// A valid line without "id=" still adds an empty entry.
+					// A valid line without an id parameter still adds an empty entry.
 					this.itemIds.Add(itemId);
 				}
 			}
@@ -122,18 +125,18 @@ namespace telraRen.Shop_EvleRen
 				});
 				try
 				{
-					GClass0 response = GClass34.smethod_3("taobao.items.list.get", parameters);
+					ActivationInfo response = GClass34.smethod_3("taobao.items.list.get", parameters);
 					XmlDocument xmlDocument = new XmlDocument();
-					xmlDocument.LoadXml(response.string_0);
+					xmlDocument.LoadXml(response.aEXuW0LsOg);
 					XmlNodeList xmlNodeList = xmlDocument.SelectNodes("items_list_get_response/items/item");
 					for (int j = 0; j < xmlNodeList.Count; j++)
 					{
 						string numIid = xmlNodeList[j].SelectSingleNode("num_iid").InnerText;
 						string title = xmlNodeList[j].SelectSingleNode("title").InnerText;
-						this.list_0.Add(new string[]
+						this.Items.Add(new Models.ItemInfo
 						{
-							numIid,
-							title
+							id = numIid,
+							title = title
 						});
 					}
 				}
