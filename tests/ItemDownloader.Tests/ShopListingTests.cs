@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using AccountLogin;
+using CategoryModels;
+using DownloadOptions;
+using HtmlParsing;
+using ScrapeRequests;
+using ShopItemScraper;
+using TaobaoScraper;
+using Web.Http;
+using Xunit;
+
+namespace ItemDownloader.Tests
+{
+    // 整店下载: options dialog (shop id), sign-in, ProductScraper2 and its fetch dialog ItemListForm.
+    [Collection("ui")]
+    public class ShopListingTests
+    {
+        // id|price|title as ItemListForm gives them from the stand-in's catalogue (3 per page).
+        static readonly string[] Sunnyday =
+        {
+            "600000000001|89.00|晴天碎花雪纺连衣裙 夏季新款", "600000000002|59.90|纯棉短袖连衣裙 宽松",
+            "600000000003|79.00|复古格子连衣裙", "600000000004|99.00|棉麻半身裙   上衣两件套",
+            "600000000005|69.00|简约通勤连衣裙",
+        };
+        static readonly string[] Greenleaf =
+        {
+            "610000000001|299.00|绿叶纯棉四件套 1.8m床", "610000000002|199.00|天丝凉感夏被",
+            "610000000003|129.00|乳胶枕头一对装", "610000000004|89.00|全棉毛巾被",
+        };
+
+        // What ListShopItems does after the modal options dialog.
+        static List<Models.ItemInfo> Scrape(ScrapeRequest request)
+        {
+            var items = new List<Models.ItemInfo>();
+            bool finished = false;
+            var scraper = new ProductScraper2 { items = items, categories = new List<CategoryInfo>(), request = request };
+            scraper.LogMessage += delegate { };
+            scraper.Finished += delegate { finished = true; };
+            scraper.Start();
+            Assert.True(finished);
+            return items;
+        }
+
+        static ScrapeRequest Options(string url, int shopType, bool login)
+        {
+            var request = new ScrapeRequest { Url = url, ShopType = shopType };
+            var form = new DownloadOptionsForm();
+            form.SetRequest(request);
+            Ui.Drive(form, () => { ((CheckBox)form.Controls["chkLogin"]).Checked = login; Ui.Click(form, "btnOk"); });
+            Assert.False(request.Cancelled);
+            Assert.Equal(login, request.NeedLogin);
+            request.Client = new HttpSession();
+            return request;
+        }
+
+        [Fact]
+        public void ListingTheTaobaoShopSignedIn_AndTheTmallShop_GivesAllTheirItemsOverSeveralPages()
+        {
+            ShopSite.Start();
+            var taobao = Options("https://sunnyday.taobao.com", 1, true);
+            Assert.Equal("62147762", taobao.z3iRldFKJm);
+            var login = new LoginForm(taobao.Client);
+            Assert.Equal(DialogResult.OK, Ui.Drive(login, () =>
+            {
+                login.Controls["txtUser"].Text = "tester";
+                login.Controls["txtPass"].Text = "secret";
+                Ui.Click(login, "btnLogin");
+            }));
+            // Signed in, a taobao shop is read as GBK; the titles show it came through right.
+            Assert.Equal(Sunnyday, Scrape(taobao).Select(i => i.id + "|" + i.price + "|" + i.title));
+
+            var tmall = Options("https://greenleaf.tmall.com", 2, false);
+            Assert.Equal("105793221", tmall.z3iRldFKJm);
+            Assert.Equal(Greenleaf, Scrape(tmall).Select(i => i.id + "|" + i.price + "|" + i.title));
+        }
+
+        [Fact]
+        public void AShopWithNoPages_EndsWithAnEmptyListAndTheDialogClosed()
+        {
+            ShopSite.Start();
+            // No such shop: its pages answer 404, so no page count is found.
+            using (var closer = new WindowCloser("MessageBoxForm"))
+            {
+                Assert.Empty(Scrape(new ScrapeRequest { ShopType = 1, z3iRldFKJm = "1", Client = new HttpSession() }));
+                Assert.Equal(new[] { "MessageBoxForm" }, closer.Closed);
+            }
+        }
+
+        [Fact]
+        public void AFlaggedPage_WhenSignedIn_OpensTheBrowserCheck_ThreeTimesThenGivesUp()
+        {
+            ShopSite.Start();
+            // Every page of this host is the sign-in form, one of the replies that flag a page.
+            var request = new ScrapeRequest { sd1RKT7vKR = "https://login.taobao.com", NTsRi1kXn9 = 1, AptRxJ1hAo = 100, NeedLogin = true, Client = new HttpSession() };
+            var form = new ItemListForm();
+            using (var closer = new WindowCloser("RequestQueue", "MessageBoxForm"))
+            {
+                form.StartRequest(request);
+                form.ShowDialog();
+                Assert.Equal(new[] { "RequestQueue", "RequestQueue", "RequestQueue", "MessageBoxForm" }, closer.Closed);
+            }
+            Assert.Empty(request.iycRAR9I3a);
+        }
+
+        [Fact]
+        public void PageParser_FlagsCheckAndSignInPages_AndReadsThePageCount()
+        {
+            Assert.Equal(1, new PageParser("x_ERROR::SM\"y").Status);
+            Assert.Equal(1, new PageParser("发现您的网络环境有异常，为保证正常使用，请验证。").Status);
+            var sm = new PageParser("\"sm\",\"url\":\"https://sec.taobao.com/q\" name=\"TPL_password\"");
+            Assert.Equal(1, sm.Status);
+            Assert.Equal("https://sec.taobao.com/q", sm.RedirectUrl);
+            Assert.Equal(2, new PageParser("<input name=\"TPL_password\">").Status);
+            Assert.Equal(4, new PageParser("<b class=\\\"ui-page-s-len\\\">1/4</b>").PageCount);
+            Assert.Equal(2, new PageParser("\"totalResults\":\"31\"").PageCount);
+        }
+    }
+}
