@@ -22,13 +22,13 @@ import math
 import os
 import random
 import re
-import socket
 import ssl
 import struct
 import subprocess
 import sys
 import threading
 import time
+import traceback
 import zlib
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import parse_qsl, quote, urlsplit
@@ -277,7 +277,7 @@ class Site:
         self.state_dir = state_dir
         self.state_lock = threading.Lock()
 
-    def route(self, method, scheme, host, path, query, body, cookies):
+    def route(self, method, host, path, query, body, cookies):
         host = host.lower()
         q = parse_params(query)
         form = parse_params(body.decode("latin-1")) if body else {}
@@ -285,7 +285,7 @@ class Site:
         low = path.lower()
 
         if low.startswith("/site_service/"):
-            return self.maker_service(low[len("/site_service/"):], params, body)
+            return self.maker_service(low[len("/site_service/"):], params)
         if host == "login.taobao.com":
             return self.login(method, params)
         if host == "member1.taobao.com":
@@ -323,7 +323,7 @@ class Site:
 
     # ---- the maker's service, any host
 
-    def maker_service(self, name, p, body):
+    def maker_service(self, name, p):
         cz, pv = p.get("cz", ""), p.get("pv", "")
         if name == "soft_service.aspx" and cz == "check":
             return text_reply(p.get("rnd", "") + "ok", ctype="text/plain")
@@ -331,6 +331,9 @@ class Site:
             entry = self.cat.data["versions"].get(p.get("pname", ""))
             if entry is None:
                 return text_reply("no pname.", ctype="text/plain")
+            pinned = os.path.join(self.state_dir, "ver.txt")
+            if os.path.exists(pinned):  # a test can pin the version answered (e.g. equal to its own)
+                entry = dict(entry, ver=open(pinned, encoding="utf-8").read().strip())
             tag = p["pname"]
             inner = "".join("<%s>%s</%s>" % (k, xml_text(entry[k]), k) for k in ("ver", "news", "info", "name", "hist"))
             return text_reply('<?xml version="1.0" encoding="utf-8"?><xr><%s>%s</%s></xr>' % (tag, inner, tag),
@@ -691,20 +694,17 @@ class Handler(BaseHTTPRequestHandler):
 
     def serve(self):
         body = self.read_body()
+        parts = urlsplit(self.path)
         if self.tunnel:
-            scheme, host = "https", (self.headers.get("Host") or self.tunnel).split(":")[0]
-            parts = urlsplit(self.path)
+            host = (self.headers.get("Host") or self.tunnel).split(":")[0]
         elif re.match(r"^https?://", self.path, re.I):
-            parts = urlsplit(self.path)
-            scheme, host = parts.scheme.lower(), parts.hostname or ""
+            host = parts.hostname or ""
         else:
-            parts = urlsplit(self.path)
-            scheme, host = "http", (self.headers.get("Host") or "").split(":")[0]
+            host = (self.headers.get("Host") or "").split(":")[0]
         try:
-            reply = self.server.site.route(self.command, scheme, host, parts.path or "/", parts.query, body,
+            reply = self.server.site.route(self.command, host, parts.path or "/", parts.query, body,
                                            self.headers.get("Cookie", ""))
         except Exception as e:  # a stand-in fault: say so, keep serving
-            import traceback
             traceback.print_exc()
             reply = Reply("stand-in error: %s" % e, "text/plain; charset=utf-8", 500)
         self.send_response(reply.status)
@@ -729,7 +729,7 @@ def main():
     global VERBOSE
     ap = argparse.ArgumentParser(description=__doc__.splitlines()[0])
     ap.add_argument("--port", type=int, default=8899, help="0 picks a free port")
-    ap.add_argument("--state", default=os.path.join(HERE, "state"), help="where feedback is appended")
+    ap.add_argument("--state", default=os.path.join(HERE, "state"), help="where feedback is appended (and ver.txt, if present, pins the update version)")
     ap.add_argument("--catalog", default=os.path.join(HERE, "catalog.json"))
     ap.add_argument("--make-ca", action="store_true", help="create the CA if missing, print its path, exit")
     ap.add_argument("--verbose", action="store_true", help="log each request to stderr")

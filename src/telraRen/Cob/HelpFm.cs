@@ -3,8 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Threading;
-using telraRen.Cur.NET;
-using telraRen.Cur;
 
 namespace telraRen.Cob
 {
@@ -33,7 +31,9 @@ namespace telraRen.Cob
             _PName = _Url;
             lblLoading.Visible = true;
             Thread tst = new Thread(LoadHelpData);
-            tst.Priority = ThreadPriority.Normal;tst.IsBackground = false;tst.Start();
+            tst.Priority = ThreadPriority.Normal;tst.IsBackground = false;
+            // Started once the window has its handle, so the loader's Invoke can deliver the result.
+            this.Load += delegate { tst.Start(); };
         }
 
 
@@ -47,7 +47,7 @@ namespace telraRen.Cob
               _Height=500;
             }
             this.Height=_Height;
-            llUrl.Text = llUrl.Text.Replace("{ViewSite}", GClass6.string_8);
+            llUrl.Text = llUrl.Text.Replace("{ViewSite}", SoftwareActivation.SoftwareCheck.SiteName);
         }
 
        private void LoadHelpData()
@@ -57,11 +57,11 @@ namespace telraRen.Cob
             {
                 MethodInvoker update = null;
                 Encoding tmpcode = Encoding.UTF8;
-                GClass69 tmp = new GClass69(tmpcode);
-                GClass0 gc = tmp.method_3(_PName);
+                Web.Http.HttpSession tmp = new Web.Http.HttpSession(tmpcode);
+                ActivationStatus.ActivationInfo gc = tmp.Get(_PName);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                xmlDoc.LoadXml(gc.string_0);
+                xmlDoc.LoadXml(gc.aEXuW0LsOg);
             
                 if (this.InvokeRequired)
                 {
@@ -137,10 +137,10 @@ namespace telraRen.Cob
                         string tmpmsg = xmlNode.Attributes["icon"].Value;
                         xTreeNode.ImageKey = tmpmsg;
                         xTreeNode.SelectedImageKey = tmpmsg;
-                        if (tmpmsg == "history" && GClass6.string_10 != "")
+                        if (tmpmsg == "history" && SoftwareActivation.SoftwareCheck.OemVersion != "")
                         {
-                            GClass25 g25 = new GClass25();
-                            xmlNode.InnerText=g25.method_0(xmlNode.InnerText, GClass6.string_10);
+                            CmbLphly35DUXyNGcgM.VersionHistoryFormatter g25 = new CmbLphly35DUXyNGcgM.VersionHistoryFormatter();
+                            xmlNode.InnerText=g25.FormatHistory(xmlNode.InnerText, SoftwareActivation.SoftwareCheck.OemVersion);
                          
                         }
 
@@ -175,7 +175,9 @@ namespace telraRen.Cob
         private void ShowContent(string _titile,string _Content)
         {
             string str = "";
-            if (webDef.Document.Body != null)
+            // No document yet (the blank page still loading): webDef_DocumentCompleted shows the
+            // selected node once it is there.
+            if (webDef.Document != null && webDef.Document.Body != null)
             {
                  
                 str += "<span style=\"color: #003300; font-size: 11pt;\"><strong>"+System.Net.WebUtility.HtmlEncode(_titile)+"</strong></span><hr style=\"height:1px;\">";
@@ -216,7 +218,7 @@ namespace telraRen.Cob
 
         private void llUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            GClass8.smethod_0(llUrl.Text);
+            mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser(llUrl.Text);
         }
 
         private void ShowNoHelp()

@@ -20,17 +20,17 @@ namespace telraRen.Cow.CS
 
         private void ifrmActSel_Load(object sender, EventArgs e)
         {
-            this.Text += " - " + GClass6.string_4;
+            this.Text += " - " + SoftwareActivation.SoftwareCheck.ProductName;
         }
 
         private void btnSn_Click(object sender, EventArgs e)
         {
-            new ifrmActSn().ShowDialog();
+            new global::Shop_EvleRen.ActivateSerialForm().ShowDialog();
         }
 
         private void btnTxz_Click(object sender, EventArgs e)
         {
-            new ifrmActTxz().ShowDialog();
+            new Activation.ActivationForm().ShowDialog();
         }
 
         protected override void Dispose(bool disposing)
