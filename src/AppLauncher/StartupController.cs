@@ -21,6 +21,9 @@ namespace AppLauncher
 
         internal static AutoUpdate.UpdateChecker Startup;
 
+        // The launching program's path (ifrmAbout, ifrmAuex); nothing sets it, so it stays "".
+        internal static string LauncherPath = "";
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool RunStartupSequence()
         {

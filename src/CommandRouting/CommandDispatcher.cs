@@ -48,7 +48,7 @@ namespace CommandRouting
         {
             // A new splash screen is created on every "au" event and shown modelessly, so repeated
             // events open repeated windows.
-            ShowControl(new SplashScreen());
+            ShowControl(new SplashNotice.NoticeForm());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -80,11 +80,11 @@ namespace CommandRouting
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private HttpResult QueryStatus()
+        private ActivationStatus.ActivationInfo QueryStatus()
         {
             // All queries go through the shared about window, so it must already exist before any
             // "g" command arrives.
-            return StartupController.AboutWindow.QueryStatus();
+            return StartupController.AboutWindow.GetLicenseInfo();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -105,9 +105,9 @@ namespace CommandRouting
         [MethodImpl(MethodImplOptions.NoInlining)] internal static bool CommandEquals(object first, object second) { return ((global::System.String)first) == ((global::System.String)second); }
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void ShowControl(object control) { ((global::System.Windows.Forms.Control)control).Show(); }
         [MethodImpl(MethodImplOptions.NoInlining)] internal static global::System.Windows.Forms.DialogResult ShowFormDialog(object form) { return ((global::System.Windows.Forms.Form)form).ShowDialog(); }
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SaveSetting(object value) { AppContext.SaveSetting((global::System.String)value); }
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static bool IsFeatureEnabled(object aboutForm, object name) { return ((AboutForm)aboutForm).IsFeatureEnabled((global::System.String)name); }
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static int GetFeatureCount(object aboutForm) { return ((AboutForm)aboutForm).GetFeatureCount(); }
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SaveSetting(object value) { StartupController.AboutWindow.SaveLicenseKey((global::System.String)value); }
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static bool IsFeatureEnabled(object aboutForm, object name) { return ((Licensing.LicenseManager)aboutForm).IsKeyAuthorized((global::System.String)name); }
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static int GetFeatureCount(object aboutForm) { return ((Licensing.LicenseManager)aboutForm).ParseKeyValue(); }
         #endregion
     }
 }

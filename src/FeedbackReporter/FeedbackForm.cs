@@ -47,7 +47,7 @@ namespace FeedbackReporter
         {
             // If ShowErrorFeedback is called before the form is shown, this suffix is appended to
             // the title it chose.
-            this.Text = this.Text + " - " + tR5e5V3ATeHhvnvljk1.AppInfo.rI7VPp5xqE;
+            this.Text = this.Text + " - " + SoftwareActivation.SoftwareCheck.ProductName;
         }
         private void btnNo_Click(object sender, EventArgs e)
         {//【不提交】
@@ -65,7 +65,7 @@ namespace FeedbackReporter
             }
             lRet.Visible = true;
 
-            string s = tR5e5V3ATeHhvnvljk1.AppInfo.sSYVSAahKT();
+            string s = SoftwareActivation.SoftwareCheck.ServiceUrl();
             // An empty address means no server is configured, so nothing is sent and only the
             // failure text is set.
             if (s != "")
@@ -78,7 +78,7 @@ namespace FeedbackReporter
                 // Only the feedback text is percent-escaped as UTF-8, so any characters are
                 // allowed in the body.
                 string body = "text=" + System.Uri.EscapeDataString(txtRet.Text);
-                new Itv3lyZ2PuQ2rga4cau.FeedbackClient(encoding).huPiE6vwOw(url, body);
+                new App.Http.HttpFetcher(encoding).Post(url, body);
                 lRet.Text = "已经成功提交给了服务器.";
             }
             else

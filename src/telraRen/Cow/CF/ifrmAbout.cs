@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using telraRen.Cob;
-using telraRen.Cob.JR;
 
 namespace telraRen.Cow.CF
 {
@@ -22,36 +21,36 @@ namespace telraRen.Cow.CF
 
         private void ifrmAbout_Load(object sender, EventArgs e)
         {
-            Icon = GClass6.icon_0;
+            Icon = SoftwareActivation.SoftwareCheck.AppIcon;
 
             // The designer texts carry the {ViewComp} and {ViewSite} placeholders. The text of
             // llUrl after replacement is also what a click opens.
-            lInfo.Text = lInfo.Text.Replace("{ViewComp}", GClass6.string_5);
-            llUrl.Text = llUrl.Text.Replace("{ViewSite}", GClass6.string_8);
+            lInfo.Text = lInfo.Text.Replace("{ViewComp}", SoftwareActivation.SoftwareCheck.CompanyName);
+            llUrl.Text = llUrl.Text.Replace("{ViewSite}", SoftwareActivation.SoftwareCheck.SiteName);
 
-            // The activation link and the purchase note stay hidden unless GClass21.int_0 is
+            // The activation link and the purchase note stay hidden unless dwTWbWhJxf is
             // nonzero.
-            if (telraRen.Cow.CF.GClass21.int_0 != 0)
+            if (StartupApp.StartupFlags.dwTWbWhJxf != 0)
             {
                 llSn.Visible = true;
                 lSale.Visible = true;
             }
 
             string sVer = "";
-            sVer += "  本软件版本:" + GClass6.string_7 + "  微构架版本:Net2.0 CV";
-            // A non-empty GClass17.string_0 appends the (VM) marker.
-            if (telraRen.Cow.CF.GClass17.string_0 != "") sVer += "   (VM)";
+            sVer += "  本软件版本:" + SoftwareActivation.SoftwareCheck.AppProductVersion + "  微构架版本:Net2.0 CV";
+            // A non-empty LauncherPath appends the (VM) marker.
+            if (AppLauncher.StartupController.LauncherPath != "") sVer += "   (VM)";
             lblVer.Text = sVer;            
 
-            string host = GClass6.String_0;
+            string host = SoftwareActivation.SoftwareCheck.ServiceUrl();
             // With an empty host nothing is loaded and the browser stays on about:blank.
             if (host != "")
             {
-                // Each query value goes through GClass27.smethod_3 with UTF-8 before joining.
-                // name, comp and site take string_4, string_5 and string_8.
-                string p1 = GClass27.smethod_3(GClass6.string_5,System.Text.Encoding.UTF8);
-                string p2 = GClass27.smethod_3(GClass6.string_4, System.Text.Encoding.UTF8);
-                string p3 = GClass27.smethod_3(GClass6.string_8, System.Text.Encoding.UTF8);
+                // Each query value goes through UrlEncode with UTF-8 before joining.
+                // name, comp and site take ProductName, CompanyName and SiteName.
+                string p1 = System.Web.HttpUtility.UrlEncode(SoftwareActivation.SoftwareCheck.CompanyName,System.Text.Encoding.UTF8);
+                string p2 = System.Web.HttpUtility.UrlEncode(SoftwareActivation.SoftwareCheck.ProductName, System.Text.Encoding.UTF8);
+                string p3 = System.Web.HttpUtility.UrlEncode(SoftwareActivation.SoftwareCheck.SiteName, System.Text.Encoding.UTF8);
                 string url = host + "soft_data.aspx?pv=swf&meta=about&name=" + p2
                     + "&comp=" + p1 + "&site=" + p3;
                 this.web.Navigate(url);
@@ -65,25 +64,25 @@ namespace telraRen.Cow.CF
 
         private void llSysInfo_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            telraRen.Cow.CF.GClass17.smethod_6();
+            new telraRen.Cob.InfoFm().Show();
         }
 
         private void llSn_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            telraRen.Cow.CF.GClass17.smethod_9();
+            AppLauncher.StartupController.ShowStartupWindows();
         }
 
         private void llS1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            RetuFm f = new RetuFm();
+            App.Feedback.FeedbackForm f = new App.Feedback.FeedbackForm();
             f.Show();
-            f.method_1(1, "");
+            f.HandleFeedbackChoice(1, "");
         }
 
         private void llUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // The target opened is the label text, so it depends on the replacement done on Load.
-            GClass8.smethod_0(llUrl.Text);
+            mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser(llUrl.Text);
         }
 
         #endregion

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using telraRen.Cob;
-using telraRen.Cob.JR;
 using Microsoft.Win32;
 using telraRen.Cow.CF;
 
@@ -96,13 +95,13 @@ namespace telraRen.Cow.CF
 
         private void ifrmAuex_Load(object sender, EventArgs e)
         {
-            sCmd = GClass22.smethod_0(System.Windows.Forms.Application.ExecutablePath);
-            // With GClass17.string_0 set, that program comes first and the executable path becomes
+            sCmd = jTj96NEln4BNEpdrRqq.W99K4EEpeZ8oDSQFTNn.KxOWqGkDuc(System.Windows.Forms.Application.ExecutablePath);
+            // With LauncherPath set, that program comes first and the executable path becomes
             // its argument. Both forms end in -autorunmin, and the matching in getRigKeyX2 depends
             // on this exact string.
-            if (telraRen.Cow.CF.GClass17.string_0 != "")
+            if (AppLauncher.StartupController.LauncherPath != "")
             {
-                sCmd = GClass22.smethod_0(telraRen.Cow.CF.GClass17.string_0) + " " + sCmd + " -autorunmin";
+                sCmd = jTj96NEln4BNEpdrRqq.W99K4EEpeZ8oDSQFTNn.KxOWqGkDuc(AppLauncher.StartupController.LauncherPath) + " " + sCmd + " -autorunmin";
             }
             else
             {

@@ -33,8 +33,8 @@ namespace telraRen.Cow.CS
 
         private void ifrmPirate_Load(object sender, EventArgs e)
         {
-            this.Text += " - " + GClass6.string_4;
-            this.llUrl.Text = this.llUrl.Text.Replace("{ViewSite}", GClass6.string_8);
+            this.Text += " - " + SoftwareActivation.SoftwareCheck.ProductName;
+            this.llUrl.Text = this.llUrl.Text.Replace("{ViewSite}", SoftwareActivation.SoftwareCheck.SiteName);
         }
 
         private void ifrmPirate_FormClosing(object sender, FormClosingEventArgs e)
@@ -53,7 +53,7 @@ namespace telraRen.Cow.CS
 
         private void llUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            GClass17.smethod_3(this.llUrl.Text);
+            AppLauncher.StartupController.OpenWebsite(this.llUrl.Text);
         }
 
         protected override void Dispose(bool disposing)

@@ -34,32 +34,32 @@ namespace telraRen.Cow.CT
         }
 
         /// <summary>
-        /// Builds "(status)  当前版本:x". The bracketed part comes from rsl.string_0 and appears only
-        /// when GClass21.int_0 is nonzero. E.g. with int_0 at 0 and string_7 "2.1", the label reads
+        /// Builds "(status)  当前版本:x". The bracketed part comes from rsl.aEXuW0LsOg and appears only
+        /// when dwTWbWhJxf is nonzero. E.g. with dwTWbWhJxf at 0 and AppProductVersion "2.1", the label reads
         /// "  当前版本:2.1".
         /// </summary>
         private void method_0()
         {
             string srs = "";
-            if (GClass21.int_0 != 0)
+            if (StartupApp.StartupFlags.dwTWbWhJxf != 0)
             {
-                telraRen.Cur.GClass0 rsl = GClass17.gclass20_0.method_1();
-                srs += "(" + rsl.string_0 + ")";
+                ActivationStatus.ActivationInfo rsl = AppLauncher.StartupController.AboutWindow.GetLicenseInfo();
+                srs += "(" + rsl.aEXuW0LsOg + ")";
             }
 
-            srs += "  当前版本:" + telraRen.Cob.GClass6.string_7;
+            srs += "  当前版本:" + SoftwareActivation.SoftwareCheck.AppProductVersion;
 
             this.lblCopy.Text = srs;
         }
 
         private void btnUpdate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            GClass17.smethod_8();
+            AppLauncher.StartupController.Startup.CheckForUpdates(true);
         }
 
         private void btnSn_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            GClass17.smethod_9();
+            AppLauncher.StartupController.ShowStartupWindows();
         }
 
         /// <summary>
