@@ -11,7 +11,7 @@ namespace ItemDownloader.Tests
     public class AddItemDialogTests
     {
         [Fact]
-        public void PastedAddresses_GiveTheirIdsAndTitles_InBatchesOfTen_AndABadLineIsRefused()
+        public void PastedAddresses_GiveTheirIdsAndTitles_InBatchesOfTen_AndABadLineIsRefused() => Ui.OwnThread(() =>
         {
             ShopSite.Start();
             var lines = new List<string>
@@ -35,7 +35,7 @@ namespace ItemDownloader.Tests
                 "600000000003|复古格子连衣裙", "600000000004|棉麻半身裙 & 上衣两件套", "600000000005|简约通勤连衣裙",
                 "610000000002|天丝凉感夏被", "610000000003|乳胶枕头一对装", "610000000004|全棉毛巾被",
             }, form.Items.Select(i => i.id + "|" + i.title));
-        }
+        });
 
         static List<Models.ItemInfo> Search(string nick, string keyword)
         {
@@ -50,7 +50,7 @@ namespace ItemDownloader.Tests
         }
 
         [Fact]
-        public void AKeywordSearch_GivesEveryMatchingItemOverSeveralPages_AndNoMatchGivesNone()
+        public void AKeywordSearch_GivesEveryMatchingItemOverSeveralPages_AndNoMatchGivesNone() => Ui.OwnThread(() =>
         {
             ShopSite.Start();
             // Four per page: five matches take two pages. The seller id goes into cid.
@@ -62,6 +62,6 @@ namespace ItemDownloader.Tests
             }, Search("", "裙").Select(i => i.id + "|" + i.price + "|" + i.title + "|" + i.cid));
             Assert.Equal(new[] { "610000000001", "610000000004" }, Search("绿叶家居旗舰店", "棉").Select(i => i.id));
             Assert.Empty(Search("", "不存在的宝贝"));
-        }
+        });
     }
 }

@@ -56,7 +56,7 @@ namespace ItemDownloader.Tests
         }
 
         [Fact]
-        public void ListingTheTaobaoShopSignedIn_AndTheTmallShop_GivesAllTheirItemsOverSeveralPages()
+        public void ListingTheTaobaoShopSignedIn_AndTheTmallShop_GivesAllTheirItemsOverSeveralPages() => Ui.OwnThread(() =>
         {
             ShopSite.Start();
             var taobao = Options("https://sunnyday.taobao.com", 1, true);
@@ -74,10 +74,10 @@ namespace ItemDownloader.Tests
             var tmall = Options("https://greenleaf.tmall.com", 2, false);
             Assert.Equal("105793221", tmall.z3iRldFKJm);
             Assert.Equal(Greenleaf, Scrape(tmall).Select(i => i.id + "|" + i.price + "|" + i.title));
-        }
+        });
 
         [Fact]
-        public void AShopWithNoPages_EndsWithAnEmptyListAndTheDialogClosed()
+        public void AShopWithNoPages_EndsWithAnEmptyListAndTheDialogClosed() => Ui.OwnThread(() =>
         {
             ShopSite.Start();
             // No such shop: its pages answer 404, so no page count is found.
@@ -86,10 +86,10 @@ namespace ItemDownloader.Tests
                 Assert.Empty(Scrape(new ScrapeRequest { ShopType = 1, z3iRldFKJm = "1", Client = new HttpSession() }));
                 Assert.Equal(new[] { "MessageBoxForm" }, closer.Closed);
             }
-        }
+        });
 
         [Fact]
-        public void AFlaggedPage_WhenSignedIn_OpensTheBrowserCheck_ThreeTimesThenGivesUp()
+        public void AFlaggedPage_WhenSignedIn_OpensTheBrowserCheck_ThreeTimesThenGivesUp() => Ui.OwnThread(() =>
         {
             ShopSite.Start();
             // Every page of this host is the sign-in form, one of the replies that flag a page.
@@ -102,7 +102,7 @@ namespace ItemDownloader.Tests
                 Assert.Equal(new[] { "RequestQueue", "RequestQueue", "RequestQueue", "MessageBoxForm" }, closer.Closed);
             }
             Assert.Empty(request.iycRAR9I3a);
-        }
+        });
 
         [Fact]
         public void PageParser_FlagsCheckAndSignInPages_AndReadsThePageCount()

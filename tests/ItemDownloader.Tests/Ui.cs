@@ -13,6 +13,19 @@ namespace ItemDownloader.Tests
 
     static class Ui
     {
+        // Runs a test's windows on a thread of their own: WinForms timers that earlier tests left
+        // armed (update check, trial reminder) belong to the test runner's thread and would
+        // otherwise fire inside these dialogs' message loops.
+        public static void OwnThread(Action test)
+        {
+            Exception failure = null;
+            var thread = new Thread(() => { try { test(); } catch (Exception e) { failure = e; } });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+        }
+
         // Shows the dialog and, once it is on screen, does what a user would do in it.
         public static DialogResult Drive(Form form, Action user)
         {
