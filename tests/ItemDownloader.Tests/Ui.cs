@@ -44,13 +44,18 @@ namespace ItemDownloader.Tests
     sealed class WindowCloser : IDisposable
     {
         readonly string[] names;
+        readonly Dictionary<string, Action<Form>> actions;
         readonly Thread thread;
         volatile bool stop;
         public readonly List<string> Closed = new List<string>();
 
-        public WindowCloser(params string[] names)
+        public WindowCloser(params string[] names) : this(new Dictionary<string, Action<Form>>(), names) { }
+
+        // A window named in actions gets its action instead of being closed.
+        public WindowCloser(Dictionary<string, Action<Form>> actions, params string[] names)
         {
-            this.names = names;
+            this.actions = actions;
+            this.names = names.Concat(actions.Keys).ToArray();
             thread = new Thread(Run) { IsBackground = true };
             thread.Start();
         }
@@ -65,10 +70,12 @@ namespace ItemDownloader.Tests
                 try { open = Application.OpenForms.Cast<Form>().ToArray(); }
                 catch (InvalidOperationException) { continue; }
                 foreach (Form f in open)
-                    if (names.Contains(f.GetType().Name) && f.IsHandleCreated && seen.Add(f))
+                    if (names.Contains(f.GetType().Name) && f.IsHandleCreated && f.Visible && seen.Add(f))
                     {
                         lock (Closed) Closed.Add(f.GetType().Name);
-                        f.BeginInvoke(new MethodInvoker(f.Close));
+                        Action<Form> act;
+                        if (!actions.TryGetValue(f.GetType().Name, out act)) act = x => x.Close();
+                        f.BeginInvoke(new MethodInvoker(() => act(f)));
                     }
             }
         }
