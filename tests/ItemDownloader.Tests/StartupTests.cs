@@ -72,6 +72,9 @@ namespace ItemDownloader.Tests
             Assert.Equal(new[] { "", "AB-CD" }, new[] { saved.ReadString(Pn, "sn"), saved.ReadString(Pn, "_Sn") });
 
             Assert.True(StartupController.RunStartupSequence());
+            // The start armed the 10 s auto-update check; stopped, so it does not open its window
+            // inside a later test's message loop.
+            ((System.Windows.Forms.Timer)typeof(AutoUpdate.UpdateChecker).GetField("checkTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(StartupController.Startup)).Stop();
             saved = new ConfigStore(ini);
             // The moved serial is not confirmed by the licence service, so the licence holder wiped it.
             Assert.Equal("", saved.ReadString(Pn, "_Sn"));

@@ -134,6 +134,8 @@ namespace App.Http
                 }
                 reader = new StreamReader(stream, encoding);
                 result.aEXuW0LsOg = reader.ReadToEnd();
+                // Closed so the connection goes back to the pool; an open reply holds one of the host's two.
+                response.Close();
                 // The flag is set to 1 only after the whole body has been read.
                 result.k53uJmbdhq = 1;
             }
@@ -225,6 +227,8 @@ namespace App.Http
                     }
                     reader = new StreamReader(responseStream, encoding);
                     result.aEXuW0LsOg = reader.ReadToEnd();
+                    // Closed so the connection goes back to the pool; an open reply holds one of the host's two.
+                    response.Close();
                     result.k53uJmbdhq = 1;
                 }
                 catch (Exception ex)
