@@ -78,10 +78,15 @@ namespace ItemDownloader.Tests
             }
         }
 
-        private static string Wired(System.ComponentModel.Component c, Type type, string key)
+        private static void Raise(System.ComponentModel.Component c, Type type, string key)
         {
             var events = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c);
-            return string.Join(",", events[type.GetField(key, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)].GetInvocationList().Select(d => d.Method.Name));
+            ((EventHandler)events[type.GetField(key, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)])(c, EventArgs.Empty);
+        }
+
+        private static IEnumerable<Control> Controls(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
         }
 
         private static string[] Rows(MainForm form)
@@ -104,6 +109,46 @@ namespace ItemDownloader.Tests
             Assert.Equal(new[] { "600000000002|纯棉短袖连衣裙 宽松", "610000000001|绿叶纯棉四件套 1.8m床", "610000000004|全棉毛巾被" },
                 Rows(form).Select(r => string.Join("|", r.Split('|').Take(2))));
             Assert.Equal("共:3条", form.countLabel.Text);
+            form.Dispose();
+        });
+
+        [Fact]
+        public void ListingAWholeShop_FillsTheGridWithItsItems() => Ui.OwnThread(() =>
+        {
+            MainForm form = Open(NewRoot());
+            form.keywordTextBox.Text = "greenleaf.m.tmall.com/shop/view_shop.htm";
+            List<string> seen = While(() => Handler(form, "ListShopItems"), () => form.itemsGrid.Rows.Count == 4 && form.optionPanel.Enabled, new Dictionary<string, Action<Form>>
+            {
+                { "DownloadOptionsForm", f => { ((CheckBox)f.Controls["chkLogin"]).Checked = false; Ui.Click(f, "btnOk"); } },
+            }, "MessageBoxForm", "TrialNoticeForm");
+            Assert.Equal(new[] { "DownloadOptionsForm", "MessageBoxForm" }, seen);
+            Assert.Equal("https://greenleaf.tmall.com", form.keywordTextBox.Text);
+            Assert.Equal(new[] { "610000000001|绿叶纯棉四件套 1.8m床|299.00|", "610000000004|全棉毛巾被|89.00|" }, Rows(form).Where((r, i) => i == 0 || i == 3));
+            Assert.Equal("共:4条", form.countLabel.Text);
+            form.Dispose();
+        });
+
+        [Fact]
+        public void DoubleClickingARow_OpensTheItemPageInTheBrowser() => Ui.OwnThread(() =>
+        {
+            string root = NewRoot();
+            MainForm form = Open(root);
+            form.itemsGrid.Rows.Add("600000000002", "t", "p", "");
+            // Mono finds no shell handler for a URL here, so the code's own fallback starts
+            // IEXPLORE.EXE: a script on PATH stands for it and records what it was given.
+            string browser = root + "IEXPLORE.EXE", opened = root + "opened.txt";
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$@\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", root + ":" + path);
+            try
+            {
+                var click = new DataGridViewCellMouseEventArgs(1, 0, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                While(() => typeof(DataGridView).GetMethod("OnCellMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form.itemsGrid, new object[] { click }),
+                    () => File.Exists(opened) && new FileInfo(opened).Length > 0, null);
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            Assert.Equal("https://item.taobao.com/item.htm?id=600000000002", File.ReadAllText(opened).Trim());
             form.Dispose();
         });
 
@@ -204,7 +249,27 @@ namespace ItemDownloader.Tests
         });
 
         [Fact]
-        public void TheLogTab_TheTray_TheTwoSettingsButtons_AndConfirmOnExit() => Ui.OwnThread(() =>
+        public void MinimisingHidesTheWindowInTheTray_AndClickingTheTrayIconRestoresIt() => Ui.OwnThread(() =>
+        {
+            // Minimising needs a window manager; Xvfb has none, so openbox runs for this test.
+            var wm = System.Diagnostics.Process.Start("openbox");
+            try
+            {
+                Thread.Sleep(1000);
+                MainForm form = Open(NewRoot());
+                While(() => form.WindowState = FormWindowState.Minimized, () => !form.Visible, null);
+                Assert.Equal("mined", form.trayIcon.Tag);
+                // The click restores the window state. Mono then raises SizeChanged as Minimized
+                // while it maps the window again, so the minimise handler hides it once more
+                // (on Windows, setting the state shows the window): its visibility isn't asserted.
+                While(() => Raise(form.trayIcon, typeof(NotifyIcon), "ClickEvent"), () => form.WindowState == FormWindowState.Normal, null);
+                form.Dispose();
+            }
+            finally { wm.Kill(); wm.WaitForExit(); }
+        });
+
+        [Fact]
+        public void TheLogTab_TheTwoSettingsButtons_AndConfirmOnExit() => Ui.OwnThread(() =>
         {
             string root = NewRoot();
             MainForm form = Open(root);
@@ -214,13 +279,15 @@ namespace ItemDownloader.Tests
             List<string> seen = While(() => menu[0].PerformClick(), () => true, null, "MessageBoxForm");
             Assert.Equal(new[] { "MessageBoxForm" }, seen);
             Assert.Contains("第一行", Clipboard.GetText());
+            string saved = root + "log.txt";
+            ((SaveFileDialog)Field(log, "saveFileDialog")).FileName = saved;
+            While(() => menu[1].PerformClick(), () => File.Exists(saved), new Dictionary<string, Action<Form>>
+            {
+                { "DialogForm", f => Controls(f).OfType<Button>().First(b => b.Text == "Save").PerformClick() },
+            });
+            Assert.Contains("第一行", File.ReadAllText(saved));
             menu[menu.Count - 1].PerformClick();
             Assert.Empty(((ListView)Field(log, "logs")).Items);
-
-            // Xvfb has no window manager to minimise into, so only the wiring of the tray handlers
-            // can be seen here.
-            Assert.Contains("MinimizeToTray", Wired(form, typeof(Control), "SizeChangedEvent").Split(','));
-            Assert.Contains("RestoreFromTray", Wired(form.trayIcon, typeof(NotifyIcon), "ClickEvent").Split(','));
 
             Directory.CreateDirectory(ListingScraper.SharedOptions.ImageMoveDirectory);
             Handler(form, "ShowRegistrationForm");
