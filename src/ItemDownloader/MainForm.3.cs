@@ -54,6 +54,7 @@ namespace ItemDownloader {
             if (workerThread != null) {
                 //软件退出，销毁线程
                 workerThread.Abort();
+                workerThread = null;
                 // Exit is called only when a worker thread exists; without one the form closes
                 // normally.
                 Application.Exit();

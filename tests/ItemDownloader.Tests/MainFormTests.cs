@@ -301,6 +301,23 @@ namespace ItemDownloader.Tests
             seen = While(form.Close, () => true, null, "MessageBoxForm");
             Assert.Equal(new[] { "MessageBoxForm" }, seen);
             Assert.True(form.Visible);
+
+            // After a download the worker is set: OK aborts it and ends the program once, without
+            // Exit raising the closing question again and again.
+            var worker = new Thread(() => Thread.Sleep(Timeout.Infinite)) { IsBackground = true };
+            worker.Start();
+            typeof(MainForm).GetField("workerThread", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, worker);
+            var closings = new List<CloseReason>();
+            int closed = 0;
+            form.FormClosing += (s, e) => closings.Add(e.CloseReason);
+            form.FormClosed += delegate { closed++; };
+            While(form.Close, () => form.IsDisposed, new Dictionary<string, Action<Form>>
+            {
+                { "MessageBoxForm", f => Controls(f).OfType<Button>().First(b => b.Text == "OK").PerformClick() },
+            });
+            Assert.True(worker.Join(5000));
+            Assert.Equal(1, closed);
+            Assert.Single(closings, CloseReason.ApplicationExitCall);
             foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
         });
     }
