@@ -160,10 +160,10 @@ namespace ItemDownloader {
                 }
             }
 
+            this.exportFileDialog.FileName = "";
             this.exportFileDialog.ShowDialog();
 
-            // Cancelling the save dialog leaves FileName as it was, so an earlier chosen path
-            // would be written again; only an empty name skips the export.
+            // Cancelling the save dialog leaves the name empty, which skips the export.
             if (this.exportFileDialog.FileName != "") {
                 //导出的字符串。
                 string content = "";
@@ -180,6 +180,7 @@ namespace ItemDownloader {
         }
 
         private void ImportItems(object sender, EventArgs e) {
+            this.openFileDialog.FileName = "";
             this.openFileDialog.ShowDialog();
 
             if (this.openFileDialog.FileName != "") {

@@ -180,16 +180,32 @@ namespace ItemDownloader.Tests
             MainForm form = Open(root);
             for (int i = 1; i <= 12; i++) form.itemsGrid.Rows.Add("id" + i, "t" + i, "p" + i, "c" + i);
             string path = root + "list.txt";
-            form.exportFileDialog.FileName = path;
-            List<string> seen = While(() => form.copyLinkMenuItem.PerformClick(), () => File.Exists(path), null, "MessageBoxForm", "DialogForm");
+            // The file is named in the dialog as a user types it; Cancel (the dialog closed)
+            // neither writes nor imports the file chosen before.
+            Func<string, Dictionary<string, Action<Form>>> choose = button => new Dictionary<string, Action<Form>>
+            {
+                { "DialogForm", f =>
+                    {
+                        Controls(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                        Controls(f).OfType<Button>().First(b => b.Text == button).PerformClick();
+                    } },
+            };
+            List<string> seen = While(() => form.copyLinkMenuItem.PerformClick(), () => File.Exists(path), choose("Save"), "MessageBoxForm");
             Assert.Equal("MessageBoxForm", seen[0]);
             string[] lines = File.ReadAllLines(path, Encoding.Default);
             Assert.Equal(10, lines.Length);
             Assert.Equal("id1|p1|t1|c1", lines[0]);
+            File.Move(path, path + ".bak");
+            seen = While(() => form.copyLinkMenuItem.PerformClick(), () => true, null, "MessageBoxForm", "DialogForm");
+            Assert.Equal(new[] { "MessageBoxForm", "DialogForm" }, seen);
+            Assert.False(File.Exists(path));
+            File.Move(path + ".bak", path);
 
             form.browseButton.PerformClick();
-            form.openFileDialog.FileName = path;
-            While(() => form.openLinkMenuItem.PerformClick(), () => form.itemsGrid.Rows.Count == 10, null, "DialogForm");
+            While(() => form.openLinkMenuItem.PerformClick(), () => form.itemsGrid.Rows.Count == 10, choose("Open"));
+            seen = While(() => form.openLinkMenuItem.PerformClick(), () => true, null, "DialogForm");
+            Assert.Equal(new[] { "DialogForm" }, seen);
+            Assert.Equal(10, form.itemsGrid.Rows.Count);
             Assert.Equal("id10|t10|p10|", Rows(form)[9]);
             form.Dispose();
         });
