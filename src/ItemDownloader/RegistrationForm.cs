@@ -40,6 +40,9 @@ namespace ItemDownloader
             chkWatermark.Checked = options.Cancelled;
             chkFilterA.Checked = options.Retried;
             chkFilterB.Checked = options.Locked;
+            // Mono's NumericUpDown drops the first typed edit when its last update left the text as it
+            // was (the shown 0); moving the values off it first makes the text really change.
+            numCrop.Value = numCropBottom.Value = numCrop.Maximum;
             numCrop.Value = options.RetryCount;
             numCropBottom.Value = options.MaxRetries;
             chkReencode.Checked = options.FT7p5VxFIH;

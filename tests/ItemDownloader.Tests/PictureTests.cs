@@ -100,22 +100,26 @@ namespace ItemDownloader.Tests
                 {
                     form.Show();
                     form.Controls.OfType<CheckBox>().First(c => c.Text == "加水印").Checked = true;
-                    form.Controls.OfType<NumericUpDown>().First().Value = 4;
+                    // The margins are typed into the boxes, as a user does.
+                    NumericUpDown[] crop = form.Controls.OfType<NumericUpDown>().Take(2).ToArray();
+                    crop[0].Controls.OfType<TextBox>().First().Text = "6";
+                    crop[1].Controls.OfType<TextBox>().First().Text = "4";
                     form.Controls.OfType<Button>().First().PerformClick();
                 }
                 // Read back from the file as the program does at start.
                 ListingScraper.SharedOptions.Cancelled = false;
-                ListingScraper.SharedOptions.RetryCount = 0;
+                ListingScraper.SharedOptions.RetryCount = ListingScraper.SharedOptions.MaxRetries = 0;
                 BrowserLauncherApp.PathHelper.M8anrdbUAV = new Settings.ConfigStore(ini);
                 ListingScraper.LoadOptions();
                 Assert.True(ListingScraper.SharedOptions.Cancelled);
-                Assert.Equal(4, ListingScraper.SharedOptions.RetryCount);
+                Assert.Equal(6, ListingScraper.SharedOptions.RetryCount);
+                Assert.Equal(4, ListingScraper.SharedOptions.MaxRetries);
             }
             finally
             {
                 BrowserLauncherApp.PathHelper.M8anrdbUAV = before;
                 ListingScraper.SharedOptions.Cancelled = false;
-                ListingScraper.SharedOptions.RetryCount = 0;
+                ListingScraper.SharedOptions.RetryCount = ListingScraper.SharedOptions.MaxRetries = 0;
             }
         }
 
