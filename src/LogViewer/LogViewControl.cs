@@ -11,11 +11,6 @@ namespace LogViewer
         public int MaxLogEntries = 0,
             EntriesToRemove = 0;
 
-        public LogViewControl()
-        {
-            InitializeComponent();
-        }
-
         private void LogViewControl_Load(object c, EventArgs i)
         {
         }

@@ -131,11 +131,6 @@ namespace Settings
             WriteString(section, key, value);
         }
 
-        public void WriteValue(string section, string key, string value)
-        {
-            WriteString(section, key, value);
-        }
-
         public bool aWIqiiuvSZ(string section, string key)
         {
             return string.Equals(ReadString(section, key), "True", StringComparison.OrdinalIgnoreCase);

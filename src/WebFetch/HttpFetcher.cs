@@ -27,7 +27,7 @@ namespace WebFetch
 			result = new ActivationStatus.ActivationInfo();
 			result.aEXuW0LsOg = "";
 			result.k53uJmbdhq = 0;
-			// A blank url returns an empty result with aQjhvXnypU at 0 and sends no request.
+			// A blank url returns an empty result with k53uJmbdhq at 0 and sends no request.
 			if (url.Trim() != "")
 			{
 				request = (HttpWebRequest)WebRequest.Create(url);
@@ -78,8 +78,8 @@ namespace WebFetch
 					}
 					reader = new StreamReader(stream, encoding);
 					result.aEXuW0LsOg = reader.ReadToEnd();
-					// aQjhvXnypU becomes 1 only after the whole body is read; on any exception it
-					// stays 0 and EWehhUOYMs holds the error text.
+					// k53uJmbdhq becomes 1 only after the whole body is read; on any exception it
+					// stays 0 and aEXuW0LsOg holds the error text.
 					result.k53uJmbdhq = 1;
 				}
 				catch (Exception ex)

@@ -1,5 +1,3 @@
-using System;
-using System.Security.Cryptography;
 using System.Text;
 using System.Web;
 
@@ -27,8 +25,7 @@ namespace jQ2NR8Zq9Ua6FxZ2wwM
 
         internal string gFwDCNrDSa(string ts)
         {
-            byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(ts + "&" + vEiDk5PfLF()));
-            return BitConverter.ToString(hash).Replace("-", "").ToLower();
+            return new Hashing.HashHelper().HashByAlgorithm(ts + "&" + vEiDk5PfLF(), "MD5");
         }
 
         internal string nG2Dtb5EfN(string text, Encoding enc)

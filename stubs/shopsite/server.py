@@ -730,7 +730,6 @@ def main():
     ap = argparse.ArgumentParser(description=__doc__.splitlines()[0])
     ap.add_argument("--port", type=int, default=8899, help="0 picks a free port")
     ap.add_argument("--state", default=os.path.join(HERE, "state"), help="where feedback is appended (and ver.txt, if present, pins the update version)")
-    ap.add_argument("--catalog", default=os.path.join(HERE, "catalog.json"))
     ap.add_argument("--make-ca", action="store_true", help="create the CA if missing, print its path, exit")
     ap.add_argument("--verbose", action="store_true", help="log each request to stderr")
     ap.add_argument("--exit-with-stdin", action="store_true", help="stop when stdin closes (the parent is gone)")
@@ -743,7 +742,7 @@ def main():
         return
     server = Server(("127.0.0.1", args.port), Handler)
     server.ca = ca
-    server.site = Site(Catalogue(args.catalog), os.path.abspath(args.state))
+    server.site = Site(Catalogue(os.path.join(HERE, "catalog.json")), os.path.abspath(args.state))
     print("PORT %d" % server.server_address[1], flush=True)
     if args.exit_with_stdin:
         threading.Thread(target=lambda: (sys.stdin.buffer.read(), os._exit(0)), daemon=True).start()

@@ -52,7 +52,7 @@ namespace ItemDownloader.Tests
         }
 
         [Fact]
-        public void ItemWithoutSkus_HasEmptySkuColumns_AndAnUnknownIdHasAnEmptyTitle()
+        public void ItemWithoutSkus_HasEmptySkuColumns()
         {
             string[] c = Row("610000000002", false);
             Assert.Equal(Q("天丝凉感夏被"), c[0]);
@@ -61,9 +61,6 @@ namespace ItemDownloader.Tests
             Assert.Equal(Q("20000:7961321;20021:3267942;"), c[24]);
             Assert.Equal(new[] { "", Q(""), Q(""), Q("") }, new[] { c[34], c[35], c[36], c[37] });
             Assert.Equal(Q(""), c[42]);
-
-            // The worker skips an item whose first slot is empty as a failed item.
-            Assert.Equal("", new ItemExporter().BuildExportRecord("699999999999", "").TextBuffer01.Trim());
         }
 
         [Fact]

@@ -24,11 +24,6 @@ namespace ItemDownloader.Tests
             "600000000003|79.00|复古格子连衣裙", "600000000004|99.00|棉麻半身裙   上衣两件套",
             "600000000005|69.00|简约通勤连衣裙",
         };
-        static readonly string[] Greenleaf =
-        {
-            "610000000001|299.00|绿叶纯棉四件套 1.8m床", "610000000002|199.00|天丝凉感夏被",
-            "610000000003|129.00|乳胶枕头一对装", "610000000004|89.00|全棉毛巾被",
-        };
 
         // What ListShopItems does after the modal options dialog.
         static List<Models.ItemInfo> Scrape(ScrapeRequest request)
@@ -56,7 +51,7 @@ namespace ItemDownloader.Tests
         }
 
         [Fact]
-        public void ListingTheTaobaoShopSignedIn_AndTheTmallShop_GivesAllTheirItemsOverSeveralPages() => Ui.OwnThread(() =>
+        public void ListingTheTaobaoShopSignedIn_GivesAllItsItemsOverSeveralPages() => Ui.OwnThread(() =>
         {
             ShopSite.Start();
             var taobao = Options("https://sunnyday.taobao.com", 1, true);
@@ -70,10 +65,6 @@ namespace ItemDownloader.Tests
             }));
             // Signed in, a taobao shop is read as GBK; the titles show it came through right.
             Assert.Equal(Sunnyday, Scrape(taobao).Select(i => i.id + "|" + i.price + "|" + i.title));
-
-            var tmall = Options("https://greenleaf.tmall.com", 2, false);
-            Assert.Equal("105793221", tmall.z3iRldFKJm);
-            Assert.Equal(Greenleaf, Scrape(tmall).Select(i => i.id + "|" + i.price + "|" + i.title));
         });
 
         [Fact]

@@ -104,7 +104,7 @@ namespace ItemDownloader.Tests
         private static string Label(Form f) { return ((Label)Field(f, "lblInfo")).Text; }
 
         [Fact]
-        public void UpdateLink_ReportsTheStandInsNewerVersion_AndUpToDateForAnEqualOne()
+        public void UpdateLink_ReportsTheStandInsNewerVersion_UpToDateForAnEqualOne_AndNoInfoForAnUnknownProduct()
         {
             ShopSite site = Start();
             string pinned = Path.Combine(site.StateDir, "ver.txt");
@@ -126,6 +126,16 @@ namespace ItemDownloader.Tests
             Assert.StartsWith("新版本:", seen[0]);
             Assert.EndsWith("|True", seen[0]);
             Assert.Equal("您已经是最新版本,不需要更新.|False", seen[1]);
+
+            // A product the service does not know: its "no pname." reply.
+            string unknown = null;
+            var downloader = new afRWGxlBVeYRqGMMp26.UpdateDownloader();
+            downloader.gnXnSuiY7Z += (status, message) => unknown = status + ":" + message;
+            downloader.cWIGrMBeX5(SoftwareCheck.ServiceUrl() + "soft_update.aspx?cz=ver&pname=NoSuchSoft&pver=1.0.0&t=1");
+            // The answer comes back through this thread's messages.
+            for (DateTime end = DateTime.Now.AddSeconds(20); unknown == null && DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
+            Assert.Equal("0:没有此软件的更新信息...", unknown);
         }
 
         [Fact]

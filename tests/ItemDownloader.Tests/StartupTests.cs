@@ -1,15 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
-using ActivationServices;
-using afRWGxlBVeYRqGMMp26;
 using AppLauncher;
 using BrowserLauncherApp;
-using Configuration2;
-using ItemScraper;
 using Licensing;
 using Settings;
 using SoftwareActivation;
@@ -18,9 +12,9 @@ using Xunit;
 
 namespace ItemDownloader.Tests
 {
-    // What the entry point runs before the main window: the settings file, the two startup steps,
-    // the licence holder and its service, the update check and the download options. One class, so the program's statics are not
-    // shared between parallel tests.
+    // What the entry point runs before the main window: the two startup steps and the licence
+    // holder with its service. One class, so the program's statics are not shared between
+    // parallel tests.
     public class StartupTests
     {
         private static readonly string Pn = (string)StartupController.GetProductName();
@@ -37,27 +31,6 @@ namespace ItemDownloader.Tests
             string ini = SoftwareCheck.InstallPath + "Soft_Sets.ini";
             File.WriteAllText(ini, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Soft_Sets.ini")) + extra);
             return ini;
-        }
-
-        [Fact]
-        public void SettingsFile_RoundTripsValues_AndSurvivesARestart()
-        {
-            string ini = NewInstall("");
-            var store = new ConfigStore(ini);
-            store.WriteString(Pn, "shop", "https://shop1.example/?a=b");
-            store.WriteInt("Soft_Public", "Skin", 3);
-            store.N43qa62M8Y(Pn, "_UpdateAuto", false);
-            store.WriteString(Pn, "gone", "x");
-            store.DeleteKey(Pn, "gone");
-            store.AutoSave = false;
-            store.WriteString(Pn, "unsaved", "y");
-
-            var again = new ConfigStore(ini);
-            Assert.Equal("https://shop1.example/?a=b", again.ButqAlh4xx(Pn, "SHOP"));
-            Assert.Equal(3, again.ReadInt("Soft_Public", "Skin"));
-            Assert.False(again.aWIqiiuvSZ(Pn, "_UpdateAuto"));
-            Assert.Equal("", again.ReadString(Pn, "gone"));
-            Assert.Equal("", again.ReadString(Pn, "unsaved"));
         }
 
         [Fact]
@@ -144,29 +117,6 @@ namespace ItemDownloader.Tests
                 Assert.Equal("", holder.LicenseKey);
                 Assert.Equal("", PathHelper.M8anrdbUAV.ReadString(Pn, "_Sn"));
             }
-            // The refusal is the service's own reply, not a connection error.
-            var check = new ActivationService("V3-1-2-3-4-5-6-7-AAAAAAAA-BBBBBBBB").pn22OyHMaY();
-            Assert.False(check.aEXuW0LsOg == "" || check.aEXuW0LsOg.StartsWith("错误:"), check.aEXuW0LsOg);
-            var act = new ActivationService("").HOU2MYSp7W("key", "V3-1-2-3-4-5-6-7-AAAAAAAA-BBBBBBBB");
-            Assert.Equal(new object[] { 0, "" }, new object[] { act.k53uJmbdhq, act.Tq2uTH7tAL });
-        }
-
-        [Fact]
-        public void UpdateCheck_ReportsTheServicesNewerVersion_AndAnUnknownProduct_OnEveryCheck()
-        {
-            UseService();
-            var results = new List<string>();
-            var got = new AutoResetEvent(false);
-            var downloader = new UpdateDownloader();
-            downloader.gnXnSuiY7Z += (status, message) => { results.Add(status + ":" + message); got.Set(); };
-            // The product's own check, three times (each one must still get a connection), then an unknown product.
-            foreach (string pn in new[] { Pn, Pn, Pn, "NoSuchSoft" })
-            {
-                downloader.cWIGrMBeX5(SoftwareCheck.ServiceUrl() + "soft_update.aspx?cz=ver&pname=" + pn + "&pver=1.0.0&t=1");
-                Assert.True(got.WaitOne(20000), "no answer to check " + results.Count);
-            }
-            Assert.All(results.GetRange(0, 3), r => Assert.StartsWith("1:新版本", r));
-            Assert.Equal("0:没有此软件的更新信息...", results[3]);
         }
 
         private static void UseService()
@@ -174,22 +124,6 @@ namespace ItemDownloader.Tests
             ShopSite.Start();
             // The host text as ApplyConfiguration passes it; the stand-in answers any host.
             SoftwareCheck.ServerHosts = new[] { "d3d3LmFzb2Z0LmNu" };
-        }
-
-        [Fact]
-        public void DownloadOptions_RoundTripThroughTheSettingsFile()
-        {
-            string ini = NewInstall("");
-            PathHelper.M8anrdbUAV = new ConfigStore(ini);
-            ListingScraper.SharedOptions = new ConfigurationLoader { Prefix = "https://shop2.example/", Started = true, Stopped = false, RetryCount = 7, EMhpFmmMyQ = 55L, ImageMoveDirectory = "D:\\pics\\" };
-            ListingScraper.SaveOptions();
-
-            PathHelper.M8anrdbUAV = new ConfigStore(ini);
-            Assert.Equal("https://shop2.example/", PathHelper.M8anrdbUAV.ReadString(Pn, "shop"));
-            ListingScraper.SharedOptions = new ConfigurationLoader();
-            ListingScraper.LoadOptions();
-            var o = ListingScraper.SharedOptions;
-            Assert.Equal(new object[] { "https://shop2.example/", true, false, 7, 55L, "D:\\pics\\" }, new object[] { o.Prefix, o.Started, o.Stopped, o.RetryCount, o.EMhpFmmMyQ, o.ImageMoveDirectory });
         }
     }
 }

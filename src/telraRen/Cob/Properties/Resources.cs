@@ -1,3 +1,5 @@
+// Stand-in: the resource su (an empty array) stands in for the outside updater program that
+// UpdaFm writes out and starts, which is not part of the project.
 using System.Globalization;
 using System.Resources;
 namespace telraRen.Cob.Properties {
