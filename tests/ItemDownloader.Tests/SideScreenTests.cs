@@ -106,6 +106,7 @@ namespace ItemDownloader.Tests
         [Fact]
         public void UpdateLink_ReportsTheStandInsNewerVersion_UpToDateForAnEqualOne_AndNoInfoForAnUnknownProduct()
         {
+            Ui.PostsHere();
             ShopSite site = Start();
             string pinned = Path.Combine(site.StateDir, "ver.txt");
             var seen = new List<string>();

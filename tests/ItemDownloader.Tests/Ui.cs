@@ -26,6 +26,16 @@ namespace ItemDownloader.Tests
             if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
+        // Mono's WinForms context hands every posted call to one control, made on the thread that
+        // made the process's first control: often an earlier test's thread, no longer pumping. A test
+        // that waits for a posted answer makes that control on its own thread.
+        public static void PostsHere()
+        {
+            var control = new Control();
+            control.CreateControl();
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, control);
+        }
+
         // Shows the dialog and, once it is on screen, does what a user would do in it.
         public static DialogResult Drive(Form form, Action user)
         {
