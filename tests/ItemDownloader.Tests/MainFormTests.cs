@@ -327,10 +327,17 @@ namespace ItemDownloader.Tests
             int closed = 0;
             form.FormClosing += (s, e) => closings.Add(e.CloseReason);
             form.FormClosed += delegate { closed++; };
-            While(form.Close, () => form.IsDisposed, new Dictionary<string, Action<Form>>
+            // Under Application.Run, as the program runs its window: Exit's quit message then goes to
+            // this thread's loop (without one, Mono sends it to the first UI thread of the process).
+            using (new WindowCloser(new Dictionary<string, Action<Form>>
             {
                 { "MessageBoxForm", f => Controls(f).OfType<Button>().First(b => b.Text == "OK").PerformClick() },
-            });
+            }))
+            {
+                form.BeginInvoke(new MethodInvoker(form.Close));
+                Application.Run(form);
+            }
+            Assert.True(form.IsDisposed);
             Assert.True(worker.Join(5000));
             Assert.Equal(1, closed);
             Assert.Single(closings, CloseReason.ApplicationExitCall);
