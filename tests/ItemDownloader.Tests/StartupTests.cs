@@ -34,7 +34,7 @@ namespace ItemDownloader.Tests
         }
 
         [Fact]
-        public void StartupSteps_StampTheRun_DefaultAutoUpdate_MoveTheSerial_AndStartATrial()
+        public void StartupSteps_StampTheRun_DefaultAutoUpdate_MoveTheSerial_AndStartATrial() => Ui.OwnThread(() =>
         {
             string ini = NewInstall("[" + Pn + "]\r\nsn=AB-CD\r\n");
             SoftwareCheck.SystemSerialNumber = "2";
@@ -44,10 +44,12 @@ namespace ItemDownloader.Tests
             Assert.Equal("True", saved.ReadString(Pn, "_UpdateAuto"));
             Assert.Equal(new[] { "", "AB-CD" }, new[] { saved.ReadString(Pn, "sn"), saved.ReadString(Pn, "_Sn") });
 
+            // The start arms the auto-update check and the trial reminder. This thread gets its
+            // message queue first (Mono hands timers of a thread without one to the next thread
+            // that activates a window), so they end with it and never open their windows inside a
+            // later test's message loop.
+            Application.DoEvents();
             Assert.True(StartupController.RunStartupSequence());
-            // The start armed the 10 s auto-update check; stopped, so it does not open its window
-            // inside a later test's message loop.
-            ((System.Windows.Forms.Timer)typeof(AutoUpdate.UpdateChecker).GetField("checkTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(StartupController.Startup)).Stop();
             saved = new ConfigStore(ini);
             // The moved serial is not confirmed by the licence service, so the licence holder wiped it.
             Assert.Equal("", saved.ReadString(Pn, "_Sn"));
@@ -64,7 +66,7 @@ namespace ItemDownloader.Tests
             saved.WriteString(Pn, "_UpdateAuto", "False");
             Assert.True(StartupController.InitializeSettings());
             Assert.Equal("False", new ConfigStore(ini).ReadString(Pn, "_UpdateAuto"));
-        }
+        });
 
         [Fact]
         public void TrialStart_Tampered_OrInTheFuture_ReadsAsExpired()
