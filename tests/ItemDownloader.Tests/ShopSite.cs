@@ -44,6 +44,11 @@ namespace ItemDownloader.Tests
             Port = int.Parse(line.Substring(5));
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", Port);
             ServicePointManager.ServerCertificateValidationCallback = delegate { return true; };
+            // Mono's browser engine (none here, so its null one) turns every browser off when any
+            // one is disposed, so a page the program opens fails if a finalizer disposes an earlier
+            // window's browser meanwhile. A never-disposed entry keeps the engine on.
+            Type engine = Type.GetType("Mono.NullBrowser.Base, Mono.WebBrowser, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756");
+            ((System.Collections.Hashtable)engine.GetField("boundControls", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Add(this, null);
         }
     }
 }
