@@ -44,11 +44,8 @@ namespace ItemDownloader.Tests
             Assert.Equal("True", saved.ReadString(Pn, "_UpdateAuto"));
             Assert.Equal(new[] { "", "AB-CD" }, new[] { saved.ReadString(Pn, "sn"), saved.ReadString(Pn, "_Sn") });
 
-            // The start arms the auto-update check and the trial reminder. This thread gets its
-            // message queue first (Mono hands timers of a thread without one to the next thread
-            // that activates a window), so they end with it and never open their windows inside a
-            // later test's message loop.
-            Application.DoEvents();
+            // The start arms the auto-update check and the trial reminder on this test's own
+            // thread, so they never open their windows inside a later test's message loop.
             Assert.True(StartupController.RunStartupSequence());
             saved = new ConfigStore(ini);
             // The moved serial is not confirmed by the licence service, so the licence holder wiped it.

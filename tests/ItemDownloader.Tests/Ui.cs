@@ -15,11 +15,13 @@ namespace ItemDownloader.Tests
     {
         // Runs a test's windows on a thread of their own: WinForms timers that earlier tests left
         // armed (update check, trial reminder) belong to the test runner's thread and would
-        // otherwise fire inside these dialogs' message loops.
+        // otherwise fire inside these dialogs' message loops. The thread gets its message queue
+        // first: Mono hands timers of a thread without one to the next thread that activates a
+        // window, so the timers a test arms end with its thread.
         public static void OwnThread(Action test)
         {
             Exception failure = null;
-            var thread = new Thread(() => { try { test(); } catch (Exception e) { failure = e; } });
+            var thread = new Thread(() => { try { Application.DoEvents(); test(); } catch (Exception e) { failure = e; } });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             thread.Join();
