@@ -96,7 +96,7 @@ namespace As661AZX1JTpW34yo2A
 			{
 				return "解码错误";
 			}
-			return Encoding.Default.GetString(memoryStream.ToArray());
+			return this.TextEncoding.GetString(memoryStream.ToArray());
 		}
 
 		private string EncryptDes(string c, string i)

@@ -57,7 +57,7 @@ namespace BrowserEmulation
             try
             {
                 string keyPath = @"SOFTWARE\Microsoft\Internet Explorer";
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(keyPath);
+                using RegistryKey key = Registry.LocalMachine.OpenSubKey(keyPath);
 
                 object svcVersion = key.GetValue("svcVersion");
                 if (svcVersion != null)
@@ -162,7 +162,7 @@ namespace BrowserEmulation
         private string ReadEmulationValue(string keyPath, string valueName)
         {
             string value = "";
-            RegistryKey key = Registry.CurrentUser.OpenSubKey(keyPath, true);
+            using RegistryKey key = Registry.CurrentUser.OpenSubKey(keyPath, true);
             if (key == null)
             {
                 return value;

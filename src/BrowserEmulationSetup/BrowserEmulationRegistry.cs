@@ -13,13 +13,12 @@ namespace BrowserEmulationSetup
         {
             bool result = false;
             string pLocal;
-            RegistryKey rkLocal;
 
             pLocal = "SOFTWARE\\Microsoft\\Internet Explorer";
 
             // Opens read-only under the local machine hive; a null key here makes both GetValue
             // calls throw, and the empty catches turn that into false.
-            rkLocal = (RegistryKey)Registry.LocalMachine.OpenSubKey(pLocal);
+            using RegistryKey rkLocal = (RegistryKey)Registry.LocalMachine.OpenSubKey(pLocal);
 
             try
             {

@@ -27,15 +27,15 @@ namespace CmbLphly35DUXyNGcgM
             }
 
             // Build is -1 when the base has only two parts, so three-part output only comes from a
-            // three- or four-part base, e.g. "1.2.3" + "0.1.0" = "1.3.3". Revision is never
-            // carried over.
+            // three- or four-part base, e.g. "1.2.3" + "0.1.0" = "1.3.3"; a two-part offset adds
+            // no build, e.g. "1.2.3" + "1.0" = "2.2.3". Revision is never carried over.
             if (GetBuild(baseVersion) >= 0)
             {
                 result = new System.Version(GetMajor(baseVersion) +
                         offsetVersion.Major, GetMinor(baseVersion) +
                         GetMinor(offsetVersion),
                         GetBuild(baseVersion) +
-                        GetBuild(offsetVersion));
+                        System.Math.Max(GetBuild(offsetVersion), 0));
             }
 
             return result.ToString();

@@ -83,8 +83,9 @@ namespace PictureCleaner
             }
             ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory = path;
             txtPath.Text = path;
-            // Persists the shared options once the new path is set.
+            // Persists the shared options once the new path is set, and counts the new folder.
             ItemScraper.ListingScraper.SaveOptions();
+            RefreshStats();
         }
 
         private void LoadPath()
@@ -104,8 +105,8 @@ namespace PictureCleaner
             allFiles.Clear();
             monthOldFiles.Clear();
             weekOldFiles.Clear();
-            // Throws if the saved folder no longer exists; nothing here catches it.
-            FileInfo[] files = new DirectoryInfo(ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory).GetFiles();
+            // A saved folder that no longer exists counts as empty.
+            FileInfo[] files = Directory.Exists(ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory) ? new DirectoryInfo(ItemScraper.ListingScraper.SharedOptions.ImageMoveDirectory).GetFiles() : new FileInfo[0];
             DateTime now = System.DateTime.Now;
             for (int index = 0; index < files.Length; index++)
             {
@@ -149,9 +150,16 @@ namespace PictureCleaner
 
         private void DeleteFiles(List<FileInfo> fs)
         {
+            // A file that cannot be deleted (read-only or in use) stays; the others are still deleted.
             foreach (System.IO.FileInfo file in fs)
             {
-                file.Delete();
+                try
+                {
+                    file.Delete();
+                }
+                catch
+                {
+                }
             }
         }
 

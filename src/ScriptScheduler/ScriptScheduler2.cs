@@ -55,7 +55,9 @@ namespace ScriptScheduler
             // One key per wall-clock minute; since the check runs every ten seconds, only the
             // first tick in a minute gets past this point, so each script runs at most once per
             // minute.
-            long minuteKey = Convert.ToInt64(DateTime.Now.ToString("yyyyMMddHHmm"));
+            // The clock is read once, so the key and the times compared below name the same minute.
+            DateTime now = DateTime.Now;
+            long minuteKey = Convert.ToInt64(now.ToString("yyyyMMddHHmm"));
             if (this.recentKeys.Contains(minuteKey))
             {
                 return;
@@ -67,8 +69,8 @@ namespace ScriptScheduler
 
             // Compared as unpadded text, so schedule fields must be written without leading zeros,
             // e.g. "9" and "5", not "09" and "05".
-            string hour = DateTime.Now.Hour.ToString();
-            string min = DateTime.Now.Minute.ToString();
+            string hour = now.Hour.ToString();
+            string min = now.Minute.ToString();
 
             for (int i = 0; i < this.entries.Count; i++)
             {
@@ -108,7 +110,7 @@ namespace ScriptScheduler
                     // Seconds are cut from both times so a run is due on whole minutes; e.g. last
                     // run 10:00 with interval 15 is next due at 10:15.
                     next = new DateTime(next.Year, next.Month, next.Day, next.Hour, next.Minute, 0);
-                    DateTime current = DateTime.Now;
+                    DateTime current = now;
                     current = new DateTime(current.Year, current.Month, current.Day, current.Hour, current.Minute, 0);
                     if (current >= next)
                     {

@@ -43,7 +43,7 @@ namespace TextCipher
             {
                 random = new Random(DateTime.Now.Millisecond);
             }
-            int num = random.Next(array.Length - 1);
+            int num = random.Next(array.Length);
             string text3 = array[num];
             if (text3 == "3A" || text3 == "3B" || text3 == "3C" || text3 == "3D" || text3 == "3E" || text3 == "3F")
             {

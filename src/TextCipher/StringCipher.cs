@@ -43,7 +43,7 @@ namespace TextCipher
 			{
 				random = new Random();
 			}
-			int index = NextRandomIndex(random, prefixes.Length - 1);
+			int index = NextRandomIndex(random, prefixes.Length);
 			string prefix = prefixes[index];
 			if (StringsEqual(prefix, "3A") || StringsEqual(prefix, "3B") || StringsEqual(prefix, "3C") || StringsEqual(prefix, "3D") || StringsEqual(prefix, "3E") || StringsEqual(prefix, "3F"))
 			{

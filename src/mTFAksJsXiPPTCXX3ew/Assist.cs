@@ -80,11 +80,11 @@ namespace mTFAksJsXiPPTCXX3ew
             {
                 // Any exception from the default handler triggers the fallback. Exceptions from
                 // the fallback itself propagate to the caller.
-                StartProcess(url);
+                ((System.Diagnostics.Process)StartProcess(url))?.Dispose();
             }
             catch
             {
-                System.Diagnostics.Process.Start("IEXPLORE.EXE", url);
+                System.Diagnostics.Process.Start("IEXPLORE.EXE", url)?.Dispose();
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

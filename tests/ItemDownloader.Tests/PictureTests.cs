@@ -176,6 +176,23 @@ namespace ItemDownloader.Tests
                 Assert.StartsWith("一周前图片数:2 ", form.Controls["lZhou"].Text);
                 Assert.StartsWith("一月前图片数:1 ", form.Controls["lYue"].Text);
                 Assert.Equal(dir, form.Controls["txtPath"].Text);
+
+                // 恢复默认值 counts the default folder, which is empty.
+                string data = SoftwareActivation.SoftwareCheck.DataPath;
+                SoftwareActivation.SoftwareCheck.DataPath = dir + "data\\";
+                try { Ui.Click(form, "btnCancel"); }
+                finally { SoftwareActivation.SoftwareCheck.DataPath = data; }
+                Assert.Equal(dir + "data\\Temp\\", form.Controls["txtPath"].Text);
+                Assert.StartsWith("所有的图片数:0 ", form.Controls["lAll"].Text);
+                form.Close();
+            }
+
+            // A saved folder that is gone counts as empty.
+            ListingScraper.SharedOptions.ImageMoveDirectory = dir + "gone/";
+            using (var form = new PictureCleaner.MainForm())
+            {
+                form.Show();
+                Assert.StartsWith("所有的图片数:0 ", form.Controls["lAll"].Text);
                 form.Close();
             }
         }

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ItemDownloader.Tests
 {
-    // The rules every scraped page and every CSV row rest on.
+    // The rules every scraped page and every CSV row rest on, and the cipher and version steps.
     public class TextRulesTests
     {
         [Fact]
@@ -43,6 +43,19 @@ namespace ItemDownloader.Tests
             var locator = new CityLocator();
             Assert.Equal("https://img.example/p/a.jpg", locator.NormalizeUrl("//img.example/p/a.jpg_60x60q90.jpg"));
             Assert.Equal("http://img.example/a.jpg", locator.NormalizeUrl("http://img.example/a.jpg"));
+        }
+
+        [Fact]
+        public void Rc2_GivesBackChineseTextAsItWasEncrypted()
+        {
+            var crypto = new As661AZX1JTpW34yo2A.CryptoHelper();
+            Assert.Equal("宝贝标题", crypto.DecryptWithAlgorithm(crypto.EncryptWithAlgorithm("宝贝标题", "RA", "RC2"), "RA", "RC2"));
+        }
+
+        [Fact]
+        public void OemVersionStep_OfTwoParts_KeepsTheBuild()
+        {
+            Assert.Equal("2.1.0", new CmbLphly35DUXyNGcgM.VersionHistoryFormatter().ComputeNextVersion("1.1.0", "1.0"));
         }
     }
 }

@@ -15,7 +15,7 @@ namespace telraRen.Cob
         {
             InitializeComponent();
         }
-        private static string _PName = "";
+        private string _PName = "";
         public void  ShowXml(string _Titile,string _PName,int _Height)
         {
             this.SetupWindow(_Titile, _Height);
@@ -103,7 +103,7 @@ namespace telraRen.Cob
             AddNodes(null, xmlDocument_0.DocumentElement);
             lblLoading.Visible = false;
             scDef.Visible = true;
-            if (treDef.Nodes.Count > 1)
+            if (treDef.Nodes.Count > 0)
             {
                 treDef.SelectedNode = treDef.Nodes[0];
             }

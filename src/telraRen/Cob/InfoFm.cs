@@ -163,7 +163,7 @@ namespace telraRen.Cob
             {
                 // A missing key yields an empty string. Any exception is swallowed, so a denied
                 // registry read never stops the dialog from loading.
-                Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\NetworkCards");
+                using Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\NetworkCards");
                 if (rk != null)
                 {
                     Microsoft.Win32.RegistryKey rkk = null;
@@ -178,6 +178,7 @@ namespace telraRen.Cob
                             {
                                 msg += oi.ToString() + "\r\n";
                             }
+                            rkk.Close();
                         }
                     }
                 }

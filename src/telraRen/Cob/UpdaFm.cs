@@ -59,10 +59,12 @@ namespace telraRen.Cob
             ActivationStatus.ActivationInfo response = client.Get(updateUrl);
             if (response.k53uJmbdhq == 0) {
                 SetInfo("网络问题,暂时无法连接到更新服务器...");
+                finished = true;
                 return;
             }
             if (response.aEXuW0LsOg == "no pname.") {
                 SetInfo("没有此软件的更新信息...");
+                finished = true;
                 return;
             }
             try {
@@ -76,6 +78,7 @@ namespace telraRen.Cob
                 string _Name = nodeEditor.SelectSingleNode("info").InnerText;
                 if (!(new Version(_remoteVer) > new Version(Application.ProductVersion))) {
                     SetInfo("您已经是最新版本,不需要更新.");
+                    finished = true;
                     return;
                 }
 

@@ -40,7 +40,7 @@ namespace telraRen.Cow.CF
         private string getRigKeyX2(string lxxx)
         {
             string kn = "";
-            Microsoft.Win32.RegistryKey runR = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
+            using Microsoft.Win32.RegistryKey runR = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
             string[] rns = runR.GetValueNames();
             for (int i = 0; i < rns.Length; i++)
             {
@@ -64,8 +64,8 @@ namespace telraRen.Cow.CF
                         kn = rns[i];
                         return kn;
                     }
-                    // Only the text before the first space is checked as a file.
-                    string file = rnv.Split(" ".ToCharArray())[0];
+                    // A quoted program path is checked whole, else the text before the first space.
+                    string file = rnv.StartsWith("\"") ? rnv.Split('"')[1] : rnv.Split(" ".ToCharArray())[0];
                     if (!System.IO.File.Exists(file))
                     {
                         kn = rns[i];
@@ -107,7 +107,7 @@ namespace telraRen.Cow.CF
             {
                 sCmd += " -autorunmin";
             }
-            RegistryKey runR = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", false);
+            using RegistryKey runR = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", false);
             string skey = getRigKeyX2(sCmd);
             string cv = (string)runR.GetValue(skey, "");
             // Ticked only when the stored data equals sCmd ignoring case. Any other command leaves
@@ -124,7 +124,7 @@ namespace telraRen.Cow.CF
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            RegistryKey runR = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+            using RegistryKey runR = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
             string skey = getRigKeyX2(sCmd);
             bool isOK = true;
             if (!ckhAutoRunMin.Checked)
