@@ -6,8 +6,8 @@ using System.Drawing;
 /// </summary>
 public  class PageDocument : ComponentBase {
     public  Size       PageSize;
-    public  Dictionary<string,ImageEntry >    Images;
-    public  Dictionary<string,TextEntry>    Texts;
+    public  Dictionary<string,ImageEntry >    Images = new Dictionary<string,ImageEntry>();
+    public  Dictionary<string,TextEntry>    Texts = new Dictionary<string,TextEntry>();
 
     
     internal static bool AlwaysTrue() { return true;}

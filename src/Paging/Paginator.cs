@@ -42,7 +42,7 @@ namespace Paging
         /// </summary>
         public void SetPageSize(int value)
         {
-            // Sizes of zero or less become 1; the page count is not recomputed here.
+            // Sizes of zero or less become 1; the page count is recomputed for the new size.
             if (value > 0)
             {
                 pagesize = value;
@@ -51,6 +51,7 @@ namespace Paging
             {
                 pagesize = 1;
             }
+            this.SetPage();
         }
 
         /// <summary>

@@ -281,14 +281,14 @@ namespace TaobaoItemTemplate
 
                 // The last tab-quote after the last quote-tab marks a quoted cell that opens on
                 // this line and goes on past its end. openAt is taken back to an index in the
-                // unpadded line, at the tab before the opening quote.
+                // unpadded line, at the opening quote.
                 int open = LastIndexOfText(dm, "\t\"");
                 int close = LastIndexOfText(dm, "\"\t");
                 if (open >= 0)
                 {
                     if (close < 0 || open > close)
                     {
-                        openAt = open - 1;
+                        openAt = open;
                     }
                 }
 
@@ -309,29 +309,30 @@ namespace TaobaoItemTemplate
                 // With neither marker the whole line is complete cells. Otherwise the line is cut
                 // into a head that closes an earlier cell, a middle of complete cells, and a tail
                 // that opens a later cell. For example, with the line a"<TAB>b<TAB>"c, closeAt is
-                // 1, openAt is 4, the head is a", the middle is b and the tail is "c.
+                // 1, openAt is 5, the head is a", the middle is b and the tail is "c. A line with
+                // no cells between them has a null middle, which adds no cell.
                 if (closeAt < 0 && openAt < 0)
                 {
                     d1.iv2MpUy1JA = dp;
                 }
                 else if (closeAt < 0)
                 {
-                    d1.k6kMBpMteV = dp.Substring(openAt + 1, dp.Length - openAt - 1);
-                    d1.iv2MpUy1JA = (string)SubstringOf(dp, 0, openAt);
+                    d1.k6kMBpMteV = dp.Substring(openAt, dp.Length - openAt);
+                    d1.iv2MpUy1JA = openAt == 0 ? null : (string)SubstringOf(dp, 0, openAt - 1);
                 }
                 else if (openAt < 0)
                 {
                     d1.JGdMSLYN7x = (string)SubstringOf(dp, 0, closeAt + 1);
-                    d1.iv2MpUy1JA = dp.Substring(closeAt + 2, LengthOf(dp) - closeAt - 2);
+                    d1.iv2MpUy1JA = closeAt + 1 == LengthOf(dp) ? null : dp.Substring(closeAt + 2, LengthOf(dp) - closeAt - 2);
                 }
                 else
                 {
                     d1.JGdMSLYN7x = (string)SubstringOf(dp, 0, closeAt + 1);
-                    d1.k6kMBpMteV = (string)SubstringOf(dp, openAt + 1, LengthOf(dp) - openAt - 1);
+                    d1.k6kMBpMteV = (string)SubstringOf(dp, openAt, LengthOf(dp) - openAt);
                     // Both the head and the tail are present, so the middle lies between the tab
                     // after the closing quote and the tab before the opening quote. If those two
-                    // tabs are the same one, the length here is -1 and Substring throws.
-                    d1.iv2MpUy1JA = (string)SubstringOf(dp, closeAt + 2, openAt - closeAt - 2);
+                    // tabs are the same one, there is no middle.
+                    d1.iv2MpUy1JA = closeAt + 2 == openAt ? null : (string)SubstringOf(dp, closeAt + 2, openAt - closeAt - 3);
                 }
 
                 i.pIxMXsahMC.Add(d1);
@@ -388,6 +389,7 @@ namespace TaobaoItemTemplate
 
             foreach (string part in ds)
             {
+                if (part == null) continue;
                 string[] cells = part.Split((char[])AsCharArray("\t"));
                 i.qJVMvNOba5.AddRange((IEnumerable<string>)cells);
             }
@@ -408,10 +410,9 @@ namespace TaobaoItemTemplate
                     cell = "";
                 }
 
-                // This test uses the text built so far, not the column count. If a record starts
-                // with empty cells, no tab is put in front of them, so they collapse into the
-                // cells that follow.
-                if (NotEquals(record, ""))
+                // Every cell after the first of a record gets a tab in front, so leading empty
+                // cells keep their places.
+                if (column > 0)
                 {
                     record = (string)ConcatStrings(record, "\t");
                 }

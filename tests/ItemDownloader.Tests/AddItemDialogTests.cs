@@ -37,6 +37,15 @@ namespace ItemDownloader.Tests
             }, form.Items.Select(i => i.id + "|" + i.title));
         });
 
+        [Fact]
+        public void Batches_FollowAPageSizeSetLater()
+        {
+            var pages = new Paging.Paginator(45, 20);
+            pages.SetPageSize(10);
+            Assert.Equal(5, pages.PageCount());
+            Assert.Equal(new[] { 40, 41, 42, 43, 44 }, pages.GetPage(5, Enumerable.Range(0, 45).ToList()));
+        }
+
         static List<Models.ItemInfo> Search(string nick, string keyword)
         {
             var form = new frmTbSp_tao { Items = new List<Models.ItemInfo>() };
