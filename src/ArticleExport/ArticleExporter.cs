@@ -49,7 +49,7 @@ namespace ArticleExport
 			FileInfo file = new FileInfo(path);
 			// The folder sits beside the saved file and takes its name without the extension, e.g.
 			// C:\out\shop.txt gives a folder named shop in C:\out.
-			TargetDirectory = (string)NormalizePath(Concatenate(NormalizePath(((FileSystemInfo)GetDirectory(file)).FullName), ReplaceText(file.Name, GetExtension(file), "")));
+			TargetDirectory = (string)NormalizePath(Concatenate(NormalizePath(((FileSystemInfo)GetDirectory(file)).FullName), Path.GetFileNameWithoutExtension(file.Name)));
 			if (!DirectoryExists(TargetDirectory))
 			{
 				Directory.CreateDirectory(TargetDirectory);

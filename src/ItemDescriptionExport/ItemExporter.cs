@@ -152,16 +152,16 @@ namespace ItemDescriptionExport
             ItemExporter.LoadPage(pageLoader, url);
             text = FetchDescriptionText(url);
             // An empty result triggers retries. The first retry swaps the https host for the older
-            // http host. The second retry swaps the host for the CDN one. These replacements only
-            // take effect when the URL contains the host being replaced, so other addresses are
-            // simply fetched again.
+            // http host. The second retry swaps that older host for the CDN one. These replacements
+            // only take effect when the URL contains the host being replaced, so other addresses
+            // are simply fetched again.
             if (ItemExporter.StringEquals(text, ""))
             {
                 url = (String)ItemExporter.ReplaceText(url, "https://dscnew.taobao.com", "http://dsc.taobaocdn.com");
                 text = FetchDescriptionText(url);
                 if (ItemExporter.StringEquals(text, ""))
                 {
-                    url = url.Replace("//dscnew.taobao.com", "//desc.alicdn.com");
+                    url = url.Replace("//dsc.taobaocdn.com", "//desc.alicdn.com");
                     text = FetchDescriptionText(url);
                 }
             }

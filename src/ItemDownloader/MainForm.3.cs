@@ -171,7 +171,7 @@ namespace ItemDownloader {
                 // the first ten grid rows are written, in display order.
                 for (int k = 0; k < count; k++) {
                     // Export order is id|price|title|cid, while grid columns are id, title, price,
-                    // cid; import reads the same id|price|title order back.
+                    // cid; import reads the same id|price|title|cid order back.
                     content += this.itemsGrid.Rows[k].Cells["iid"].Value + "|" + this.itemsGrid.Rows[k].Cells["price"].Value + "|" + this.itemsGrid.Rows[k].Cells["title"].Value + "|" + this.itemsGrid.Rows[k].Cells["cid"].Value + "\r\n";
                 }
 
@@ -193,12 +193,11 @@ namespace ItemDownloader {
                     // line break, are skipped.
                     if (parts.Length < 4) continue;
 
-                    // The fourth field (cid) is read past but not put into the grid, so imported
-                    // rows have an empty category column.
-                    string id = parts[0], price = parts[1], title = parts[2];
+                    // The fourth field (cid) goes into the category column, as export wrote it.
+                    string id = parts[0], price = parts[1], title = parts[2], cid = parts[3];
 
                     //写入到列表中
-                    this.itemsGrid.Rows.Add(id, title, price );
+                    this.itemsGrid.Rows.Add(id, title, price, cid );
                 }
             }
 

@@ -159,6 +159,7 @@ namespace ItemDownloader
       DownloadOptionsForm optionsForm = new DownloadOptionsForm();
       optionsForm.SetRequest(request);
       optionsForm.ShowDialog();
+      optionsForm.Dispose();
       // The options dialog sets Cancelled on the shared request. Cancelling re-enables the panels
       // and returns without scraping.
       if (request.Cancelled)

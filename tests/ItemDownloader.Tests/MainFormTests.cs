@@ -206,7 +206,7 @@ namespace ItemDownloader.Tests
             seen = While(() => form.openLinkMenuItem.PerformClick(), () => true, null, "DialogForm");
             Assert.Equal(new[] { "DialogForm" }, seen);
             Assert.Equal(10, form.itemsGrid.Rows.Count);
-            Assert.Equal("id10|t10|p10|", Rows(form)[9]);
+            Assert.Equal("id10|t10|p10|c10", Rows(form)[9]);
             form.Dispose();
         });
 
