@@ -35,7 +35,7 @@ namespace BitmapPipeline
             converter = new BitmapHelper();
             apiClient = new HttpSession();
             fQl7UOw7y1FbQRVeihZ(this);
-            apiClient = new HttpSession();
+            apiClient = client;
         }
 
         #endregion

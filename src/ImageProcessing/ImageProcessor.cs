@@ -251,6 +251,8 @@ namespace ImageProcessing
                 // Existing files with those names are overwritten by the save.
                 SaveImage(image, ConcatObjects(new object[] { outputFolder, "\\frame_", (object)frame, ".jpg" }), ImageFormat.Jpeg);
             }
+            // Disposing the image releases the source file and its GDI+ resources.
+            DisposeImage(image);
         }
 
         /// <summary>

@@ -22,10 +22,10 @@ namespace ImageResizing
             int maxPixels = 4000000;
             if (pixelCount > maxPixels)
             {
-                // The percent is applied to each side, so the pixel count falls by about its
-                // square. For 5000x4000 (20,000,000 pixels), percent is 20, giving 1000x800 =
-                // 800,000 pixels.
-                int percent = maxPixels * 100 / pixelCount;
+                // The percent is applied to each side, so it is the square root of the pixel
+                // ratio. For 5000x4000 (20,000,000 pixels), percent is 44, giving 2200x1760 =
+                // 3,872,000 pixels.
+                int percent = (int)(Math.Sqrt((double)maxPixels / pixelCount) * 100);
                 int width = bitmap.Width * percent / 100;
                 int height = bitmap.Height * percent / 100;
                 return new Bitmap(bitmap, Convert.ToInt32(width), Convert.ToInt32(height));
@@ -128,18 +128,23 @@ namespace ImageResizing
             // The format is read before the loop because the scaled Bitmaps do not carry the
             // original encoding.
             System.Drawing.Imaging.ImageFormat format = image.RawFormat;
-            // Length starts at the limit, so at least one shrink step always runs, even when the
-            // file is already small enough.
-            int length = maxLength;
+            System.Drawing.Image original = image;
+            // The image is encoded as it is first, so one already small enough is not shrunk.
+            image.Save(stream, format);
+            int length = Convert.ToInt32(stream.Length);
             while (length >= maxLength)
             {
                 stream = new MemoryStream();
                 // Each pass scales the previous result. With percent 90, a 1000-pixel side becomes
                 // 900, then 810. The loop only ends once a stream is shorter than maxLength.
+                System.Drawing.Image previous = image;
                 image = this.ScaleByPercent(image, percent);
+                // Each scaled Bitmap is disposed once the next is made from it; the caller's is not.
+                if (previous != original) previous.Dispose();
                 image.Save(stream, format);
                 length = Convert.ToInt32(stream.Length);
             }
+            if (image != original) image.Dispose();
             return stream;
         }
 
@@ -154,11 +159,15 @@ namespace ImageResizing
         {
             MemoryStream stream = new MemoryStream();
             System.Drawing.Imaging.ImageFormat format = image.RawFormat;
-            int length = maxLength;
+            System.Drawing.Image original = image;
+            image.Save(stream, format);
+            int length = Convert.ToInt32(stream.Length);
             while (length >= maxLength)
             {
                 stream = new MemoryStream();
+                System.Drawing.Image previous = image;
                 image = this.ScaleByPercent(image, percent);
+                if (previous != original) previous.Dispose();
                 image.Save(stream, format);
                 length = Convert.ToInt32(stream.Length);
             }

@@ -5,8 +5,8 @@ namespace Imaging2
 
     public  class FrameGenerator {
         /// <summary>
-        /// Clones the source once per frame and reads every mask pixel, but never adds a frame, so
-        /// the list always comes back empty.
+        /// Clones the source once per frame, reads every mask pixel and disposes the clone; it never
+        /// adds a frame, so the list always comes back empty.
         /// </summary>
         public  List<Bitmap> GenerateFrames(int count , Bitmap source,Bitmap mask) {
             var frames = new List<Bitmap>() ; 
@@ -17,6 +17,7 @@ namespace Imaging2
             			Color pixel=mask.GetPixel(x, y);
             		}
             	}
+            	frame.Dispose();
             }
             return frames;
         }

@@ -147,13 +147,13 @@ namespace ItemImages
         private bool DownloadImage(string url, string path)
         {
             // Protocol-relative URLs ("//host/a.jpg") get an http scheme so the download can
-            // resolve them. A URL shorter than two characters makes Substring throw.
-            if (url.Substring(0, 2) == "//")
+            // resolve them.
+            if (url.StartsWith("//"))
             {
                 url = string.Concat("http:", url);
             }
 
-            ImageProcessor processor = new ImageProcessor(null);
+            ImageProcessor processor = new ImageProcessor(browser);
             // When the re-encode option is off, the file is fetched as-is and no quality setting
             // applies.
             if (!ListingScraper.SharedOptions.FT7p5VxFIH)
@@ -189,8 +189,8 @@ namespace ItemImages
                 }
             }
 
-            // A save failure is swallowed and the method still returns true, so callers treat the
-            // path as written even when it may not exist.
+            // A save failure returns false, so callers fall back as for a failed download.
+            bool saved = true;
             try
             {
                 // Saved through a managed stream, so a "\" path is mapped under Mono.
@@ -208,11 +208,12 @@ namespace ItemImages
             }
             catch
             {
+                saved = false;
             }
 
             source.Dispose();
             processed.Dispose();
-            return true;
+            return saved;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

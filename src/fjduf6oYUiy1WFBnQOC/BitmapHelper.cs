@@ -135,8 +135,9 @@ namespace fjduf6oYUiy1WFBnQOC
                 stream = new System.IO.MemoryStream(bytes);
                 // GDI+ needs the stream alive for as long as a bitmap read from it, and the stream
                 // is closed in finally, so the outer Bitmap makes a copy that does not depend on
-                // the stream.
-                return new System.Drawing.Bitmap(new System.Drawing.Bitmap(stream));
+                // the stream; the bitmap read from the stream is disposed once copied.
+                using (System.Drawing.Bitmap decoded = new System.Drawing.Bitmap(stream))
+                    return new System.Drawing.Bitmap(decoded);
             }
             catch (System.ArgumentNullException nullException)
             {

@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using ItemDescriptionExport;
@@ -85,6 +87,11 @@ namespace ItemDownloader.Tests
             var remote = new Initialization.TextBufferSet { TextBuffer39 = "<img>https://img.alicdn.com/a.jpg</img>" };
             exporter.RemoveSmallImages(remote);
             Assert.Equal("<img>https://img.alicdn.com/a.jpg</img>", remote.TextBuffer39);
+
+            // An empty picture address gets the placeholder too.
+            var blank = new Profiles.Profile();
+            blank.Values.Add("");
+            Assert.Equal(new Size(16, 16), SizeOf(csvDir + images.BuildItemIndex(blank, csv).Split(':')[0] + ".tbi"));
         }
 
         [Fact]
@@ -157,6 +164,46 @@ namespace ItemDownloader.Tests
                 Assert.Equal(raw.GetPixel(5, 5).ToArgb(), file.GetPixel(0, 0).ToArgb());
                 Assert.True(file.GetPixel(0, file.Height - 1).R > raw.GetPixel(5, raw.Height - 3).R);
             }
+        }
+
+        [Fact]
+        public void BitmapProcessor_FetchesThroughTheClientItIsGiven()
+        {
+            var site = ShopSite.Start();
+            // The default proxy is a port nobody listens on; only the client's own reaches the site.
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int closed = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var before = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", closed);
+            try
+            {
+                var client = new Web.Http.HttpSession { Proxy = new WebProxy("127.0.0.1", site.Port) };
+                Image image = null;
+                Assert.NotEqual(0L, new BitmapPipeline.ImageProcessor(client).LoadImage("https://img.alicdn.com/imgextra/i1/1093427711/600000000001_1.jpg", ref image));
+                image.Dispose();
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = before;
+            }
+        }
+
+        [Fact]
+        public void ImageResizer_ShrinksOnlyAsFarAsItsLimitsNeed()
+        {
+            var resizer = new ImageResizing.ImageResizer();
+            // 20,000,000 pixels come down to near the 4,000,000 limit.
+            using (var large = new Bitmap(5000, 4000))
+            using (var shrunk = resizer.ShrinkToPixelLimit(large))
+                Assert.InRange(shrunk.Width * shrunk.Height, 3500000, 4000000);
+            // A file already under the length limit keeps its size.
+            string unused;
+            string path = TempDir(out unused) + "small.png";
+            using (var small = new Bitmap(100, 80)) small.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+            Assert.True(resizer.ResizeFile(path, 1000000, 90));
+            Assert.Equal(new Size(100, 80), SizeOf(path));
         }
 
         [Fact]
