@@ -17,11 +17,11 @@ namespace CityRegions
                 url = "https:" + url;
             }
             // This only runs when the link did not start with "//", because that branch already
-            // added "https:". It prefixes the untouched input, so "img/a.jpg" becomes
-            // "https:img/a.jpg", with no slashes added.
-            if (url.IndexOf("http:") == -1 && url.IndexOf("https:") == -1)
+            // added "https:". A link with no scheme in any case, such as "img.example/a.jpg",
+            // becomes "https://img.example/a.jpg".
+            if (url.ToLower().IndexOf("http:") == -1 && url.ToLower().IndexOf("https:") == -1)
             {
-                url = "https:" + c;
+                url = "https://" + c;
             }
 
             // A link with no underscore has no suffix to strip, so it is returned after the
@@ -141,12 +141,13 @@ namespace CityRegions
                 // With no region prefix, every city list is searched. break leaves only the inner
                 // loop, so a match in a later region overwrites an earlier one, and the last
                 // matching region in enumeration order wins.
-                foreach (var prc in regions.Values)
+                foreach (var prc in regions)
                 {
-                    foreach (string str in prc)
+                    foreach (string str in prc.Value)
                     {
                         if (c.IndexOf(str) > -1)
                         {
+                            key = prc.Key;
                             value = str;
                             break;
                         }
@@ -154,9 +155,8 @@ namespace CityRegions
                 }
                 if (value != "")
                 {
-                    // Only the city is known here, so it is returned in both slots rather than
-                    // paired with its region.
-                    return new string[] { value, value };
+                    // The city is paired with the region whose list holds it.
+                    return new string[] { key, value };
                 }
             }
             // Reached when nothing matched, which returns the default pair.

@@ -107,9 +107,13 @@ namespace ProductScraper
             Dictionary<string, EntryGroup> groups = new Dictionary<string, EntryGroup>();
             foreach (string[] property in properties)
             {
-                // The data-value is "groupId:valueId". A value with no colon gives a single part,
-                // so keyParts[1] throws and ends the whole method.
+                // The data-value is "groupId:valueId". A value with no colon names no group and
+                // is skipped.
                 string[] keyParts = property[0].Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                if (keyParts.Length < 2)
+                {
+                    continue;
+                }
                 if (groups.ContainsKey(keyParts[0]) == false)
                 {
                     groups.Add(keyParts[0], new EntryGroup
@@ -351,9 +355,8 @@ namespace ProductScraper
                 // Converts the full-width colon to ASCII so name and value split on the same
                 // character.
                 line = TextTools.TextExtractor.ExtractBetween(item, ">", "<").Replace("：", ":");
-                // Values containing further colons lose everything after the second part, because
-                // only pair[0] and pair[1] are used.
-                string[] pair = line.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                // Only the first colon splits, so a value such as "16:9" stays whole.
+                string[] pair = line.Split(":".ToCharArray(), 2, StringSplitOptions.RemoveEmptyEntries);
                 if (pair.Length >= 2)
                 {
                     pair[0] = pair[0].Trim();
@@ -393,7 +396,7 @@ namespace ProductScraper
                 foreach (string listItem in items)
                 {
                     line = TextTools.TextExtractor.ExtractBetween(listItem, ">", "<").Replace("：", ":");
-                    string[] listPair = line.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                    string[] listPair = line.Split(":".ToCharArray(), 2, StringSplitOptions.RemoveEmptyEntries);
                     if (listPair.Length >= 2)
                     {
                         listPair[0] = listPair[0].Trim();

@@ -97,7 +97,7 @@ namespace TaobaoItemScraper
             }
             if (r == "")
             {
-                r = HtmlHelper.GetBetween(c, "\"httpsDescUr\": \"", "\"");
+                r = HtmlHelper.GetBetween(c, "\"httpsDescUrl\": \"", "\"");
                 if (r != "")
                 {
                     r = "https://" + r;

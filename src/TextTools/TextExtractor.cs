@@ -90,7 +90,7 @@ namespace TextTools
 				string piece = (string)SubstringOf(text, pieceStart, position - pieceStart);
 				// From the second piece on, pieceStart sits on the previous separator, so the
 				// piece begins with it. This removes it.
-				piece = (string)ReplaceString(piece, separator, "");
+				piece = ReplaceIgnoreCase(piece, separator, "");
 				// With RemoveEmptyEntries, pieces that are empty after the separator is removed
 				// are dropped.
 				if (options == StringSplitOptions.None

@@ -168,8 +168,7 @@ namespace hUOqDDl4Wh4uw597dyS
                 }
             }
 
-            // ReadGroupProps indexes Data["props"] without a key check, so a response lacking
-            // "props" throws here and ParseItem fails as a whole.
+            // A response lacking "props" adds no attributes.
             ReadGroupProps(productData);
             // Must run after the skuBase loop, since it fills price and stock into ConfigEntries
             // that loop created; entries added later would get no price.
@@ -287,6 +286,11 @@ namespace hUOqDDl4Wh4uw597dyS
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ReadGroupProps(Profile productData)
         {
+            if (!Data.ContainsKey("props"))
+            {
+                return;
+            }
+
             JsonObject props = (JsonObject)Data["props"];
             if (!props.ContainsKey("groupProps"))
             {

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using telraRen.Cot;
 using telraRen.Shop_EvleRen;
 using Xunit;
@@ -70,6 +72,20 @@ namespace ItemDownloader.Tests
                 "600000000005|69.00|简约通勤连衣裙|1093427711",
             }, Search("", "裙").Select(i => i.id + "|" + i.price + "|" + i.title + "|" + i.cid));
             Assert.Empty(Search("", "不存在的宝贝"));
+        });
+
+        [Fact]
+        public void ClosingTheSearchWhileItFetches_EndsItsWorker() => Ui.OwnThread(() =>
+        {
+            ShopSite.Start();
+            // The user closes the window with the close box as soon as the search starts.
+            var form = new frmTbSp_tao { Items = new List<Models.ItemInfo>() };
+            Ui.Drive(form, () => { form.Controls["txtKey"].Text = "裙"; Ui.Click(form, "btnSearch"); form.Close(); });
+            var worker = (Thread)typeof(frmTbSp_tao).GetField("fetchThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            // Ended by the close (Mono marks it AbortRequested), not by reporting to the closed window,
+            // which throws (ending the program outside the test host) or waits for ever.
+            Assert.True(worker.Join(10000));
+            Assert.NotEqual((ThreadState)0, worker.ThreadState & (ThreadState.AbortRequested | ThreadState.Aborted));
         });
     }
 }

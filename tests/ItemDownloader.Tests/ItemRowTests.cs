@@ -1,6 +1,7 @@
 using ArticleExport;
 using Initialization;
 using ItemDescriptionExport;
+using System.Linq;
 using Xunit;
 
 namespace ItemDownloader.Tests
@@ -61,6 +62,29 @@ namespace ItemDownloader.Tests
             Assert.Equal(Q("20000:7961321;20021:3267942;"), c[24]);
             Assert.Equal(new[] { "", Q(""), Q(""), Q("") }, new[] { c[34], c[35], c[36], c[37] });
             Assert.Equal(Q(""), c[42]);
+        }
+
+        [Fact]
+        public void ItemPage_APropertyValueWithoutItsGroupIsSkipped()
+        {
+            ShopSite.Start();
+            var page = new ProductScraper.ProductPageParser("600000000001");
+            // One colour value arrives without its group id; the other five still make two groups.
+            page.CleanedHtml = page.CleanedHtml.Replace("data-value=\"1627207:28320\"", "data-value=\"28320\"");
+            var groups = page.BuildProductInfo().EntryGroups;
+            Assert.Equal(new[] { 2, 3 }, groups.Select(g => g.GroupItems.Count).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void ItemDetail_WithoutProps_StillGivesTheItem()
+        {
+            ShopSite.Start();
+            var detail = new hUOqDDl4Wh4uw597dyS.ProductDetail("600000000001");
+            // A reply with no attribute section.
+            detail.Data.Remove("props");
+            var item = detail.ParseItem();
+            Assert.Equal("晴天碎花雪纺连衣裙 夏季新款", item.Suffix);
+            Assert.Empty(item.Changes);
         }
 
         [Fact]

@@ -30,11 +30,19 @@ namespace ItemDownloader.Tests
         }
 
         [Fact]
+        public void SplitByString_DropsTheSeparatorInAnyCase()
+        {
+            Assert.Equal(new[] { "a", "b" }, TextExtractor.SplitByString("a<BR>b", "<br>", System.StringSplitOptions.RemoveEmptyEntries));
+        }
+
+        [Fact]
         public void FindCityRegion_SplitsShipFromIntoProvinceAndCity()
         {
             var locator = new CityLocator();
             Assert.Equal(new[] { "浙江", "杭州" }, locator.FindCityRegion("浙江杭州"));
             Assert.Equal(new[] { "北京", "北京" }, locator.FindCityRegion(""));
+            // A city alone is paired with its province.
+            Assert.Equal(new[] { "浙江", "杭州" }, locator.FindCityRegion("杭州"));
         }
 
         [Fact]
@@ -43,6 +51,8 @@ namespace ItemDownloader.Tests
             var locator = new CityLocator();
             Assert.Equal("https://img.example/p/a.jpg", locator.NormalizeUrl("//img.example/p/a.jpg_60x60q90.jpg"));
             Assert.Equal("http://img.example/a.jpg", locator.NormalizeUrl("http://img.example/a.jpg"));
+            Assert.Equal("https://img.example/a.jpg", locator.NormalizeUrl("img.example/a.jpg"));
+            Assert.Equal("HTTP://img.example/a.jpg", locator.NormalizeUrl("HTTP://img.example/a.jpg"));
         }
 
         [Fact]

@@ -51,8 +51,8 @@ namespace telraRen.Cot
 
             fetchThread.Priority = System.Threading.ThreadPriority.Highest;
 
-            // A foreground thread keeps the process alive until the fetch loop ends, even if the
-            // window is closed.
+            // A foreground thread keeps the process alive until the fetch loop ends; closing the
+            // window aborts it.
             fetchThread.IsBackground = false;
 
             fetchThread.Start();
@@ -285,6 +285,18 @@ namespace telraRen.Cot
 
         }
 
+        /// <summary>
+        /// Closing the window, by the timer or the close box, ends the worker, which would
+        /// otherwise report to the closed window.
+        /// </summary>
+        private void frmTbSp_tao_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (fetchThread != null)
+            {
+                fetchThread.Abort();
+            }
+        }
+
         #endregion
 
         #region Windows 窗体设计器生成的代码
@@ -361,6 +373,7 @@ namespace telraRen.Cot
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "正在列表淘宝店宝贝.";
             this.Load += new System.EventHandler(this.frmTbSp_tao_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmTbSp_tao_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
 

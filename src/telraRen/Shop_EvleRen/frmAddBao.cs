@@ -24,6 +24,7 @@ namespace telraRen.Shop_EvleRen
 		private List<string> itemIds = new List<string>();
 		internal List<Models.ItemInfo> Items;
 		private bool isDone;
+		private Thread loadThread;
 		private IContainer components;
 		private Label label1;
 		private TextBox txtUrl;
@@ -53,6 +54,8 @@ namespace telraRen.Shop_EvleRen
 		}
 		private void btnSave_Click(object sender, EventArgs e)
 		{
+			// One load at a time: a second click would refill itemIds under the running one.
+			this.btnSave.Enabled = false;
 			this.itemIds.Clear();
 			// The whole input is lower-cased, so "ID=" in a pasted link is matched as "id=".
 			string input = this.txtUrl.Text.Trim().ToLower();
@@ -80,11 +83,12 @@ namespace telraRen.Shop_EvleRen
 				}
 			}
 			this.Text = "正在获取数据...";
-			new Thread(new ThreadStart(this.LoadItems))
+			this.loadThread = new Thread(new ThreadStart(this.LoadItems))
 			{
 				Priority = ThreadPriority.Highest,
 				IsBackground = false
-			}.Start();
+			};
+			this.loadThread.Start();
 			this.closeTimer.Enabled = true;
 		}
 		private void LoadItems()
@@ -159,6 +163,16 @@ namespace telraRen.Shop_EvleRen
 			{
 				this.closeTimer.Enabled = false;
 				base.Close();
+			}
+		}
+		/// <summary>
+		/// Closing the dialog ends the load, which would otherwise report to the closed dialog.
+		/// </summary>
+		private void AbortOnClosing(object sender, FormClosingEventArgs e)
+		{
+			if (this.loadThread != null)
+			{
+				this.loadThread.Abort();
 			}
 		}
 
@@ -241,6 +255,7 @@ namespace telraRen.Shop_EvleRen
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "添加宝贝";
             this.Load += new System.EventHandler(this.frmAddBao_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.AbortOnClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
 
