@@ -18,9 +18,9 @@ namespace FormUpload
         public Encoding TextEncoding;
 
         /// <summary>
-        /// Boundary
+        /// Boundary, the one HttpSession.PostMultipart names in its Content-Type
         /// </summary>
-        private string Boundary;
+        private string Boundary = "---------------------------7d82af228002fc";
 
         /// <summary>
         /// List Key-Value
@@ -51,15 +51,20 @@ namespace FormUpload
                 }
                 FileInfo file = new FileInfo(path);
                 FileStream fileStream = file.OpenRead();
-                // Convert.ToInt32 throws OverflowException for files over int.MaxValue bytes, so
-                // larger files cannot be read this way.
-                buffer = new byte[GetFileLength(file)];
-                // A single Read is not guaranteed to fill the buffer for a FileStream; the byte
-                // count it returns is not checked.
-                ReadStream(fileStream, buffer, 0, ToInt32(file.Length));
-                // The stream is closed only when the read succeeds; an exception before this line
-                // leaves it open until finalized.
-                CloseStream(fileStream);
+                try
+                {
+                    // Convert.ToInt32 throws OverflowException for files over int.MaxValue bytes, so
+                    // larger files cannot be read this way.
+                    buffer = new byte[GetFileLength(file)];
+                    // A single Read is not guaranteed to fill the buffer for a FileStream; the byte
+                    // count it returns is not checked.
+                    ReadStream(fileStream, buffer, 0, ToInt32(file.Length));
+                }
+                finally
+                {
+                    // The stream is closed whether or not the read succeeds, so the file is not left locked.
+                    CloseStream(fileStream);
+                }
                 return buffer;
             }
             return new byte[0];

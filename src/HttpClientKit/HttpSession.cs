@@ -129,9 +129,11 @@ namespace HttpClientKit
             try
             {
                 // HEAD responses carry no body, so the text read here is normally empty; only the
-                // success value is informative.
-                System.IO.StreamReader reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream(), TextEncoding);
-                result.aEXuW0LsOg = reader.ReadToEnd();
+                // success value is informative. The reader is closed so the connection goes back to the pool.
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream(), TextEncoding))
+                {
+                    result.aEXuW0LsOg = reader.ReadToEnd();
+                }
                 result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)
@@ -217,8 +219,11 @@ namespace HttpClientKit
             ConfigureRequest(request);
             try
             {
-                System.IO.StreamReader reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream(), TextEncoding);
-                result.aEXuW0LsOg = reader.ReadToEnd();
+                // The reader is closed once read, or the reply keeps one of the host's two connections.
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream(), TextEncoding))
+                {
+                    result.aEXuW0LsOg = reader.ReadToEnd();
+                }
                 result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)
@@ -250,8 +255,11 @@ namespace HttpClientKit
                 System.IO.Stream requestStream = request.GetRequestStream();
                 requestStream.Write(bytes, 0, bytes.Length);
                 requestStream.Close();
-                System.IO.StreamReader reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream(), TextEncoding);
-                result.aEXuW0LsOg = reader.ReadToEnd();
+                // The reader is closed once read, or the reply keeps one of the host's two connections.
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(request.GetResponse().GetResponseStream(), TextEncoding))
+                {
+                    result.aEXuW0LsOg = reader.ReadToEnd();
+                }
                 result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)
@@ -284,11 +292,14 @@ namespace HttpClientKit
                 System.IO.Stream requestStream = request.GetRequestStream();
                 requestStream.Write(data, 0, data.Length);
                 requestStream.Close();
-                System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
-                System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream(), TextEncoding);
-                // ResponseUri gives the final address after any redirects, not necessarily url.
-                result.Tq2uTH7tAL = response.ResponseUri.ToString();
-                result.aEXuW0LsOg = reader.ReadToEnd();
+                // The response is closed once read, or it keeps one of the host's two connections.
+                using (System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse())
+                {
+                    System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream(), TextEncoding);
+                    // ResponseUri gives the final address after any redirects, not necessarily url.
+                    result.Tq2uTH7tAL = response.ResponseUri.ToString();
+                    result.aEXuW0LsOg = reader.ReadToEnd();
+                }
                 result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)
@@ -314,17 +325,19 @@ namespace HttpClientKit
                 // ConfigureRequest sets Timeout again, so this line has no further effect.
                 request.Timeout = Timeout;
                 ConfigureRequest(request);
-                System.IO.Stream responseStream = request.GetResponse().GetResponseStream();
-                // Reads in 10240-byte chunks until Read returns 0, which marks the end of the
-                // response.
-                byte[] buffer = new byte[10240];
-                int count = responseStream.Read(buffer, 0, buffer.Length);
-                while (count > 0)
+                // The response stream is closed even when a read fails, so its connection is let go.
+                using (System.IO.Stream responseStream = request.GetResponse().GetResponseStream())
                 {
-                    memory.Write(buffer, 0, count);
-                    count = responseStream.Read(buffer, 0, buffer.Length);
+                    // Reads in 10240-byte chunks until Read returns 0, which marks the end of the
+                    // response.
+                    byte[] buffer = new byte[10240];
+                    int count = responseStream.Read(buffer, 0, buffer.Length);
+                    while (count > 0)
+                    {
+                        memory.Write(buffer, 0, count);
+                        count = responseStream.Read(buffer, 0, buffer.Length);
+                    }
                 }
-                responseStream.Close();
             }
             catch
             {
@@ -354,17 +367,19 @@ namespace HttpClientKit
                 }
                 System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
                 ConfigureRequest(request);
-                System.IO.Stream responseStream = ((System.Net.HttpWebResponse)request.GetResponse()).GetResponseStream();
-                System.IO.Stream fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
-                byte[] buffer = new byte[10240];
-                int count = responseStream.Read(buffer, 0, buffer.Length);
-                while (count > 0)
+                // Both streams are closed even when the file can't be written or a read fails, so the
+                // file is let go and so is the connection.
+                using (System.IO.Stream responseStream = ((System.Net.HttpWebResponse)request.GetResponse()).GetResponseStream())
+                using (System.IO.Stream fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create))
                 {
-                    fileStream.Write(buffer, 0, count);
-                    count = responseStream.Read(buffer, 0, buffer.Length);
+                    byte[] buffer = new byte[10240];
+                    int count = responseStream.Read(buffer, 0, buffer.Length);
+                    while (count > 0)
+                    {
+                        fileStream.Write(buffer, 0, count);
+                        count = responseStream.Read(buffer, 0, buffer.Length);
+                    }
                 }
-                fileStream.Close();
-                responseStream.Close();
                 result.k53uJmbdhq = 1;
             }
             catch (System.Exception ex)

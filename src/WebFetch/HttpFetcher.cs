@@ -24,6 +24,7 @@ namespace WebFetch
 			ActivationStatus.ActivationInfo result;
 			HttpWebRequest request;
 			StreamReader reader;
+			HttpWebResponse response = null;
 			result = new ActivationStatus.ActivationInfo();
 			result.aEXuW0LsOg = "";
 			result.k53uJmbdhq = 0;
@@ -40,7 +41,7 @@ namespace WebFetch
 				}
 				try
 				{
-					HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+					response = (HttpWebResponse)request.GetResponse();
 					Stream stream = response.GetResponseStream();
 					Encoding encoding;
 					if (ResponseEncoding == null)
@@ -86,6 +87,14 @@ namespace WebFetch
 				{
 					result.aEXuW0LsOg = "错误:" + ex.Message;
 				}
+				finally
+				{
+					// Closed on every path, or the reply keeps one of the host's two connections.
+					if (response != null)
+					{
+						response.Close();
+					}
+				}
 			}
 			return result;
 		}
@@ -102,9 +111,9 @@ namespace WebFetch
 			StreamReader reader;
 			try
 			{
-				// Post needs ResponseEncoding set. A null value is caught by the outer catch and
-				// comes back as an error message, and no request is sent.
-				byte[] data = ResponseEncoding.GetBytes(postData);
+				// The body is encoded with ResponseEncoding, or, when it is null, with the system ANSI
+				// code page that the reply falls back to.
+				byte[] data = (ResponseEncoding ?? Encoding.Default).GetBytes(postData);
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 				request.Method = "POST";
 				request.ContentType = "application/x-www-form-urlencoded";
@@ -118,12 +127,14 @@ namespace WebFetch
 					request.Proxy = new WebProxy(ProxyHost, ProxyPort);
 				}
 				// The body has to be written and the stream closed before GetResponse is called.
-				Stream requestStream = request.GetRequestStream();
-				requestStream.Write(data, 0, data.Length);
-				requestStream.Close();
+				using (Stream requestStream = request.GetRequestStream())
+				{
+					requestStream.Write(data, 0, data.Length);
+				}
+				HttpWebResponse response = null;
 				try
 				{
-					HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+					response = (HttpWebResponse)request.GetResponse();
 					Stream stream = response.GetResponseStream();
 					Encoding encoding;
 					if (ResponseEncoding == null)
@@ -161,6 +172,14 @@ namespace WebFetch
 				catch (Exception ex)
 				{
 					result.aEXuW0LsOg = "错误：" + ex.Message;
+				}
+				finally
+				{
+					// Closed on every path, or the reply keeps one of the host's two connections.
+					if (response != null)
+					{
+						response.Close();
+					}
 				}
 			}
 			catch (Exception ex)

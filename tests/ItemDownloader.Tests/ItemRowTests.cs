@@ -96,5 +96,32 @@ namespace ItemDownloader.Tests
             for (int i = 0; i < 6; i++)
                 Assert.Equal(5, service.TAs7OcfLdr("50010850").Blocks.Count);
         }
+
+        [Fact]
+        public void RepeatedCallsToOneHost_ThroughTheOtherHttpClients_AreEachAnswered()
+        {
+            // A reply left open keeps one of the host's two connections; two such and the next call
+            // times out. Replies on new connections are the ones that stay open, so each kind of call
+            // goes to a few new hosts.
+            ShopSite.Start();
+            System.Func<string> newHost = () => "http://" + System.Guid.NewGuid().ToString("N") + ".example.com/site_service/soft_service.aspx?cz=check&rnd=1";
+            var session = new HttpClientKit.HttpSession { Timeout = 3000 };
+            var fetcher = new WebFetch.HttpFetcher { TimeoutMs = 3000, ResponseEncoding = System.Text.Encoding.UTF8 };
+            foreach (System.Func<string, string> call in new System.Func<string, string>[] {
+                url => session.RequestGet(url).aEXuW0LsOg, url => session.PostForm(url, "a=b").aEXuW0LsOg,
+                url => session.PostMultipart(url, new byte[] { 65 }).aEXuW0LsOg, url => fetcher.Get(url).aEXuW0LsOg,
+                url => fetcher.Post(url, "a=b").aEXuW0LsOg })
+                for (int h = 0; h < 4; h++)
+                {
+                    string at = newHost();
+                    for (int i = 0; i < 10; i++)
+                        Assert.Equal("1ok", call(at));
+                }
+            // A download into a missing folder fails on the file, and lets the reply go all the same.
+            string noFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N"), "f.txt");
+            string file = newHost();
+            for (int i = 0; i < 3; i++)
+                Assert.Contains("part of the path", session.DownloadFile(file, noFolder).aEXuW0LsOg);
+        }
     }
 }

@@ -216,6 +216,8 @@ namespace ItemDownloader.Tests
             string[] lines = File.ReadAllLines(Path.Combine(site.StateDir, "feedback.txt"));
             Assert.Contains(lines, l => l.Contains("\ttype=1\tpname=" + Pn) && l.EndsWith("\t" + note));
             Assert.Contains(lines, l => l.Contains("\ttype=-1\t") && l.Contains("System.InvalidOperationException: crash " + note));
+            // The fetcher posts when made without an encoding too.
+            Assert.Equal("1ok", new App.Http.HttpFetcher().Post(SoftwareCheck.ServiceUrl() + "soft_service.aspx?cz=check", "rnd=1").aEXuW0LsOg);
         }
     }
 }

@@ -93,10 +93,11 @@ namespace App.Http
 
             // Any failure from here on becomes an "错误:" text with the flag left at 0, so callers
             // must check the flag, not the text.
+            HttpWebResponse response = null;
             try
             {
                 StreamReader reader;
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                response = (HttpWebResponse)request.GetResponse();
                 Stream stream = response.GetResponseStream();
                 Encoding encoding;
                 // An explicitly set PageEncoding always wins over the charset the server reports.
@@ -134,14 +135,20 @@ namespace App.Http
                 }
                 reader = new StreamReader(stream, encoding);
                 result.aEXuW0LsOg = reader.ReadToEnd();
-                // Closed so the connection goes back to the pool; an open reply holds one of the host's two.
-                response.Close();
                 // The flag is set to 1 only after the whole body has been read.
                 result.k53uJmbdhq = 1;
             }
             catch (Exception ex)
             {
                 result.aEXuW0LsOg = "错误:" + ex.Message;
+            }
+            finally
+            {
+                // Closed on every path so the connection goes back to the pool; an open reply holds one of the host's two.
+                if (response != null)
+                {
+                    response.Close();
+                }
             }
 
             return result;
@@ -168,9 +175,9 @@ namespace App.Http
 
             try
             {
-                // Unlike Get, the body is encoded with PageEncoding directly, so a null
-                // PageEncoding fails here and is reported through the outer catch.
-                byte[] data = this.PageEncoding.GetBytes(postData);
+                // The body is encoded with PageEncoding, or, when it is null, with the system ANSI
+                // code page that Get falls back to.
+                byte[] data = (this.PageEncoding ?? Encoding.Default).GetBytes(postData);
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 
                 request.Method = "POST";
@@ -186,16 +193,18 @@ namespace App.Http
                 }
                 // The body has to be written and the stream closed before GetResponse, or the
                 // request is never completed.
-                Stream requestStream = request.GetRequestStream();
-                requestStream.Write(data, 0, data.Length);
-                requestStream.Close();
+                using (Stream requestStream = request.GetRequestStream())
+                {
+                    requestStream.Write(data, 0, data.Length);
+                }
 
                 // The inner catch covers response and decoding failures. The outer catch covers
                 // encoding the body, building the request and sending it.
+                HttpWebResponse response = null;
                 try
                 {
                     StreamReader reader;
-                    HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                    response = (HttpWebResponse)request.GetResponse();
                     Stream responseStream = response.GetResponseStream();
                     Encoding encoding;
                     if (this.PageEncoding != null)
@@ -227,13 +236,19 @@ namespace App.Http
                     }
                     reader = new StreamReader(responseStream, encoding);
                     result.aEXuW0LsOg = reader.ReadToEnd();
-                    // Closed so the connection goes back to the pool; an open reply holds one of the host's two.
-                    response.Close();
                     result.k53uJmbdhq = 1;
                 }
                 catch (Exception ex)
                 {
                     result.aEXuW0LsOg = "错误：" + ex.Message;
+                }
+                finally
+                {
+                    // Closed on every path so the connection goes back to the pool; an open reply holds one of the host's two.
+                    if (response != null)
+                    {
+                        response.Close();
+                    }
                 }
             }
             catch (Exception ex)

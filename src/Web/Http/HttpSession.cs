@@ -55,8 +55,11 @@ namespace Web.Http
                 httpWebRequest.Method = "HEAD";
                 this.ApplySettings(httpWebRequest);
                 // A HEAD response has no body, so the text read here is normally empty. Success is
-                // judged by k53uJmbdhq alone.
-                result.aEXuW0LsOg = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream(), this.Encoding).ReadToEnd();
+                // judged by k53uJmbdhq alone. The reader is closed, or the reply keeps a connection busy.
+                using (System.IO.StreamReader streamReader = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream(), this.Encoding))
+                {
+                    result.aEXuW0LsOg = streamReader.ReadToEnd();
+                }
                 result.k53uJmbdhq = 1;
             }
             catch (Exception ex)
@@ -209,12 +212,15 @@ namespace Web.Http
                 System.IO.Stream requestStream = httpWebRequest.GetRequestStream();
                 requestStream.Write(i, 0, i.Length);
                 requestStream.Close();
-                HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                System.IO.StreamReader streamReader = new System.IO.StreamReader(httpWebResponse.GetResponseStream(), this.Encoding);
-                // ResponseUri is the address that finally answered, which may be a redirect target
-                // rather than c.
-                reply.Tq2uTH7tAL = httpWebResponse.ResponseUri.ToString();
-                reply.aEXuW0LsOg = streamReader.ReadToEnd();
+                // The response is closed once read, or it keeps one of the host's two connections busy.
+                using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+                {
+                    System.IO.StreamReader streamReader = new System.IO.StreamReader(httpWebResponse.GetResponseStream(), this.Encoding);
+                    // ResponseUri is the address that finally answered, which may be a redirect target
+                    // rather than c.
+                    reply.Tq2uTH7tAL = httpWebResponse.ResponseUri.ToString();
+                    reply.aEXuW0LsOg = streamReader.ReadToEnd();
+                }
                 reply.k53uJmbdhq = 1;
             }
             catch (Exception ex)
@@ -242,16 +248,18 @@ namespace Web.Http
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
                 httpWebRequest.Timeout = this.Timeout;
                 this.ApplySettings(httpWebRequest);
-                System.IO.Stream responseStream = ((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream();
-                // Copies the response in 10240-byte chunks until Read returns 0.
-                byte[] array = new byte[10240];
-                int num = responseStream.Read(array, 0, array.Length);
-                while (num > 0)
+                // The response stream is closed even when a read fails, so its connection is let go.
+                using (System.IO.Stream responseStream = ((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream())
                 {
-                    memoryStream.Write(array, 0, num);
-                    num = responseStream.Read(array, 0, array.Length);
+                    // Copies the response in 10240-byte chunks until Read returns 0.
+                    byte[] array = new byte[10240];
+                    int num = responseStream.Read(array, 0, array.Length);
+                    while (num > 0)
+                    {
+                        memoryStream.Write(array, 0, num);
+                        num = responseStream.Read(array, 0, array.Length);
+                    }
                 }
-                responseStream.Close();
             }
             catch
             {
@@ -276,17 +284,19 @@ namespace Web.Http
                 }
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
                 this.ApplySettings(httpWebRequest);
-                System.IO.Stream stream = ((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream();
-                System.IO.Stream stream2 = new System.IO.FileStream(i, System.IO.FileMode.Create);
-                byte[] array = new byte[10240];
-                int num = stream.Read(array, 0, array.Length);
-                while (num > 0)
+                // Both streams are closed even when the file can't be written or a read fails, so the
+                // file is let go and so is the connection.
+                using (System.IO.Stream stream = ((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream())
+                using (System.IO.Stream stream2 = new System.IO.FileStream(i, System.IO.FileMode.Create))
                 {
-                    stream2.Write(array, 0, num);
-                    num = stream.Read(array, 0, array.Length);
+                    byte[] array = new byte[10240];
+                    int num = stream.Read(array, 0, array.Length);
+                    while (num > 0)
+                    {
+                        stream2.Write(array, 0, num);
+                        num = stream.Read(array, 0, array.Length);
+                    }
                 }
-                stream2.Close();
-                stream.Close();
                 result.k53uJmbdhq = 1;
             }
             catch (Exception ex)
