@@ -9,7 +9,7 @@ using Data2;
 using Entries;
 using Groups;
 using Items;
-using jQ2NR8Zq9Ua6FxZ2wwM;
+using RequestSigning;
 using Json4;
 using Parsing3;
 using Profiles;

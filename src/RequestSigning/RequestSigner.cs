@@ -1,7 +1,7 @@
 using System.Text;
 using System.Web;
 
-namespace jQ2NR8Zq9Ua6FxZ2wwM
+namespace RequestSigning
 {
     /// <summary>
     /// The app key, time stamp, sign and URL encoding of an h5 detail request. The project holds
