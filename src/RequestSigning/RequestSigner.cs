@@ -13,22 +13,22 @@ namespace RequestSigning
         // Taken once, so "t" and the sign read the same value.
         private string timestamp = mTFAksJsXiPPTCXX3ew.Assist.GetTimestamp();
 
-        internal string vEiDk5PfLF()
+        internal string GetAppKey()
         {
             return "0";
         }
 
-        internal string TnpDfkb5ty()
+        internal string GetTimestamp()
         {
             return timestamp;
         }
 
-        internal string gFwDCNrDSa(string ts)
+        internal string Sign(string ts)
         {
-            return new Hashing.HashHelper().HashByAlgorithm(ts + "&" + vEiDk5PfLF(), "MD5");
+            return new Hashing.HashHelper().HashByAlgorithm(ts + "&" + GetAppKey(), "MD5");
         }
 
-        internal string nG2Dtb5EfN(string text, Encoding enc)
+        internal string UrlEncode(string text, Encoding enc)
         {
             return HttpUtility.UrlEncode(text, enc);
         }

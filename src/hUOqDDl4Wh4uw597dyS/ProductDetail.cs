@@ -42,7 +42,7 @@ namespace hUOqDDl4Wh4uw597dyS
             string reqApi = "https://h5api.m.taobao.com/h5/mtop.taobao.detail.getdetail/6.0/?";
             // The timestamp is read twice, once for "t" and once as input to the signature, so
             // both must yield the same value for the sign to match.
-            string query = (string)ConcatStrings(new string[] { "jsv=2.4.8&appKey=", (string)GetAppKey(s), "&t=", (string)GetTimestamp(s), "&sign=", s.gFwDCNrDSa((string)GetTimestamp(s)),
+            string query = (string)ConcatStrings(new string[] { "jsv=2.4.8&appKey=", (string)GetAppKey(s), "&t=", (string)GetTimestamp(s), "&sign=", s.Sign((string)GetTimestamp(s)),
                 "&api=mtop.taobao.detail.getdetail&v=6.0&ttid=2016%40taobao_h5_2.0.0&isSec=0&ecode=0&AntiFlood=true&AntiCreep=true&H5Request=true&type=jsonp&dataType=jsonp&callback=mtopjsonp1&data=" });
             // exParams is itself a JSON string embedded in the outer object, hence the doubled
             // escaping; siteId appears in both fields and is inserted without escaping, so it must
@@ -419,13 +419,13 @@ namespace hUOqDDl4Wh4uw597dyS
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetAppKey(object signer)
         {
-            return ((RequestSigner)signer).vEiDk5PfLF();
+            return ((RequestSigner)signer).GetAppKey();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetTimestamp(object signer)
         {
-            return ((RequestSigner)signer).TnpDfkb5ty();
+            return ((RequestSigner)signer).GetTimestamp();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -437,7 +437,7 @@ namespace hUOqDDl4Wh4uw597dyS
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object EncodeString(object signer, object text, object encoding)
         {
-            return ((RequestSigner)signer).nG2Dtb5EfN((string)text, (Encoding)encoding);
+            return ((RequestSigner)signer).UrlEncode((string)text, (Encoding)encoding);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
