@@ -24,7 +24,7 @@ namespace cbQHZ19yTwMPCWe97cS
             List<string[]> parameters = new List<string[]>();
             parameters.Add(new string[] { "cid", cid });
             parameters.Add(new string[] { "fields", "pid,name,is_input_prop,prop_values" });
-            ActivationInfo reply = telraRen.Cta.GClass34.smethod_3("taobao.itemprops.get", parameters);
+            ActivationInfo reply = telraRen.Cta.OpenPlatformClient.Call("taobao.itemprops.get", parameters);
             if (reply.k53uJmbdhq != 1)
             {
                 return document;

@@ -129,7 +129,7 @@ namespace telraRen.Shop_EvleRen
 				});
 				try
 				{
-					ActivationInfo response = GClass34.smethod_3("taobao.items.list.get", parameters);
+					ActivationInfo response = OpenPlatformClient.Call("taobao.items.list.get", parameters);
 					XmlDocument xmlDocument = new XmlDocument();
 					xmlDocument.LoadXml(response.aEXuW0LsOg);
 					XmlNodeList xmlNodeList = xmlDocument.SelectNodes("items_list_get_response/items/item");

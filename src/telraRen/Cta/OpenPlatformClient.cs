@@ -11,9 +11,9 @@ namespace telraRen.Cta
     /// The open-platform client: one form POST per call, the XML reply in aEXuW0LsOg.
     /// No app key or sign is sent: the project holds none.
     /// </summary>
-    internal static class GClass34
+    internal static class OpenPlatformClient
     {
-        public static ActivationInfo smethod_3(string method, List<string[]> parameters)
+        public static ActivationInfo Call(string method, List<string[]> parameters)
         {
             StringBuilder body = new StringBuilder();
             body.Append("method=").Append(HttpUtility.UrlEncode(method, Encoding.UTF8));
