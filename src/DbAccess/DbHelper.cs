@@ -2,7 +2,7 @@ using System.Data.Common;
 using System.Data;
 using System;
 using System.Runtime.CompilerServices;
-namespace yYfwC3F4gte4jec46jU
+namespace DbAccess
 {
   public class DbHelper
   {
