@@ -41,10 +41,10 @@ namespace DbAccess
     public int ExecuteNonQuery(string sql)
     {
       // A null array means the command is sent with no parameters.
-      return ExecuteNonQuery4(sql, null);
+      return ExecuteNonQuery(sql, null);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public int ExecuteNonQuery4(string sql, DbParameter[] parameters)
+    public int ExecuteNonQuery(string sql, DbParameter[] parameters)
     {
       int affected = 0;
       DbConnection connection = ProviderFactory.CreateConnection();

@@ -62,12 +62,12 @@ namespace SqlDataAccess
             return canConnect;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public int ExecuteNonQuery2(string commandText)
+        public int ExecuteNonQuery(string commandText)
         {
             return ExecuteNonQueryCore(commandText, null, null);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public int ExecuteNonQuery3(string commandText, SqlParameter[] parameters)
+        public int ExecuteNonQuery(string commandText, SqlParameter[] parameters)
         {
             return ExecuteNonQueryCore(commandText, parameters, null);
         }
