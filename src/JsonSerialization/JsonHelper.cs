@@ -4,7 +4,7 @@ using System.Data;
 using System.Runtime.Serialization.Json;
 using System.IO;
 
-namespace Json3
+namespace JsonSerialization
 {
     public class JsonHelper
     {

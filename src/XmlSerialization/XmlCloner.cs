@@ -4,7 +4,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 using System.Text;
 
-namespace Xml2
+namespace XmlSerialization
 {
     /// <summary>
     /// XML格式序列化與反序列化【支持标记为[XmlSerializable]特性的類型]

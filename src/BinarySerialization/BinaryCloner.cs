@@ -3,7 +3,7 @@ using System.Runtime.Serialization.Json;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
-namespace Binary2
+namespace BinarySerialization
 {
     /// <summary>
     /// 二進制格式序列化與反序列化【支持標記為[Serializable]特性的類型]
