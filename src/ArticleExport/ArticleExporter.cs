@@ -7,12 +7,12 @@ using System.Text;
 using System.Windows.Forms;
 using Serialization;
 using BrowserLauncherApp;
-using Json4;
+using JsonCollections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
-using Parsing3;
-using Data2;
+using JsonParsing;
+using JsonValues;
 
 namespace ArticleExport
 {

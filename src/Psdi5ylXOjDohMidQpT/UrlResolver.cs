@@ -1,4 +1,4 @@
-using Json4;
+using JsonCollections;
 
 namespace Psdi5ylXOjDohMidQpT
 {

@@ -1,6 +1,6 @@
 using JsonTypes;
 
-namespace Data2
+namespace JsonValues
 {
     /// <summary>
     /// A JSON string, or a true/false/null literal, kept as its text. ToString gives the text

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Serialization;
 
-namespace Json4
+namespace JsonCollections
 {
     /// <summary>
     /// A JSON object: its members by name.

@@ -1,4 +1,4 @@
-namespace Data2
+namespace JsonValues
 {
     /// <summary>
     /// A JSON number, kept as the text it was written with.

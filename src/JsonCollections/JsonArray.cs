@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using Serialization;
 
-namespace Json4
+namespace JsonCollections
 {
     /// <summary>
     /// A JSON array: its elements in order.
