@@ -20,7 +20,7 @@ public abstract partial class TypeSerializer : SerializerBase
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	protected TypeSerializer(SerializationTypeCode code)
 	{
-		g15rXJDYS0ThyZaRihn(this); typeCode = code;
+		InitializeInstance(this); typeCode = code;
 	}
 
 

@@ -146,7 +146,7 @@ namespace Buffering
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public StreamWindow()
 		{
-			jV9l2E0fcRPgaROyb91(this);
+			InitializeInstance(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -173,6 +173,6 @@ namespace Buffering
 			((Stream)target).Write((byte[])data, offset, count);
 		}
 
-		static void jV9l2E0fcRPgaROyb91(object o) { }
+		static void InitializeInstance(object o) { }
 	}
 }

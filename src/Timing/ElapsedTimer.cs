@@ -42,9 +42,9 @@ namespace Timing
 			// Placeholder epoch keeps the difference zero before any Start or Stop.
 			this.startTime = new DateTime(2000, 1, 1);
 			this.stopTime = new DateTime(2000, 1, 1);
-			dcbI9YsOlIpQPHbl4O5(this);
+			InitializeInstance(this);
 		}
 
-		static void dcbI9YsOlIpQPHbl4O5(object o) { }
+		static void InitializeInstance(object o) { }
 	}
 }
