@@ -10,6 +10,6 @@ namespace ActivationStatus
 
         public string aEXuW0LsOg = "";
 
-        public object Aj0uFSlDTM;
+        public object Stream;
     }
 }

@@ -99,12 +99,12 @@ namespace BitmapPipeline
             int attempt = 0;
             while (attempt < 5)
             {
-                ActivationInfo result = new ActivationInfo { Aj0uFSlDTM = apiClient.DownloadBytes(path) };
-                result.k53uJmbdhq = ((MemoryStream)result.Aj0uFSlDTM).Length > 0 ? 1 : 0;
+                ActivationInfo result = new ActivationInfo { Stream = apiClient.DownloadBytes(path) };
+                result.k53uJmbdhq = ((MemoryStream)result.Stream).Length > 0 ? 1 : 0;
                 // A zero status counts as a failed try, and the request is repeated.
                 if (result.k53uJmbdhq != 0)
                 {
-                    MemoryStream stream = (MemoryStream)result.Aj0uFSlDTM;
+                    MemoryStream stream = (MemoryStream)result.Stream;
                     stream.Position = 0;
                     try
                     {
@@ -119,7 +119,7 @@ namespace BitmapPipeline
                         continue;
                     }
                     // The stream stays open: GDI+ reads from it for as long as the image lives.
-                    result.Aj0uFSlDTM = null;
+                    result.Stream = null;
                     result = null;
                     return length;
                 }
