@@ -16,9 +16,9 @@ namespace Web.Http
             this.Initialize();
         }
 
-        public HttpSession(Encoding c)
+        public HttpSession(Encoding encoding)
         {
-            this.Encoding = c;
+            this.Encoding = encoding;
             this.KeepAlive = true;
             this.Initialize();
         }
@@ -32,26 +32,26 @@ namespace Web.Http
             this.Timeout = 30000;
         }
 
-        private void ApplySettings(HttpWebRequest c) { c.Timeout = this.Timeout;
-            if (this.Referer != null) c.Referer = this.Referer;
+        private void ApplySettings(HttpWebRequest request) { request.Timeout = this.Timeout;
+            if (this.Referer != null) request.Referer = this.Referer;
             // When KeepAlive is false, the request keeps HttpWebRequest's own default.
-            if (this.KeepAlive) c.KeepAlive = true;
-            c.Accept = this.Accept;
-            if (this.Proxy != null) c.Proxy = this.Proxy;
-            c.CookieContainer = this.CookieJar;
-            c.UserAgent = this.UserAgent;
-            if (this.ContentType != null) c.ContentType = this.ContentType;
+            if (this.KeepAlive) request.KeepAlive = true;
+            request.Accept = this.Accept;
+            if (this.Proxy != null) request.Proxy = this.Proxy;
+            request.CookieContainer = this.CookieJar;
+            request.UserAgent = this.UserAgent;
+            if (this.ContentType != null) request.ContentType = this.ContentType;
             // Each entry is read as a name at [0] and a value at [1], so it needs at least two
             // elements. Headers that HttpWebRequest reserves make Add throw.
-            if (this.Headers != null) { foreach (string[] header in this.Headers) c.Headers.Add(header[0], header[1]); } }
+            if (this.Headers != null) { foreach (string[] header in this.Headers) request.Headers.Add(header[0], header[1]); } }
 
-        public ActivationStatus.ActivationInfo Head(string c)
+        public ActivationStatus.ActivationInfo Head(string url)
         {
             ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
             result.aEXuW0LsOg = "";
             try
             {
-                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 httpWebRequest.Method = "HEAD";
                 this.ApplySettings(httpWebRequest);
                 // A HEAD response has no body, so the text read here is normally empty. Success is
@@ -72,20 +72,20 @@ namespace Web.Http
             return result;
         }
 
-        public void ReadSessionCookie(string c)
+        public void ReadSessionCookie(string url)
         {
-            c = this.GetOrigin(c);
-            System.Net.CookieCollection cookies = this.CookieJar.GetCookies(new Uri(c));
+            url = this.GetOrigin(url);
+            System.Net.CookieCollection cookies = this.CookieJar.GetCookies(new Uri(url));
             // Stores a copy of "cookie2" for RestoreCookies, or null if that cookie is absent.
             // Only CommentUri, Expires, Domain, Name and Value are copied, so Path, Secure and
             // HttpOnly take Cookie defaults.
             this.savedCookie = this.CloneCookie(cookies["cookie2"]);
         }
 
-        public void RestoreCookies(string c)
+        public void RestoreCookies(string url)
         {
-            c = this.GetOrigin(c);
-            System.Net.Cookie cookie = this.CookieJar.GetCookies(new Uri(c))["publishItemObj"];
+            url = this.GetOrigin(url);
+            System.Net.Cookie cookie = this.CookieJar.GetCookies(new Uri(url))["publishItemObj"];
             if (cookie == null)
             {
                 return;
@@ -100,25 +100,25 @@ namespace Web.Http
             }
         }
 
-        private Cookie CloneCookie(System.Net.Cookie c)
+        private Cookie CloneCookie(System.Net.Cookie cookie)
         {
-            if (c == null)
+            if (cookie == null)
             {
-                return c;
+                return cookie;
             }
             return new Cookie
             {
-                CommentUri = c.CommentUri,
-                Expires = c.Expires,
-                Domain = c.Domain,
-                Name = c.Name,
-                Value = c.Value
+                CommentUri = cookie.CommentUri,
+                Expires = cookie.Expires,
+                Domain = cookie.Domain,
+                Name = cookie.Name,
+                Value = cookie.Value
             };
         }
 
-        private string GetOrigin(string c)
+        private string GetOrigin(string url)
         {
-            Uri uri = new Uri(c);
+            Uri uri = new Uri(url);
             string text = uri.Scheme + "://" + uri.Host;
             if (uri.Port != 80 && uri.Port != 443)
             {
@@ -127,19 +127,19 @@ namespace Web.Http
             return text;
         }
 
-        public ActivationStatus.ActivationInfo Get(string c)
+        public ActivationStatus.ActivationInfo Get(string url)
         {
             // With PersistCookies set, the cookie swap runs before every GET, POST and download,
             // but not before HEAD.
             if (this.PersistCookies)
             {
-                this.RestoreCookies(c);
+                this.RestoreCookies(url);
             }
             ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
             result.aEXuW0LsOg = "";
             try
             {
-                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 httpWebRequest.Method = "GET";
                 this.ApplySettings(httpWebRequest);
                 // The response is closed once read, or it keeps one of the host's two connections busy.
@@ -157,19 +157,19 @@ namespace Web.Http
             return result;
         }
 
-        public ActivationStatus.ActivationInfo PostForm(string c, string i)
+        public ActivationStatus.ActivationInfo PostForm(string url, string data)
         {
             if (this.PersistCookies)
             {
-                this.RestoreCookies(c);
+                this.RestoreCookies(url);
             }
             ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
-            // The form body is encoded with the session Encoding, so i must already be URL-encoded
+            // The form body is encoded with the session Encoding, so data must already be URL-encoded
             // for that charset.
-            byte[] bytes = this.Encoding.GetBytes(i);
+            byte[] bytes = this.Encoding.GetBytes(data);
             try
             {
-                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 httpWebRequest.Method = "POST";
                 // This is set before ApplySettings, so a non-null ContentType property replaces it.
                 httpWebRequest.ContentType = "application/x-www-form-urlencoded";
@@ -193,31 +193,31 @@ namespace Web.Http
             return result;
         }
 
-        public ActivationResponses.ActivationReply PostMultipart(string c, byte[] i)
+        public ActivationResponses.ActivationReply PostMultipart(string url, byte[] data)
         {
             if (this.PersistCookies)
             {
-                this.RestoreCookies(c);
+                this.RestoreCookies(url);
             }
             ActivationResponses.ActivationReply reply = new ActivationResponses.ActivationReply();
             try
             {
-                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 httpWebRequest.Method = "POST";
                 // The boundary is fixed, so the caller's body bytes must already be framed with this
-                // exact boundary. ContentLength is the full byte count of i.
+                // exact boundary. ContentLength is the full byte count of data.
                 httpWebRequest.ContentType = "multipart/form-data; boundary=---------------------------7d82af228002fc";
-                httpWebRequest.ContentLength = i.Length;
+                httpWebRequest.ContentLength = data.Length;
                 this.ApplySettings(httpWebRequest);
                 System.IO.Stream requestStream = httpWebRequest.GetRequestStream();
-                requestStream.Write(i, 0, i.Length);
+                requestStream.Write(data, 0, data.Length);
                 requestStream.Close();
                 // The response is closed once read, or it keeps one of the host's two connections busy.
                 using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
                 {
                     System.IO.StreamReader streamReader = new System.IO.StreamReader(httpWebResponse.GetResponseStream(), this.Encoding);
                     // ResponseUri is the address that finally answered, which may be a redirect target
-                    // rather than c.
+                    // rather than url.
                     reply.Tq2uTH7tAL = httpWebResponse.ResponseUri.ToString();
                     reply.aEXuW0LsOg = streamReader.ReadToEnd();
                 }
@@ -236,16 +236,16 @@ namespace Web.Http
         /// possibly nothing. The stream is returned positioned at its end, so callers reset
         /// Position before reading it.
         /// </summary>
-        public System.IO.MemoryStream DownloadBytes(string c)
+        public System.IO.MemoryStream DownloadBytes(string url)
         {
             if (this.PersistCookies)
             {
-                this.RestoreCookies(c);
+                this.RestoreCookies(url);
             }
             System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
             try
             {
-                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 httpWebRequest.Timeout = this.Timeout;
                 this.ApplySettings(httpWebRequest);
                 // The response stream is closed even when a read fails, so its connection is let go.
@@ -267,27 +267,27 @@ namespace Web.Http
             return memoryStream;
         }
 
-        public ActivationStatus.ActivationInfo DownloadFile(string c, string i)
+        public ActivationStatus.ActivationInfo DownloadFile(string url, string filePath)
         {
             if (this.PersistCookies)
             {
-                this.RestoreCookies(c);
+                this.RestoreCookies(url);
             }
             ActivationStatus.ActivationInfo result = new ActivationStatus.ActivationInfo();
             try
             {
                 // Any existing file is removed before the request. A failed download therefore
                 // leaves no file or a partial one, never the old contents.
-                if (System.IO.File.Exists(i))
+                if (System.IO.File.Exists(filePath))
                 {
-                    System.IO.File.Delete(i);
+                    System.IO.File.Delete(filePath);
                 }
-                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(c);
+                HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 this.ApplySettings(httpWebRequest);
                 // Both streams are closed even when the file can't be written or a read fails, so the
                 // file is let go and so is the connection.
                 using (System.IO.Stream stream = ((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream())
-                using (System.IO.Stream stream2 = new System.IO.FileStream(i, System.IO.FileMode.Create))
+                using (System.IO.Stream stream2 = new System.IO.FileStream(filePath, System.IO.FileMode.Create))
                 {
                     byte[] array = new byte[10240];
                     int num = stream.Read(array, 0, array.Length);
