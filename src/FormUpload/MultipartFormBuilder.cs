@@ -89,7 +89,7 @@ namespace FormUpload
             // All text fields are joined into one string and encoded once with TextEncoding, which
             // must be set before calling; a null TextEncoding, TextFields or FileFields throws
             // here or in the loops.
-            writer.Write((byte[])this.TextEncoding.GetBytes(text));
+            writer.Write(this.TextEncoding.GetBytes(text));
             int fileIndex = 0;
             byte[] result = null;
             for (; fileIndex < FileFields.Count; fileIndex++)
@@ -97,20 +97,20 @@ namespace FormUpload
                 // File part headers are always encoded with code page 1252 regardless of
                 // TextEncoding, so field names and file names outside that code page are not
                 // carried faithfully.
-                writer.Write((byte[])System.Text.Encoding.GetEncoding(1252).GetBytes("--" + this.Boundary + "\r\n"));
-                writer.Write((byte[])System.Text.Encoding.GetEncoding(1252).GetBytes("Content-Disposition: form-data; name=\"" + FileFields[fileIndex][0] + "\"; filename=\"" + FileFields[fileIndex][1] + "\"\r\n"));
+                writer.Write(System.Text.Encoding.GetEncoding(1252).GetBytes("--" + this.Boundary + "\r\n"));
+                writer.Write(System.Text.Encoding.GetEncoding(1252).GetBytes("Content-Disposition: form-data; name=\"" + FileFields[fileIndex][0] + "\"; filename=\"" + FileFields[fileIndex][1] + "\"\r\n"));
                 // Every file part is labelled image/pjpeg whatever the file actually contains.
-                writer.Write((byte[])System.Text.Encoding.GetEncoding(1252).GetBytes("Content-Type:  image/pjpeg\r\n\r\n"));
+                writer.Write(System.Text.Encoding.GetEncoding(1252).GetBytes("Content-Type:  image/pjpeg\r\n\r\n"));
 
                 // The path in FileFields[i][1] is both the filename sent in the header above and
                 // the file read here, so it must point to a readable file; an empty path writes an
                 // empty part body.
                 writer.Write(ReadFileBytes(FileFields[fileIndex][1]));
-                writer.Write((byte[])System.Text.Encoding.GetEncoding(1252).GetBytes("\r\n"));
+                writer.Write(System.Text.Encoding.GetEncoding(1252).GetBytes("\r\n"));
             }
             // The closing delimiter is the boundary with a trailing "--"; it is written even when
             // both lists are empty, giving a body of just this line.
-            writer.Write((byte[])System.Text.Encoding.GetEncoding(1252).GetBytes("--" + this.Boundary + "--\r\n"));
+            writer.Write(System.Text.Encoding.GetEncoding(1252).GetBytes("--" + this.Boundary + "--\r\n"));
             result = new byte[stream.Length];
             // The writer has left the position at the end, so it is rewound before copying the
             // whole stream into the result array.

@@ -2,7 +2,7 @@ using System;
 
 namespace Timing
 {	
-	public partial class ElapsedTimer : object
+	public partial class ElapsedTimer
 	{
 		/// <summary>
 		/// Both times start equal, so elapsed is 0 until Start and Stop are called.

@@ -52,7 +52,7 @@ namespace XmlSerialization
             XmlSerializer xmlseri = new XmlSerializer(typeof(T));
             T ob = (T)xmlseri.Deserialize(stream);
             stream.Close();
-            return (T)ob;
+            return ob;
         }
     }
 }
