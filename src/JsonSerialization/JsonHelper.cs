@@ -14,8 +14,7 @@ namespace JsonSerialization
         /// </summary>
         public T JsonCopy<T>(T obj)
         {
-            string serializedString = ToJson<T>(obj);
-            return FromJson<T>(serializedString);
+            return FromJson<T>(ToJson<T>(obj));
         }
 
         public T FromJson<T>(string str)
@@ -26,8 +25,7 @@ namespace JsonSerialization
             // changes nothing.
             stream.Position = 0;
 
-            T obj;
-            obj = (T)s.ReadObject(stream);
+            T obj = (T)s.ReadObject(stream);
             stream.Close();
             return obj;
         }
