@@ -57,9 +57,9 @@ namespace App.Http
         /// <summary>
         /// 指定网页编码的构造函数。
         /// </summary>
-        public HttpFetcher(Encoding e) : this()
+        public HttpFetcher(Encoding encoding) : this()
         {
-            PageEncoding = e;
+            PageEncoding = encoding;
         }
         #endregion
 
