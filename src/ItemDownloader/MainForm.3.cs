@@ -88,7 +88,7 @@ namespace ItemDownloader {
             // Trimming first means both parts of the signature are computed over the same text.
             text = text.Trim();
 
-            string encrypted = new As661AZX1JTpW34yo2A.CryptoHelper().EncryptWithAlgorithm(text, "AS", "DES" );
+            string encrypted = new Crypto.CryptoHelper().EncryptWithAlgorithm(text, "AS", "DES" );
             string hash = new Hashing.HashHelper().ComputeSha1Hex(text );
 
             // Result is the encrypted text and the hash joined by "|".

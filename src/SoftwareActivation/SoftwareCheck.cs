@@ -127,7 +127,7 @@ namespace SoftwareActivation
 
 		public static void ParseOemXml(string c)
 		{
-			string text = new As661AZX1JTpW34yo2A.CryptoHelper().DecryptWithAlgorithm(c, "OEM_KEY_PLACEHOLDER", "DES");
+			string text = new Crypto.CryptoHelper().DecryptWithAlgorithm(c, "OEM_KEY_PLACEHOLDER", "DES");
 			XmlDocument xmlDocument = new XmlDocument();
 			xmlDocument.LoadXml(text);
 			XmlNode xmlNode = xmlDocument.SelectSingleNode("xr/name");

@@ -47,11 +47,11 @@ namespace TextCipher
             string text3 = array[num];
             if (text3 == "3A" || text3 == "3B" || text3 == "3C" || text3 == "3D" || text3 == "3E" || text3 == "3F")
             {
-                text2 = text3 + new As661AZX1JTpW34yo2A.CryptoHelper().EncryptWithAlgorithm(c, text3, "DES");
+                text2 = text3 + new Crypto.CryptoHelper().EncryptWithAlgorithm(c, text3, "DES");
             }
             else if (text3 == "RA" || text3 == "RB" || text3 == "RC" || text3 == "RD" || text3 == "RE" || text3 == "RF")
             {
-                text2 = text3 + new As661AZX1JTpW34yo2A.CryptoHelper().EncryptWithAlgorithm(c, text3, "RC2");
+                text2 = text3 + new Crypto.CryptoHelper().EncryptWithAlgorithm(c, text3, "RC2");
             }
             return text2;
         }
@@ -68,11 +68,11 @@ namespace TextCipher
             string c2 = c.Substring(2, c.Length - 2);
             if (text2 == "3A" || text2 == "3B" || text2 == "3C" || text2 == "3D" || text2 == "3E" || text2 == "3F")
             {
-                text = new As661AZX1JTpW34yo2A.CryptoHelper().DecryptWithAlgorithm(c2, text2, "DES");
+                text = new Crypto.CryptoHelper().DecryptWithAlgorithm(c2, text2, "DES");
             }
             else if (text2 == "RA" || text2 == "RB" || text2 == "RC" || text2 == "RD" || text2 == "RE" || text2 == "RF")
             {
-                text = new As661AZX1JTpW34yo2A.CryptoHelper().DecryptWithAlgorithm(c2, text2, "RC2");
+                text = new Crypto.CryptoHelper().DecryptWithAlgorithm(c2, text2, "RC2");
             }
             return text;
         }

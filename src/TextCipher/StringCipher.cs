@@ -47,7 +47,7 @@ namespace TextCipher
 			string prefix = prefixes[index];
 			if (StringsEqual(prefix, "3A") || StringsEqual(prefix, "3B") || StringsEqual(prefix, "3C") || StringsEqual(prefix, "3D") || StringsEqual(prefix, "3E") || StringsEqual(prefix, "3F"))
 			{
-				result = (string)ConcatStrings(prefix, new As661AZX1JTpW34yo2A.CryptoHelper().EncryptWithAlgorithm(text, prefix, "DES"));
+				result = (string)ConcatStrings(prefix, new Crypto.CryptoHelper().EncryptWithAlgorithm(text, prefix, "DES"));
 				return result;
 			}
 			if (StringsEqual(prefix, "RA") || StringsEqual(prefix, "RB") || StringsEqual(prefix, "RC") || StringsEqual(prefix, "RD") || StringsEqual(prefix, "RE") || StringsEqual(prefix, "RF"))
@@ -117,7 +117,7 @@ namespace TextCipher
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object EncryptWithAlgorithm(object text, object key, object algorithm)
 		{
-			return new As661AZX1JTpW34yo2A.CryptoHelper().EncryptWithAlgorithm((string)text, (string)key, (string)algorithm);
+			return new Crypto.CryptoHelper().EncryptWithAlgorithm((string)text, (string)key, (string)algorithm);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -135,7 +135,7 @@ namespace TextCipher
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object DecryptWithAlgorithm(object text, object key, object algorithm)
 		{
-			return new As661AZX1JTpW34yo2A.CryptoHelper().DecryptWithAlgorithm((string)text, (string)key, (string)algorithm);
+			return new Crypto.CryptoHelper().DecryptWithAlgorithm((string)text, (string)key, (string)algorithm);
 		}
 	}
 }

@@ -58,7 +58,7 @@ namespace ItemDownloader.Tests
         [Fact]
         public void Rc2_GivesBackChineseTextAsItWasEncrypted()
         {
-            var crypto = new As661AZX1JTpW34yo2A.CryptoHelper();
+            var crypto = new Crypto.CryptoHelper();
             Assert.Equal("宝贝标题", crypto.DecryptWithAlgorithm(crypto.EncryptWithAlgorithm("宝贝标题", "RA", "RC2"), "RA", "RC2"));
         }
 

@@ -3,7 +3,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace As661AZX1JTpW34yo2A
+namespace Crypto
 {
 	public partial class CryptoHelper
 	{
