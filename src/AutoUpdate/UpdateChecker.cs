@@ -2,13 +2,13 @@ using System;
 using System.Windows.Forms;
 namespace AutoUpdate {
     sealed partial class UpdateChecker {
-        afRWGxlBVeYRqGMMp26.UpdateDownloader downloader;
+        UpdateCheck.UpdateDownloader downloader;
         UpdateNotifier.UpdateForm updateForm;
         Timer checkTimer;
         int checkInterval;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal UpdateChecker() {
-            downloader = new afRWGxlBVeYRqGMMp26.UpdateDownloader();
+            downloader = new UpdateCheck.UpdateDownloader();
             // Delay in milliseconds before the quiet check, 10000 = 10 seconds after construction.
             checkInterval = 10000;
             // Loads state before the auto-update setting is read, so the timer below starts only
@@ -20,7 +20,7 @@ namespace AutoUpdate {
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal UpdateChecker(Form owner) {
-            downloader = new afRWGxlBVeYRqGMMp26.UpdateDownloader();
+            downloader = new UpdateCheck.UpdateDownloader();
             checkInterval = 10000;
             RGUfRtHprU0SivokfOS(this);
             if (this.IsAutoUpdateEnabled()) {
@@ -53,7 +53,7 @@ namespace AutoUpdate {
             // exists.
             if (!showDialog) {
                 downloader.gnXnSuiY7Z
-                += new afRWGxlBVeYRqGMMp26.UpdateDownloader.ProgressHandler(this.OnUpdateChecked);
+                += new UpdateCheck.UpdateDownloader.ProgressHandler(this.OnUpdateChecked);
                 downloader.cWIGrMBeX5(this.BuildUpdateUrl());
                 return;
             }
@@ -67,15 +67,15 @@ namespace AutoUpdate {
             // Detaches the quiet handler so a manual check does not open a second window, and the
             // previous window's handler so a later result does not reach a closed window.
             downloader.gnXnSuiY7Z
-            -= new afRWGxlBVeYRqGMMp26.UpdateDownloader.ProgressHandler(this.OnUpdateChecked);
+            -= new UpdateCheck.UpdateDownloader.ProgressHandler(this.OnUpdateChecked);
             if (updateForm != null) {
                 downloader.gnXnSuiY7Z
-                -= new afRWGxlBVeYRqGMMp26.UpdateDownloader.ProgressHandler(updateForm.ShowStatus);
+                -= new UpdateCheck.UpdateDownloader.ProgressHandler(updateForm.ShowStatus);
             }
             updateForm = new UpdateNotifier.UpdateForm();
             updateForm.qhenINSPlU = downloader;
             downloader.gnXnSuiY7Z
-            += new afRWGxlBVeYRqGMMp26.UpdateDownloader.ProgressHandler(updateForm.ShowStatus);
+            += new UpdateCheck.UpdateDownloader.ProgressHandler(updateForm.ShowStatus);
             downloader.cWIGrMBeX5(this.BuildUpdateUrl());
             // Modal; the request is started first so the window shows progress as it arrives.
             updateForm.ShowDialog();

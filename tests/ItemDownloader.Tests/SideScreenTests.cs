@@ -130,7 +130,7 @@ namespace ItemDownloader.Tests
 
             // A product the service does not know: its "no pname." reply.
             string unknown = null;
-            var downloader = new afRWGxlBVeYRqGMMp26.UpdateDownloader();
+            var downloader = new UpdateCheck.UpdateDownloader();
             downloader.gnXnSuiY7Z += (status, message) => unknown = status + ":" + message;
             downloader.cWIGrMBeX5(SoftwareCheck.ServiceUrl() + "soft_update.aspx?cz=ver&pname=NoSuchSoft&pver=1.0.0&t=1");
             // The answer comes back through this thread's messages.

@@ -6,7 +6,7 @@ using System.Xml;
 using ActivationStatus;
 using Web.Http;
 
-namespace afRWGxlBVeYRqGMMp26
+namespace UpdateCheck
 {
     /// <summary>
     /// Asks the service for the newest version (the cz=ver XML) on a worker thread and reports
