@@ -65,7 +65,7 @@ namespace ItemDownloader.Tests
         [Fact]
         public void OemVersionStep_OfTwoParts_KeepsTheBuild()
         {
-            Assert.Equal("2.1.0", new CmbLphly35DUXyNGcgM.VersionHistoryFormatter().ComputeNextVersion("1.1.0", "1.0"));
+            Assert.Equal("2.1.0", new VersionHistory.VersionHistoryFormatter().ComputeNextVersion("1.1.0", "1.0"));
         }
     }
 }

@@ -139,7 +139,7 @@ namespace telraRen.Cob
                         xTreeNode.SelectedImageKey = tmpmsg;
                         if (tmpmsg == "history" && SoftwareActivation.SoftwareCheck.OemVersion != "")
                         {
-                            CmbLphly35DUXyNGcgM.VersionHistoryFormatter g25 = new CmbLphly35DUXyNGcgM.VersionHistoryFormatter();
+                            VersionHistory.VersionHistoryFormatter g25 = new VersionHistory.VersionHistoryFormatter();
                             xmlNode.InnerText=g25.FormatHistory(xmlNode.InnerText, SoftwareActivation.SoftwareCheck.OemVersion);
                          
                         }

@@ -82,7 +82,7 @@ namespace telraRen.Cob
                     return;
                 }
 
-                CmbLphly35DUXyNGcgM.VersionHistoryFormatter versionHelper = new CmbLphly35DUXyNGcgM.VersionHistoryFormatter();
+                VersionHistory.VersionHistoryFormatter versionHelper = new VersionHistory.VersionHistoryFormatter();
                 nodeEditor.SelectSingleNode("name").InnerText = SoftwareActivation.SoftwareCheck.ProductName;
                 if (SoftwareActivation.SoftwareCheck.OemVersion != "") {
                     nodeEditor.SelectSingleNode("ver").InnerText = versionHelper.ComputeNextVersion(_remoteVer,SoftwareActivation.SoftwareCheck.OemVersion);

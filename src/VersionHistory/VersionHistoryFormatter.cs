@@ -1,4 +1,4 @@
-namespace CmbLphly35DUXyNGcgM
+namespace VersionHistory
 {
     public class VersionHistoryFormatter
     {
