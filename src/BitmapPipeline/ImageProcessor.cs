@@ -8,7 +8,7 @@ using CT14evoAMQYcSHwdg02;
 using WLQpklon8Tq4rBq6g1E;
 using fjduf6oYUiy1WFBnQOC;
 using Web.Http;
-using Configuration2;
+using Configuration;
 using ItemScraper;
 using ActivationStatus;
 

@@ -8,7 +8,7 @@ using System.IO;
 using AppLauncher;
 using ActivationStatus;
 using ArticleExport;
-using Configuration2;
+using Configuration;
 using TextTools;
 using Initialization;
 using ItemDescriptionExport;

@@ -21,7 +21,7 @@ namespace ItemDownloader {
 
             //保存用户设置.
 
-            Configuration2.ConfigurationLoader settings = ItemScraper.ListingScraper.SharedOptions;
+            Configuration.ConfigurationLoader settings = ItemScraper.ListingScraper.SharedOptions;
             settings.Prefix = this.keywordTextBox.Text;
             settings.HasPrefix = this.chkIncludeTitle.Checked;
             // Checkbox values go into option fields whose names do not match the boxes; the

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Configuration2;
+using Configuration;
 using ItemScraper;
 
 namespace ItemDownloader

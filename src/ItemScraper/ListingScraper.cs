@@ -6,7 +6,7 @@ using System.Web;
 using System.Windows.Forms;
 using ActivationStatus;
 using BrowserLauncherApp;
-using Configuration2;
+using Configuration;
 using Settings;
 using Web.Http;
 

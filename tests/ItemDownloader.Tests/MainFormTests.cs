@@ -35,7 +35,7 @@ namespace ItemDownloader.Tests
             SoftwareCheck.SystemSerialNumber = "2";
             File.WriteAllText(SoftwareCheck.InstallPath + "Soft_Sets.ini", "[" + Pn + "]\r\n_UpdateAuto=False\r\n");
             Assert.True(StartupController.InitializeSettings() && StartupController.RunStartupSequence());
-            ListingScraper.SharedOptions = new Configuration2.ConfigurationLoader { ImageMoveDirectory = root + "pics" + Path.DirectorySeparatorChar };
+            ListingScraper.SharedOptions = new Configuration.ConfigurationLoader { ImageMoveDirectory = root + "pics" + Path.DirectorySeparatorChar };
             var form = new MainForm();
             form.Show();
             Application.DoEvents();
@@ -254,7 +254,7 @@ namespace ItemDownloader.Tests
             Assert.True(ListingScraper.SharedOptions.Started && ListingScraper.SharedOptions.Pending && ListingScraper.SharedOptions.Failed && ListingScraper.SharedOptions.Paused);
             form.Dispose();
 
-            ListingScraper.SharedOptions = new Configuration2.ConfigurationLoader();
+            ListingScraper.SharedOptions = new Configuration.ConfigurationLoader();
             var again = new MainForm();
             again.Show();
             Application.DoEvents();

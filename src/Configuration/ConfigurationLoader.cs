@@ -1,4 +1,4 @@
-namespace Configuration2
+namespace Configuration
 {
     /// <summary>
     /// The download options, saved and loaded with the program's settings by ListingScraper.
