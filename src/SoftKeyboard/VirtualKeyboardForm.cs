@@ -7,7 +7,7 @@ namespace SoftKeyboard
 {
 	public partial class VirtualKeyboardForm : Form
 	{
-		public BHNCT0EzXR3EbuV7RUp.InputResult Result;
+		public InputResult Result;
 
 		private IContainer components;
 
@@ -98,15 +98,15 @@ namespace SoftKeyboard
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
 			// Cancel always leaves an empty string rather than the partial entry.
-			this.Result.LAFu2TWQZf = false;
-			this.Result.UPsuuGaTsn = "";
+			this.Result.Confirmed = false;
+			this.Result.Text = "";
 			base.Close();
 		}
 
 		private void btnOk_Click(object sender, EventArgs e)
 		{
-			this.Result.LAFu2TWQZf = true;
-			this.Result.UPsuuGaTsn = this.txtValue.Text;
+			this.Result.Confirmed = true;
+			this.Result.Text = this.txtValue.Text;
 			base.Close();
 		}
 

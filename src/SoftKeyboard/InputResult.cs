@@ -1,4 +1,4 @@
-namespace BHNCT0EzXR3EbuV7RUp
+namespace SoftKeyboard
 {
     /// <summary>
     /// What VirtualKeyboardForm hands back: whether the entry was confirmed, and the text typed.
@@ -6,8 +6,8 @@ namespace BHNCT0EzXR3EbuV7RUp
     /// </summary>
     public class InputResult
     {
-        public bool LAFu2TWQZf;
+        public bool Confirmed;
 
-        public string UPsuuGaTsn = "";
+        public string Text = "";
     }
 }
