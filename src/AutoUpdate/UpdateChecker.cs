@@ -52,9 +52,9 @@ namespace AutoUpdate {
             // Quiet path: only OnUpdateChecked listens, and a window appears only if an update
             // exists.
             if (!showDialog) {
-                downloader.gnXnSuiY7Z
+                downloader.CheckCompleted
                 += new UpdateCheck.UpdateDownloader.ProgressHandler(this.OnUpdateChecked);
-                downloader.cWIGrMBeX5(this.BuildUpdateUrl());
+                downloader.StartCheck(this.BuildUpdateUrl());
                 return;
             }
 
@@ -66,17 +66,17 @@ namespace AutoUpdate {
 
             // Detaches the quiet handler so a manual check does not open a second window, and the
             // previous window's handler so a later result does not reach a closed window.
-            downloader.gnXnSuiY7Z
+            downloader.CheckCompleted
             -= new UpdateCheck.UpdateDownloader.ProgressHandler(this.OnUpdateChecked);
             if (updateForm != null) {
-                downloader.gnXnSuiY7Z
+                downloader.CheckCompleted
                 -= new UpdateCheck.UpdateDownloader.ProgressHandler(updateForm.ShowStatus);
             }
             updateForm = new UpdateNotifier.UpdateForm();
-            updateForm.qhenINSPlU = downloader;
-            downloader.gnXnSuiY7Z
+            updateForm.Downloader = downloader;
+            downloader.CheckCompleted
             += new UpdateCheck.UpdateDownloader.ProgressHandler(updateForm.ShowStatus);
-            downloader.cWIGrMBeX5(this.BuildUpdateUrl());
+            downloader.StartCheck(this.BuildUpdateUrl());
             // Modal; the request is started first so the window shows progress as it arrives.
             updateForm.ShowDialog();
         }
@@ -85,7 +85,7 @@ namespace AutoUpdate {
             // Status 1 is treated as "update available"; every other status is ignored silently.
             if (status == 1) {
                 updateForm = new UpdateNotifier.UpdateForm();
-                updateForm.qhenINSPlU = downloader;
+                updateForm.Downloader = downloader;
                 updateForm.ShowUpdateButtons();
                 updateForm.ShowDialog();
             }

@@ -16,9 +16,9 @@ namespace UpdateCheck
     {
         public delegate void ProgressHandler(int status, string message);
 
-        public event ProgressHandler gnXnSuiY7Z;
+        public event ProgressHandler CheckCompleted;
 
-        public void cWIGrMBeX5(string url)
+        public void StartCheck(string url)
         {
             // The result is handed back on the caller's (UI) thread when it has one, because a
             // listener may open a window.
@@ -42,7 +42,7 @@ namespace UpdateCheck
 
         private void Raise(int status, string message)
         {
-            ProgressHandler handler = gnXnSuiY7Z;
+            ProgressHandler handler = CheckCompleted;
             if (handler != null)
             {
                 handler(status, message);

@@ -131,8 +131,8 @@ namespace ItemDownloader.Tests
             // A product the service does not know: its "no pname." reply.
             string unknown = null;
             var downloader = new UpdateCheck.UpdateDownloader();
-            downloader.gnXnSuiY7Z += (status, message) => unknown = status + ":" + message;
-            downloader.cWIGrMBeX5(SoftwareCheck.ServiceUrl() + "soft_update.aspx?cz=ver&pname=NoSuchSoft&pver=1.0.0&t=1");
+            downloader.CheckCompleted += (status, message) => unknown = status + ":" + message;
+            downloader.StartCheck(SoftwareCheck.ServiceUrl() + "soft_update.aspx?cz=ver&pname=NoSuchSoft&pver=1.0.0&t=1");
             // The answer comes back through this thread's messages.
             for (DateTime end = DateTime.Now.AddSeconds(20); unknown == null && DateTime.Now < end; Thread.Sleep(20))
                 Application.DoEvents();
