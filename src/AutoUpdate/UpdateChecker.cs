@@ -37,18 +37,18 @@ namespace AutoUpdate {
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal bool IsAutoUpdateEnabled() {
-            return BrowserLauncherApp.PathHelper.M8anrdbUAV.aWIqiiuvSZ(Application
+            return BrowserLauncherApp.PathHelper.M8anrdbUAV.ReadBool(Application
             .ProductName, "_UpdateAuto");
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal void SetAutoUpdateEnabled(bool enabled) {
-            BrowserLauncherApp.PathHelper.M8anrdbUAV.N43qa62M8Y(Application.ProductName, "_UpdateAuto", enabled);
+            BrowserLauncherApp.PathHelper.M8anrdbUAV.WriteBool(Application.ProductName, "_UpdateAuto", enabled);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal void CheckForUpdates(bool showDialog) {
             // The last-check time is saved before any request starts, so a failed check still
             // counts as having happened.
-            BrowserLauncherApp.PathHelper.M8anrdbUAV.jhCqyIDpt8(Application.ProductName, "_UpdateCheck", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            BrowserLauncherApp.PathHelper.M8anrdbUAV.WriteString(Application.ProductName, "_UpdateCheck", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             // Quiet path: only OnUpdateChecked listens, and a window appears only if an update
             // exists.
             if (!showDialog) {

@@ -106,7 +106,7 @@ namespace Licensing
             }
 
             int 临时 = 0;
-            string c = oRegK.ButqAlh4xx((string)GetProductName(), "_SnPvc");
+            string c = oRegK.ReadString((string)GetProductName(), "_SnPvc");
             string v1 = (string)ReadRegistryValue(oRegK, GetProductName(), "_SnPvd");
 
             // 临时 is 1 for a first run with no stored check value, -1 when the stored date fails
@@ -298,14 +298,14 @@ namespace Licensing
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void WriteRegistryValue(object c, object i, object s, object @as)
         {
-            ((ConfigStore)c).jhCqyIDpt8((string)i, (string)s, (string)@as);
+            ((ConfigStore)c).WriteString((string)i, (string)s, (string)@as);
         }
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadRegistryValue(object c, object i, object s)
         {
-            return ((ConfigStore)c).ButqAlh4xx((string)i, (string)s);
+            return ((ConfigStore)c).ReadString((string)i, (string)s);
         }
 
 

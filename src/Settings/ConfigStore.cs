@@ -121,22 +121,12 @@ namespace Settings
             File.WriteAllText(path, text.ToString(), Encoding.Default);
         }
 
-        public string ButqAlh4xx(string section, string key)
-        {
-            return ReadString(section, key);
-        }
-
-        public void jhCqyIDpt8(string section, string key, string value)
-        {
-            WriteString(section, key, value);
-        }
-
-        public bool aWIqiiuvSZ(string section, string key)
+        public bool ReadBool(string section, string key)
         {
             return string.Equals(ReadString(section, key), "True", StringComparison.OrdinalIgnoreCase);
         }
 
-        public void N43qa62M8Y(string section, string key, bool value)
+        public void WriteBool(string section, string key, bool value)
         {
             WriteString(section, key, value.ToString());
         }
