@@ -9,7 +9,6 @@ namespace AssemblyInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AssemblyVersionInfo()
 		{
-			CeveSQPr0bDZjbW7p59(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -64,7 +63,5 @@ namespace AssemblyInfo
 		{
 			return string.Concat((string)first, (string)second);
 		}
-
-		static void CeveSQPr0bDZjbW7p59(object o) { }
 	}
 }

@@ -11,9 +11,6 @@ namespace AutoUpdate {
             downloader = new UpdateCheck.UpdateDownloader();
             // Delay in milliseconds before the quiet check, 10000 = 10 seconds after construction.
             checkInterval = 10000;
-            // Loads state before the auto-update setting is read, so the timer below starts only
-            // when automatic checking is on.
-            RGUfRtHprU0SivokfOS(this);
             if (this.IsAutoUpdateEnabled()) {
                 this.StartTimer();
             }
@@ -22,7 +19,6 @@ namespace AutoUpdate {
         internal UpdateChecker(Form owner) {
             downloader = new UpdateCheck.UpdateDownloader();
             checkInterval = 10000;
-            RGUfRtHprU0SivokfOS(this);
             if (this.IsAutoUpdateEnabled()) {
                 this.StartTimer();
             }
@@ -113,6 +109,5 @@ namespace AutoUpdate {
 
             this.CheckForUpdates(false);
         }
-        static void RGUfRtHprU0SivokfOS(object o) { }
     }
 }

@@ -11,7 +11,6 @@ namespace CrashReporting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal GlobalExceptionHandler()
 		{
-			GlobalExceptionHandler.InitializeHandler(this);
 			// Application.ThreadException only sees exceptions raised on the Windows Forms UI
 			// thread, so AppDomain.UnhandledException below is needed for errors on any other
 			// thread.
@@ -197,7 +196,5 @@ namespace CrashReporting
 		{
 			return ((Form)form).ShowDialog();
 		}
-
-		static void InitializeHandler(object o) { }
 	}
 }

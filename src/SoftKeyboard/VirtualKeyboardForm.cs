@@ -112,11 +112,8 @@ namespace SoftKeyboard
 
 		public VirtualKeyboardForm()
 		{
-			Ammp3be2HCD3aUbJnRQ(this);
 			this.InitializeComponent();
 		}
-
-		static void Ammp3be2HCD3aUbJnRQ(object o) { }
 
 		protected override void Dispose(bool disposing)
 		{
