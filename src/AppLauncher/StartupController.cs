@@ -19,7 +19,7 @@ namespace AppLauncher
         public static SkinSelector SkinPanel;
         public static LicenseManager AboutWindow;
 
-        internal static AutoUpdate.UpdateChecker Startup;
+        internal static AutoUpdate.UpdateChecker Updates;
 
         // The launching program's path (ifrmAbout, ifrmAuex); nothing sets it, so it stays "".
         internal static string LauncherPath = "";
@@ -34,7 +34,7 @@ namespace AppLauncher
             SkinPanel = new SkinSelector();
             ApplySkinIndex(SkinPanel, skinSn);
             SubscribeSkinChanged(SkinPanel, new SkinSelector.SkinChangedHandler(OnSkinChanged));
-            Startup = new AutoUpdate.UpdateChecker();
+            Updates = new AutoUpdate.UpdateChecker();
             // ModuleCode must convert to an integer, or Convert.ToInt32 throws and the rest of the
             // startup sequence is skipped.
             StartupFlags.dwTWbWhJxf = System.Convert.ToInt32(SoftwareCheck.SystemSerialNumber);

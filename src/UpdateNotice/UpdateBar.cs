@@ -55,7 +55,7 @@ namespace UpdateNotice
 
         private void btnUpdate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            StartupController.Startup.CheckForUpdates(true);
+            StartupController.Updates.CheckForUpdates(true);
         }
 
         private void btnSn_LinkClicked_1(object sender, LinkLabelLinkClickedEventArgs e)

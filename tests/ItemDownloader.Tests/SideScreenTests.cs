@@ -36,7 +36,7 @@ namespace ItemDownloader.Tests
             PathHelper.M8anrdbUAV = new ConfigStore(dir + "Soft_Sets.ini");
             ShopSite site = ShopSite.Start();
             SoftwareCheck.ServerHosts = new[] { "d3d3LmFzb2Z0LmNu" };
-            StartupController.Startup = new AutoUpdate.UpdateChecker();
+            StartupController.Updates = new AutoUpdate.UpdateChecker();
             StartupController.AboutWindow = new Licensing.LicenseManager();
             StartupFlags.dwTWbWhJxf = 3;
             return site;

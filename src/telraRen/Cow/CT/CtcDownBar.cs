@@ -54,7 +54,7 @@ namespace telraRen.Cow.CT
 
         private void btnUpdate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            AppLauncher.StartupController.Startup.CheckForUpdates(true);
+            AppLauncher.StartupController.Updates.CheckForUpdates(true);
         }
 
         private void btnSn_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -29,7 +29,7 @@ namespace telraRen.Cow.CT
 		{
             // The new checkbox state is passed on every change, including the one made while
             // loading.
-            AppLauncher.StartupController.Startup.SetAutoUpdateEnabled(chkUpdate.Checked);
+            AppLauncher.StartupController.Updates.SetAutoUpdateEnabled(chkUpdate.Checked);
         }
 		#endregion			
 		
@@ -40,7 +40,7 @@ namespace telraRen.Cow.CT
 			if (System.Windows.Forms.Application.ProductName.IndexOf("Microsoft") > -1) return;
             // Setting Checked here fires chkUpdate_CheckedChanged, which writes the same value
             // straight back.
-            chkUpdate.Checked = AppLauncher.StartupController.Startup.IsAutoUpdateEnabled();						
+            chkUpdate.Checked = AppLauncher.StartupController.Updates.IsAutoUpdateEnabled();						
 		}
 
 		/// <summary> 
