@@ -25,11 +25,11 @@ namespace Activation
         private void ActivationForm_Load(object sender, EventArgs e)
         {
             this.Text = this.Text + " - " + SoftwareCheck.ProductName;
-            ActivationInfo info = (ActivationInfo)StartupController.AboutWindow.GetLicenseInfo();//激活器信息
+            ActivationInfo info = (ActivationInfo)StartupController.License.GetLicenseInfo();//激活器信息
             // Any state other than 1 counts as not activated.
             if (info.k53uJmbdhq != 1) { this.pbIcon.Image = telraRen.Cow.Properties.Resources.ActionNoIcon(); return; }//未激活返回
             this.pbIcon.Image = telraRen.Cow.Properties.Resources.ActionYesIcon();//设置激活状态ICON
-            string key = (string)StartupController.AboutWindow.GetKeySegment();
+            string key = (string)StartupController.License.GetKeySegment();
             // A "KEY" segment in any letter case marks serial-number activation, and the user box
             // is left blank.
             if (key.ToUpper() == "KEY"){
@@ -60,7 +60,7 @@ namespace Activation
                 // If the reply has an empty key, nothing is saved and the form stays open; only
                 // the server message is shown.
                 if (reply.Tq2uTH7tAL == "") { System.Windows.Forms.MessageBox.Show(reply.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk); return; }
-                StartupController.AboutWindow.SaveLicenseKey(reply.Tq2uTH7tAL);
+                StartupController.License.SaveLicenseKey(reply.Tq2uTH7tAL);
                 this.pbIcon.Image = telraRen.Cow.Properties.Resources.ActionYesIcon();//设置激活状态ICON
                 
                 System.Windows.Forms.MessageBox.Show("激活成功.现在将自动关闭,\n\n待下次运行本软件将改为已激活状态.", "", MessageBoxButtons.OK, MessageBoxIcon.Information);

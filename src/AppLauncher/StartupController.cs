@@ -17,7 +17,7 @@ namespace AppLauncher
     public class StartupController
     {
         public static SkinSelector SkinPanel;
-        public static LicenseManager AboutWindow;
+        public static LicenseManager License;
 
         internal static AutoUpdate.UpdateChecker Updates;
 
@@ -38,15 +38,15 @@ namespace AppLauncher
             // ModuleCode must convert to an integer, or Convert.ToInt32 throws and the rest of the
             // startup sequence is skipped.
             StartupFlags.dwTWbWhJxf = System.Convert.ToInt32(SoftwareCheck.SystemSerialNumber);
-            // The about window is created only for a positive launch mode; zero or a negative
-            // value leaves AboutWindow null.
+            // The licence is created only for a positive launch mode; zero or a negative
+            // value leaves License null.
             if (StartupFlags.dwTWbWhJxf > 0)
             {
-                AboutWindow = new LicenseManager();
+                License = new LicenseManager();
                 // The trial reminder runs only while the licence reads as trial.
-                if (AboutWindow.GetLicenseInfo().k53uJmbdhq == 0)
+                if (License.GetLicenseInfo().k53uJmbdhq == 0)
                 {
-                    new FormPlacement.WindowCentering(AboutWindow.ExpiryDate);
+                    new FormPlacement.WindowCentering(License.ExpiryDate);
                 }
             }
             return true;

@@ -82,21 +82,21 @@ namespace CommandRouting
         [MethodImpl(MethodImplOptions.NoInlining)]
         private ActivationStatus.ActivationInfo QueryStatus()
         {
-            // All queries go through the shared about window, so it must already exist before any
+            // All queries go through the shared licence, so it must already exist before any
             // "g" command arrives.
-            return StartupController.AboutWindow.GetLicenseInfo();
+            return StartupController.License.GetLicenseInfo();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckFeature(string p)
         {
-            return IsFeatureEnabled(StartupController.AboutWindow, p);
+            return IsFeatureEnabled(StartupController.License, p);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int CountFeatures()
         {
-            return GetFeatureCount(StartupController.AboutWindow);
+            return GetFeatureCount(StartupController.License);
         }
 
         #endregion
@@ -105,9 +105,9 @@ namespace CommandRouting
         [MethodImpl(MethodImplOptions.NoInlining)] internal static bool CommandEquals(object first, object second) { return ((global::System.String)first) == ((global::System.String)second); }
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void ShowControl(object control) { ((global::System.Windows.Forms.Control)control).Show(); }
         [MethodImpl(MethodImplOptions.NoInlining)] internal static global::System.Windows.Forms.DialogResult ShowFormDialog(object form) { return ((global::System.Windows.Forms.Form)form).ShowDialog(); }
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SaveSetting(object value) { StartupController.AboutWindow.SaveLicenseKey((global::System.String)value); }
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static bool IsFeatureEnabled(object aboutForm, object name) { return ((Licensing.LicenseManager)aboutForm).IsKeyAuthorized((global::System.String)name); }
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static int GetFeatureCount(object aboutForm) { return ((Licensing.LicenseManager)aboutForm).ParseKeyValue(); }
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SaveSetting(object value) { StartupController.License.SaveLicenseKey((global::System.String)value); }
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static bool IsFeatureEnabled(object license, object name) { return ((Licensing.LicenseManager)license).IsKeyAuthorized((global::System.String)name); }
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static int GetFeatureCount(object license) { return ((Licensing.LicenseManager)license).ParseKeyValue(); }
         #endregion
     }
 }

@@ -35,7 +35,7 @@ namespace ItemDownloader
             }
 
             //试用版只保留前两个宝贝
-            if (StartupController.AboutWindow.GetLicenseInfo().k53uJmbdhq == 0)
+            if (StartupController.License.GetLicenseInfo().k53uJmbdhq == 0)
             {
                 MessageBox.Show("当前软件是试用版,最多只能下载2个载宝贝！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
@@ -123,7 +123,7 @@ namespace ItemDownloader
             int j = articleExporter.Entries.Count;
 
             //试用版最多下载3个宝贝
-            if (StartupController.AboutWindow.GetLicenseInfo().k53uJmbdhq == 0 && j > 3)
+            if (StartupController.License.GetLicenseInfo().k53uJmbdhq == 0 && j > 3)
             {
                 // This caps the loop at three entries however many were queued, so an unactivated
                 // copy downloads at most three items.

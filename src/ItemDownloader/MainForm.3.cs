@@ -153,7 +153,7 @@ namespace ItemDownloader {
             }
 
             // Code 0 is the trial licence limited to ten exported items.
-            if (AppLauncher.StartupController.AboutWindow.GetLicenseInfo().k53uJmbdhq == 0) {
+            if (AppLauncher.StartupController.License.GetLicenseInfo().k53uJmbdhq == 0) {
                 if (count > 10) {
                     count = 10;
                     MessageBox.Show( "当前软件是试用版,只能导出" + count + "个宝贝\r\n\r\n购买后才可使用完整的功能.", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information );

@@ -154,7 +154,7 @@ namespace ItemDownloader
       if (request.Url.IndexOf(".tmall.com") > -1)
         request.ShopType = 2;
       // Only a licence code above 0 counts as licensed. Otherwise the trial warning below is shown.
-      if (StartupController.AboutWindow.GetLicenseInfo().k53uJmbdhq > 0)
+      if (StartupController.License.GetLicenseInfo().k53uJmbdhq > 0)
         request.IsLicensed = true;
       DownloadOptionsForm optionsForm = new DownloadOptionsForm();
       optionsForm.SetRequest(request);

@@ -63,7 +63,7 @@ namespace Shop_EvleRen
         private void ActivateSerialForm_Load(object sender, EventArgs e)
         {
             Text = Text + " - " + SoftwareCheck.ProductName;
-            ActivationInfo status = StartupController.AboutWindow.GetLicenseInfo();
+            ActivationInfo status = StartupController.License.GetLicenseInfo();
             if (status.k53uJmbdhq != 1)
             {
                 pbIcon.Image = Resources.ActionNoIcon();
@@ -71,12 +71,12 @@ namespace Shop_EvleRen
             else
             {
                 pbIcon.Image = Resources.ActionYesIcon();
-                string userName = StartupController.AboutWindow.GetKeySegment();
+                string userName = StartupController.License.GetKeySegment();
                 // The user name "KEY", in any letter case, means activation by serial rather than
                 // by account. Only then is the masked serial shown.
                 if (userName.ToUpper() == "KEY")
                 {
-                    txtSn.Text = MaskSerial(StartupController.AboutWindow.LicenseKey);
+                    txtSn.Text = MaskSerial(StartupController.License.LicenseKey);
                     lInfo.Text = status.aEXuW0LsOg + ",当前是通过文本框中的序列号来激活.";
                 }
                 else
@@ -110,7 +110,7 @@ namespace Shop_EvleRen
                     MessageBox.Show(result.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
-                StartupController.AboutWindow.SaveLicenseKey(result.Tq2uTH7tAL);
+                StartupController.License.SaveLicenseKey(result.Tq2uTH7tAL);
                 pbIcon.Image = Resources.ActionYesIcon();
                 MessageBox.Show("激活成功.现在将自动关闭,\n\n待下次运行本软件将改为已激活状态.", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // The timer exits the application only after the message box is closed. The saved

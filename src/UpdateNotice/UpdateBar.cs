@@ -45,7 +45,7 @@ namespace UpdateNotice
             // shows just the version, e.g. "  当前版本:" followed by SoftwareCheck.AppProductVersion.
             if (StartupFlags.dwTWbWhJxf != 0)
             {
-                ActivationInfo updateInfo = StartupController.AboutWindow.GetLicenseInfo();
+                ActivationInfo updateInfo = StartupController.License.GetLicenseInfo();
                 // Wraps the fetched value in parentheses ahead of the version text.
                 downloadUrl = downloadUrl + "(" + updateInfo.aEXuW0LsOg + ")";
             }

@@ -37,7 +37,7 @@ namespace ItemDownloader.Tests
             ShopSite site = ShopSite.Start();
             SoftwareCheck.ServerHosts = new[] { "d3d3LmFzb2Z0LmNu" };
             StartupController.Updates = new AutoUpdate.UpdateChecker();
-            StartupController.AboutWindow = new Licensing.LicenseManager();
+            StartupController.License = new Licensing.LicenseManager();
             StartupFlags.dwTWbWhJxf = 3;
             return site;
         }

@@ -53,7 +53,7 @@ namespace ItemDownloader.Tests
 
             // First run: trial start and its check value stored, licence reads as trial.
             Assert.Equal(2, StartupFlags.dwTWbWhJxf);
-            Assert.Equal(0, StartupController.AboutWindow.GetLicenseInfo().k53uJmbdhq);
+            Assert.Equal(0, StartupController.License.GetLicenseInfo().k53uJmbdhq);
             string start = saved.ReadString(Pn, "_SnPvd");
             Assert.InRange(DateTime.Parse(start), DateTime.Now.AddMinutes(-2), DateTime.Now);
             Assert.Equal(TextCipher.TextCodec.cAbumOQkTe(start), saved.ReadString(Pn, "_SnPvc"));

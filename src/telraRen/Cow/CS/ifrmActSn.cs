@@ -44,7 +44,7 @@ namespace telraRen.Cow.CS
         private void ifrmActSn_Load(object sender, EventArgs e)
         {
             Text += " - " + SoftwareActivation.SoftwareCheck.ProductName;
-            ActivationStatus.ActivationInfo gc = AppLauncher.StartupController.AboutWindow.GetLicenseInfo();
+            ActivationStatus.ActivationInfo gc = AppLauncher.StartupController.License.GetLicenseInfo();
             if (gc.k53uJmbdhq != 1)
             {
                 pbIcon.Image = telraRen.Cow.Properties.Resources.ActionNoIcon();
@@ -52,11 +52,11 @@ namespace telraRen.Cow.CS
             else
             {
                 pbIcon.Image = telraRen.Cow.Properties.Resources.ActionYesIcon();
-                string xActType = AppLauncher.StartupController.AboutWindow.GetKeySegment();
+                string xActType = AppLauncher.StartupController.License.GetKeySegment();
                 if (xActType.ToUpper() == "KEY")
                 {
                   
-                    txtSn.Text = this.GetSnMask(AppLauncher.StartupController.AboutWindow.LicenseKey);
+                    txtSn.Text = this.GetSnMask(AppLauncher.StartupController.License.LicenseKey);
                     lInfo.Text = gc.aEXuW0LsOg + ",当前是通过文本框中的序列号来激活.";
              
                 }
@@ -86,7 +86,7 @@ namespace telraRen.Cow.CS
             {
                 if (result.Tq2uTH7tAL != "")
                 {
-                    AppLauncher.StartupController.AboutWindow.SaveLicenseKey(result.Tq2uTH7tAL);
+                    AppLauncher.StartupController.License.SaveLicenseKey(result.Tq2uTH7tAL);
                     pbIcon.Image = telraRen.Cow.Properties.Resources.ActionYesIcon();
                     MessageBox.Show("激活成功.现在将自动关闭,\n\n待下次运行本软件将改为已激活状态.", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                   

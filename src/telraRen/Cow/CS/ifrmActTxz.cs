@@ -28,10 +28,10 @@ namespace telraRen.Cow.CS
         {
             this.Text += " - " + SoftwareActivation.SoftwareCheck.ProductName;
 
-            ActivationStatus.ActivationInfo status = AppLauncher.StartupController.AboutWindow.GetLicenseInfo();
+            ActivationStatus.ActivationInfo status = AppLauncher.StartupController.License.GetLicenseInfo();
             if (status.k53uJmbdhq == 1) {
                 this.pbIcon.Image = Resources.ActionYesIcon();
-                string str = AppLauncher.StartupController.AboutWindow.GetKeySegment();
+                string str = AppLauncher.StartupController.License.GetKeySegment();
                 if (str.ToUpper() == "KEY") {
                     this.lInfo.Text = status.aEXuW0LsOg + ",当前已通过序列号方式激活.";
                 } else {
@@ -52,7 +52,7 @@ namespace telraRen.Cow.CS
             if (result.k53uJmbdhq == -1 || result.k53uJmbdhq == 0)
                 MessageBox.Show(result.aEXuW0LsOg, "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             else if (result.k53uJmbdhq == 1 && !(result.Tq2uTH7tAL == "")) {
-                AppLauncher.StartupController.AboutWindow.SaveLicenseKey(result.Tq2uTH7tAL);
+                AppLauncher.StartupController.License.SaveLicenseKey(result.Tq2uTH7tAL);
 
                 this.pbIcon.Image = Resources.ActionYesIcon();
                 MessageBox.Show("激活成功.现在将自动关闭,\n\n待下次运行本软件将改为已激活状态.", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

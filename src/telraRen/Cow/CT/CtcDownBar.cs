@@ -43,7 +43,7 @@ namespace telraRen.Cow.CT
             string srs = "";
             if (StartupApp.StartupFlags.dwTWbWhJxf != 0)
             {
-                ActivationStatus.ActivationInfo rsl = AppLauncher.StartupController.AboutWindow.GetLicenseInfo();
+                ActivationStatus.ActivationInfo rsl = AppLauncher.StartupController.License.GetLicenseInfo();
                 srs += "(" + rsl.aEXuW0LsOg + ")";
             }
 
