@@ -26,7 +26,7 @@ namespace UpdateNotice
             InitializeComponent();
         }
 
-        private void UpdateBar_Load(object c, EventArgs i)
+        private void UpdateBar_Load(object sender, EventArgs e)
         {
             // Checks for "Microsoft" in the product name, which is true when the control runs
             // inside the Visual Studio designer; stopping here keeps the designer from touching
@@ -40,17 +40,17 @@ namespace UpdateNotice
 
         private void InitState()
         {
-            String downloadUrl = "";
+            String text = "";
             // The licence status is read only when the activation mode is non-zero; otherwise the label
             // shows just the version, e.g. "  当前版本:" followed by SoftwareCheck.AppProductVersion.
             if (StartupFlags.dwTWbWhJxf != 0)
             {
-                ActivationInfo updateInfo = StartupController.License.GetLicenseInfo();
+                ActivationInfo info = StartupController.License.GetLicenseInfo();
                 // Wraps the fetched value in parentheses ahead of the version text.
-                downloadUrl = downloadUrl + "(" + updateInfo.aEXuW0LsOg + ")";
+                text = text + "(" + info.aEXuW0LsOg + ")";
             }
-            downloadUrl += "  当前版本:" + SoftwareCheck.AppProductVersion;
-            lblCopy.Text = downloadUrl;
+            text += "  当前版本:" + SoftwareCheck.AppProductVersion;
+            lblCopy.Text = text;
         }
 
         private void btnUpdate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -66,13 +66,13 @@ namespace UpdateNotice
         /// <summary>
         /// Disposing components also disposes the tooltip, which was created with it.
         /// </summary>
-        protected override void Dispose(bool c)
+        protected override void Dispose(bool disposing)
         {
-            if (c && components != null)
+            if (disposing && components != null)
             {
                 components.Dispose();
             }
-            base.Dispose(c);
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
