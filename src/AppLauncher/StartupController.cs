@@ -55,20 +55,20 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool InitializeSettings()
         {
-            string enginePath;
-            string setsPath;
+            string dataSetsPath;
+            string installSetsPath;
             string configPath = "";
             // The data-path copy of "Soft_Sets.ini" takes precedence over the one in the install
             // path; the install copy is used only when the data copy is absent.
-            enginePath = (((string)SoftwareCheck.DataPath) + "Soft_Sets.ini");
-            setsPath = (((string)SoftwareCheck.InstallPath) + "Soft_Sets.ini");
-            if (System.IO.File.Exists(enginePath))
+            dataSetsPath = SoftwareCheck.DataPath + "Soft_Sets.ini";
+            installSetsPath = SoftwareCheck.InstallPath + "Soft_Sets.ini";
+            if (System.IO.File.Exists(dataSetsPath))
             {
-                configPath = enginePath;
+                configPath = dataSetsPath;
             }
-            else if (System.IO.File.Exists(setsPath))
+            else if (System.IO.File.Exists(installSetsPath))
             {
-                configPath = setsPath;
+                configPath = installSetsPath;
             }
             else
             {
