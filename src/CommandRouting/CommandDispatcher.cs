@@ -8,25 +8,25 @@ namespace CommandRouting
     {
         #region 公共方法        
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal object Dispatch(string fMethod, string num1, object num2)
+        internal object Dispatch(string command, string op, object param)
         {
             // An empty placeholder object, not null, is returned for unknown or void commands, so
             // callers cannot tell "no result" by checking for null.
             object result = new object();
 
-            if (CommandEquals(fMethod, "e"))
+            if (CommandEquals(command, "e"))
             {
-                HandleSetting(num1, num2);
+                HandleSetting(op, param);
                 return result;
             }
-            else if (CommandEquals(fMethod, "g"))
+            else if (CommandEquals(command, "g"))
             {
-                result = HandleGet(num1, num2);
+                result = HandleGet(op, param);
                 return result;
             }
-            else if (fMethod == "s")
+            else if (command == "s")
             {
-                HandleEvent(num1, num2);
+                HandleEvent(op, param);
                 return result;
             }
 
