@@ -11,10 +11,10 @@ namespace VersionHistory
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public string ComputeNextVersion(string c, string i)
+        public string ComputeNextVersion(string version, string offset)
         {
-            System.Version baseVersion = new System.Version(c);
-            System.Version offsetVersion = new System.Version(i);
+            System.Version baseVersion = new System.Version(version);
+            System.Version offsetVersion = new System.Version(offset);
             System.Version result = new System.Version();
 
             // Minor is always 0 or more here, because System.Version needs at least major.minor,
