@@ -115,9 +115,9 @@ namespace AppLauncher
 
         //换皮肤
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void OnSkinChanged(int pn)
+        private static void OnSkinChanged(int index)
         {
-            WriteSkinSetting(PathHelper.M8anrdbUAV, "Soft_Public", "Skin", pn);
+            WriteSkinSetting(PathHelper.M8anrdbUAV, "Soft_Public", "Skin", index);
         }
 
         //打开链接
@@ -142,7 +142,7 @@ namespace AppLauncher
             else if (pv == "about")
             {
                 AboutDialogs.AboutForm frmX = new AboutDialogs.AboutForm();
-                ShowDialog2(frmX);
+                ShowFormDialog(frmX);
             }
             else if (pv == "help")
             {
@@ -169,18 +169,18 @@ namespace AppLauncher
             if (StartupFlags.dwTWbWhJxf == 1)
             {
                 Shop_EvleRen.ActivateSerialForm dialog = new Shop_EvleRen.ActivateSerialForm();
-                ShowDialog2(dialog);
+                ShowFormDialog(dialog);
             }
             if (StartupFlags.dwTWbWhJxf == 2)
             {
                 Activation.ActivationForm notice = new Activation.ActivationForm();
-                ShowDialog2(notice);
+                ShowFormDialog(notice);
             }
             if (StartupFlags.dwTWbWhJxf == 3)
             {
                 // In mode 3 the choice of activation method is shown modally, so this call returns
                 // only after it closes.
-                ShowDialog2(new telraRen.Cow.CS.ifrmActSel());
+                ShowFormDialog(new telraRen.Cow.CS.ifrmActSel());
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -307,12 +307,6 @@ namespace AppLauncher
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static DialogResult ShowFormDialog(object this_param)
-        {
-            return ((Form)this_param).ShowDialog();
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static DialogResult ShowDialog2(object this_param)
         {
             return ((Form)this_param).ShowDialog();
         }
