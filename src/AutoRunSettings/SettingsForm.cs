@@ -39,7 +39,7 @@ namespace AutoRunSettings
         private void SettingsForm_Load(object sender, EventArgs e)
         {
 
-            runparames = (string)jTj96NEln4BNEpdrRqq.W99K4EEpeZ8oDSQFTNn.KxOWqGkDuc(Application.ExecutablePath);
+            runparames = RunCommand.QuotePath(Application.ExecutablePath);
 
             // Stored commands are compared with this whole string, switch included, so changing it
             // orphans existing entries.

@@ -95,13 +95,13 @@ namespace telraRen.Cow.CF
 
         private void ifrmAuex_Load(object sender, EventArgs e)
         {
-            sCmd = jTj96NEln4BNEpdrRqq.W99K4EEpeZ8oDSQFTNn.KxOWqGkDuc(System.Windows.Forms.Application.ExecutablePath);
+            sCmd = AutoRunSettings.RunCommand.QuotePath(System.Windows.Forms.Application.ExecutablePath);
             // With LauncherPath set, that program comes first and the executable path becomes
             // its argument. Both forms end in -autorunmin, and the matching in getRigKeyX2 depends
             // on this exact string.
             if (AppLauncher.StartupController.LauncherPath != "")
             {
-                sCmd = jTj96NEln4BNEpdrRqq.W99K4EEpeZ8oDSQFTNn.KxOWqGkDuc(AppLauncher.StartupController.LauncherPath) + " " + sCmd + " -autorunmin";
+                sCmd = AutoRunSettings.RunCommand.QuotePath(AppLauncher.StartupController.LauncherPath) + " " + sCmd + " -autorunmin";
             }
             else
             {

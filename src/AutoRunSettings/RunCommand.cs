@@ -1,11 +1,11 @@
-namespace jTj96NEln4BNEpdrRqq
+namespace AutoRunSettings
 {
-    public static class W99K4EEpeZ8oDSQFTNn
+    public static class RunCommand
     {
         /// <summary>
         /// The path in double quotes, as a Run-key command needs it when the path holds spaces.
         /// </summary>
-        public static string KxOWqGkDuc(string path)
+        public static string QuotePath(string path)
         {
             return "\"" + path + "\"";
         }
