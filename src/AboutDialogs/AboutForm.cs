@@ -84,7 +84,7 @@ namespace AboutDialogs
 		{
 			// Opens the label text, which only holds a real address after the load handler
 			// replaced "{ViewSite}".
-			mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser(llUrl.Text);
+			Helpers.Assist.OpenInBrowser(llUrl.Text);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

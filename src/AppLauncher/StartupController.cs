@@ -278,7 +278,7 @@ namespace AppLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void OpenLink(object pn1)
         {
-            mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser((string)pn1);
+            Helpers.Assist.OpenInBrowser((string)pn1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

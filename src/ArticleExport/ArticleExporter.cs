@@ -136,7 +136,7 @@ namespace ArticleExport
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object NormalizePath(object path)
 		{
-			return mTFAksJsXiPPTCXX3ew.Assist.EnsureTrailingBackslash((string)path);
+			return Helpers.Assist.EnsureTrailingBackslash((string)path);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

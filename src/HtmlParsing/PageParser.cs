@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Web;
 using System.Windows.Forms;
 using TextTools;
-using mTFAksJsXiPPTCXX3ew;
+using Helpers;
 
 namespace HtmlParsing
 {

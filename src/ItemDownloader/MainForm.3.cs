@@ -108,7 +108,7 @@ namespace ItemDownloader {
             // Header clicks report a row index of -1 and are ignored.
             if (e.RowIndex < 0) return;
             //双击才打开地址
-            mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser("https://item.taobao.com/item.htm?id=" + this.itemsGrid.Rows[e.RowIndex].Cells["iid"].Value);
+            Helpers.Assist.OpenInBrowser("https://item.taobao.com/item.htm?id=" + this.itemsGrid.Rows[e.RowIndex].Cells["iid"].Value);
         }
 
         //刷新。

@@ -66,7 +66,7 @@ namespace PictureCleaner
             }
             // Normalizes the path before the existence check so the same string is stored and
             // shown.
-            path = mTFAksJsXiPPTCXX3ew.Assist.EnsureTrailingBackslash(path);
+            path = Helpers.Assist.EnsureTrailingBackslash(path);
             try
             {
                 if (!Directory.Exists(path))

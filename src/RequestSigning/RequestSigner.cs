@@ -11,7 +11,7 @@ namespace RequestSigning
     internal class RequestSigner
     {
         // Taken once, so "t" and the sign read the same value.
-        private string timestamp = mTFAksJsXiPPTCXX3ew.Assist.GetTimestamp();
+        private string timestamp = Helpers.Assist.GetTimestamp();
 
         internal string GetAppKey()
         {

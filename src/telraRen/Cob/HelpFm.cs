@@ -218,7 +218,7 @@ namespace telraRen.Cob
 
         private void llUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser(llUrl.Text);
+            Helpers.Assist.OpenInBrowser(llUrl.Text);
         }
 
         private void ShowNoHelp()

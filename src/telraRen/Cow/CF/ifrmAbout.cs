@@ -82,7 +82,7 @@ namespace telraRen.Cow.CF
         private void llUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // The target opened is the label text, so it depends on the replacement done on Load.
-            mTFAksJsXiPPTCXX3ew.Assist.OpenInBrowser(llUrl.Text);
+            Helpers.Assist.OpenInBrowser(llUrl.Text);
         }
 
         #endregion

@@ -1,6 +1,6 @@
 using System;
 
-namespace mTFAksJsXiPPTCXX3ew
+namespace Helpers
 {
     public partial class Assist
     {
