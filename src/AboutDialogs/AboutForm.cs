@@ -23,7 +23,6 @@ namespace AboutDialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal AboutForm()
 		{
-			kZJErTHbJqYYnUhkgbB(this);
 			InitializeComponent();
 		}
 
@@ -212,7 +211,5 @@ namespace AboutDialogs
 			ResumeLayout(false);
 			PerformLayout();
 		}
-
-		static void kZJErTHbJqYYnUhkgbB(object o) { }
 	}
 }

@@ -19,7 +19,6 @@ namespace ActivityLog
             // The cap must be set before anything is logged; with 100, adding entry 101 drops the
             // oldest.
             this.maxEntries = 100;
-            InitializeBase(this);
             this.entries = new List<string[]>();
         }
 
@@ -58,8 +57,6 @@ namespace ActivityLog
             }
             AppendLog(new ReminderPopup(), cnt, ms);
         }
-
-        static void InitializeBase(object o) { }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ShowView(object this_param)

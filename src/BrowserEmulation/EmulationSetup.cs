@@ -6,24 +6,16 @@ namespace BrowserEmulation
 {
     public partial class EmulationSetup
     {
-        /// <summary>
-        /// Zero while InitializeInstance runs; each constructor sets the real threshold only after
-        /// that call returns.
-        /// </summary>
         private int requiredMajorVersion;
 
         public EmulationSetup()
         {
-            this.requiredMajorVersion = 0;
-            InitializeInstance(this);
             // The parameterless constructor uses a threshold of major version 8.
             this.requiredMajorVersion = 8;
         }
 
         public EmulationSetup(int requiredMajorVersion)
         {
-            this.requiredMajorVersion = 0;
-            InitializeInstance(this);
             this.requiredMajorVersion = requiredMajorVersion;
         }
 
@@ -194,7 +186,5 @@ namespace BrowserEmulation
             key.DeleteValue(valueName);
             key.Close();
         }
-
-        static void InitializeInstance(object o) { }
     }
 }

@@ -139,7 +139,6 @@ namespace BrowserEmulationSetup
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BrowserEmulationRegistry()
         {
-            InitializeInstance(this);
         }
 
         #region 代替运算符方法
@@ -161,7 +160,5 @@ namespace BrowserEmulationSetup
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void DeleteRegistryValue(object key, object name) { ((global::Microsoft.Win32.RegistryKey)key).DeleteValue((global::System.String)name); }
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object OpenSubKeyWithWrite(object key, object name, bool writable) { return ((global::Microsoft.Win32.RegistryKey)key).OpenSubKey((global::System.String)name, (global::System.Boolean)writable); }
         #endregion
-
-        static void InitializeInstance(object o) { }
     }
 }

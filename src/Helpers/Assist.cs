@@ -90,7 +90,6 @@ namespace Helpers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Assist()
         {
-            aDkqZkliyKwHwHNOl4X(this);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object FormatTimestampAsObject(int format)
@@ -132,7 +131,5 @@ namespace Helpers
         {
             return System.Diagnostics.Process.Start((string)fileName);
         }
-
-        static void aDkqZkliyKwHwHNOl4X(object o) { }
     }
 }

@@ -11,7 +11,6 @@ namespace ReminderHistory
 	{
 		internal MessageHistoryForm()
 		{
-			this.JPqPH92kIvke9G4fyUd(this);
 			this.InitializeComponent();
 		}
 
@@ -68,8 +67,6 @@ namespace ReminderHistory
 		{
 			new ActivityLog2().LogMessage(SoftwareActivation.SoftwareCheck.CompanyName + "软件提醒您.", "这个是测试消息提醒,用于看效果.\r\n\r\n此消息窗口被鼠标拖动或被点击\r\n\r\n后将不自动消失.", false);
 		}
-
-		void JPqPH92kIvke9G4fyUd(object o) { }
 
 		protected override void Dispose(bool disposing)
 		{

@@ -27,7 +27,6 @@ namespace SplashNotice
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public NoticeForm()
         {
-            PrepareInstance(this);
             InitializeComponent();
         }
 
@@ -174,7 +173,5 @@ namespace SplashNotice
             ResumeLayout(false);
             PerformLayout();
         }
-
-        static void PrepareInstance(object o) { }
     }
 }
