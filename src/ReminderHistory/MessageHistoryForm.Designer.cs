@@ -65,7 +65,7 @@ namespace ReminderHistory
 
 		private void btnTest_Click(object sender, EventArgs e)
 		{
-			new ActivityLog2().LogMessage(SoftwareActivation.SoftwareCheck.CompanyName + "软件提醒您.", "这个是测试消息提醒,用于看效果.\r\n\r\n此消息窗口被鼠标拖动或被点击\r\n\r\n后将不自动消失.", false);
+			new ReminderLog().LogMessage(SoftwareActivation.SoftwareCheck.CompanyName + "软件提醒您.", "这个是测试消息提醒,用于看效果.\r\n\r\n此消息窗口被鼠标拖动或被点击\r\n\r\n后将不自动消失.", false);
 		}
 
 		protected override void Dispose(bool disposing)

@@ -7,14 +7,14 @@ namespace ActivityLog
     using System.Windows.Forms;
     using ReminderHistory;
 
-    public partial class ActivityLog2
+    public partial class ReminderLog
     {
         private MessageHistoryForm historyForm;
         private int maxEntries;
         private List<string[]> entries;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public ActivityLog2()
+        public ReminderLog()
         {
             // The cap must be set before anything is logged; with 100, adding entry 101 drops the
             // oldest.
@@ -33,53 +33,53 @@ namespace ActivityLog
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AddEntry(string[] mode)
+        public void AddEntry(string[] entry)
         {
             // Expects at least two items: item 0 is passed on to the writer and item 1 is the
             // message text.
-            LogMessage(mode[0], mode[1], true);
+            LogMessage(entry[0], entry[1], true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void LogMessage(string cnt, string ms, bool addText)
+        public void LogMessage(string title, string message, bool addText)
         {
             // When addText is false, the message is written out but not kept in the on-screen
             // history.
             if (addText)
             {
-                string[] mode = new string[2];
-                mode[0] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                mode[1] = ms;
-                entries.Add(mode);
+                string[] entry = new string[2];
+                entry[0] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                entry[1] = message;
+                entries.Add(entry);
                 // Only one entry is removed per call; this keeps the count at maxEntries only
                 // because each call adds exactly one entry.
                 if (GetCount(entries) > maxEntries)                  RemoveEntryAt(entries, 0);
             }
-            AppendLog(new ReminderPopup(), cnt, ms);
+            AppendLog(new ReminderPopup(), title, message);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ShowView(object this_param)
+        internal static void ShowView(object view)
         {
-            ((Control) this_param).Show();
+            ((Control) view).Show();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetCount(object this_param)
+        internal static int GetCount(object list)
         {
-            return ((List<string[]>) this_param).Count;
+            return ((List<string[]>) list).Count;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void RemoveEntryAt(object this_param, int index)
+        internal static void RemoveEntryAt(object list, int index)
         {
-            ((List<string[]>) this_param).RemoveAt(index);
+            ((List<string[]>) list).RemoveAt(index);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AppendLog(object this_param, object result, object msg)
+        internal static void AppendLog(object popup, object title, object msg)
         {
-            ((ReminderPopup) this_param).ShowMessage((string) result, (string) msg, false);
+            ((ReminderPopup) popup).ShowMessage((string) title, (string) msg, false);
         }
     }
 }
