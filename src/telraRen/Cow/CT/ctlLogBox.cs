@@ -28,8 +28,8 @@ namespace telraRen.Cow.CT
         private System.Windows.Forms.ToolStripMenuItem cmsLog_2;
         private System.Windows.Forms.ToolStripMenuItem cmsLog_3;
 
-        public int int_0 = 1000; //日志容量
-        public int int_1 = 300;//项删除数
+        public int MaxItems = 1000; //日志容量
+        public int ItemsToRemove = 300;//项删除数
 
         public ctlLogBox()
         {
@@ -48,7 +48,7 @@ namespace telraRen.Cow.CT
         /// Returns every row as time, tab, text and CRLF; an empty log gives an empty string, which
         /// the menu handlers check for.
         /// </summary>
-        public string method_0()
+        public string GetLogText()
         {
             string returnstr = "";
             int lg = logs.Items.Count;
@@ -62,7 +62,7 @@ namespace telraRen.Cow.CT
         }
         #endregion
         #region 日志清理 start ==========================================================
-        public void method_1()
+        public void ClearLog()
         {
             // Clearing from another thread is routed to the UI thread through ClearItems.
             if (this.InvokeRequired)
@@ -75,26 +75,26 @@ namespace telraRen.Cow.CT
         }
         #endregion
         #region Add() start ==========================================================
-        public void method_2(string string_0)
+        public void AddLog(string log)
         {
-            method_5(string_0, null, null, null);
+            AddLog(log, null, null, null);
         }
 
 
-        public void method_3(string string_0, string string_1)
+        public void AddLog(string log, string img)
         {
-            method_5(string_0, string_1, null, null);
+            AddLog(log, img, null, null);
         }
 
-        public void method_4(string string_0, string string_1, object object_0)
+        public void AddLog(string log, string img, object bc)
         {
-            method_5(string_0, string_1, object_0, null);
+            AddLog(log, img, bc, null);
         }
         #endregion
         #region Add() upper ==========================================================
-        public void method_5(string log, string img, object bc, object bg)
+        public void AddLog(string log, string img, object bc, object bg)
 		{
-			// Trimming happens before the new row is added, so the list can reach int_0 + 1 rows.
+			// Trimming happens before the new row is added, so the list can reach MaxItems + 1 rows.
 			TrimOldItems();
 
             // A missing icon falls back to key "a1" and a missing text colour to DimGray, so the
@@ -109,49 +109,49 @@ namespace telraRen.Cow.CT
 			{
 				bc = Color.DimGray;
 			}
-            ListViewItem item_0 = new ListViewItem();
+            ListViewItem item = new ListViewItem();
 
-            ListViewItem.ListViewSubItem subitem_0 = new ListViewItem.ListViewSubItem(item_0, DateTime.Now.ToString("M-d HH:mm:ss"));
-			ListViewItem.ListViewSubItem subitem_1 = new ListViewItem.ListViewSubItem(item_0, log);
+            ListViewItem.ListViewSubItem timeItem = new ListViewItem.ListViewSubItem(item, DateTime.Now.ToString("M-d HH:mm:ss"));
+			ListViewItem.ListViewSubItem textItem = new ListViewItem.ListViewSubItem(item, log);
 
             if (img != null)
             {
-                item_0.ImageKey = img;
+                item.ImageKey = img;
             }
 
             if (bc != null)
             {
                 // bc and bg must be Color values; any other type throws InvalidCastException here.
-                item_0.ForeColor =(Color) bc;
+                item.ForeColor =(Color) bc;
             }
 
             if (bg != null)
             {
-                item_0.BackColor = (Color)bg;
+                item.BackColor = (Color)bg;
             }
 
 
             // Subitem 0 is the icon column, so time and text end up at indexes 1 and 2, the ones
-            // method_0 reads.
-            item_0.SubItems.Add(subitem_0);
-            item_0.SubItems.Add(subitem_1);
+            // GetLogText reads.
+            item.SubItems.Add(timeItem);
+            item.SubItems.Add(textItem);
 
 
-            logs.Items.Add(item_0);
+            logs.Items.Add(item);
 
             //滚动准心
-            item_0.EnsureVisible();
+            item.EnsureVisible();
         }
         #endregion
         #region check upper ===========================================================
         private void TrimOldItems()
 		{
-			// Once the count passes int_0, the oldest int_1 rows are removed in one batch, so
-			// removal never runs on every add; int_1 must not be larger than the row count or
-			// RemoveAt(0) throws.
-			if (logs.Items.Count > int_0)
+			// Once the count passes MaxItems, the oldest ItemsToRemove rows are removed in one
+			// batch, so removal never runs on every add; ItemsToRemove must not be larger than the
+			// row count or RemoveAt(0) throws.
+			if (logs.Items.Count > MaxItems)
 			{
-				for (int i = 0; i < int_1; i++)							
+				for (int i = 0; i < ItemsToRemove; i++)							
 				{					
 					logs.Items.RemoveAt(0);					
 				}
@@ -174,7 +174,7 @@ namespace telraRen.Cow.CT
 
         private void cmsLog_1_Click(object sender, System.EventArgs e)
         {
-            string getinfo_str = method_0();
+            string getinfo_str = GetLogText();
 
             if (getinfo_str != "")
             {
@@ -191,7 +191,7 @@ namespace telraRen.Cow.CT
 
         private void cmsLog_2_Click(object sender, System.EventArgs e)
         {
-            string getinfo_str = method_0();
+            string getinfo_str = GetLogText();
 
             if (getinfo_str != "")
             {
@@ -200,7 +200,7 @@ namespace telraRen.Cow.CT
                 {
                     string f = saveLogDialog.FileName;
                     // The log is read a second time here, after the dialog has closed.
-                    System.IO.File.WriteAllText(f, method_0());
+                    System.IO.File.WriteAllText(f, GetLogText());
                 }    
 
             }
@@ -213,7 +213,7 @@ namespace telraRen.Cow.CT
 
         private void cmsLog_3_Click(object sender, System.EventArgs e)
         {
-            method_1();
+            ClearLog();
 
         }
         #endregion 
