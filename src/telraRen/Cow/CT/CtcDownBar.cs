@@ -12,7 +12,7 @@ namespace telraRen.Cow.CT
     /// </summary>
     public class CtcDownBar : System.Windows.Forms.UserControl
     {
-        private IContainer icontainer_0;
+        private IContainer components;
 
         public CtcDownBar()
         {
@@ -23,13 +23,13 @@ namespace telraRen.Cow.CT
         private LinkLabel btnUpdate;
         private Label lblCopy;
 
-        private ToolTip toolTip_0;
+        private ToolTip toolTip;
 
         private void CtcDownBar_Load(object sender, EventArgs e)
         {
             // When ProductName contains "Microsoft", lblCopy keeps its designer text "Ver:0.0.0".
             if (System.Windows.Forms.Application.ProductName.IndexOf("Microsoft") > -1) return;
-            method_0();
+            ShowVersion();
 
         }
 
@@ -38,7 +38,7 @@ namespace telraRen.Cow.CT
         /// when dwTWbWhJxf is nonzero. E.g. with dwTWbWhJxf at 0 and AppProductVersion "2.1", the label reads
         /// "  当前版本:2.1".
         /// </summary>
-        private void method_0()
+        private void ShowVersion()
         {
             string srs = "";
             if (StartupApp.StartupFlags.dwTWbWhJxf != 0)
@@ -67,9 +67,9 @@ namespace telraRen.Cow.CT
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (this.icontainer_0 != null))
+            if (disposing && (this.components != null))
             {
-                this.icontainer_0.Dispose();
+                this.components.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -79,11 +79,11 @@ namespace telraRen.Cow.CT
         /// </summary>
         private void InitializeComponent()
         {
-            this.icontainer_0 = new System.ComponentModel.Container();
+            this.components = new System.ComponentModel.Container();
             this.btnSn = new System.Windows.Forms.LinkLabel();
             this.btnUpdate = new System.Windows.Forms.LinkLabel();
             this.lblCopy = new System.Windows.Forms.Label();
-            this.toolTip_0 = new System.Windows.Forms.ToolTip(this.icontainer_0);
+            this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.SuspendLayout();
             // 
             // btnSn
@@ -97,7 +97,7 @@ namespace telraRen.Cow.CT
             this.btnSn.TabIndex = 51;
             this.btnSn.TabStop = true;
             this.btnSn.Text = "正版激活";
-            this.toolTip_0.SetToolTip(this.btnSn, "通过这里把本软件激活为正版");
+            this.toolTip.SetToolTip(this.btnSn, "通过这里把本软件激活为正版");
             this.btnSn.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.btnSn_LinkClicked);
             // 
             // btnUpdate
@@ -111,7 +111,7 @@ namespace telraRen.Cow.CT
             this.btnUpdate.TabIndex = 50;
             this.btnUpdate.TabStop = true;
             this.btnUpdate.Text = "检查更新版";
-            this.toolTip_0.SetToolTip(this.btnUpdate, "立即连接到更新服务器,检查是否有新版本.");
+            this.toolTip.SetToolTip(this.btnUpdate, "立即连接到更新服务器,检查是否有新版本.");
             this.btnUpdate.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.btnUpdate_LinkClicked);
             // 
             // lblCopy
@@ -125,12 +125,12 @@ namespace telraRen.Cow.CT
             this.lblCopy.Text = "Ver:0.0.0";
             this.lblCopy.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
-            // toolTip_0
+            // toolTip
             // 
-            this.toolTip_0.AutoPopDelay = 5000;
-            this.toolTip_0.InitialDelay = 1;
-            this.toolTip_0.IsBalloon = true;
-            this.toolTip_0.ReshowDelay = 100;
+            this.toolTip.AutoPopDelay = 5000;
+            this.toolTip.InitialDelay = 1;
+            this.toolTip.IsBalloon = true;
+            this.toolTip.ReshowDelay = 100;
             // 
             // CtcDownBar
             // 
