@@ -13,13 +13,13 @@ namespace telraRen.Cob
 
         public BorwFm() { this.InitializeComponent(); }
 
-        internal void method_0(string title, string url) { this.method_1(title, url, true);}
+        internal void ShowPage(string title, string url) { this.ShowPage(title, url, true);}
 
-        public void method_1(string title, string url, bool closable)
+        public void ShowPage(string title, string url, bool closable)
         {
             this.Text = title;
             this.web.Url = new Uri(url);
-            this.Tag = (object)url;
+            this.Tag = url;
             this.ControlBox = closable;
         }
 
@@ -63,7 +63,7 @@ namespace telraRen.Cob
             this.AutoScaleDimensions = new SizeF(6f, 12f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(584, 362);
-            this.Controls.Add((Control)this.web);
+            this.Controls.Add(this.web);
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

@@ -21,15 +21,15 @@ namespace telraRen.Cob
         private PictureBox pbIcon;
         private string updateUrl = "";
 
-        public bool bool_1 = true;
+        public bool autoClose = true;
 
         public UpdaFm() { this.InitializeComponent(); }
 
-        public void method_0(string title, string url, bool autoClose)
+        public void StartUpdateCheck(string title, string url, bool autoClose)
         {
             this.Text = title;
             this.updateUrl = url;
-            this.bool_1 = autoClose;
+            this.autoClose = autoClose;
             new Thread(new ThreadStart(this.CheckUpdate)) { Priority = ThreadPriority.Normal, IsBackground = false }.Start();
         }
 
@@ -47,10 +47,10 @@ namespace telraRen.Cob
                         return;
                     }
                 if (methodInvoker == null) {
-                    methodInvoker = (MethodInvoker)(() => this.lblInfo.Text = s);
+                    methodInvoker = () => this.lblInfo.Text = s;
                     }
             }
-            this.Invoke((Delegate)methodInvoker);
+            this.Invoke(methodInvoker);
         }
 
         private void CheckUpdate()
@@ -141,7 +141,7 @@ namespace telraRen.Cob
             if (!this.finished)
                 return;
             this.closeTimer.Enabled = false;
-            if (this.bool_1)
+            if (this.autoClose)
                 this.Close();
             return;
         }
