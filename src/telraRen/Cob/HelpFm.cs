@@ -98,9 +98,9 @@ namespace telraRen.Cob
         }
 
 
-        private void BindHelp(XmlDocument xmlDocument_0)
+        private void BindHelp(XmlDocument document)
         {
-            AddNodes(null, xmlDocument_0.DocumentElement);
+            AddNodes(null, document.DocumentElement);
             lblLoading.Visible = false;
             scDef.Visible = true;
             if (treDef.Nodes.Count > 0)
@@ -109,17 +109,17 @@ namespace telraRen.Cob
             }
         }
 
-        private void AddNodes(TreeNode treeNode_0, XmlNode xmlNode_0)
+        private void AddNodes(TreeNode parentNode, XmlNode parentXmlNode)
         {
             
-            for (int i = 0; i < xmlNode_0.ChildNodes.Count; i++)
+            for (int i = 0; i < parentXmlNode.ChildNodes.Count; i++)
             {
                 TreeNode xTreeNode = new TreeNode();
-                XmlNode xmlNode = xmlNode_0.ChildNodes[i];
+                XmlNode xmlNode = parentXmlNode.ChildNodes[i];
                 xTreeNode.Text = xmlNode.Attributes["title"].Value;
-                if (treeNode_0 != null)
+                if (parentNode != null)
                 {
-                    treeNode_0.Nodes.Add(xTreeNode);
+                    parentNode.Nodes.Add(xTreeNode);
                 }
                 else
                 {
