@@ -19,38 +19,38 @@ namespace App.Feedback
 
         
         
-        public void ShowFeedbackPrompt(string c, string i, string s)
+        public void ShowFeedbackPrompt(string title, string info, string text)
         {
-            this.Text=c;
-            lInfo.Text=i;
-            txtRet.Text=s;
+            this.Text=title;
+            lInfo.Text=info;
+            txtRet.Text=text;
         }
         
         
-        public void HandleFeedbackChoice(int c, string i)
+        public void HandleFeedbackChoice(int type, string text)
         {
-            feedbackType=c;
+            feedbackType=type;
             // Codes -1, 1 and 2 pick the title and explanation; any other code leaves the prompt
             // unchanged but is still stored and sent as the type.
-            if (c == -1)
+            if (type == -1)
             {                
                 String message="您当前软件在运行时出现了一个错误,以下是错误的详细信息.\r\n\r\n";
                 message+="请您提交此错误给开发商,我们将分析这些提交的错误,对软件进行改进.";
-                ShowFeedbackPrompt("错误反馈机制.",message,i);
+                ShowFeedbackPrompt("错误反馈机制.",message,text);
             }
             
-            if (c == 1)
+            if (type == 1)
             {
                 ShowFeedbackPrompt("本软件建议反馈","本软件哪些地方不尽人意,或是您需要的某些功能,您可以从这里提交开发商.\r\n\r\n"
                 +"这些建议我们会集中整理,如某些功能需求用户反馈的较多,我们会优先开发。\r\n\r\n"
-                +"这种反馈是匿名的,没有收集您的其他数据.也无法与您联系。",i);
+                +"这种反馈是匿名的,没有收集您的其他数据.也无法与您联系。",text);
             }
 
-            if (c == 2)
+            if (type == 2)
             {
                 ShowFeedbackPrompt("新软件需求","您需要什么软件而这些软件我们没有,您可以从这里提交开发商.\r\n\r\n"
                 +"这些建议我们会集中整理，如需求用户反馈的较多的软件，我们会优先开发。\r\n\r\n"
-                +"这种反馈是单向的,因为我们没有收集您的其他数据,不知道您是哪个客户.也无法与您联系。",i);
+                +"这种反馈是单向的,因为我们没有收集您的其他数据,不知道您是哪个客户.也无法与您联系。",text);
             }
             
             // Clearing the selection and focusing the submit button keeps the prefilled report
@@ -61,18 +61,18 @@ namespace App.Feedback
         }
         
         
-        private void FeedbackForm_Load(object c, EventArgs i)
+        private void FeedbackForm_Load(object sender, EventArgs e)
         {
             // Load appends to whatever title ShowFeedbackPrompt set before the form was shown.
             this.Text=this.Text+" - "+SoftwareActivation.SoftwareCheck.ProductName;
         }
         
-        private void btnNo_Click(object c, EventArgs i)
+        private void btnNo_Click(object sender, EventArgs e)
         {
             this.Close();
         }
         
-        private void btnRet_Click(object c, EventArgs i)
+        private void btnRet_Click(object sender, EventArgs e)
         {
             // Trimming first means text made only of whitespace counts as empty and is refused
             // with a message instead of being posted.
@@ -121,20 +121,20 @@ namespace App.Feedback
         
         
         
-        protected override void Dispose(bool c)
+        protected override void Dispose(bool disposing)
         {
-            if (c && components != null)
+            if (disposing && components != null)
             {
                 components.Dispose();
             }
-            base.Dispose(c);
+            base.Dispose(disposing);
         }
         
         
         
         private void InitializeComponent()
         {
-            ComponentResourceManager c=new ComponentResourceManager(typeof(FeedbackForm));
+            ComponentResourceManager resources=new ComponentResourceManager(typeof(FeedbackForm));
             
             this.txtRet=new TextBox();
             this.btnRet=new Button();
@@ -197,7 +197,7 @@ namespace App.Feedback
             //
             //pbIcon
             //
-            this.pbIcon.Image=((Image)(c.GetObject("pbIcon.Image")));
+            this.pbIcon.Image=((Image)(resources.GetObject("pbIcon.Image")));
             this.pbIcon.Location=new Point(45,21);
             this.pbIcon.Name="pbIcon";
             this.pbIcon.Size=new Size(64,64);
@@ -217,7 +217,7 @@ namespace App.Feedback
             this.Controls.Add(this.btnRet);
             this.Controls.Add(this.txtRet);
             this.FormBorderStyle=FormBorderStyle.FixedSingle;
-            this.Icon=((Icon)(c.GetObject("$this.Icon")));
+            this.Icon=((Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox=false;
             this.MinimizeBox=false;
             this.Name="RetuFm";
