@@ -43,45 +43,45 @@ namespace LogViewer
             else
                 this.Invoke(new MethodInvoker(ClearListItems));
         }
-        public void AddLog(string c)
+        public void AddLog(string text)
         {
-            AddLogEntry(c, null, null, null);
+            AddLogEntry(text, null, null, null);
         }
 
-        public void AddLog(string c, string i)
+        public void AddLog(string text, string imageKey)
         {
-            AddLogEntry(c, i, null, null);
+            AddLogEntry(text, imageKey, null, null);
         }
 
-        public void AddLog(string c, string i, object s)
+        public void AddLog(string text, string imageKey, object foreColor)
         {
-            AddLogEntry(c, i, s, null);
+            AddLogEntry(text, imageKey, foreColor, null);
         }
 
         /// <summary>
         /// The colours must be boxed Color values, since any other type makes the casts throw. A
         /// null icon key falls back to "a1", the first key set in imageList.
         /// </summary>
-        public void AddLogEntry(string c, string i, object s, object @as)
+        public void AddLogEntry(string text, string imageKey, object foreColor, object backColor)
         {
-            ListViewItem by;
-            ListViewItem.ListViewSubItem bz, ca;
+            ListViewItem item;
+            ListViewItem.ListViewSubItem timeItem, textItem;
             TrimLogEntries();
-            if (i == null)
-                i = "a1";
-            if (s == null)
-                s = Color.DimGray;
-            by = new ListViewItem();
-            bz = new ListViewItem.ListViewSubItem(by, DateTime.Now.ToString("M-d HH:mm:ss"));
-            ca = new ListViewItem.ListViewSubItem(by, c);
-            by.ImageKey = i;
-            by.ForeColor = (Color)s;
-            if (@as != null)
-                by.BackColor = (Color)@as;
-            by.SubItems.Add(bz);
-            by.SubItems.Add(ca);
-            logListView.Items.Add(by);
-            by.EnsureVisible();
+            if (imageKey == null)
+                imageKey = "a1";
+            if (foreColor == null)
+                foreColor = Color.DimGray;
+            item = new ListViewItem();
+            timeItem = new ListViewItem.ListViewSubItem(item, DateTime.Now.ToString("M-d HH:mm:ss"));
+            textItem = new ListViewItem.ListViewSubItem(item, text);
+            item.ImageKey = imageKey;
+            item.ForeColor = (Color)foreColor;
+            if (backColor != null)
+                item.BackColor = (Color)backColor;
+            item.SubItems.Add(timeItem);
+            item.SubItems.Add(textItem);
+            logListView.Items.Add(item);
+            item.EnsureVisible();
         }
 
         /// <summary>
