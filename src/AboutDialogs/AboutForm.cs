@@ -27,7 +27,7 @@ namespace AboutDialogs
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void AboutForm_Load(object c, EventArgs i)
+		private void AboutForm_Load(object sender, EventArgs e)
 		{
 			Icon = SoftwareActivation.SoftwareCheck.AppIcon;
 			// The designer text holds "{ViewComp}" and "{ViewSite}" placeholders; they must stay
@@ -58,19 +58,19 @@ namespace AboutDialogs
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void llSysInfo_LinkClicked(object c, LinkLabelLinkClickedEventArgs i)
+		private void llSysInfo_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			new telraRen.Cob.InfoFm().Show();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void llSn_LinkClicked(object c, LinkLabelLinkClickedEventArgs i)
+		private void llSn_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			AppLauncher.StartupController.ShowStartupWindows();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void llS1_LinkClicked(object c, LinkLabelLinkClickedEventArgs i)
+		private void llS1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			App.Feedback.FeedbackForm feedbackForm = new App.Feedback.FeedbackForm();
 			feedbackForm.Show();
@@ -79,7 +79,7 @@ namespace AboutDialogs
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void llUrl_LinkClicked(object c, LinkLabelLinkClickedEventArgs i)
+		private void llUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			// Opens the label text, which only holds a real address after the load handler
 			// replaced "{ViewSite}".
@@ -87,13 +87,13 @@ namespace AboutDialogs
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void Dispose(bool c)
+		protected override void Dispose(bool disposing)
 		{
-			if (c && components != null)
+			if (disposing && components != null)
 			{
 				components.Dispose();
 			}
-			base.Dispose(c);
+			base.Dispose(disposing);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

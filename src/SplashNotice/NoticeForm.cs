@@ -31,19 +31,19 @@ namespace SplashNotice
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal void SetInfoText(global::System.String c)
+        internal void SetInfoText(global::System.String text)
         {
-            lInfo.Text = c;
+            lInfo.Text = text;
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnClose_Click(global::System.Object c, global::System.EventArgs i)
+        private void btnClose_Click(global::System.Object sender, global::System.EventArgs e)
         {
             Application.Exit();
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void NoticeForm_Load(global::System.Object c, global::System.EventArgs i)
+        private void NoticeForm_Load(global::System.Object sender, global::System.EventArgs e)
         {
             // The title becomes the designer caption, " - ", and the product name, added once per
             // Load.
@@ -52,14 +52,14 @@ namespace SplashNotice
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void NoticeForm_FormClosing(global::System.Object c, global::System.Windows.Forms.FormClosingEventArgs i)
+        private void NoticeForm_FormClosing(global::System.Object sender, global::System.Windows.Forms.FormClosingEventArgs e)
         {
             // Closing this dialog by any means ends the whole application, not just this form.
             Application.Exit();
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void closeTimer_Tick(global::System.Object c, global::System.EventArgs i)
+        private void closeTimer_Tick(global::System.Object sender, global::System.EventArgs e)
         {
             // The label shows the value before it is decremented, so it reads 60, 59, … 0. The
             // exit happens on the tick that shows 0, about 61 seconds after the form is created.
@@ -77,7 +77,7 @@ namespace SplashNotice
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void llUrl_LinkClicked(global::System.Object c, global::System.Windows.Forms.LinkLabelLinkClickedEventArgs i)
+        private void llUrl_LinkClicked(global::System.Object sender, global::System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
             // The visible link text is passed along as it is. Changing llUrl.Text elsewhere also
             // changes what gets opened.
@@ -85,14 +85,14 @@ namespace SplashNotice
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected override void Dispose(global::System.Boolean c)
+        protected override void Dispose(global::System.Boolean disposing)
         {
             // components owns closeTimer, so disposing it stops the countdown along with the form.
-            if (c && components != null)
+            if (disposing && components != null)
             {
                 components.Dispose();
             }
-            base.Dispose(c);
+            base.Dispose(disposing);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
