@@ -21,16 +21,16 @@ namespace LogViewer
         private System.Windows.Forms.ToolStripMenuItem clearMenuItem;
         public System.Windows.Forms.ContextMenuStrip contextMenu;
 
-        protected override void Dispose(bool c)
+        protected override void Dispose(bool disposing)
         {
-            if (c)
+            if (disposing)
             {
                 if (components != null)
                 {
                     components.Dispose();
                 }
             }
-            base.Dispose(c);
+            base.Dispose(disposing);
         }
 
 

@@ -11,7 +11,7 @@ namespace LogViewer
         public int MaxLogEntries = 0,
             EntriesToRemove = 0;
 
-        private void LogViewControl_Load(object c, EventArgs i)
+        private void LogViewControl_Load(object sender, EventArgs e)
         {
         }
 
@@ -21,16 +21,16 @@ namespace LogViewer
         /// </summary>
         public string GetLogText()
         {
-            string c = "";
-            int i, s;
-            i = logListView.Items.Count;
+            string text = "";
+            int count, index;
+            count = logListView.Items.Count;
 
-            for (s = 0; s < i; s++)
+            for (index = 0; index < count; index++)
             {
-                c += logListView.Items[s].SubItems[1].Text + "\t" + logListView.Items[s].SubItems[2].Text + "\r\n";
+                text += logListView.Items[index].SubItems[1].Text + "\t" + logListView.Items[index].SubItems[2].Text + "\r\n";
             }
 
-            return c;
+            return text;
         }
 
         public void ClearLogEntries()
@@ -111,14 +111,14 @@ namespace LogViewer
             }
         }
 
-        private void logListView_SizeChanged(object c, EventArgs i)
+        private void logListView_SizeChanged(object sender, EventArgs e)
         {
             // The log column takes the width left over. For a width of 245, that is 245 - (24 +
             // 100) - 25 = 96.
             logListView.Columns[2].Width = logListView.Width - (logListView.Columns[0].Width + logListView.Columns[1].Width) - 25;
         }
 
-        private void copyToClipboardMenuItem_Click(object c, EventArgs i)
+        private void copyToClipboardMenuItem_Click(object sender, EventArgs e)
         {
             string s;
             s = GetLogText();
@@ -133,7 +133,7 @@ namespace LogViewer
             MessageBox.Show("当前日志内容已经被保存到剪切板中...");
         }
 
-        private void saveToFileMenuItem_Click(object c, EventArgs i)
+        private void saveToFileMenuItem_Click(object sender, EventArgs e)
         {
             if (GetLogText() == "")
             {
@@ -147,12 +147,12 @@ namespace LogViewer
             File.WriteAllText(saveFileDialog.FileName, GetLogText());
         }
 
-        private void clearMenuItem_Click(object c, EventArgs i)
+        private void clearMenuItem_Click(object sender, EventArgs e)
         {
             this.ClearLogEntries();
         }
 
-        private void logListView_SelectedIndexChanged(object c, EventArgs i)
+        private void logListView_SelectedIndexChanged(object sender, EventArgs e)
         {
         }
     }
