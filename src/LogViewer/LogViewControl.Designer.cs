@@ -36,7 +36,7 @@ namespace LogViewer
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager c = new System.ComponentModel.ComponentResourceManager(typeof(LogViewControl));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LogViewControl));
             this.components = new System.ComponentModel.Container();
             this.logListView = new System.Windows.Forms.ListView();
             this.contextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -96,7 +96,7 @@ namespace LogViewer
             this.timeColumn.Width = 100;
             this.logColumn.Text = "日志";
             this.logColumn.Width = 100;
-            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(c.GetObject("imgs.ImageStream")));
+            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgs.ImageStream")));
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList.Images.SetKeyName(0, "a1");
             this.imageList.Images.SetKeyName(1, "a2");

@@ -92,18 +92,18 @@ namespace LogViewer
         /// </summary>
         private void TrimLogEntries()
         {
-            int c = 0;
+            int removed = 0;
 
             if (logListView.Items.Count > MaxLogEntries)
             {
-                c = 0;
+                removed = 0;
 
                 while (true)
                 {
-                    if (c < EntriesToRemove)
+                    if (removed < EntriesToRemove)
                     {
                         logListView.Items.RemoveAt(0);
-                        c++;
+                        removed++;
                     }
                     else
                         break;

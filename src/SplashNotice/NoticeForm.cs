@@ -99,7 +99,7 @@ namespace SplashNotice
         private void InitializeComponent()
         {
             components = new global::System.ComponentModel.Container();
-            global::System.ComponentModel.ComponentResourceManager c = new global::System.ComponentModel.ComponentResourceManager(typeof(NoticeForm));
+            global::System.ComponentModel.ComponentResourceManager resources = new global::System.ComponentModel.ComponentResourceManager(typeof(NoticeForm));
             lInfo = new global::System.Windows.Forms.Label();
             pictureBox1 = new global::System.Windows.Forms.PictureBox();
             btnClose = new global::System.Windows.Forms.Button();
@@ -115,7 +115,7 @@ namespace SplashNotice
             lInfo.TabIndex = 0;
             lInfo.Text = "...";
 
-            pictureBox1.Image = (global::System.Drawing.Image)c.GetObject("pictureBox1.Image");
+            pictureBox1.Image = (global::System.Drawing.Image)resources.GetObject("pictureBox1.Image");
             pictureBox1.Location = new global::System.Drawing.Point(43, 29);
             pictureBox1.Name = "pictureBox1";
             pictureBox1.Size = new global::System.Drawing.Size(57, 50);
@@ -161,7 +161,7 @@ namespace SplashNotice
             Controls.Add(pictureBox1);
             Controls.Add(lInfo);
             FormBorderStyle = global::System.Windows.Forms.FormBorderStyle.FixedSingle;
-            Icon = (global::System.Drawing.Icon)c.GetObject("$this.Icon");
+            Icon = (global::System.Drawing.Icon)resources.GetObject("$this.Icon");
             MaximizeBox = false;
             MinimizeBox = false;
             this.Name = "ifrmPirate";
