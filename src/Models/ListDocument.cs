@@ -7,7 +7,7 @@ namespace Models
     /// Holds plain text items together with structured entries. Both lists are public fields with
     /// no initializer here, so they stay null until something assigns them.
     /// </summary>
-    public class ListDocument : tuOEKfESHNsn0vQKXbG.RecordBase
+    public class ListDocument : RecordBase
     {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool AlwaysTrue() { return true; }
@@ -15,6 +15,6 @@ namespace Models
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool AlwaysFalse() { return false; }
         public List<string> TextItems;
-        public List<aHtWeEET5BT2GhoC5W6.SflItem> Entries;
+        public List<SflItem> Entries;
     }
 }

@@ -1,4 +1,4 @@
-namespace tuOEKfESHNsn0vQKXbG
+namespace Models
 {
     /// <summary>
     /// Base of ListDocument. It adds nothing.

@@ -1,4 +1,4 @@
-namespace aHtWeEET5BT2GhoC5W6
+namespace Models
 {
     /// <summary>
     /// One structured entry of ListDocument.Entries. Nothing in the program fills it.
