@@ -194,7 +194,7 @@ namespace ItemDescriptionExport
         internal Initialization.TextBufferSet BuildExportRecord(String html, String reserved)
         {
             Initialization.TextBufferSet record = new Initialization.TextBufferSet();
-            uePEafll7sobqnWVFma.owCTWnlp9jkcCEBiodE builder = new uePEafll7sobqnWVFma.owCTWnlp9jkcCEBiodE();
+            ItemRecords.ItemRecordBuilder builder = new ItemRecords.ItemRecordBuilder();
             Profiles.Profile profile = (Profiles.Profile)ItemExporter.ParseJson(new hUOqDDl4Wh4uw597dyS.ProductDetail(html));
             ProductScraper.ProductPageParser parser = new ProductScraper.ProductPageParser(html);
             Profiles.Profile pageProfile = (Profiles.Profile)ItemExporter.ReadImageSpec(parser);
@@ -228,7 +228,7 @@ namespace ItemDescriptionExport
             // The lookup uses TextBuffer02, which was just set to the caption, so this line must
             // stay after that assignment.
             record.Context = (Documents.Document)ItemExporter.QueryItem(itemService, record.TextBuffer02);
-            builder.Xf4GOVubB6(profile, record.Context);
+            builder.NameSaleProperties(profile, record.Context);
             record.TextBuffer35 = (String)ItemExporter.BuildDescription(builder, profile);
             record.TextBuffer41 = (String)ItemExporter.BuildImageList(builder, profile, true);
             // The description is read from the parser's copy of the page, not from html directly.
@@ -444,7 +444,7 @@ namespace ItemDescriptionExport
         }
         internal static void AddItemRecord(Object builder, Object profile, Object locator)
         {
-            ((uePEafll7sobqnWVFma.owCTWnlp9jkcCEBiodE)builder).lEdG5UsZCG((Profiles.Profile)profile, (CityRegions.CityLocator)locator);
+            ((ItemRecords.ItemRecordBuilder)builder).NormalizePictureUrls((Profiles.Profile)profile, (CityRegions.CityLocator)locator);
         }
         internal static Object QueryItem(Object service, Object key)
         {
@@ -452,11 +452,11 @@ namespace ItemDescriptionExport
         }
         internal static Object BuildDescription(Object builder, Object profile)
         {
-            return ((uePEafll7sobqnWVFma.owCTWnlp9jkcCEBiodE)builder).KkpGYVrBks((Profiles.Profile)profile);
+            return ((ItemRecords.ItemRecordBuilder)builder).BuildSkuString((Profiles.Profile)profile);
         }
         internal static Object BuildImageList(Object builder, Object profile, Boolean flag)
         {
-            return ((uePEafll7sobqnWVFma.owCTWnlp9jkcCEBiodE)builder).yhRGDP0qQA((Profiles.Profile)profile, flag);
+            return ((ItemRecords.ItemRecordBuilder)builder).BuildPropertyString((Profiles.Profile)profile, flag);
         }
         internal static Object GetImageUrl(Object parser)
         {

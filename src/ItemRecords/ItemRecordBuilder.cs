@@ -5,18 +5,18 @@ using Groups;
 using Items;
 using Profiles;
 
-namespace uePEafll7sobqnWVFma
+namespace ItemRecords
 {
     /// <summary>
     /// Builds the CSV texts of one item from its profile (model: ProductScraper/ProductPage.cs).
     /// </summary>
-    internal class owCTWnlp9jkcCEBiodE
+    internal class ItemRecordBuilder
     {
         /// <summary>
         /// Gives the main pictures and the sale-property pictures a scheme and strips their size
         /// suffix; an empty picture stays empty.
         /// </summary>
-        internal void lEdG5UsZCG(Profile profile, CityRegions.CityLocator locator)
+        internal void NormalizePictureUrls(Profile profile, CityRegions.CityLocator locator)
         {
             for (int i = 0; i < profile.Values.Count; i++)
             {
@@ -37,7 +37,7 @@ namespace uePEafll7sobqnWVFma
         /// <summary>
         /// Names each sale property that has no name yet from the template section with its pid.
         /// </summary>
-        internal void Xf4GOVubB6(Profile profile, Document template)
+        internal void NameSaleProperties(Profile profile, Document template)
         {
             foreach (EntryGroup group in profile.EntryGroups)
             {
@@ -60,7 +60,7 @@ namespace uePEafll7sobqnWVFma
         /// "price:stock:code:path;" per SKU (销售属性组合), with the "-1:-1;" to "-1:-5;" pairs
         /// removed from the path.
         /// </summary>
-        internal string KkpGYVrBks(Profile profile)
+        internal string BuildSkuString(Profile profile)
         {
             string result = "";
             foreach (ConfigEntry entry in profile.ConfigEntries)
@@ -80,7 +80,7 @@ namespace uePEafll7sobqnWVFma
         /// "pid:vid:name;" per sale-property value when withNames (销售属性别名), else "pid:vid;"
         /// (added to 宝贝属性).
         /// </summary>
-        internal string yhRGDP0qQA(Profile profile, bool withNames)
+        internal string BuildPropertyString(Profile profile, bool withNames)
         {
             string result = "";
             foreach (EntryGroup group in profile.EntryGroups)
