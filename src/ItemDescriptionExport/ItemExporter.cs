@@ -7,7 +7,7 @@ namespace ItemDescriptionExport
     internal partial class ItemExporter
     {
         internal Web.Http.HttpSession pageLoader;
-        internal cbQHZ19yTwMPCWe97cS.ItemService itemService;
+        internal CategoryProperties.ItemService itemService;
         internal CityRegions.CityLocator pictureRepository;
         /// <summary>
         /// The page loader and the description fetches decode responses as GBK; other encodings
@@ -15,7 +15,7 @@ namespace ItemDescriptionExport
         /// </summary>
         internal ItemExporter()
         {
-            itemService = new cbQHZ19yTwMPCWe97cS.ItemService();
+            itemService = new CategoryProperties.ItemService();
             pictureRepository = new CityRegions.CityLocator();
             InitializeState(this);
             pageLoader = new Web.Http.HttpSession((System.Text.Encoding)ItemExporter.GetEncoding("GBK"));
@@ -263,7 +263,7 @@ namespace ItemDescriptionExport
             record.TextBuffer06 = regionParts[1];
             record.TextBuffer10 = profile.Source;
             record.TextBuffer38 = html;
-            Metadata.PageMetadata metadata = itemService.FBw77sGPLN(record.Context, profile.Changes);
+            Metadata.PageMetadata metadata = itemService.MatchAttributes(record.Context, profile.Changes);
             record.TextBuffer25 = metadata.PrimaryText;
             // The second image list (flag false) is appended to the metadata text, not used in
             // place of it.
@@ -448,7 +448,7 @@ namespace ItemDescriptionExport
         }
         internal static Object QueryItem(Object service, Object key)
         {
-            return ((cbQHZ19yTwMPCWe97cS.ItemService)service).TAs7OcfLdr((String)key);
+            return ((CategoryProperties.ItemService)service).GetPropertyTemplate((String)key);
         }
         internal static Object BuildDescription(Object builder, Object profile)
         {

@@ -92,9 +92,9 @@ namespace ItemDownloader.Tests
         {
             // One template call per item goes to the same host; each must still be answered.
             ShopSite.Start();
-            var service = new cbQHZ19yTwMPCWe97cS.ItemService();
+            var service = new CategoryProperties.ItemService();
             for (int i = 0; i < 6; i++)
-                Assert.Equal(5, service.TAs7OcfLdr("50010850").Blocks.Count);
+                Assert.Equal(5, service.GetPropertyTemplate("50010850").Blocks.Count);
         }
 
         [Fact]

@@ -6,7 +6,7 @@ using Documents;
 using ItemNames;
 using Metadata;
 
-namespace cbQHZ19yTwMPCWe97cS
+namespace CategoryProperties
 {
     /// <summary>
     /// A category's property template from the open platform, and an item's attributes read
@@ -18,7 +18,7 @@ namespace cbQHZ19yTwMPCWe97cS
         /// One section per property (Id pid, Caption name, Summary "input" or "enum"), its runs
         /// the values (Text name, Language vid). An empty document when the call fails.
         /// </summary>
-        internal Document TAs7OcfLdr(string cid)
+        internal Document GetPropertyTemplate(string cid)
         {
             Document document = new Document();
             List<string[]> parameters = new List<string[]>();
@@ -60,7 +60,7 @@ namespace cbQHZ19yTwMPCWe97cS
         /// (宝贝属性); those of an input property give their pids "a,b" (用户输入ID串) and their
         /// values "x,y" (用户输入名-值对).
         /// </summary>
-        internal PageMetadata FBw77sGPLN(Document template, List<string[]> attributes)
+        internal PageMetadata MatchAttributes(Document template, List<string[]> attributes)
         {
             PageMetadata result = new PageMetadata();
             List<string> inputIds = new List<string>();
