@@ -8,7 +8,7 @@ namespace ItemDescriptionExport
     {
         internal Web.Http.HttpSession pageLoader;
         internal CategoryProperties.ItemService itemService;
-        internal CityRegions.CityLocator pictureRepository;
+        internal CityRegions.CityLocator cityLocator;
         /// <summary>
         /// The page loader and the description fetches decode responses as GBK; other encodings
         /// would garble non-Latin text.
@@ -16,7 +16,7 @@ namespace ItemDescriptionExport
         internal ItemExporter()
         {
             itemService = new CategoryProperties.ItemService();
-            pictureRepository = new CityRegions.CityLocator();
+            cityLocator = new CityRegions.CityLocator();
             InitializeState(this);
             pageLoader = new Web.Http.HttpSession((System.Text.Encoding)ItemExporter.GetEncoding("GBK"));
         }
@@ -195,9 +195,9 @@ namespace ItemDescriptionExport
         {
             Initialization.TextBufferSet record = new Initialization.TextBufferSet();
             ItemRecords.ItemRecordBuilder builder = new ItemRecords.ItemRecordBuilder();
-            Profiles.Profile profile = (Profiles.Profile)ItemExporter.ParseJson(new hUOqDDl4Wh4uw597dyS.ProductDetail(html));
+            Profiles.Profile profile = (Profiles.Profile)ItemExporter.ParseItem(new hUOqDDl4Wh4uw597dyS.ProductDetail(html));
             ProductScraper.ProductPageParser parser = new ProductScraper.ProductPageParser(html);
-            Profiles.Profile pageProfile = (Profiles.Profile)ItemExporter.ReadImageSpec(parser);
+            Profiles.Profile pageProfile = (Profiles.Profile)ItemExporter.BuildProductInfo(parser);
             // If one source returns null, the other is used for both. If both are null, the access
             // to profile.Target below throws a NullReferenceException.
             if (profile == null)
@@ -218,8 +218,8 @@ namespace ItemDescriptionExport
             {
                 profile.Source = pageProfile.Source;
             }
-            ItemExporter.AddItemRecord(builder, profile, pictureRepository);
-            ItemExporter.AddItemRecord(builder, pageProfile, pictureRepository);
+            ItemExporter.NormalizePictureUrls(builder, profile, cityLocator);
+            ItemExporter.NormalizePictureUrls(builder, pageProfile, cityLocator);
             record.TextBuffer46 = html;
             record.TextBuffer01 = profile.Suffix;
             record.TextBuffer02 = profile.Caption;
@@ -227,16 +227,16 @@ namespace ItemDescriptionExport
             record.Options = profile;
             // The lookup uses TextBuffer02, which was just set to the caption, so this line must
             // stay after that assignment.
-            record.Context = (Documents.Document)ItemExporter.QueryItem(itemService, record.TextBuffer02);
+            record.Context = (Documents.Document)ItemExporter.GetPropertyTemplate(itemService, record.TextBuffer02);
             builder.NameSaleProperties(profile, record.Context);
-            record.TextBuffer35 = (String)ItemExporter.BuildDescription(builder, profile);
-            record.TextBuffer41 = (String)ItemExporter.BuildImageList(builder, profile, true);
+            record.TextBuffer35 = (String)ItemExporter.BuildSkuString(builder, profile);
+            record.TextBuffer41 = (String)ItemExporter.BuildPropertyString(builder, profile, true);
             // The description is read from the parser's copy of the page, not from html directly.
             record.TextBuffer24 = ExtractDescription(parser.PageHtml);
             record.TextBuffer08 = profile.Target;
-            record.TextBuffer03 = (String)ItemExporter.GetImageUrl(parser);
-            record.TextBuffer33 = NumberOrZero((String)ItemExporter.GetImageTitle(parser));
-            record.TextBuffer04 = NumberOrZero((String)ItemExporter.GetImageText(parser));
+            record.TextBuffer03 = (String)ItemExporter.ParseSellerId(parser);
+            record.TextBuffer33 = NumberOrZero((String)ItemExporter.ParseValPointRate(parser));
+            record.TextBuffer04 = NumberOrZero((String)ItemExporter.ParseAuctionStatus(parser));
             // Only the first value is exported; an empty list leaves the field unset.
             if (profile.Values.Count > 0)
             {
@@ -258,7 +258,7 @@ namespace ItemDescriptionExport
             record.TextBuffer19 = "1";
             // The region lookup result is indexed at 0 and 1, so it must return at least two
             // elements or this throws an IndexOutOfRangeException.
-            String[] regionParts = (String[])ItemExporter.GetPictures(pictureRepository, profile.Filter);
+            String[] regionParts = (String[])ItemExporter.FindCityRegion(cityLocator, profile.Filter);
             record.TextBuffer05 = regionParts[0];
             record.TextBuffer06 = regionParts[1];
             record.TextBuffer10 = profile.Source;
@@ -267,7 +267,7 @@ namespace ItemDescriptionExport
             record.TextBuffer25 = metadata.PrimaryText;
             // The second image list (flag false) is appended to the metadata text, not used in
             // place of it.
-            record.TextBuffer25 = (String)ItemExporter.ConcatStrings(record.TextBuffer25, ItemExporter.BuildImageList(builder, profile, false));
+            record.TextBuffer25 = (String)ItemExporter.ConcatStrings(record.TextBuffer25, ItemExporter.BuildPropertyString(builder, profile, false));
             record.TextBuffer36 = metadata.SecondaryText;
             record.TextBuffer37 = metadata.TertiaryText;
             // Length limits are applied last so earlier steps see the full text: 60 for
@@ -434,43 +434,43 @@ namespace ItemDescriptionExport
         {
             return TextTools.TextExtractor.Left((String)text, count);
         }
-        internal static Object ParseJson(Object parser)
+        internal static Object ParseItem(Object parser)
         {
             return ((hUOqDDl4Wh4uw597dyS.ProductDetail)parser).ParseItem();
         }
-        internal static Object ReadImageSpec(Object parser)
+        internal static Object BuildProductInfo(Object parser)
         {
             return ((ProductScraper.ProductPageParser)parser).BuildProductInfo();
         }
-        internal static void AddItemRecord(Object builder, Object profile, Object locator)
+        internal static void NormalizePictureUrls(Object builder, Object profile, Object locator)
         {
             ((ItemRecords.ItemRecordBuilder)builder).NormalizePictureUrls((Profiles.Profile)profile, (CityRegions.CityLocator)locator);
         }
-        internal static Object QueryItem(Object service, Object key)
+        internal static Object GetPropertyTemplate(Object service, Object key)
         {
             return ((CategoryProperties.ItemService)service).GetPropertyTemplate((String)key);
         }
-        internal static Object BuildDescription(Object builder, Object profile)
+        internal static Object BuildSkuString(Object builder, Object profile)
         {
             return ((ItemRecords.ItemRecordBuilder)builder).BuildSkuString((Profiles.Profile)profile);
         }
-        internal static Object BuildImageList(Object builder, Object profile, Boolean flag)
+        internal static Object BuildPropertyString(Object builder, Object profile, Boolean withNames)
         {
-            return ((ItemRecords.ItemRecordBuilder)builder).BuildPropertyString((Profiles.Profile)profile, flag);
+            return ((ItemRecords.ItemRecordBuilder)builder).BuildPropertyString((Profiles.Profile)profile, withNames);
         }
-        internal static Object GetImageUrl(Object parser)
+        internal static Object ParseSellerId(Object parser)
         {
             return ((ProductScraper.ProductPageParser)parser).ParseSellerId();
         }
-        internal static Object GetImageTitle(Object parser)
+        internal static Object ParseValPointRate(Object parser)
         {
             return ((ProductScraper.ProductPageParser)parser).ParseValPointRate();
         }
-        internal static Object GetImageText(Object parser)
+        internal static Object ParseAuctionStatus(Object parser)
         {
             return ((ProductScraper.ProductPageParser)parser).ParseAuctionStatus();
         }
-        internal static Object GetPictures(Object locator, Object city)
+        internal static Object FindCityRegion(Object locator, Object city)
         {
             return ((CityRegions.CityLocator)locator).FindCityRegion((String)city);
         }
