@@ -93,7 +93,7 @@ namespace telraRen.Shop_EvleRen
 		}
 		private void LoadItems()
 		{
-			List<List<string>> pagingListDataList = new GClass45().method_2<string>(this.itemIds, 10);
+			List<List<string>> pagingListDataList = new ListPager().SplitIntoPages<string>(this.itemIds, 10);
 			for (int i = 0; i < pagingListDataList.Count; i++)
 			{
 				// The first batch is shown as 0/N because i starts at 0.

@@ -3,12 +3,12 @@ using Paging;
 
 namespace telraRen.Cur.DAT
 {
-    internal class GClass45
+    internal class ListPager
     {
         /// <summary>
         /// Splits the list into chunks of size items; the last chunk holds the rest.
         /// </summary>
-        internal List<List<T>> method_2<T>(List<T> list, int size)
+        internal List<List<T>> SplitIntoPages<T>(List<T> list, int size)
         {
             List<List<T>> chunks = new List<List<T>>();
             Paginator paginator = new Paginator(list.Count, size);
