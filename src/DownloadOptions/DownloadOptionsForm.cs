@@ -86,7 +86,7 @@ namespace DownloadOptions
                 MessageBox.Show("无法读取店铺ID,请检查店铺网址是否正确.", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            this.request.z3iRldFKJm = id;
+            this.request.ShopId = id;
             this.request.NeedLogin = this.chkLogin.Checked;
             this.request.Cancelled = false;
             this.Close();

@@ -33,7 +33,7 @@ namespace QueueModels
         /// Title is the page to open, Remark the cookie domain, Options the client that gets the
         /// cookies.
         /// </summary>
-        public void ShjyGdDs2n(ItemModels.ItemInfo info)
+        public void SetInfo(ItemModels.ItemInfo info)
         {
             this.info = info;
         }

@@ -30,23 +30,23 @@ namespace ScrapeRequests
         /// <summary>
         /// The listing shop URL.
         /// </summary>
-        public string sd1RKT7vKR = "";
+        public string ListUrl = "";
 
         /// <summary>
         /// The shop's numeric id.
         /// </summary>
-        public string z3iRldFKJm = "";
+        public string ShopId = "";
 
         /// <summary>
         /// The pause between requests, in ms.
         /// </summary>
-        public int AptRxJ1hAo;
+        public int RequestDelayMs;
 
         /// <summary>
         /// 1 lists all pages, 0 the first only.
         /// </summary>
-        public int NTsRi1kXn9;
+        public int AllPages;
 
-        public List<Models.ItemInfo> iycRAR9I3a = new List<Models.ItemInfo>();
+        public List<Models.ItemInfo> Items = new List<Models.ItemInfo>();
     }
 }

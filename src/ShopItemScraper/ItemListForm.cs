@@ -125,11 +125,11 @@ namespace ShopItemScraper
 
         public void StartRequest(ScrapeRequest req)
         {
-            this.Items = req.iycRAR9I3a;
+            this.Items = req.Items;
             this.Session = req.Client;
             this.IsLoggedIn = req.NeedLogin;
-            this.RetryDelayMs = req.AptRxJ1hAo;
-            StartSearch(req.sd1RKT7vKR, "", req.NTsRi1kXn9, "", "");
+            this.RetryDelayMs = req.RequestDelayMs;
+            StartSearch(req.ListUrl, "", req.AllPages, "", "");
         }
 
         internal void SetProgressMaximum(int maximum)
@@ -200,7 +200,7 @@ namespace ShopItemScraper
                 info.Summary = this.shopUrl;
                 info.Remark = ".taobao.com";
                 info.Options = this.Session;
-                queue.ShjyGdDs2n(info);
+                queue.SetInfo(info);
                 Thread.Sleep(this.RetryDelayMs);
                 queue.ShowDialog();
                 Thread.Sleep(this.RetryDelayMs);

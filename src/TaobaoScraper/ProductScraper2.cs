@@ -17,17 +17,17 @@ namespace TaobaoScraper
             var 提取结果 = new List<ItemInfo>();
             // The fetch dialogs fill this fresh list, so results from an earlier run are never
             // re-read here.
-            this.request.iycRAR9I3a = 提取结果;
-            this.request.NTsRi1kXn9 = 1;
-            this.request.sd1RKT7vKR = "https://shop" + this.request.z3iRldFKJm + ".taobao.com";
+            this.request.Items = 提取结果;
+            this.request.AllPages = 1;
+            this.request.ListUrl = "https://shop" + this.request.ShopId + ".taobao.com";
             // Only the values 0, 1 and 2 open a dialog; any other value opens none and adds no
             // products, but the log and reset below still run.
             if (this.request.ShopType == 0)
             {
                 ItemListForm pageFetcher = new ItemListForm();
-                // Each shop type sets its own AptRxJ1hAo value and, when NeedLogin is set, its
+                // Each shop type sets its own RequestDelayMs value and, when NeedLogin is set, its
                 // own page encoding.
-                this.request.AptRxJ1hAo = 3000;
+                this.request.RequestDelayMs = 3000;
                 if (this.request.NeedLogin)
                 {
                     this.request.Client.Encoding = System.Text.Encoding.GetEncoding("utf-8");
@@ -39,7 +39,7 @@ namespace TaobaoScraper
             if (this.request.ShopType == 1)
             {
                 ItemListForm categoryFetcher = new ItemListForm();
-                this.request.AptRxJ1hAo = 10000;
+                this.request.RequestDelayMs = 10000;
                 if (this.request.NeedLogin)
                 {
                     this.request.Client.Encoding = System.Text.Encoding.GetEncoding("gbk");
@@ -50,7 +50,7 @@ namespace TaobaoScraper
             if (this.request.ShopType == 2)
             {
                 ItemListForm listFetcher = new ItemListForm();
-                this.request.AptRxJ1hAo = 10000;
+                this.request.RequestDelayMs = 10000;
                 if (this.request.NeedLogin)
                 {
                     this.request.Client.Encoding = System.Text.Encoding.GetEncoding("utf-8");
@@ -60,7 +60,7 @@ namespace TaobaoScraper
             }
             // Appends rather than replaces, so the logged count includes any products already in
             // items before this run.
-            this.items.AddRange(this.request.iycRAR9I3a);
+            this.items.AddRange(this.request.Items);
             int num = this.items.Count;
             this.LogMessage(1, "共提取到宝贝:" + num + "个");
             // Only the "all categories" entry remains, whatever categories were loaded before.

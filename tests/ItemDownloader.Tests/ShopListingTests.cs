@@ -55,7 +55,7 @@ namespace ItemDownloader.Tests
         {
             ShopSite.Start();
             var taobao = Options("https://sunnyday.taobao.com", 1, true);
-            Assert.Equal("62147762", taobao.z3iRldFKJm);
+            Assert.Equal("62147762", taobao.ShopId);
             var login = new LoginForm(taobao.Client);
             Assert.Equal(DialogResult.OK, Ui.Drive(login, () =>
             {
@@ -74,7 +74,7 @@ namespace ItemDownloader.Tests
             // No such shop: its pages answer 404, so no page count is found.
             using (var closer = new WindowCloser("MessageBoxForm"))
             {
-                Assert.Empty(Scrape(new ScrapeRequest { ShopType = 1, z3iRldFKJm = "1", Client = new HttpSession() }));
+                Assert.Empty(Scrape(new ScrapeRequest { ShopType = 1, ShopId = "1", Client = new HttpSession() }));
                 Assert.Equal(new[] { "MessageBoxForm" }, closer.Closed);
             }
         });
@@ -84,7 +84,7 @@ namespace ItemDownloader.Tests
         {
             ShopSite.Start();
             // Every page of this host is the sign-in form, one of the replies that flag a page.
-            var request = new ScrapeRequest { sd1RKT7vKR = "https://login.taobao.com", NTsRi1kXn9 = 1, AptRxJ1hAo = 100, NeedLogin = true, Client = new HttpSession() };
+            var request = new ScrapeRequest { ListUrl = "https://login.taobao.com", AllPages = 1, RequestDelayMs = 100, NeedLogin = true, Client = new HttpSession() };
             var form = new ItemListForm();
             using (var closer = new WindowCloser("RequestQueue", "MessageBoxForm"))
             {
@@ -92,7 +92,7 @@ namespace ItemDownloader.Tests
                 form.ShowDialog();
                 Assert.Equal(new[] { "RequestQueue", "RequestQueue", "RequestQueue", "MessageBoxForm" }, closer.Closed);
             }
-            Assert.Empty(request.iycRAR9I3a);
+            Assert.Empty(request.Items);
         });
 
         [Fact]
