@@ -290,7 +290,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.clearButton.TabIndex = 78;
 	this.clearButton.Text = "全选";
 	this.clearButton.UseVisualStyleBackColor = true;
-	this.clearButton.Click += new System.EventHandler(this.OnClearItemsClick);
+	this.clearButton.Click += new System.EventHandler(this.OnSelectAllClick);
 	// 
 	// menuButton
 	// 
@@ -311,7 +311,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.exportButton.TabIndex = 78;
 	this.exportButton.Text = "反选";
 	this.exportButton.UseVisualStyleBackColor = true;
-	this.exportButton.Click += new System.EventHandler(this.OnRemoveSelectedRowsClick);
+	this.exportButton.Click += new System.EventHandler(this.OnInvertSelectionClick);
 	// 
 	// countLabel
 	// 
@@ -367,7 +367,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.copyButton.Text = "淘宝搜索整页下载";
 	this.hintTooltip.SetToolTip(this.copyButton, "使用浏览器在淘宝搜索指定关键词进行批量抓取。\r\n抓取后的宝贝会显示在左边的待下载列表中。");
 	this.copyButton.UseVisualStyleBackColor = true;
-	this.copyButton.Click += new System.EventHandler(this.ReloadGrid);
+	this.copyButton.Click += new System.EventHandler(this.AddItemsFromSearch);
 	// 
 	// shopLabel
 	// 
@@ -389,7 +389,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.minimizeButton.Text = "单个或批量下载";
 	this.hintTooltip.SetToolTip(this.minimizeButton, "方便快捷的下载方式，直用宝贝的网址来下载。\r\n添加后的宝贝会显示在左边的待下载列表中。");
 	this.minimizeButton.UseVisualStyleBackColor = true;
-	this.minimizeButton.Click += new System.EventHandler(this.FillGridFromItems);
+	this.minimizeButton.Click += new System.EventHandler(this.AddItemsByAddress);
 	// 
 	// generalTab
 	// 
@@ -588,7 +588,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.closeButton.TabIndex = 105;
 	this.closeButton.Text = "下载图片处理设置";
 	this.closeButton.UseVisualStyleBackColor = true;
-	this.closeButton.Click += new System.EventHandler(this.ShowRegistrationForm);
+	this.closeButton.Click += new System.EventHandler(this.ShowPictureSettings);
 	// 
 	// shopUrlLabel
 	// 
@@ -608,7 +608,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.fetchButton.TabIndex = 98;
 	this.fetchButton.Text = "宝贝描述图片设置/整理";
 	this.fetchButton.UseVisualStyleBackColor = true;
-	this.fetchButton.Click += new System.EventHandler(this.ShowAboutBox);
+	this.fetchButton.Click += new System.EventHandler(this.ShowPictureCleaner);
 	// 
 	// downloadTab
 	// 
@@ -630,7 +630,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.downloadButton.TabIndex = 2;
 	this.downloadButton.Text = "日志操作";
 	this.downloadButton.UseVisualStyleBackColor = true;
-	this.downloadButton.Click += new System.EventHandler(this.OnMenuButtonClick);
+	this.downloadButton.Click += new System.EventHandler(this.ShowLogMenu);
 	// 
 	// logWriter
 	// 
@@ -649,7 +649,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.startButton.Text = "Debug_Test";
 	this.startButton.UseVisualStyleBackColor = false;
 	this.startButton.Visible = false;
-	this.startButton.Click += new System.EventHandler(this.HandleEmptyEvent);
+	this.startButton.Click += new System.EventHandler(this.OnDebugTestClick);
 	// 
 	// trayIcon
 	// 

@@ -241,7 +241,7 @@ namespace ItemDownloader
             AppendLog("已经全部下载完毕.");
 
             // Invoke runs the completion handler on the UI thread and blocks until it returns.
-            this.Invoke(new MethodInvoker(LoadData));
+            this.Invoke(new MethodInvoker(OnDownloadFinished));
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace ItemDownloader
         /// <summary>
         /// 选择列表中所有宝贝
         /// </summary>
-        private void OnClearItemsClick(object sender, EventArgs e)
+        private void OnSelectAllClick(object sender, EventArgs e)
         {
             itemsGrid.SelectAll();
             UpdateItemCount();
@@ -291,7 +291,7 @@ namespace ItemDownloader
         /// <summary>
         /// 反选列表中的宝贝
         /// </summary>
-        private void OnRemoveSelectedRowsClick(object sender, EventArgs e)
+        private void OnInvertSelectionClick(object sender, EventArgs e)
         {
             DataGridViewSelectedRowCollection rows = itemsGrid.SelectedRows;
             itemsGrid.SelectAll();
@@ -336,7 +336,7 @@ namespace ItemDownloader
         /// <summary>
         /// 显示菜单
         /// </summary>
-        private void OnMenuButtonClick(object sender, EventArgs e)
+        private void ShowLogMenu(object sender, EventArgs e)
         {
             logWriter.contextMenu.Show(downloadButton, new System.Drawing.Point(0, 0));
         }
@@ -346,9 +346,9 @@ namespace ItemDownloader
         /// </summary>
         private void LoadSettingsIntoForm()
         {
-            // isClosing stays false while the controls are filled from settings and is set to true
-            // once they all hold the loaded values.
-            isClosing = false;
+            // settingsLoaded stays false while the controls are filled from settings and is set to
+            // true once they all hold the loaded values.
+            settingsLoaded = false;
 
             ConfigurationLoader settings = ListingScraper.SharedOptions;
             keywordTextBox.Text = settings.Prefix;
@@ -360,7 +360,7 @@ namespace ItemDownloader
             chkIncludeSales.Checked = settings.Paused;
             attributeImagesCheckBox.Checked = settings.Stopped;
 
-            isClosing = true;
+            settingsLoaded = true;
         }
     }
 }

@@ -13,9 +13,9 @@ namespace ItemDownloader {
         #region UI
 
         private void SaveSettings(object sender, EventArgs e) {
-            // Settings are written only while the form is closing; calls at any other time return
-            // without saving.
-            if (!isClosing) {
+            // Settings are written only once the form has loaded them; calls before that (the
+            // checkboxes changing while they are filled) return without saving.
+            if (!settingsLoaded) {
                 return ;
             }
 
@@ -100,7 +100,7 @@ namespace ItemDownloader {
             itemContextMenu.Show(menuButton, 10, 10);
         }
 
-        private void ShowAboutBox(object sender, EventArgs e) {
+        private void ShowPictureCleaner(object sender, EventArgs e) {
             new PictureCleaner.MainForm().Show();
         }
 
@@ -112,7 +112,7 @@ namespace ItemDownloader {
         }
 
         //刷新。
-        private void FillGridFromItems(object sender, EventArgs e) {
+        private void AddItemsByAddress(object sender, EventArgs e) {
             telraRen.Shop_EvleRen.frmAddBao holder = new telraRen.Shop_EvleRen.frmAddBao();
             List<Models.ItemInfo> items = new List<Models.ItemInfo>();
             holder.Items = items;
@@ -128,7 +128,7 @@ namespace ItemDownloader {
             UpdateItemCount();
         }
 
-        private void ReloadGrid(object sender, EventArgs e) {
+        private void AddItemsFromSearch(object sender, EventArgs e) {
             List<Models.ItemInfo> items = new List<Models.ItemInfo>();
             new telraRen.Cot.frmTbSp_tao() { Items = items }.ShowDialog();
 
@@ -140,7 +140,7 @@ namespace ItemDownloader {
             UpdateItemCount();
         }
 
-        private void HandleEmptyEvent(object sender, EventArgs e) {
+        private void OnDebugTestClick(object sender, EventArgs e) {
 
         }
 
@@ -204,7 +204,7 @@ namespace ItemDownloader {
             UpdateItemCount();
         }
 
-        private void ShowRegistrationForm(object sender, EventArgs e) {
+        private void ShowPictureSettings(object sender, EventArgs e) {
             new RegistrationForm().Show();
         }
 

@@ -40,7 +40,7 @@ namespace ItemDownloader
       /// <summary>
       /// This only re-enables the panels. It leaves the grid and the product list untouched.
       /// </summary>
-      private void LoadData()
+      private void OnDownloadFinished()
     {
          SetPanelsEnabled(true);
     }

@@ -24,7 +24,7 @@ namespace ItemDownloader
 {
   public partial class MainForm : Form
   {
-    private bool isClosing = false;
+    private bool settingsLoaded = false;
     private ScrapeData shopData;
     private ItemExporter itemsLoader;
     private Thread workerThread;

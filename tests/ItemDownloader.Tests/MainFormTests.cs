@@ -98,11 +98,11 @@ namespace ItemDownloader.Tests
         public void AddingByAddress_AndFromASearch_AppendToTheGrid() => Ui.OwnThread(() =>
         {
             MainForm form = Open(NewRoot());
-            While(() => Handler(form, "FillGridFromItems"), () => form.itemsGrid.Rows.Count == 1, new Dictionary<string, Action<Form>>
+            While(() => Handler(form, "AddItemsByAddress"), () => form.itemsGrid.Rows.Count == 1, new Dictionary<string, Action<Form>>
             {
                 { "frmAddBao", f => { f.Controls["txtUrl"].Text = "https://item.taobao.com/item.htm?id=600000000002"; Ui.Click(f, "btnSave"); } },
             });
-            While(() => Handler(form, "ReloadGrid"), () => form.itemsGrid.Rows.Count == 3, new Dictionary<string, Action<Form>>
+            While(() => Handler(form, "AddItemsFromSearch"), () => form.itemsGrid.Rows.Count == 3, new Dictionary<string, Action<Form>>
             {
                 { "frmTbSp_tao", f => { f.Controls["txtNick"].Text = "绿叶家居旗舰店"; f.Controls["txtKey"].Text = "棉"; Ui.Click(f, "btnSearch"); } },
             });
@@ -306,8 +306,8 @@ namespace ItemDownloader.Tests
             Assert.Empty(((ListView)Field(log, "logs")).Items);
 
             Directory.CreateDirectory(ListingScraper.SharedOptions.ImageMoveDirectory);
-            Handler(form, "ShowRegistrationForm");
-            Handler(form, "ShowAboutBox");
+            Handler(form, "ShowPictureSettings");
+            Handler(form, "ShowPictureCleaner");
             Application.DoEvents();
             string open = string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().FullName));
             Assert.Contains("ItemDownloader.RegistrationForm", open);
