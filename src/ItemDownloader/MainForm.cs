@@ -37,7 +37,7 @@ namespace ItemDownloader
       this.InitializeComponent();
     }
 
-    private void OnFormLoad(object c, EventArgs i)
+    private void OnFormLoad(object sender, EventArgs e)
     {
       try
       {
@@ -58,10 +58,10 @@ namespace ItemDownloader
       }
     }
 
-    private void SetPanelsEnabled(bool c)
+    private void SetPanelsEnabled(bool enabled)
     {
-      this.listPanel.Enabled = c;
-      this.optionPanel.Enabled = c;
+      this.listPanel.Enabled = enabled;
+      this.optionPanel.Enabled = enabled;
     }
 
     private void UpdateItemCount()
@@ -69,7 +69,7 @@ namespace ItemDownloader
       this.countLabel.Text = "共:" + this.itemsGrid.Rows.Count.ToString() + "条";
     }
 
-    private void ListShopItems(object c, EventArgs i)
+    private void ListShopItems(object sender, EventArgs e)
     {
       string text = this.keywordTextBox.Text.Trim();
       if (text == "")
@@ -224,36 +224,36 @@ namespace ItemDownloader
     /// Uses a blocking Invoke, so the caller waits until the message box is closed. An empty
     /// message only re-enables the panels.
     /// </summary>
-    private void ShowLogMessage(string c)
+    private void ShowLogMessage(string message)
     {
       if (this.InvokeRequired)
       {
-        this.Invoke(new MethodInvoker(() => this.ShowLogMessage(c)));
+        this.Invoke(new MethodInvoker(() => this.ShowLogMessage(message)));
         return;
       }
       this.SetPanelsEnabled(true);
-      if (c != "")
-        MessageBox.Show(c);
+      if (message != "")
+        MessageBox.Show(message);
     }
 
     /// <summary>
     /// The level code maps -1 to error, 1 to info and 2 to warning. Any other code is not logged,
     /// but the status label still shows the text.
     /// </summary>
-    private void WriteLog(int c, string i)
+    private void WriteLog(int level, string message)
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke(new MethodInvoker(() => this.WriteLog(c, i)));
+        this.BeginInvoke(new MethodInvoker(() => this.WriteLog(level, message)));
         return;
       }
-      if (c == -1)
-        this.logWriter.AddLog(i, null, System.Drawing.Color.Red);
-      if (c == 1)
-        this.logWriter.AddLog(i);
-      if (c == 2)
-        this.logWriter.AddLog(i, null, System.Drawing.Color.Silver);
-      this.logLabel.Text = i;
+      if (level == -1)
+        this.logWriter.AddLog(message, null, System.Drawing.Color.Red);
+      if (level == 1)
+        this.logWriter.AddLog(message);
+      if (level == 2)
+        this.logWriter.AddLog(message, null, System.Drawing.Color.Silver);
+      this.logLabel.Text = message;
     }
   }
 }
