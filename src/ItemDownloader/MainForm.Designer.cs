@@ -16,8 +16,8 @@ public partial class MainForm : System.Windows.Forms.Form
     public System.Windows.Forms.GroupBox downloadGroupBox;
     public System.Windows.Forms.Panel shopPanel;
     public System.Windows.Forms.DataGridView itemsGrid;
-    public System.Windows.Forms.Button selectNoneButton;
-    public System.Windows.Forms.Button clearButton;
+    public System.Windows.Forms.Button removeSelectedButton;
+    public System.Windows.Forms.Button selectAllButton;
     public System.Windows.Forms.Button menuButton;
     public System.Windows.Forms.DataGridViewTextBoxColumn titleColumn;
     public System.Windows.Forms.DataGridViewTextBoxColumn priceColumn;
@@ -34,7 +34,7 @@ public partial class MainForm : System.Windows.Forms.Form
     public System.Windows.Forms.CheckBox chkIncludeId;
     public System.Windows.Forms.CheckBox autoRefreshCheckBox;
     public System.Windows.Forms.CheckBox chkIncludeTitle;
-    public System.Windows.Forms.Button selectAllButton;
+    public System.Windows.Forms.Button downloadButton;
     public System.Windows.Forms.CheckBox chkIncludeShop;
     public System.Windows.Forms.CheckBox mobileDescriptionCheckBox;
     public System.Windows.Forms.CheckBox chkIncludeSales;
@@ -54,15 +54,15 @@ public partial class MainForm : System.Windows.Forms.Form
     public System.Windows.Forms.OpenFileDialog openFileDialog;
     public System.Windows.Forms.NotifyIcon trayIcon;
     public System.Windows.Forms.ToolTip hintTooltip;
-    public System.Windows.Forms.Button browseButton;
+    public System.Windows.Forms.Button removeAllButton;
     public LogViewer.LogViewerControl logWriter;
     public telraRen.Cow.CT.CtcUpBar taobaoClient;
     public UpdateNotice.UpdateBar registryHelper;
-    public System.Windows.Forms.Button exportButton;
+    public System.Windows.Forms.Button invertSelectionButton;
     public System.Windows.Forms.SaveFileDialog exportFileDialog;
     public System.Windows.Forms.SaveFileDialog saveFileDialog;
     public System.Windows.Forms.Button listButton;
-    public System.Windows.Forms.Button downloadButton;
+    public System.Windows.Forms.Button logMenuButton;
     public System.Windows.Forms.Label countLabel;
 
 	#region Windows Form Designer generated code
@@ -89,12 +89,12 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.priceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
 	this.linkColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
 	this.salesColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-	this.selectNoneButton = new System.Windows.Forms.Button();
-	this.clearButton = new System.Windows.Forms.Button();
+	this.removeSelectedButton = new System.Windows.Forms.Button();
+	this.selectAllButton = new System.Windows.Forms.Button();
 	this.menuButton = new System.Windows.Forms.Button();
-	this.exportButton = new System.Windows.Forms.Button();
+	this.invertSelectionButton = new System.Windows.Forms.Button();
 	this.countLabel = new System.Windows.Forms.Label();
-	this.browseButton = new System.Windows.Forms.Button();
+	this.removeAllButton = new System.Windows.Forms.Button();
 	this.optionTabs = new System.Windows.Forms.TabControl();
 	this.advancedTab = new System.Windows.Forms.TabPage();
 	this.copyButton = new System.Windows.Forms.Button();
@@ -111,7 +111,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.chkIncludeId = new System.Windows.Forms.CheckBox();
 	this.autoRefreshCheckBox = new System.Windows.Forms.CheckBox();
 	this.chkIncludeTitle = new System.Windows.Forms.CheckBox();
-	this.selectAllButton = new System.Windows.Forms.Button();
+	this.downloadButton = new System.Windows.Forms.Button();
 	this.selectPricesCheckBox = new System.Windows.Forms.CheckBox();
 	this.settingsTab = new System.Windows.Forms.TabPage();
 	this.optionPanel = new System.Windows.Forms.Panel();
@@ -120,7 +120,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.shopUrlLabel = new System.Windows.Forms.Label();
 	this.fetchButton = new System.Windows.Forms.Button();
 	this.downloadTab = new System.Windows.Forms.TabPage();
-	this.downloadButton = new System.Windows.Forms.Button();
+	this.logMenuButton = new System.Windows.Forms.Button();
 	this.logWriter = new LogViewer.LogViewerControl();
 	this.startButton = new System.Windows.Forms.Button();
 	this.trayIcon = new System.Windows.Forms.NotifyIcon(this.components);
@@ -212,12 +212,12 @@ public partial class MainForm : System.Windows.Forms.Form
 	// shopPanel
 	// 
 	this.shopPanel.Controls.Add(this.itemsGrid);
-	this.shopPanel.Controls.Add(this.selectNoneButton);
-	this.shopPanel.Controls.Add(this.clearButton);
+	this.shopPanel.Controls.Add(this.removeSelectedButton);
+	this.shopPanel.Controls.Add(this.selectAllButton);
 	this.shopPanel.Controls.Add(this.menuButton);
-	this.shopPanel.Controls.Add(this.exportButton);
+	this.shopPanel.Controls.Add(this.invertSelectionButton);
 	this.shopPanel.Controls.Add(this.countLabel);
-	this.shopPanel.Controls.Add(this.browseButton);
+	this.shopPanel.Controls.Add(this.removeAllButton);
 	this.shopPanel.Location = new System.Drawing.Point(4, 11);
 	this.shopPanel.Name = "panList";
 	this.shopPanel.Size = new System.Drawing.Size(428, 461);
@@ -272,25 +272,25 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.salesColumn.ReadOnly = true;
 	this.salesColumn.Visible = false;
 	// 
-	// selectNoneButton
+	// removeSelectedButton
 	// 
-	this.selectNoneButton.Location = new System.Drawing.Point(284, 430);
-	this.selectNoneButton.Name = "btnSearchDel";
-	this.selectNoneButton.Size = new System.Drawing.Size(63, 23);
-	this.selectNoneButton.TabIndex = 77;
-	this.selectNoneButton.Text = "移除选中";
-	this.selectNoneButton.UseVisualStyleBackColor = true;
-	this.selectNoneButton.Click += new System.EventHandler(this.OnRemoveRowsClick);
+	this.removeSelectedButton.Location = new System.Drawing.Point(284, 430);
+	this.removeSelectedButton.Name = "btnSearchDel";
+	this.removeSelectedButton.Size = new System.Drawing.Size(63, 23);
+	this.removeSelectedButton.TabIndex = 77;
+	this.removeSelectedButton.Text = "移除选中";
+	this.removeSelectedButton.UseVisualStyleBackColor = true;
+	this.removeSelectedButton.Click += new System.EventHandler(this.OnRemoveRowsClick);
 	// 
-	// clearButton
+	// selectAllButton
 	// 
-	this.clearButton.Location = new System.Drawing.Point(188, 430);
-	this.clearButton.Name = "btnSearchAll";
-	this.clearButton.Size = new System.Drawing.Size(44, 23);
-	this.clearButton.TabIndex = 78;
-	this.clearButton.Text = "全选";
-	this.clearButton.UseVisualStyleBackColor = true;
-	this.clearButton.Click += new System.EventHandler(this.OnSelectAllClick);
+	this.selectAllButton.Location = new System.Drawing.Point(188, 430);
+	this.selectAllButton.Name = "btnSearchAll";
+	this.selectAllButton.Size = new System.Drawing.Size(44, 23);
+	this.selectAllButton.TabIndex = 78;
+	this.selectAllButton.Text = "全选";
+	this.selectAllButton.UseVisualStyleBackColor = true;
+	this.selectAllButton.Click += new System.EventHandler(this.OnSelectAllClick);
 	// 
 	// menuButton
 	// 
@@ -303,15 +303,15 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.menuButton.UseVisualStyleBackColor = true;
 	this.menuButton.Click += new System.EventHandler(this.ShowItemMenu);
 	// 
-	// exportButton
+	// invertSelectionButton
 	// 
-	this.exportButton.Location = new System.Drawing.Point(235, 430);
-	this.exportButton.Name = "btnSearchFan";
-	this.exportButton.Size = new System.Drawing.Size(45, 23);
-	this.exportButton.TabIndex = 78;
-	this.exportButton.Text = "反选";
-	this.exportButton.UseVisualStyleBackColor = true;
-	this.exportButton.Click += new System.EventHandler(this.OnInvertSelectionClick);
+	this.invertSelectionButton.Location = new System.Drawing.Point(235, 430);
+	this.invertSelectionButton.Name = "btnSearchFan";
+	this.invertSelectionButton.Size = new System.Drawing.Size(45, 23);
+	this.invertSelectionButton.TabIndex = 78;
+	this.invertSelectionButton.Text = "反选";
+	this.invertSelectionButton.UseVisualStyleBackColor = true;
+	this.invertSelectionButton.Click += new System.EventHandler(this.OnInvertSelectionClick);
 	// 
 	// countLabel
 	// 
@@ -322,15 +322,15 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.countLabel.Text = "...";
 	this.countLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 	// 
-	// browseButton
+	// removeAllButton
 	// 
-	this.browseButton.Location = new System.Drawing.Point(350, 430);
-	this.browseButton.Name = "btnSearchDelAll";
-	this.browseButton.Size = new System.Drawing.Size(67, 23);
-	this.browseButton.TabIndex = 83;
-	this.browseButton.Text = "移除所有";
-	this.browseButton.UseVisualStyleBackColor = true;
-	this.browseButton.Click += new System.EventHandler(this.OnClearGridClick);
+	this.removeAllButton.Location = new System.Drawing.Point(350, 430);
+	this.removeAllButton.Name = "btnSearchDelAll";
+	this.removeAllButton.Size = new System.Drawing.Size(67, 23);
+	this.removeAllButton.TabIndex = 83;
+	this.removeAllButton.Text = "移除所有";
+	this.removeAllButton.UseVisualStyleBackColor = true;
+	this.removeAllButton.Click += new System.EventHandler(this.OnClearGridClick);
 	// 
 	// optionTabs
 	// 
@@ -430,7 +430,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.downloadGroupBox.Controls.Add(this.chkIncludeId);
 	this.downloadGroupBox.Controls.Add(this.autoRefreshCheckBox);
 	this.downloadGroupBox.Controls.Add(this.chkIncludeTitle);
-	this.downloadGroupBox.Controls.Add(this.selectAllButton);
+	this.downloadGroupBox.Controls.Add(this.downloadButton);
 	this.downloadGroupBox.Controls.Add(this.selectPricesCheckBox);
 	this.downloadGroupBox.Location = new System.Drawing.Point(441, 161);
 	this.downloadGroupBox.Name = "gbDown";
@@ -522,17 +522,17 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.chkIncludeTitle.UseVisualStyleBackColor = true;
 	this.chkIncludeTitle.CheckedChanged += new System.EventHandler(this.SaveSettings);
 	// 
-	// selectAllButton
+	// downloadButton
 	// 
-	this.selectAllButton.Image = ((System.Drawing.Image)(resources.GetObject("btnDown.Image")));
-	this.selectAllButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-	this.selectAllButton.Location = new System.Drawing.Point(40, 249);
-	this.selectAllButton.Name = "btnDown";
-	this.selectAllButton.Size = new System.Drawing.Size(244, 37);
-	this.selectAllButton.TabIndex = 76;
-	this.selectAllButton.Text = "开始下载这些宝贝为CSV文件";
-	this.selectAllButton.UseVisualStyleBackColor = true;
-	this.selectAllButton.Click += new System.EventHandler(this.OnDownloadClick);
+	this.downloadButton.Image = ((System.Drawing.Image)(resources.GetObject("btnDown.Image")));
+	this.downloadButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+	this.downloadButton.Location = new System.Drawing.Point(40, 249);
+	this.downloadButton.Name = "btnDown";
+	this.downloadButton.Size = new System.Drawing.Size(244, 37);
+	this.downloadButton.TabIndex = 76;
+	this.downloadButton.Text = "开始下载这些宝贝为CSV文件";
+	this.downloadButton.UseVisualStyleBackColor = true;
+	this.downloadButton.Click += new System.EventHandler(this.OnDownloadClick);
 	// 
 	// selectPricesCheckBox
 	// 
@@ -612,7 +612,7 @@ public partial class MainForm : System.Windows.Forms.Form
 	// 
 	// downloadTab
 	// 
-	this.downloadTab.Controls.Add(this.downloadButton);
+	this.downloadTab.Controls.Add(this.logMenuButton);
 	this.downloadTab.Controls.Add(this.logWriter);
 	this.downloadTab.Location = new System.Drawing.Point(4, 28);
 	this.downloadTab.Name = "tabLog";
@@ -622,15 +622,15 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.downloadTab.Text = "运行日志";
 	this.downloadTab.UseVisualStyleBackColor = true;
 	// 
-	// downloadButton
+	// logMenuButton
 	// 
-	this.downloadButton.Location = new System.Drawing.Point(578, 462);
-	this.downloadButton.Name = "btnLog";
-	this.downloadButton.Size = new System.Drawing.Size(179, 27);
-	this.downloadButton.TabIndex = 2;
-	this.downloadButton.Text = "日志操作";
-	this.downloadButton.UseVisualStyleBackColor = true;
-	this.downloadButton.Click += new System.EventHandler(this.ShowLogMenu);
+	this.logMenuButton.Location = new System.Drawing.Point(578, 462);
+	this.logMenuButton.Name = "btnLog";
+	this.logMenuButton.Size = new System.Drawing.Size(179, 27);
+	this.logMenuButton.TabIndex = 2;
+	this.logMenuButton.Text = "日志操作";
+	this.logMenuButton.UseVisualStyleBackColor = true;
+	this.logMenuButton.Click += new System.EventHandler(this.ShowLogMenu);
 	// 
 	// logWriter
 	// 

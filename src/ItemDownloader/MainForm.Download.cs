@@ -338,7 +338,7 @@ namespace ItemDownloader
         /// </summary>
         private void ShowLogMenu(object sender, EventArgs e)
         {
-            logWriter.contextMenu.Show(downloadButton, new System.Drawing.Point(0, 0));
+            logWriter.contextMenu.Show(logMenuButton, new System.Drawing.Point(0, 0));
         }
 
         /// <summary>

@@ -158,16 +158,16 @@ namespace ItemDownloader.Tests
             MainForm form = Open(NewRoot());
             for (int i = 1; i <= 4; i++) form.itemsGrid.Rows.Add("id" + i, "t" + i, "p" + i, "c" + i);
             form.itemsGrid.ClearSelection();
-            form.clearButton.PerformClick();
+            form.selectAllButton.PerformClick();
             Assert.Equal(4, form.itemsGrid.SelectedRows.Count);
             form.itemsGrid.ClearSelection();
             form.itemsGrid.Rows[0].Selected = true;
-            form.exportButton.PerformClick();
+            form.invertSelectionButton.PerformClick();
             Assert.Equal(new[] { 1, 2, 3 }, form.itemsGrid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i));
-            form.selectNoneButton.PerformClick();
+            form.removeSelectedButton.PerformClick();
             Assert.Equal(new[] { "id1|t1|p1|c1" }, Rows(form));
             Assert.Equal("共:1条", form.countLabel.Text);
-            form.browseButton.PerformClick();
+            form.removeAllButton.PerformClick();
             Assert.Empty(Rows(form));
             Assert.Equal("共:0条", form.countLabel.Text);
             form.Dispose();
@@ -201,7 +201,7 @@ namespace ItemDownloader.Tests
             Assert.False(File.Exists(path));
             File.Move(path + ".bak", path);
 
-            form.browseButton.PerformClick();
+            form.removeAllButton.PerformClick();
             While(() => form.openLinkMenuItem.PerformClick(), () => form.itemsGrid.Rows.Count == 10, choose("Open"));
             seen = While(() => form.openLinkMenuItem.PerformClick(), () => true, null, "DialogForm");
             Assert.Equal(new[] { "DialogForm" }, seen);
@@ -217,7 +217,7 @@ namespace ItemDownloader.Tests
             MainForm form = Open(root);
             string[] ids = { "600000000001", "600000000002", "699999999999", "600000000003" };
             foreach (string id in ids) form.itemsGrid.Rows.Add(id, "t", "p", "");
-            List<string> seen = While(() => form.selectAllButton.PerformClick(), () => true, null, "MessageBoxForm", "DialogForm");
+            List<string> seen = While(() => form.downloadButton.PerformClick(), () => true, null, "MessageBoxForm", "DialogForm");
             Assert.Equal(2, form.itemsGrid.Rows.Count);
 
             // The first step after the save dialog: the header is written and the worker runs on
