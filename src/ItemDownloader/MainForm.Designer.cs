@@ -42,8 +42,8 @@ public partial class MainForm : System.Windows.Forms.Form
     public System.Windows.Forms.Button fetchButton;
     public System.Windows.Forms.Label shopUrlLabel;
     public System.Windows.Forms.ContextMenuStrip itemContextMenu;
-    public System.Windows.Forms.ToolStripMenuItem openLinkMenuItem;
-    public System.Windows.Forms.ToolStripMenuItem copyLinkMenuItem;
+    public System.Windows.Forms.ToolStripMenuItem importMenuItem;
+    public System.Windows.Forms.ToolStripMenuItem exportMenuItem;
     public System.Windows.Forms.TabPage generalTab;
     public System.Windows.Forms.Panel optionPanel;
     public System.Windows.Forms.Button closeButton;
@@ -128,8 +128,8 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
 	this.exportFileDialog = new System.Windows.Forms.SaveFileDialog();
 	this.itemContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-	this.openLinkMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-	this.copyLinkMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+	this.importMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+	this.exportMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 	this.configStore = new TopBarControl.TopBar();
 	this.taobaoClient = new telraRen.Cow.CT.CtcUpBar();
 	this.registryHelper = new UpdateNotice.UpdateBar();
@@ -673,24 +673,24 @@ public partial class MainForm : System.Windows.Forms.Form
 	// itemContextMenu
 	// 
 	this.itemContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.openLinkMenuItem,
-            this.copyLinkMenuItem});
+            this.importMenuItem,
+            this.exportMenuItem});
 	this.itemContextMenu.Name = "cmsDef";
 	this.itemContextMenu.Size = new System.Drawing.Size(161, 48);
 	// 
-	// openLinkMenuItem
+	// importMenuItem
 	// 
-	this.openLinkMenuItem.Name = "导入待下载列表ToolStripMenuItem";
-	this.openLinkMenuItem.Size = new System.Drawing.Size(160, 22);
-	this.openLinkMenuItem.Text = "导入待下载列表";
-	this.openLinkMenuItem.Click += new System.EventHandler(this.ImportItems);
+	this.importMenuItem.Name = "导入待下载列表ToolStripMenuItem";
+	this.importMenuItem.Size = new System.Drawing.Size(160, 22);
+	this.importMenuItem.Text = "导入待下载列表";
+	this.importMenuItem.Click += new System.EventHandler(this.ImportItems);
 	// 
-	// copyLinkMenuItem
+	// exportMenuItem
 	// 
-	this.copyLinkMenuItem.Name = "导出待下载列表ToolStripMenuItem";
-	this.copyLinkMenuItem.Size = new System.Drawing.Size(160, 22);
-	this.copyLinkMenuItem.Text = "导出待下载列表";
-	this.copyLinkMenuItem.Click += new System.EventHandler(this.ExportItems);
+	this.exportMenuItem.Name = "导出待下载列表ToolStripMenuItem";
+	this.exportMenuItem.Size = new System.Drawing.Size(160, 22);
+	this.exportMenuItem.Text = "导出待下载列表";
+	this.exportMenuItem.Click += new System.EventHandler(this.ExportItems);
 	// 
 	// configStore
 	// 

@@ -190,20 +190,20 @@ namespace ItemDownloader.Tests
                         Controls(f).OfType<Button>().First(b => b.Text == button).PerformClick();
                     } },
             };
-            List<string> seen = While(() => form.copyLinkMenuItem.PerformClick(), () => File.Exists(path), choose("Save"), "MessageBoxForm");
+            List<string> seen = While(() => form.exportMenuItem.PerformClick(), () => File.Exists(path), choose("Save"), "MessageBoxForm");
             Assert.Equal("MessageBoxForm", seen[0]);
             string[] lines = File.ReadAllLines(path, Encoding.Default);
             Assert.Equal(10, lines.Length);
             Assert.Equal("id1|p1|t1|c1", lines[0]);
             File.Move(path, path + ".bak");
-            seen = While(() => form.copyLinkMenuItem.PerformClick(), () => true, null, "MessageBoxForm", "DialogForm");
+            seen = While(() => form.exportMenuItem.PerformClick(), () => true, null, "MessageBoxForm", "DialogForm");
             Assert.Equal(new[] { "MessageBoxForm", "DialogForm" }, seen);
             Assert.False(File.Exists(path));
             File.Move(path + ".bak", path);
 
             form.removeAllButton.PerformClick();
-            While(() => form.openLinkMenuItem.PerformClick(), () => form.itemsGrid.Rows.Count == 10, choose("Open"));
-            seen = While(() => form.openLinkMenuItem.PerformClick(), () => true, null, "DialogForm");
+            While(() => form.importMenuItem.PerformClick(), () => form.itemsGrid.Rows.Count == 10, choose("Open"));
+            seen = While(() => form.importMenuItem.PerformClick(), () => true, null, "DialogForm");
             Assert.Equal(new[] { "DialogForm" }, seen);
             Assert.Equal(10, form.itemsGrid.Rows.Count);
             Assert.Equal("id10|t10|p10|c10", Rows(form)[9]);
