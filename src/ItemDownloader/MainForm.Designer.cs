@@ -24,10 +24,10 @@ public partial class MainForm : System.Windows.Forms.Form
     public System.Windows.Forms.DataGridViewTextBoxColumn linkColumn;
     public System.Windows.Forms.DataGridViewTextBoxColumn salesColumn;
     public System.Windows.Forms.Label shopLabel;
-    public System.Windows.Forms.Button minimizeButton;
+    public System.Windows.Forms.Button addItemsButton;
     public System.Windows.Forms.Label logLabel;
     public System.Windows.Forms.TabPage itemsTab;
-    public System.Windows.Forms.Button copyButton;
+    public System.Windows.Forms.Button searchItemsButton;
     public System.Windows.Forms.Panel listPanel;
     public System.Windows.Forms.Label urlHintLabel;
     public System.Windows.Forms.CheckBox attributeImagesCheckBox;
@@ -97,9 +97,9 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.removeAllButton = new System.Windows.Forms.Button();
 	this.optionTabs = new System.Windows.Forms.TabControl();
 	this.advancedTab = new System.Windows.Forms.TabPage();
-	this.copyButton = new System.Windows.Forms.Button();
+	this.searchItemsButton = new System.Windows.Forms.Button();
 	this.shopLabel = new System.Windows.Forms.Label();
-	this.minimizeButton = new System.Windows.Forms.Button();
+	this.addItemsButton = new System.Windows.Forms.Button();
 	this.generalTab = new System.Windows.Forms.TabPage();
 	this.keywordTextBox = new System.Windows.Forms.TextBox();
 	this.logLabel = new System.Windows.Forms.Label();
@@ -345,9 +345,9 @@ public partial class MainForm : System.Windows.Forms.Form
 	// 
 	// advancedTab
 	// 
-	this.advancedTab.Controls.Add(this.copyButton);
+	this.advancedTab.Controls.Add(this.searchItemsButton);
 	this.advancedTab.Controls.Add(this.shopLabel);
-	this.advancedTab.Controls.Add(this.minimizeButton);
+	this.advancedTab.Controls.Add(this.addItemsButton);
 	this.advancedTab.Location = new System.Drawing.Point(4, 28);
 	this.advancedTab.Name = "tabSelOne";
 	this.advancedTab.Padding = new System.Windows.Forms.Padding(3);
@@ -356,18 +356,18 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.advancedTab.Text = "指定下载";
 	this.advancedTab.UseVisualStyleBackColor = true;
 	// 
-	// copyButton
+	// searchItemsButton
 	// 
-	this.copyButton.Image = ((System.Drawing.Image)(resources.GetObject("btnAddBrow.Image")));
-	this.copyButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-	this.copyButton.Location = new System.Drawing.Point(41, 62);
-	this.copyButton.Name = "btnAddBrow";
-	this.copyButton.Size = new System.Drawing.Size(244, 30);
-	this.copyButton.TabIndex = 88;
-	this.copyButton.Text = "淘宝搜索整页下载";
-	this.hintTooltip.SetToolTip(this.copyButton, "使用浏览器在淘宝搜索指定关键词进行批量抓取。\r\n抓取后的宝贝会显示在左边的待下载列表中。");
-	this.copyButton.UseVisualStyleBackColor = true;
-	this.copyButton.Click += new System.EventHandler(this.AddItemsFromSearch);
+	this.searchItemsButton.Image = ((System.Drawing.Image)(resources.GetObject("btnAddBrow.Image")));
+	this.searchItemsButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+	this.searchItemsButton.Location = new System.Drawing.Point(41, 62);
+	this.searchItemsButton.Name = "btnAddBrow";
+	this.searchItemsButton.Size = new System.Drawing.Size(244, 30);
+	this.searchItemsButton.TabIndex = 88;
+	this.searchItemsButton.Text = "淘宝搜索整页下载";
+	this.hintTooltip.SetToolTip(this.searchItemsButton, "使用浏览器在淘宝搜索指定关键词进行批量抓取。\r\n抓取后的宝贝会显示在左边的待下载列表中。");
+	this.searchItemsButton.UseVisualStyleBackColor = true;
+	this.searchItemsButton.Click += new System.EventHandler(this.AddItemsFromSearch);
 	// 
 	// shopLabel
 	// 
@@ -378,18 +378,18 @@ public partial class MainForm : System.Windows.Forms.Form
 	this.shopLabel.Size = new System.Drawing.Size(0, 12);
 	this.shopLabel.TabIndex = 87;
 	// 
-	// minimizeButton
+	// addItemsButton
 	// 
-	this.minimizeButton.Image = ((System.Drawing.Image)(resources.GetObject("btnAddItems.Image")));
-	this.minimizeButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-	this.minimizeButton.Location = new System.Drawing.Point(41, 18);
-	this.minimizeButton.Name = "btnAddItems";
-	this.minimizeButton.Size = new System.Drawing.Size(244, 30);
-	this.minimizeButton.TabIndex = 86;
-	this.minimizeButton.Text = "单个或批量下载";
-	this.hintTooltip.SetToolTip(this.minimizeButton, "方便快捷的下载方式，直用宝贝的网址来下载。\r\n添加后的宝贝会显示在左边的待下载列表中。");
-	this.minimizeButton.UseVisualStyleBackColor = true;
-	this.minimizeButton.Click += new System.EventHandler(this.AddItemsByAddress);
+	this.addItemsButton.Image = ((System.Drawing.Image)(resources.GetObject("btnAddItems.Image")));
+	this.addItemsButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+	this.addItemsButton.Location = new System.Drawing.Point(41, 18);
+	this.addItemsButton.Name = "btnAddItems";
+	this.addItemsButton.Size = new System.Drawing.Size(244, 30);
+	this.addItemsButton.TabIndex = 86;
+	this.addItemsButton.Text = "单个或批量下载";
+	this.hintTooltip.SetToolTip(this.addItemsButton, "方便快捷的下载方式，直用宝贝的网址来下载。\r\n添加后的宝贝会显示在左边的待下载列表中。");
+	this.addItemsButton.UseVisualStyleBackColor = true;
+	this.addItemsButton.Click += new System.EventHandler(this.AddItemsByAddress);
 	// 
 	// generalTab
 	// 
