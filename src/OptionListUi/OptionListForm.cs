@@ -16,12 +16,12 @@ namespace OptionListUi
         {
 			// This call runs before InitializeComponent, so the controls do not exist yet while it
 			// executes.
-			kWvEZm8TCBTI0k9cxlC(this);
+			InitializeState(this);
             InitializeComponent();
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] 
-		private void OptionListForm_Load(object c, EventArgs i)
+		private void OptionListForm_Load(object sender, EventArgs e)
         {
 			// The icon is applied on Load, after InitializeComponent has finished building the
 			// form.
@@ -29,7 +29,7 @@ namespace OptionListUi
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] 
-		private void btnShow_Click(object c, EventArgs i)
+		private void btnShow_Click(object sender, EventArgs e)
         {
             // Non-breaking space entities are dropped before parsing, so a caption written as
             // "&nbsp;Item" is emitted as "Item" and never carries the entity text.
@@ -56,18 +56,18 @@ namespace OptionListUi
         }
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] 
-		protected override void Dispose(bool c)
+		protected override void Dispose(bool disposing)
         {
             // Owned components are released only on an explicit Dispose call and not from the
-            // finalizer path, where c is false.
-            if (c && components != null)
+            // finalizer path, where disposing is false.
+            if (disposing && components != null)
             {
 				DisposeObject(components);
             }
-            base.Dispose(c);
+            base.Dispose(disposing);
         }
 
-		static void kWvEZm8TCBTI0k9cxlC(object o) { }
+		static void InitializeState(object o) { }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool AlwaysTrue() { return true; }
