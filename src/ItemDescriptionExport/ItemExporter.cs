@@ -195,7 +195,7 @@ namespace ItemDescriptionExport
         {
             Initialization.TextBufferSet record = new Initialization.TextBufferSet();
             ItemRecords.ItemRecordBuilder builder = new ItemRecords.ItemRecordBuilder();
-            Profiles.Profile profile = (Profiles.Profile)ItemExporter.ParseItem(new hUOqDDl4Wh4uw597dyS.ProductDetail(html));
+            Profiles.Profile profile = (Profiles.Profile)ItemExporter.ParseItem(new ProductDetails.ProductDetail(html));
             ProductScraper.ProductPageParser parser = new ProductScraper.ProductPageParser(html);
             Profiles.Profile pageProfile = (Profiles.Profile)ItemExporter.BuildProductInfo(parser);
             // If one source returns null, the other is used for both. If both are null, the access
@@ -436,7 +436,7 @@ namespace ItemDescriptionExport
         }
         internal static Object ParseItem(Object parser)
         {
-            return ((hUOqDDl4Wh4uw597dyS.ProductDetail)parser).ParseItem();
+            return ((ProductDetails.ProductDetail)parser).ParseItem();
         }
         internal static Object BuildProductInfo(Object parser)
         {

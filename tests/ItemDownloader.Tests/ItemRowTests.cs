@@ -79,7 +79,7 @@ namespace ItemDownloader.Tests
         public void ItemDetail_WithoutProps_StillGivesTheItem()
         {
             ShopSite.Start();
-            var detail = new hUOqDDl4Wh4uw597dyS.ProductDetail("600000000001");
+            var detail = new ProductDetails.ProductDetail("600000000001");
             // A reply with no attribute section.
             detail.Data.Remove("props");
             var item = detail.ParseItem();

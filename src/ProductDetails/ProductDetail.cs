@@ -17,7 +17,7 @@ using Psdi5ylXOjDohMidQpT;
 using Serialization;
 using Web.Http;
 
-namespace hUOqDDl4Wh4uw597dyS
+namespace ProductDetails
 {
     internal partial class ProductDetail
     {
