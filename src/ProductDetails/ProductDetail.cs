@@ -13,7 +13,7 @@ using RequestSigning;
 using JsonCollections;
 using JsonParsing;
 using Profiles;
-using Psdi5ylXOjDohMidQpT;
+using UrlResolving;
 using Serialization;
 using Web.Http;
 

@@ -1,6 +1,6 @@
 using JsonCollections;
 
-namespace Psdi5ylXOjDohMidQpT
+namespace UrlResolving
 {
     /// <summary>
     /// Reads an address member of a detail reply.
