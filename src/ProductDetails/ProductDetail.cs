@@ -467,7 +467,7 @@ namespace ProductDetails
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ResolveUrl(object resolver, object item, object key)
         {
-            return ((UrlResolver)resolver).kpaZWWr9qc((JsonObject)item, (string)key);
+            return ((UrlResolver)resolver).ReadUrl((JsonObject)item, (string)key);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

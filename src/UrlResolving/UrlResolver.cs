@@ -10,7 +10,7 @@ namespace UrlResolving
         /// <summary>
         /// The string at key with a leading "//" made "https://"; "" when the key is absent.
         /// </summary>
-        internal string kpaZWWr9qc(JsonObject item, string key)
+        internal string ReadUrl(JsonObject item, string key)
         {
             if (!item.ContainsKey(key))
             {
