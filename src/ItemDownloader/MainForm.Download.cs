@@ -192,7 +192,7 @@ namespace ItemDownloader
                 ShowStatus("宝贝数据获取完毕.", Color.Silver);
 
                 //从远程下载主图和销售属性多图
-                ShowStatus("正在下载主图和销售属性图片共:" + itemData.Options.atqGqk8Lv3.ToString() + "张.", Color.Silver);
+                ShowStatus("正在下载主图和销售属性图片共:" + itemData.Options.PictureCount.ToString() + "张.", Color.Silver);
                 // Main and sales-attribute images are always downloaded, whatever the options; the
                 // result is stored on the item before the record is built.
                 itemData.TextBuffer34 = imageExporter.BuildItemIndex(itemData.Options, articleExporter.TargetDirectory);

@@ -55,7 +55,7 @@ namespace ItemImages
                 name = name.Replace(" ", string.Empty);
                 // The folder string is concatenated directly, so it has to end with a separator.
                 // The index keeps names distinct among files of the same profile.
-                string path = string.Concat(new string[] { folder, "_ID", profile.AHOG7oF3aY, "_", name, "_", index.ToString(), ".mp4" });
+                string path = string.Concat(new string[] { folder, "_ID", profile.ItemId, "_", name, "_", index.ToString(), ".mp4" });
                 browser.DownloadFile(url, path);
             }
         }

@@ -92,7 +92,7 @@ namespace ProductDetails
             JsonObject item = (JsonObject)Data["item"];
 
             // itemId and title are required; a missing key here throws rather than returning null.
-            productData.AHOG7oF3aY = ((JsonValue)item["itemId"]).Value;
+            productData.ItemId = ((JsonValue)item["itemId"]).Value;
             productData.Suffix = ((JsonValue)item["title"]).Value;
             productData.Caption = (string)GetStringValue(item["categoryId"]);
             if (item.ContainsKey("subtitle"))
@@ -100,12 +100,12 @@ namespace ProductDetails
                 productData.Separator = (string)GetStringValue(item["subtitle"]);
             }
 
-            productData.OFkGu3Mioa = (string)ResolveUrl(Resolver, item, "taobaoDescUrl");
+            productData.DescriptionUrl = (string)ResolveUrl(Resolver, item, "taobaoDescUrl");
             // Falls back to the PC description link when the mobile one resolves to an empty
             // string; a null result does not trigger the fallback.
-            if (StringEquals(productData.OFkGu3Mioa, ""))
+            if (StringEquals(productData.DescriptionUrl, ""))
             {
-                productData.OFkGu3Mioa = (string)ResolveUrl(Resolver, item, "taobaoPcDescUrl");
+                productData.DescriptionUrl = (string)ResolveUrl(Resolver, item, "taobaoPcDescUrl");
             }
 
             productData.Key = (string)ResolveUrl(Resolver, item, "moduleDescUrl");

@@ -12,7 +12,7 @@ namespace Profiles
     public class Profile
     {
         /// <summary>Item id.</summary>
-        public string AHOG7oF3aY = "";
+        public string ItemId = "";
         /// <summary>Title.</summary>
         public string Suffix = "";
         /// <summary>Category id.</summary>
@@ -26,7 +26,7 @@ namespace Profiles
         /// <summary>Ship-from place.</summary>
         public string Filter = "";
         /// <summary>Description address.</summary>
-        public string OFkGu3Mioa = "";
+        public string DescriptionUrl = "";
         /// <summary>Module description address.</summary>
         public string Key = "";
         /// <summary>Seller nick.</summary>
@@ -45,7 +45,7 @@ namespace Profiles
         /// <summary>
         /// The count of main pictures plus sale-property values that carry a picture.
         /// </summary>
-        public int atqGqk8Lv3
+        public int PictureCount
         {
             get
             {
