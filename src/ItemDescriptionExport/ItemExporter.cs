@@ -210,20 +210,20 @@ namespace ItemDescriptionExport
             }
             // Target and Source are copied only when they are empty strings; a null value is not
             // treated as empty here.
-            if (ItemExporter.StringEquals(profile.Target, ""))
+            if (ItemExporter.StringEquals(profile.Price, ""))
             {
-                profile.Target = pageProfile.Target;
+                profile.Price = pageProfile.Price;
             }
-            if (ItemExporter.StringEquals(profile.Source, ""))
+            if (ItemExporter.StringEquals(profile.Stock, ""))
             {
-                profile.Source = pageProfile.Source;
+                profile.Stock = pageProfile.Stock;
             }
             ItemExporter.NormalizePictureUrls(builder, profile, cityLocator);
             ItemExporter.NormalizePictureUrls(builder, pageProfile, cityLocator);
             record.TextBuffer46 = html;
-            record.TextBuffer01 = profile.Suffix;
-            record.TextBuffer02 = profile.Caption;
-            record.TextBuffer44 = pageProfile.Separator;
+            record.TextBuffer01 = profile.Title;
+            record.TextBuffer02 = profile.CategoryId;
+            record.TextBuffer44 = pageProfile.Subtitle;
             record.Options = profile;
             // The lookup uses TextBuffer02, which was just set to the caption, so this line must
             // stay after that assignment.
@@ -233,14 +233,14 @@ namespace ItemDescriptionExport
             record.TextBuffer41 = (String)ItemExporter.BuildPropertyString(builder, profile, true);
             // The description is read from the parser's copy of the page, not from html directly.
             record.TextBuffer24 = ExtractDescription(parser.PageHtml);
-            record.TextBuffer08 = profile.Target;
+            record.TextBuffer08 = profile.Price;
             record.TextBuffer03 = (String)ItemExporter.ParseSellerId(parser);
             record.TextBuffer33 = NumberOrZero((String)ItemExporter.ParseValPointRate(parser));
             record.TextBuffer04 = NumberOrZero((String)ItemExporter.ParseAuctionStatus(parser));
             // Only the first value is exported; an empty list leaves the field unset.
-            if (profile.Values.Count > 0)
+            if (profile.Pictures.Count > 0)
             {
-                record.TextBuffer34 = profile.Values[0];
+                record.TextBuffer34 = profile.Pictures[0];
             }
             // These fields are fixed defaults for every exported row.
             record.TextBuffer07 = "b";
@@ -258,12 +258,12 @@ namespace ItemDescriptionExport
             record.TextBuffer19 = "1";
             // The region lookup result is indexed at 0 and 1, so it must return at least two
             // elements or this throws an IndexOutOfRangeException.
-            String[] regionParts = (String[])ItemExporter.FindCityRegion(cityLocator, profile.Filter);
+            String[] regionParts = (String[])ItemExporter.FindCityRegion(cityLocator, profile.ShipFrom);
             record.TextBuffer05 = regionParts[0];
             record.TextBuffer06 = regionParts[1];
-            record.TextBuffer10 = profile.Source;
+            record.TextBuffer10 = profile.Stock;
             record.TextBuffer38 = html;
-            Metadata.PageMetadata metadata = itemService.MatchAttributes(record.Context, profile.Changes);
+            Metadata.PageMetadata metadata = itemService.MatchAttributes(record.Context, profile.Attributes);
             record.TextBuffer25 = metadata.PrimaryText;
             // The second image list (flag false) is appended to the metadata text, not used in
             // place of it.

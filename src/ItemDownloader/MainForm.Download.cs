@@ -218,7 +218,7 @@ namespace ItemDownloader
                 //批量视频文件下载
                 if (ListingScraper.SharedOptions.Failed)
                 {
-                    int videoCount = itemData.Options.Exclusions.Count;
+                    int videoCount = itemData.Options.Videos.Count;
                     if (videoCount > 0)
                     {
                         ShowStatus("正在下载宝贝视频,共" + videoCount + "个.", Color.Silver);

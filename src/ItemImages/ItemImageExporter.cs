@@ -37,10 +37,10 @@ namespace ItemImages
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void DownloadItemImages(Profile profile, string folder)
         {
-            for (int index = 0; index < profile.Exclusions.Count; index++)
+            for (int index = 0; index < profile.Videos.Count; index++)
             {
-                string url = profile.Exclusions[index];
-                string name = profile.Suffix;
+                string url = profile.Videos[index];
+                string name = profile.Title;
                 // Characters Windows forbids in file names, plus spaces, are stripped so the
                 // suffix can be part of the path.
                 name = name.Replace("\\", string.Empty);
@@ -69,10 +69,10 @@ namespace ItemImages
             string path = "";
             new ActivationStatus.ActivationInfo();
 
-            for (int position = 0; position < profile.Values.Count; position++)
+            for (int position = 0; position < profile.Pictures.Count; position++)
             {
                 name = CreateUniqueName(folder);
-                url = profile.Values[position];
+                url = profile.Pictures[position];
                 path = string.Concat(folder, name, ".tbi");
                 // A failed download leaves a picture from the resources at the path, so every
                 // index entry refers to an existing file.

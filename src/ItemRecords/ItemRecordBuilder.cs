@@ -18,9 +18,9 @@ namespace ItemRecords
         /// </summary>
         internal void NormalizePictureUrls(Profile profile, CityRegions.CityLocator locator)
         {
-            for (int i = 0; i < profile.Values.Count; i++)
+            for (int i = 0; i < profile.Pictures.Count; i++)
             {
-                profile.Values[i] = locator.NormalizeUrl(profile.Values[i]);
+                profile.Pictures[i] = locator.NormalizeUrl(profile.Pictures[i]);
             }
             foreach (EntryGroup group in profile.EntryGroups)
             {

@@ -93,11 +93,11 @@ namespace ProductDetails
 
             // itemId and title are required; a missing key here throws rather than returning null.
             productData.ItemId = ((JsonValue)item["itemId"]).Value;
-            productData.Suffix = ((JsonValue)item["title"]).Value;
-            productData.Caption = (string)GetStringValue(item["categoryId"]);
+            productData.Title = ((JsonValue)item["title"]).Value;
+            productData.CategoryId = (string)GetStringValue(item["categoryId"]);
             if (item.ContainsKey("subtitle"))
             {
-                productData.Separator = (string)GetStringValue(item["subtitle"]);
+                productData.Subtitle = (string)GetStringValue(item["subtitle"]);
             }
 
             productData.DescriptionUrl = (string)ResolveUrl(Resolver, item, "taobaoDescUrl");
@@ -108,14 +108,14 @@ namespace ProductDetails
                 productData.DescriptionUrl = (string)ResolveUrl(Resolver, item, "taobaoPcDescUrl");
             }
 
-            productData.Key = (string)ResolveUrl(Resolver, item, "moduleDescUrl");
+            productData.ModuleDescriptionUrl = (string)ResolveUrl(Resolver, item, "moduleDescUrl");
 
             if (item.ContainsKey("images"))
             {
                 JsonArray images = (JsonArray)item["images"];
                 for (int index = 0; index < GetCount(images); index++)
                 {
-                    productData.Values.Add((string)GetStringValue(images[index]));
+                    productData.Pictures.Add((string)GetStringValue(images[index]));
                 }
             }
 
@@ -180,7 +180,7 @@ namespace ProductDetails
             if (Data.ContainsKey("seller"))
             {
                 JsonObject seller = (JsonObject)Data["seller"];
-                productData.Replacement = (string)GetStringValue(seller["sellerNick"]);
+                productData.SellerNick = (string)GetStringValue(seller["sellerNick"]);
             }
 
             return productData;
@@ -258,8 +258,8 @@ namespace ProductDetails
             // or as the overall figure.
             if (thisSkuInfoDic.ContainsKey("0"))
             {
-                productData.Target = thisSkuInfoDic["0"].Section;
-                productData.Source = thisSkuInfoDic["0"].Option;
+                productData.Price = thisSkuInfoDic["0"].Section;
+                productData.Stock = thisSkuInfoDic["0"].Option;
             }
 
             // Only entries whose Identifier matches a sku2info key get values; unmatched variants
@@ -311,7 +311,7 @@ namespace ProductDetails
                         {
                             string names = name;
                             string values = (string)GetStringValue(pair[name]);
-                            productData.Changes.Add(new string[] { names, values });
+                            productData.Attributes.Add(new string[] { names, values });
                         }
                     }
                 }
@@ -384,7 +384,7 @@ namespace ProductDetails
                 if (delivery.ContainsKey("from"))
                 {
                     JsonValue from = (JsonValue)delivery["from"];
-                    productData.Filter = (string)GetStringValue(from);
+                    productData.ShipFrom = (string)GetStringValue(from);
                 }
             }
 
@@ -405,7 +405,7 @@ namespace ProductDetails
                 JsonObject videoInfo = (JsonObject)videosInfo[index];
                 if (videoInfo.ContainsKey("url"))
                 {
-                    productData.Exclusions.Add((string)GetStringValue(videoInfo["url"]));
+                    productData.Videos.Add((string)GetStringValue(videoInfo["url"]));
                 }
             }
         }

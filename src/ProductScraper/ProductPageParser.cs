@@ -38,17 +38,17 @@ namespace ProductScraper
         internal Profile BuildProductInfo()
         {
             Profile profile = new Profile();
-            profile.Source = "100";
-            profile.Target = this.ParsePrice();
-            profile.Caption = this.ParseCategoryId();
-            profile.Separator = this.ParseSubtitle();
-            profile.Values = this.ParseImages();
-            profile.Changes = this.ParseAttributes();
+            profile.Stock = "100";
+            profile.Price = this.ParsePrice();
+            profile.CategoryId = this.ParseCategoryId();
+            profile.Subtitle = this.ParseSubtitle();
+            profile.Pictures = this.ParseImages();
+            profile.Attributes = this.ParseAttributes();
 
             this.ParseProperties(profile);
             this.ParseSkus(profile);
 
-            profile.Replacement = this.ParseSellerNick();
+            profile.SellerNick = this.ParseSellerNick();
 
             return profile;
         }

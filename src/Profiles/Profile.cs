@@ -14,29 +14,29 @@ namespace Profiles
         /// <summary>Item id.</summary>
         public string ItemId = "";
         /// <summary>Title.</summary>
-        public string Suffix = "";
+        public string Title = "";
         /// <summary>Category id.</summary>
-        public string Caption = "";
+        public string CategoryId = "";
         /// <summary>Subtitle.</summary>
-        public string Separator = "";
+        public string Subtitle = "";
         /// <summary>Price.</summary>
-        public string Target = "";
+        public string Price = "";
         /// <summary>Stock.</summary>
-        public string Source = "";
+        public string Stock = "";
         /// <summary>Ship-from place.</summary>
-        public string Filter = "";
+        public string ShipFrom = "";
         /// <summary>Description address.</summary>
         public string DescriptionUrl = "";
         /// <summary>Module description address.</summary>
-        public string Key = "";
+        public string ModuleDescriptionUrl = "";
         /// <summary>Seller nick.</summary>
-        public string Replacement = "";
+        public string SellerNick = "";
         /// <summary>Main pictures.</summary>
-        public List<string> Values = new List<string>();
+        public List<string> Pictures = new List<string>();
         /// <summary>Video addresses.</summary>
-        public List<string> Exclusions = new List<string>();
+        public List<string> Videos = new List<string>();
         /// <summary>Attributes as {name, value}.</summary>
-        public List<string[]> Changes = new List<string[]>();
+        public List<string[]> Attributes = new List<string[]>();
         /// <summary>Sale properties with their values.</summary>
         public List<EntryGroup> EntryGroups = new List<EntryGroup>();
         /// <summary>SKUs.</summary>
@@ -49,7 +49,7 @@ namespace Profiles
         {
             get
             {
-                int count = Values.Count;
+                int count = Pictures.Count;
                 foreach (EntryGroup group in EntryGroups)
                 {
                     foreach (GroupItem item in group.GroupItems)

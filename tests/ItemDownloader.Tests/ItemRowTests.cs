@@ -83,8 +83,8 @@ namespace ItemDownloader.Tests
             // A reply with no attribute section.
             detail.Data.Remove("props");
             var item = detail.ParseItem();
-            Assert.Equal("晴天碎花雪纺连衣裙 夏季新款", item.Suffix);
-            Assert.Empty(item.Changes);
+            Assert.Equal("晴天碎花雪纺连衣裙 夏季新款", item.Title);
+            Assert.Empty(item.Attributes);
         }
 
         [Fact]

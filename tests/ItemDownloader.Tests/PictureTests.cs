@@ -51,7 +51,7 @@ namespace ItemDownloader.Tests
             var parser = new HtmlParser();
             var assets = parser.FilterAssets(parser.ParseUrls(item.TextBuffer24, item.TextBuffer39));
             var images = new ItemImageExporter(exporter.pageLoader);
-            item.Options.Values.Add("https://img.alicdn.com/imgextra/i1/gone/missing");
+            item.Options.Pictures.Add("https://img.alicdn.com/imgextra/i1/gone/missing");
             string index = images.BuildItemIndex(item.Options, csv);
             item = images.BuildDocument(item, assets);
             exporter.RemoveSmallImages(item);
@@ -90,7 +90,7 @@ namespace ItemDownloader.Tests
 
             // An empty picture address gets the placeholder too.
             var blank = new Profiles.Profile();
-            blank.Values.Add("");
+            blank.Pictures.Add("");
             Assert.Equal(new Size(16, 16), SizeOf(csvDir + images.BuildItemIndex(blank, csv).Split(':')[0] + ".tbi"));
         }
 
@@ -143,7 +143,7 @@ namespace ItemDownloader.Tests
             options.MaxRetries = 2;
             string url = "https://img.alicdn.com/imgextra/i1/1093427711/600000000001_1.jpg";
             var profile = new Profiles.Profile();
-            profile.Values.Add(url);
+            profile.Pictures.Add(url);
             string name;
             try
             {
