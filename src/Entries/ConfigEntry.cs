@@ -8,13 +8,13 @@ namespace Entries
         /// <summary>SKU id.</summary>
         public string Identifier = "";
         /// <summary>Property path "pid:vid;pid:vid".</summary>
-        public string Content = "";
+        public string PropPath = "";
         /// <summary>Price.</summary>
-        public string Section = "";
+        public string Price = "";
         /// <summary>Stock.</summary>
-        public string Option = "";
+        public string Stock = "";
         /// <summary>Bid.</summary>
-        public string Scope = "";
+        public string Bid = "";
         public string Comment = "";
     }
 }

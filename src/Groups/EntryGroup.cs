@@ -8,9 +8,9 @@ namespace Groups
     public class EntryGroup
     {
         /// <summary>Property id.</summary>
-        public string GroupName = "";
+        public string PropertyId = "";
         /// <summary>Property name.</summary>
-        public string Description = "";
+        public string PropertyName = "";
         public List<Items.GroupItem> GroupItems = new List<Items.GroupItem>();
     }
 }

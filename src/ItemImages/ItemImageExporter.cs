@@ -97,22 +97,22 @@ namespace ItemImages
             {
                 foreach (GroupItem item in group.GroupItems)
                 {
-                    // Items with an empty NewValue have no image to fetch and get no entry.
-                    if (item.NewValue == "")
+                    // Items with an empty Picture have no image to fetch and get no entry.
+                    if (item.Picture == "")
                     {
                         continue;
                     }
 
                     name = CreateUniqueName(folder);
-                    string key = string.Concat(group.GroupName, ":", item.Key);
-                    url = item.NewValue;
+                    string key = string.Concat(group.PropertyId, ":", item.ValueId);
+                    url = item.Picture;
                     path = string.Concat(folder, name, ".tbi");
                     if (!DownloadImage(url, path))
                     {
                         SavePlaceholder(path);
                     }
 
-                    // Group entries use "name:1:0:" followed by "GroupName:Key", e.g.
+                    // Group entries use "name:1:0:" followed by "PropertyId:ValueId", e.g.
                     // "name:1:0:Color:Red|;".
                     result = string.Concat(new string[] { result, name, ":1:0:", key, "|;" });
                 }

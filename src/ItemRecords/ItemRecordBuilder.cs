@@ -26,9 +26,9 @@ namespace ItemRecords
             {
                 foreach (GroupItem item in group.GroupItems)
                 {
-                    if (item.NewValue != "")
+                    if (item.Picture != "")
                     {
-                        item.NewValue = locator.NormalizeUrl(item.NewValue);
+                        item.Picture = locator.NormalizeUrl(item.Picture);
                     }
                 }
             }
@@ -41,15 +41,15 @@ namespace ItemRecords
         {
             foreach (EntryGroup group in profile.EntryGroups)
             {
-                if (group.Description != "")
+                if (group.PropertyName != "")
                 {
                     continue;
                 }
                 foreach (ContentSection section in template.Blocks)
                 {
-                    if (section.Id == group.GroupName)
+                    if (section.Id == group.PropertyId)
                     {
-                        group.Description = section.Caption;
+                        group.PropertyName = section.Caption;
                         break;
                     }
                 }
@@ -65,13 +65,13 @@ namespace ItemRecords
             string result = "";
             foreach (ConfigEntry entry in profile.ConfigEntries)
             {
-                string path = entry.Content;
+                string path = entry.PropPath;
                 path = path.Replace("-1:-1;", "");
                 path = path.Replace("-1:-2;", "");
                 path = path.Replace("-1:-3;", "");
                 path = path.Replace("-1:-4;", "");
                 path = path.Replace("-1:-5;", "");
-                result = result + entry.Section + ":" + entry.Option + ":" + entry.Comment + ":" + path + ";";
+                result = result + entry.Price + ":" + entry.Stock + ":" + entry.Comment + ":" + path + ";";
             }
             return result;
         }
@@ -89,11 +89,11 @@ namespace ItemRecords
                 {
                     if (withNames)
                     {
-                        result = result + group.GroupName + ":" + item.Key + ":" + item.Value + ";";
+                        result = result + group.PropertyId + ":" + item.ValueId + ":" + item.Value + ";";
                     }
                     else
                     {
-                        result = result + group.GroupName + ":" + item.Key + ";";
+                        result = result + group.PropertyId + ":" + item.ValueId + ";";
                     }
                 }
             }

@@ -6,10 +6,10 @@ namespace Items
     public class GroupItem
     {
         /// <summary>Value id.</summary>
-        public string Key = "";
+        public string ValueId = "";
         /// <summary>Value name.</summary>
         public string Value = "";
         /// <summary>Picture address.</summary>
-        public string NewValue = "";
+        public string Picture = "";
     }
 }

@@ -132,7 +132,7 @@ namespace ProductDetails
                         entry.Identifier = (string)GetStringValue(sku["skuId"]);
                         // propPath links the variant to the value ids (vid) of the property groups
                         // read below.
-                        entry.Content = ((JsonValue)sku["propPath"]).Value;
+                        entry.PropPath = ((JsonValue)sku["propPath"]).Value;
                         productData.ConfigEntries.Add(entry);
                     }
                 }
@@ -144,20 +144,20 @@ namespace ProductDetails
                     {
                         EntryGroup group = new EntryGroup();
                         JsonObject prop = (JsonObject)props[propsIndex];
-                        group.GroupName = ((JsonValue)prop["pid"]).Value;
-                        group.Description = ((JsonValue)prop["name"]).Value;
+                        group.PropertyId = ((JsonValue)prop["pid"]).Value;
+                        group.PropertyName = ((JsonValue)prop["name"]).Value;
                         JsonArray values = (JsonArray)prop["values"];
                         for (int valueIndex = 0; valueIndex < GetCount(values); valueIndex++)
                         {
                             JsonObject value = (JsonObject)values[valueIndex];
                             GroupItem groupItem = new GroupItem();
-                            groupItem.Key = ((JsonValue)value["vid"]).Value;
+                            groupItem.ValueId = ((JsonValue)value["vid"]).Value;
                             groupItem.Value = (string)GetStringValue(value["name"]);
-                            // Only some property values carry a picture; NewValue stays at its
+                            // Only some property values carry a picture; Picture stays at its
                             // default otherwise.
                             if (value.ContainsKey("image"))
                             {
-                                groupItem.NewValue = (string)GetStringValue(value["image"]);
+                                groupItem.Picture = (string)GetStringValue(value["image"]);
                             }
 
                             group.GroupItems.Add(groupItem);
@@ -247,8 +247,8 @@ namespace ProductDetails
                 string quantity = ((JsonNumber)skuInfo["quantity"]).ToString();
                 ConfigEntry thisSku = new ConfigEntry();
                 thisSku.Identifier = skuId;
-                thisSku.Section = price;
-                thisSku.Option = quantity;
+                thisSku.Price = price;
+                thisSku.Stock = quantity;
                 // Dictionary.Add throws on a duplicate key; JSON object keys from sku2Info are
                 // expected to be unique.
                 thisSkuInfoDic.Add(skuId, thisSku);
@@ -258,8 +258,8 @@ namespace ProductDetails
             // or as the overall figure.
             if (thisSkuInfoDic.ContainsKey("0"))
             {
-                productData.Price = thisSkuInfoDic["0"].Section;
-                productData.Stock = thisSkuInfoDic["0"].Option;
+                productData.Price = thisSkuInfoDic["0"].Price;
+                productData.Stock = thisSkuInfoDic["0"].Stock;
             }
 
             // Only entries whose Identifier matches a sku2info key get values; unmatched variants
@@ -269,11 +269,11 @@ namespace ProductDetails
                 if (thisSkuInfoDic.ContainsKey(entry.Identifier))
                 {
                     ConfigEntry thisSku = thisSkuInfoDic[entry.Identifier];
-                    entry.Section = thisSku.Section;
-                    entry.Option = thisSku.Option;
-                    // thisSku only had Identifier, Section and Option set above, so Scope and
+                    entry.Price = thisSku.Price;
+                    entry.Stock = thisSku.Stock;
+                    // thisSku only had Identifier, Price and Stock set above, so Bid and
                     // Comment copy whatever a fresh ConfigEntry holds.
-                    entry.Scope = thisSku.Scope;
+                    entry.Bid = thisSku.Bid;
                     entry.Comment = thisSku.Comment;
                 }
             }

@@ -118,14 +118,14 @@ namespace ProductScraper
                 {
                     groups.Add(keyParts[0], new EntryGroup
                     {
-                        GroupName = keyParts[0]
+                        PropertyId = keyParts[0]
                     });
                 }
                 groups[keyParts[0]].GroupItems.Add(new GroupItem
                 {
                     Value = property[1],
-                    NewValue = property[2],
-                    Key = keyParts[1]
+                    Picture = property[2],
+                    ValueId = keyParts[1]
                 });
             }
             foreach (string key in groups.Keys)
@@ -163,19 +163,19 @@ namespace ProductScraper
                     foreach (KeyValuePair<string, IJsonWritable> sku in skus)
                     {
                         ConfigEntry entry = new ConfigEntry();
-                        entry.Content = this.TrimSemicolons(sku.Key);
+                        entry.PropPath = this.TrimSemicolons(sku.Key);
                         JsonObject skuData = (JsonObject)sku.Value;
                         entry.Identifier = skuData["skuId"].ToString();
-                        entry.Section = skuData["price"].ToString();
+                        entry.Price = skuData["price"].ToString();
                         // Stock defaults to "100" when the SKU object has no "stock" field.
-                        entry.Option = "100";
+                        entry.Stock = "100";
                         if (skuData.ContainsKey("stock"))
                         {
-                            entry.Option = skuData["stock"].ToString();
+                            entry.Stock = skuData["stock"].ToString();
                         }
                         if (skuData.ContainsKey("bid"))
                         {
-                            entry.Scope = skuData["bid"].ToString();
+                            entry.Bid = skuData["bid"].ToString();
                         }
                         entries.Add(entry);
                     }

@@ -54,7 +54,7 @@ namespace Profiles
                 {
                     foreach (GroupItem item in group.GroupItems)
                     {
-                        if (item.NewValue != "")
+                        if (item.Picture != "")
                         {
                             count++;
                         }
