@@ -167,13 +167,13 @@ namespace ItemDownloader
     { return ((Licensing.LicenseManager)c).GetLicenseInfo(); }
 
     internal static void AddStatusChangedHandler(object c, object i)
-    { ((TaobaoScraper.ProductScraper2)c).LogMessage += (TaobaoScraper.ProductScraper2.LogHandler)i; }
+    { ((TaobaoScraper.ShopScraper)c).LogMessage += (TaobaoScraper.ShopScraper.LogHandler)i; }
 
     internal static void AddProgressChangedHandler(object c, object i)
-    { ((TaobaoScraper.ProductScraper2)c).Finished += (TaobaoScraper.ProductScraper2.FinishedHandler)i; }
+    { ((TaobaoScraper.ShopScraper)c).Finished += (TaobaoScraper.ShopScraper.FinishedHandler)i; }
 
     internal static void BeginWork(object c)
-    { ((TaobaoScraper.ProductScraper2)c).Start(); }
+    { ((TaobaoScraper.ShopScraper)c).Start(); }
 
     internal static bool NeedsInvoke(object c)
     { return ((Control)c).InvokeRequired; }

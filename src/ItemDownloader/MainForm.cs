@@ -170,7 +170,7 @@ namespace ItemDownloader
       if (!request.IsLicensed)
         MessageBox.Show("当前软件是试用版,列表和下载也只能看到少量的宝贝\r\n\r\n购买后才可使用完整的功能.", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
       // The scraper fills shopData's own lists directly, and FillItemGrid then reads those lists.
-      ProductScraper2 scraper = new ProductScraper2()
+      ShopScraper scraper = new ShopScraper()
       {
         items = this.shopData.Products,
         categories = this.shopData.Categories,
@@ -184,8 +184,8 @@ namespace ItemDownloader
       }
       // Handlers are attached before Start so that no early log message or completion event is
       // missed.
-      scraper.LogMessage += new ProductScraper2.LogHandler(this.WriteLog);
-      scraper.Finished += new ProductScraper2.FinishedHandler(this.FillItemGrid);
+      scraper.LogMessage += new ShopScraper.LogHandler(this.WriteLog);
+      scraper.Finished += new ShopScraper.FinishedHandler(this.FillItemGrid);
       scraper.Start();
     }
 

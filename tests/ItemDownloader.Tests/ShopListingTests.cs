@@ -13,7 +13,7 @@ using Xunit;
 
 namespace ItemDownloader.Tests
 {
-    // 整店下载: options dialog (shop id), sign-in, ProductScraper2 and its fetch dialog ItemListForm.
+    // 整店下载: options dialog (shop id), sign-in, ShopScraper and its fetch dialog ItemListForm.
     [Collection("ui")]
     public class ShopListingTests
     {
@@ -30,7 +30,7 @@ namespace ItemDownloader.Tests
         {
             var items = new List<Models.ItemInfo>();
             bool finished = false;
-            var scraper = new ProductScraper2 { items = items, categories = new List<CategoryInfo>(), request = request };
+            var scraper = new ShopScraper { items = items, categories = new List<CategoryInfo>(), request = request };
             scraper.LogMessage += delegate { };
             scraper.Finished += delegate { finished = true; };
             scraper.Start();

@@ -6,7 +6,7 @@ using ShopItemScraper;
 using ScrapeRequests;
 namespace TaobaoScraper
 {
-    internal class ProductScraper2
+    internal class ShopScraper
     {
         internal List<ItemInfo> items;
         internal List<CategoryInfo> categories;
@@ -77,14 +77,14 @@ namespace TaobaoScraper
         }
         #region
 
-        public ProductScraper2()
+        public ShopScraper()
         {
         }
         #endregion
 
-        internal event ProductScraper2.FinishedHandler Finished;
+        internal event ShopScraper.FinishedHandler Finished;
 
-        internal event ProductScraper2.LogHandler LogMessage;
+        internal event ShopScraper.LogHandler LogMessage;
 
         internal void Start()
         {
