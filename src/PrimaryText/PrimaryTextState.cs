@@ -15,12 +15,9 @@ namespace PrimaryText
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public PrimaryTextState()
 		{
-			// Set before the call below, so it never sees null strings; Index stays 0.
+			// Index stays 0.
 			Label = "";
 			Note = "";
-			xEeb2JOMeH08O8FuAbY(this);
 		}
-
-		static void xEeb2JOMeH08O8FuAbY(object o) { }
 	}
 }

@@ -34,7 +34,6 @@ namespace ProductDetails
         {
             JsonText = "";
             Resolver = new UrlResolver();
-            stykNc6D0Q2xdIbAldm(this);
             string responseStr = "";
             RequestSigner s = new RequestSigner();
             HttpSession httpRest = new HttpSession((Encoding)GetUtf8Encoding());
@@ -484,7 +483,5 @@ namespace ProductDetails
             // type throws InvalidCastException.
             return ((Collection<IJsonWritable>)collection).Count;
         }
-
-        static void stykNc6D0Q2xdIbAldm(object o) { }
     }
 }

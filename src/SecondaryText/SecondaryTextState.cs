@@ -17,15 +17,12 @@ namespace SecondaryText
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SecondaryTextState()
 		{
-			// All four texts are emptied before the call below runs, so it never sees null;
+			// All four texts start empty;
 			// IsActive starts false.
 			Prefix = "";
 			Suffix = "";
 			Middle = "";
 			Tail = "";
-			w0n5OL2frNUk6Ij8bvD(this);
 		}
-
-		static void w0n5OL2frNUk6Ij8bvD(object o) { }
 	}
 }

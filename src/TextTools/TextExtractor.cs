@@ -219,7 +219,6 @@ namespace TextTools
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TextExtractor()
 		{
-			QRtJbY58knwaCXmDAIK(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -287,7 +286,5 @@ namespace TextTools
 		{
 			return Left((string)text, length);
 		}
-
-		static void QRtJbY58knwaCXmDAIK(object o) { }
 	}
 }
