@@ -125,7 +125,7 @@ namespace ItemImages
         {
             using (FileStream file = File.Create(path))
             {
-                Resources.nT1pNfL6cd().Save(file, ImageFormat.Png);
+                Resources.NoPicture().Save(file, ImageFormat.Png);
             }
         }
 

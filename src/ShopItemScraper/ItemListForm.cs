@@ -559,7 +559,7 @@ namespace ShopItemScraper
             // 
             // pictureBox1
             // 
-            this.pictureBox1.Image = Resources.ocdytZDgV5();
+            this.pictureBox1.Image = Resources.ListingPicture();
             this.pictureBox1.Location = new Point(27, 38);
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.Size = new Size(30, 30);

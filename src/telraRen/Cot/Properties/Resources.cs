@@ -32,7 +32,7 @@ namespace telraRen.Cot.Properties {
         /// <summary>
         /// The picture of the listing dialog.
         /// </summary>
-        internal static Image ocdytZDgV5() {
+        internal static Image ListingPicture() {
             return (Bitmap)ResourceManager.GetObject("ocdytZDgV5", resourceCulture);
         }
     }

@@ -20,7 +20,7 @@ namespace telraRen.Shop_EvleRen.Properties {
             }
         }
         /// <summary>The picture saved in place of one that can't be downloaded.</summary>
-        internal static Image nT1pNfL6cd() {
+        internal static Image NoPicture() {
             return (Image)ResourceManager.GetObject("nopic", resourceCulture);
         }
     }
