@@ -40,14 +40,14 @@ namespace telraRen.Cot
         public List<Models.ItemInfo> Items;
         private HttpSession aCUrl;
         /// <summary>
-        /// Starts the worker thread that lists the items of shop p1 matching keyword p2 into
+        /// Starts the worker thread that lists the items of shop matching keyword into
         /// Items.
         /// </summary>
-        public void method_0(string p1, string p2)
+        public void StartSearch(string shop, string keyword)
         {
-            arg_shop = p1;
-            arg_keyname = p2;
-            fetchThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.method_1));//初始化检查线程
+            arg_shop = shop;
+            arg_keyname = keyword;
+            fetchThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.SearchWorker));//初始化检查线程
 
             fetchThread.Priority = System.Threading.ThreadPriority.Highest;
 
@@ -66,7 +66,7 @@ namespace telraRen.Cot
         private void btnSearch_Click(object sender, EventArgs e)
         {
             btnSearch.Enabled = false;
-            method_0(txtNick.Text.Trim(), txtKey.Text.Trim());
+            StartSearch(txtNick.Text.Trim(), txtKey.Text.Trim());
         }
 
         #endregion
@@ -74,7 +74,7 @@ namespace telraRen.Cot
 
 
         #region 函数动作 =============================================================
-        internal void method_1()
+        internal void SearchWorker()
         {
             aCUrl = new HttpSession();
 
@@ -168,7 +168,7 @@ namespace telraRen.Cot
                         {
                             ex_gid.Add(bt.id);
                             // Items is never created here, so the caller must assign it before
-                            // method_0 starts the thread.
+                            // StartSearch starts the thread.
                             Items.Add(bt);
 
                         }

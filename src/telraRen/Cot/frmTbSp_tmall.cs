@@ -40,16 +40,16 @@ namespace telraRen.Cot
 		/// The caller must assign Items before calling, because the worker only appends to it. The
 		/// worker is a foreground thread.
 		/// </summary>
-		public void method_0(string string_2, string string_3)
+		public void StartSearch(string keyword, string shopKeyword)
 		{
-			this.keyword = string_2;
-			this.shopKeyword = string_3;
-			this.workThread = new Thread(new ThreadStart(this.method_1));
+			this.keyword = keyword;
+			this.shopKeyword = shopKeyword;
+			this.workThread = new Thread(new ThreadStart(this.SearchWorker));
 			this.workThread.Priority = ThreadPriority.Highest;
 			this.workThread.IsBackground = false;
 			this.workThread.Start();
 		}
-		internal void method_1()
+		internal void SearchWorker()
 		{
 			MethodInvoker methodInvoker = null;
 			HttpSession client = new HttpSession();
