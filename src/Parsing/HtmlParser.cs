@@ -63,9 +63,9 @@ namespace Parsing
                     str_url = TrimTrailingSlash(str_url);
                     if (str_url != "" && !kns_singles.Images.ContainsKey(str_url))
                     {
-                        Assets.AssetEntry mmo5wUP6 = new Assets.AssetEntry();
-                        mmo5wUP6.Url = str_url;
-                        kns_singles.Images.Add(str_url, mmo5wUP6);
+                        Assets.AssetEntry asset = new Assets.AssetEntry();
+                        asset.Url = str_url;
+                        kns_singles.Images.Add(str_url, asset);
                     }
                 }
 
@@ -84,9 +84,9 @@ namespace Parsing
                     str_url = TrimTrailingSlash(str_url);
                     if (str_url != "" && !kns_singles.Images.ContainsKey(str_url))
                     {
-                        Assets.AssetEntry mmo5wUP6 = new Assets.AssetEntry();
-                        mmo5wUP6.Url = str_url;
-                        kns_singles.Images.Add(str_url, mmo5wUP6);
+                        Assets.AssetEntry asset = new Assets.AssetEntry();
+                        asset.Url = str_url;
+                        kns_singles.Images.Add(str_url, asset);
                     }
                 }
 
@@ -102,9 +102,9 @@ namespace Parsing
                     str_url = TrimTrailingSlash(str_url);
                     if (str_url != "" && !kns_singles.ImageTags.ContainsKey(str_url))
                     {
-                        Assets.AssetEntry mmo5wUP6 = new Assets.AssetEntry();
-                        mmo5wUP6.Url = str_url;
-                        kns_singles.ImageTags.Add(str_url, mmo5wUP6);
+                        Assets.AssetEntry asset = new Assets.AssetEntry();
+                        asset.Url = str_url;
+                        kns_singles.ImageTags.Add(str_url, asset);
                     }
                 }
 
@@ -126,9 +126,9 @@ namespace Parsing
                     // separate links.
                     if (str_url != "" && !kns_singles.Links.ContainsKey(str_url))
                     {
-                        Links.LinkEntry qna8TWP3 = new Links.LinkEntry();
-                        qna8TWP3.Href = str_url;
-                        kns_singles.Links.Add(str_url, qna8TWP3);
+                        Links.LinkEntry link = new Links.LinkEntry();
+                        link.Href = str_url;
+                        kns_singles.Links.Add(str_url, link);
                     }
                 }
 
