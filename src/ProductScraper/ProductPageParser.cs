@@ -246,7 +246,7 @@ namespace ProductScraper
             {
                 price = (string)TrimText(ReplaceText(GetBetween(PageHtml, "\"defaultItemPrice\":", ","), "\"", ""));
                 // A range like "99.00-159.00" keeps its lower bound.
-                range = (string[])SplitByChars(price, ToCharArray4("-"), StringSplitOptions.RemoveEmptyEntries);
+                range = (string[])SplitByChars(price, ToChars("-"), StringSplitOptions.RemoveEmptyEntries);
                 if (range.Length == 2)
                 {
                     price = range[0];
@@ -478,12 +478,12 @@ namespace ProductScraper
 		internal static object ConcatThree(object first, object second, object third) { return ((((string)first) + ((string)second) + ((string)third))); }
 		internal static object GetBetween(object text, object start, object end) { return ((TextTools.TextExtractor.ExtractBetween(((string)text), ((string)start), ((string)end)))); }
 		internal static bool IsNotEqual(object left, object right) { return (((string)left) != ((string)right)); }
-		internal static object ToCharArray4(object text) { return ((((string)text).ToCharArray())); }
+		internal static object ToChars(object text) { return ((((string)text).ToCharArray())); }
 		internal static object SplitByChars(object text, object separators, StringSplitOptions options) { return ((((string)text).Split(((char[])separators), (options)))); }
 		internal static bool IsEqual(object left, object right) { return ((((string)left) == ((string)right))); }
 		internal static object ReadToDictionary(object reader) { return (((JsonReader)reader).Parse()); }
 		internal static int GetLength(object text) { return ((((string)text).Length)); }
-		internal static object Substring3(object text, int start, int length) { return ((((string)text)).Substring(start, length)); }
+		internal static object SubstringOf(object text, int start, int length) { return ((((string)text)).Substring(start, length)); }
 		internal static object TrimText(object text) { return ((((string)text).Trim())); }
 		internal static bool IsNotEqualDecimal(decimal left, decimal right) { return (left != right); }
     }
