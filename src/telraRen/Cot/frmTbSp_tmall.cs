@@ -73,12 +73,10 @@ namespace telraRen.Cot
 			{
 			}
 
-			bool hasPages = pageCount != 0;
-			if (hasPages)
+			if (pageCount != 0)
 			{
 				List<string> list = new List<string>();
-				bool invokeRequired = base.InvokeRequired;
-				if (invokeRequired)
+				if (base.InvokeRequired)
 				{
 					if (methodInvoker == null)
 					{
@@ -100,8 +98,7 @@ namespace telraRen.Cot
 					// This is the result offset for page i; for example, page 3 with 60 per page
 					// gives (3 - 1) * 60 = 120.
 					int offset = (i - 1) * pageSize;
-					bool invokeRequired2 = base.InvokeRequired;
-					if (invokeRequired2)
+					if (base.InvokeRequired)
 					{
 						base.Invoke(new MethodInvoker(delegate
 						{
@@ -116,8 +113,7 @@ namespace telraRen.Cot
 					ActivationInfo pageResult = client.Get(pageUrl);
 					// Pages whose int_0 is not 1 add nothing, but the progress bar has already
 					// advanced for them.
-					bool pageLoaded = pageResult.k53uJmbdhq == 1;
-					if (pageLoaded)
+					if (pageResult.k53uJmbdhq == 1)
 					{
 						string[] products = TextExtractor.ExtractAllBetween(pageResult.aEXuW0LsOg, "<div class=\"product\">", "<div class=\"productShop\">");
 						for (int j = 0; j < products.Length; j++)
@@ -134,8 +130,7 @@ namespace telraRen.Cot
 							item.title = item.title.Replace("<span class='h'>", "").Replace("</span>", "");
 							// Items without an id or a title are dropped, and an id already seen
 							// on any earlier page is not added again.
-							bool isNew = item.id != "" && item.title != "" && !list.Contains(item.id);
-							if (isNew)
+							if (item.id != "" && item.title != "" && !list.Contains(item.id))
 							{
 								list.Add(item.id);
 								this.Items.Add(item);
@@ -162,8 +157,7 @@ namespace telraRen.Cot
 		}
 		private void closeTimer_Tick(object sender, EventArgs e)
 		{
-			bool done = this.isDone;
-			if (done)
+			if (this.isDone)
 			{
 				this.closeTimer.Enabled = false;
 				base.Close();
@@ -172,8 +166,7 @@ namespace telraRen.Cot
 
 		protected override void Dispose(bool disposing)
 		{
-			bool disposeComponents = disposing && this.components != null;
-			if (disposeComponents)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}

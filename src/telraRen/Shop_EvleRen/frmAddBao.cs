@@ -68,13 +68,11 @@ namespace telraRen.Shop_EvleRen
 				// parameter; for example, "item.htm?id=123" becomes "item.htm?id=123&", which
 				// yields "123".
 				string url = line + "&";
-				bool isValid = this.IsValidUri(url);
-				if (isValid)
+				if (this.IsValidUri(url))
 				{
 					string itemId = "";
 					// Only a whole "id" parameter counts, not one ending in id such as "refid=".
-					bool hasId = url.IndexOf("?id=") > -1 || url.IndexOf("&id=") > -1;
-					if (hasId)
+					if (url.IndexOf("?id=") > -1 || url.IndexOf("&id=") > -1)
 					{
 						itemId = TextExtractor.ExtractBetween(url.Replace("?id=", "&id="), "&id=", "&");
 					}
@@ -97,8 +95,7 @@ namespace telraRen.Shop_EvleRen
 			for (int i = 0; i < pagingListDataList.Count; i++)
 			{
 				// The first batch is shown as 0/N because i starts at 0.
-				bool invokeRequired = base.InvokeRequired;
-				if (invokeRequired)
+				if (base.InvokeRequired)
 				{
 					base.Invoke(new MethodInvoker(delegate
 					{
@@ -109,8 +106,7 @@ namespace telraRen.Shop_EvleRen
 				for (int j = 0; j < pagingListDataList[i].Count; j++)
 				{
 					// The batch is joined with commas; for example, 111 and 222 give "111,222".
-					bool needsSeparator = j > 0;
-					if (needsSeparator)
+					if (j > 0)
 					{
 						ids += ",";
 					}
@@ -158,8 +154,7 @@ namespace telraRen.Shop_EvleRen
 		/// </summary>
 		private void closeTimer_Tick(object sender, EventArgs e)
 		{
-			bool done = this.isDone;
-			if (done)
+			if (this.isDone)
 			{
 				this.closeTimer.Enabled = false;
 				base.Close();
@@ -178,8 +173,7 @@ namespace telraRen.Shop_EvleRen
 
         protected override void Dispose(bool disposing)
 		{
-			bool disposeComponents = disposing && this.components != null;
-			if (disposeComponents)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
