@@ -32,11 +32,11 @@ namespace Parsing
         public Scraping.PageAssets BuildAssets(List<string> _htmls)
         {
             Scraping.PageAssets kns_singles = new Scraping.PageAssets();
-            // The input list itself becomes Urls, so the caller's list and this object share one
+            // The input list itself becomes Pages, so the caller's list and this object share one
             // instance.
-            kns_singles.Urls = _htmls;
+            kns_singles.Pages = _htmls;
 
-            foreach (string _htmltext in kns_singles.Urls)
+            foreach (string _htmltext in kns_singles.Pages)
             {
                 // Null or empty pages are skipped instead of failing, so ParseUrls still works
                 // when one of its two inputs is missing.

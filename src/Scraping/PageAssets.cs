@@ -8,7 +8,7 @@ namespace Scraping
     /// </summary>
     public class PageAssets
     {
-        public List<string> Urls;
+        public List<string> Pages;
 
         public Dictionary<string, Links.LinkEntry> Links;//Herf
 
@@ -21,7 +21,7 @@ namespace Scraping
             Links = new Dictionary<string, Links.LinkEntry>();
             Images = new Dictionary<string, Assets.AssetEntry>();
             ImageTags = new Dictionary<string, Assets.AssetEntry>();
-            Urls = new List<string>();
+            Pages = new List<string>();
         }
     }
 }
