@@ -14,9 +14,9 @@ namespace HtmlParsing
 	internal class PageParser
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal PageParser(string c)
+		internal PageParser(string html)
 		{
-			this.Html = c;
+			this.Html = html;
 			if (PageParser.IndexOfText(this.Html, "_ERROR::SM\"") > -1)
 			{
 				this.Status = 1;
@@ -85,39 +85,39 @@ namespace HtmlParsing
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int IndexOfText(object c, object i)
+		internal static int IndexOfText(object text, object value)
 		{
-			return ((string)c).IndexOf((string)i);
+			return ((string)text).IndexOf((string)value);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ExtractBetween(object c, object i, object s)
+		internal static object ExtractBetween(object text, object start, object end)
 		{
-			return TextExtractor.ExtractBetween((string)c, (string)i, (string)s);
+			return TextExtractor.ExtractBetween((string)text, (string)start, (string)end);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static bool IsEqual(object c, object i)
+		internal static bool IsEqual(object left, object right)
 		{
-			return (string)c == (string)i;
+			return (string)left == (string)right;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object TrimText(object c)
+		internal static object TrimText(object text)
 		{
-			return ((string)c).Trim();
+			return ((string)text).Trim();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int ParseInt(object c)
+		internal static int ParseInt(object text)
 		{
-			return Convert.ToInt32((string)c);
+			return Convert.ToInt32((string)text);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int CeilingDivide(int c, int i)
+		internal static int CeilingDivide(int total, int size)
 		{
-			return Assist.DivideRoundUp(c, i);
+			return Assist.DivideRoundUp(total, size);
 		}
 
 		internal string Html = "";
