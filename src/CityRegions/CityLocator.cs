@@ -8,11 +8,11 @@ namespace CityRegions
         private Dictionary<string, List<string>> regions = new Dictionary<string, List<string>>();
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal string NormalizeUrl(string c)
+        internal string NormalizeUrl(string link)
         {
-            string url = c;
+            string url = link;
 
-            if (c.Length >= 2 && c.Substring(0, 2).ToLower() == "//")
+            if (link.Length >= 2 && link.Substring(0, 2).ToLower() == "//")
             {
                 url = "https:" + url;
             }
@@ -21,7 +21,7 @@ namespace CityRegions
             // becomes "https://img.example/a.jpg".
             if (url.ToLower().IndexOf("http:") == -1 && url.ToLower().IndexOf("https:") == -1)
             {
-                url = "https://" + c;
+                url = "https://" + link;
             }
 
             // A link with no underscore has no suffix to strip, so it is returned after the
@@ -60,12 +60,12 @@ namespace CityRegions
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private string GetExtension(string c)
+        private string GetExtension(string url)
         {
             string result = "";
             try
             {
-                string tmp = c;
+                string tmp = url;
 
                 int index = tmp.IndexOf("?");
                 if (index > -1)
@@ -84,7 +84,7 @@ namespace CityRegions
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal string[] FindCityRegion(string c)
+        internal string[] FindCityRegion(string place)
         {
             // The table is built on the first call only. LoadRegions uses Dictionary.Add, which
             // throws on a duplicate key, so it must not run twice on a filled table.
@@ -93,10 +93,10 @@ namespace CityRegions
                 LoadRegions();
             }
             string[] result = new string[] { "北京", "北京" };
-            c = c.Trim();
+            place = place.Trim();
             // Input that is empty after trimming, or longer than 20 characters, gets the default
             // pair with no search.
-            if (c.Length == 0 || c.Length > 20)
+            if (place.Length == 0 || place.Length > 20)
             {
                 return result;
             }
@@ -108,7 +108,7 @@ namespace CityRegions
             // it matches.
             foreach (string item in regions.Keys)
             {
-                if (c.IndexOf(item) == 0)
+                if (place.IndexOf(item) == 0)
                 {
                     key = item;
                     foreach (var prc in regions[item])
@@ -116,7 +116,7 @@ namespace CityRegions
                         // Inside the matched region, the first listed city that appears anywhere
                         // in the input is taken. List order therefore decides between several
                         // cities in the same text.
-                        if (c.IndexOf(prc) > -1)
+                        if (place.IndexOf(prc) > -1)
                         {
                             value = prc;
                             break;
@@ -145,7 +145,7 @@ namespace CityRegions
                 {
                     foreach (string str in prc.Value)
                     {
-                        if (c.IndexOf(str) > -1)
+                        if (place.IndexOf(str) > -1)
                         {
                             key = prc.Key;
                             value = str;
