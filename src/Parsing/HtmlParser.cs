@@ -221,13 +221,13 @@ namespace Parsing
                 c.IsCdnAsset = true;
             }
 
-            string ks8 = c.Url;
+            string oldKey = c.Url;
             // Only one trailing slash is removed here, and the entry moves to the new key unless
             // that key already exists, in which case it is only dropped from the dictionary.
-            if (ks8.Substring(ks8.Length - 1, 1) == "/")
+            if (oldKey.Substring(oldKey.Length - 1, 1) == "/")
             {
                 c.Url = c.Url.Substring(0, c.Url.Length - 1);
-                ums.Remove(ks8);
+                ums.Remove(oldKey);
                 if (!ums.ContainsKey(c.Url)) ums.Add(c.Url, c);
             }
 
@@ -254,17 +254,17 @@ namespace Parsing
             try
             {
                 string s = c;
-                int as4 = s.IndexOf("?");
-                if (as4 > -1)
+                int index = s.IndexOf("?");
+                if (index > -1)
                 {
-                    s = s.Substring(0, as4);
-                    as4 = s.LastIndexOf(".");
+                    s = s.Substring(0, index);
+                    index = s.LastIndexOf(".");
                 }
-                else as4 = s.LastIndexOf(".");
+                else index = s.LastIndexOf(".");
 
-                if (as4 > -1)
+                if (index > -1)
                 {
-                    i = s.Substring(as4, s.Length - as4);
+                    i = s.Substring(index, s.Length - index);
                 }
             }
             catch { }
