@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.Drawing;
-using fjduf6oYUiy1WFBnQOC;
+using BitmapConversion;
 using QnonTRLAmoAwGqaUNr2 = L0qaspL1HvYflJku4fC.QnonTRLAmoAwGqaUNr2;
 using System.Drawing.Drawing2D;
 

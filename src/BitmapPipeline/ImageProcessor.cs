@@ -6,7 +6,7 @@ using ImageResizing;
 using ukn4TYoFjssCSk1Oa0D;
 using CT14evoAMQYcSHwdg02;
 using WLQpklon8Tq4rBq6g1E;
-using fjduf6oYUiy1WFBnQOC;
+using BitmapConversion;
 using Web.Http;
 using Configuration;
 using ItemScraper;

@@ -3,7 +3,7 @@ using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
 
-namespace fjduf6oYUiy1WFBnQOC
+namespace BitmapConversion
 {
     /// <summary>
     /// Summary description for Produce Image
