@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO;
 using ImageResizing;
 using ukn4TYoFjssCSk1Oa0D;
-using CT14evoAMQYcSHwdg02;
+using Watermarking;
 using WLQpklon8Tq4rBq6g1E;
 using BitmapConversion;
 using Web.Http;

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace CT14evoAMQYcSHwdg02
+namespace Watermarking
 {
     /// <summary>
     /// Marks a picture with a half-transparent white band over its bottom tenth.
