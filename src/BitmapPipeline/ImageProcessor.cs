@@ -5,7 +5,7 @@ using System.IO;
 using ImageResizing;
 using ukn4TYoFjssCSk1Oa0D;
 using Watermarking;
-using WLQpklon8Tq4rBq6g1E;
+using Cropping;
 using BitmapConversion;
 using Web.Http;
 using Configuration;

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace WLQpklon8Tq4rBq6g1E
+namespace Cropping
 {
     /// <summary>
     /// Cuts the given number of pixels off the left, top, right and bottom edges.
