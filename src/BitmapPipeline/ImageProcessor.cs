@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Drawing;
 using System.IO;
 using ImageResizing;
-using ukn4TYoFjssCSk1Oa0D;
+using PictureFilters;
 using Watermarking;
 using Cropping;
 using BitmapConversion;

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace ukn4TYoFjssCSk1Oa0D
+namespace PictureFilters
 {
     /// <summary>
     /// The two picture filters: A turns the picture gray, B inverts its colours.
