@@ -21,14 +21,14 @@ namespace ItemImages
         private List<string> downloadedUrls;
         private List<string> savedPaths;
         internal Web.Http.HttpSession browser;
-        private QYYAPpZ3PnfH761p1Ut.RandomHexSource randomSource;
+        private RandomNames.RandomHexSource randomSource;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal ItemImageExporter(Web.Http.HttpSession client)
         {
             downloadedUrls = new List<string>();
             savedPaths = new List<string>();
-            randomSource = new QYYAPpZ3PnfH761p1Ut.RandomHexSource();
+            randomSource = new RandomNames.RandomHexSource();
             uOcgyBRUQejb61GHxH4(this);
             browser = client;
             browser.Referer = "https://item.taobao.com/item.htm";

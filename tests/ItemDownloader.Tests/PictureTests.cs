@@ -10,7 +10,7 @@ using ItemDescriptionExport;
 using ItemImages;
 using ItemScraper;
 using Parsing;
-using QYYAPpZ3PnfH761p1Ut;
+using RandomNames;
 using Xunit;
 
 namespace ItemDownloader.Tests

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace QYYAPpZ3PnfH761p1Ut
+namespace RandomNames
 {
     /// <summary>
     /// Random names for saved pictures.
