@@ -1,4 +1,4 @@
-namespace Imaging2
+namespace FrameGeneration
 {
     using System.Collections.Generic;
     using System.Drawing;
