@@ -60,21 +60,21 @@ namespace BitmapPipeline
                 }
                 if (settings.Cancelled)
                 {
-                    bitmap = watermarker.BBuQA45fyw(bitmap);
+                    bitmap = watermarker.Watermark(bitmap);
                 }
                 if (settings.Retried)
                 {
-                    bitmap = (Bitmap)filter.rVsQHMB0wF(bitmap);
+                    bitmap = filter.ToGrayscale(bitmap);
                 }
                 if (settings.Locked)
                 {
-                    bitmap = (Bitmap)filter.PZoQkSAoaX(bitmap);
+                    bitmap = filter.Invert(bitmap);
                 }
                 // Cropping runs when either value is nonzero. RetryCount fills the first three
                 // crop arguments and MaxRetries the fourth.
                 if (settings.RetryCount != 0 || settings.MaxRetries != 0)
                 {
-                    bitmap = (Bitmap)cropper.aW0Qv0T2Tf(bitmap, settings.RetryCount, settings.RetryCount, settings.RetryCount, settings.MaxRetries);
+                    bitmap = cropper.Crop(bitmap, settings.RetryCount, settings.RetryCount, settings.RetryCount, settings.MaxRetries);
                 }
             }
             catch (Exception)

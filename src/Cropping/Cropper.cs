@@ -7,9 +7,9 @@ namespace Cropping
     /// </summary>
     public class Cropper
     {
-        public Bitmap aW0Qv0T2Tf(Bitmap bitmap, int l, int t, int r, int b)
+        public Bitmap Crop(Bitmap bitmap, int left, int top, int right, int bottom)
         {
-            return bitmap.Clone(new Rectangle(l, t, bitmap.Width - l - r, bitmap.Height - t - b), bitmap.PixelFormat);
+            return bitmap.Clone(new Rectangle(left, top, bitmap.Width - left - right, bitmap.Height - top - bottom), bitmap.PixelFormat);
         }
     }
 }

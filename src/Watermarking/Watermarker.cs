@@ -7,7 +7,7 @@ namespace Watermarking
     /// </summary>
     public class Watermarker
     {
-        public Bitmap BBuQA45fyw(Bitmap bitmap)
+        public Bitmap Watermark(Bitmap bitmap)
         {
             Bitmap result = new Bitmap(bitmap);
             using (Graphics graphics = Graphics.FromImage(result))
