@@ -132,12 +132,12 @@ namespace ItemImages
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string CreateUniqueName(string folder)
         {
-            string name = randomSource.MtChWi34GB(32, "0123456789abcdef");
+            string name = randomSource.RandomString(32, "0123456789abcdef");
             // Names are 32 hex characters; drawing again until no ".tbi" file with that name
             // exists keeps saved files from being overwritten.
             while (File.Exists(string.Concat(folder, name, ".tbi")))
             {
-                name = randomSource.MtChWi34GB(32, "0123456789abcdef");
+                name = randomSource.RandomString(32, "0123456789abcdef");
             }
 
             return name;
@@ -311,7 +311,7 @@ namespace ItemImages
         private string CreateTimestampedName()
         {
             // Random text plus the current tick count keeps names distinct across repeated calls.
-            return string.Concat(randomSource.LenhOQZkko(32), DateTime.Now.Ticks.ToString());
+            return string.Concat(randomSource.DatedName(32), DateTime.Now.Ticks.ToString());
         }
 
         static void uOcgyBRUQejb61GHxH4(object o) { }

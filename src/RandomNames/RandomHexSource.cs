@@ -11,7 +11,7 @@ namespace RandomNames
         private static readonly Random random = new Random();
 
         /// <summary>len characters drawn from alphabet.</summary>
-        public string MtChWi34GB(int len, string alphabet)
+        public string RandomString(int len, string alphabet)
         {
             StringBuilder text = new StringBuilder(len);
             for (int index = 0; index < len; index++)
@@ -25,9 +25,9 @@ namespace RandomNames
         /// A description-picture name of len characters: today's yyyyMMdd, then random hex. The
         /// picture-folder tool dates files by that prefix.
         /// </summary>
-        public string LenhOQZkko(int len)
+        public string DatedName(int len)
         {
-            return DateTime.Now.ToString("yyyyMMdd") + MtChWi34GB(len - 8, "0123456789abcdef");
+            return DateTime.Now.ToString("yyyyMMdd") + RandomString(len - 8, "0123456789abcdef");
         }
     }
 }

@@ -212,7 +212,7 @@ namespace ItemDownloader.Tests
             string unused;
             string dir = TempDir(out unused);
             ListingScraper.SharedOptions.ImageMoveDirectory = dir;
-            File.WriteAllText(dir + new RandomHexSource().LenhOQZkko(32) + "1.jpg", "x");
+            File.WriteAllText(dir + new RandomHexSource().DatedName(32) + "1.jpg", "x");
             File.WriteAllText(dir + DateTime.Now.AddDays(-10).ToString("yyyyMMdd") + "a.jpg", "x");
             File.WriteAllText(dir + DateTime.Now.AddMonths(-2).ToString("yyyyMMdd") + "b.jpg", "x");
             File.WriteAllText(dir + "notadated.jpg", "x");
