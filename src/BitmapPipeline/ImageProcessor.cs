@@ -34,7 +34,6 @@ namespace BitmapPipeline
             cropper = new Cropper();
             converter = new BitmapHelper();
             apiClient = new HttpSession();
-            fQl7UOw7y1FbQRVeihZ(this);
             apiClient = client;
         }
 
@@ -147,7 +146,5 @@ namespace BitmapPipeline
         }
 
         #endregion
-
-        static void fQl7UOw7y1FbQRVeihZ(object o) { }
     }
 }

@@ -29,7 +29,6 @@ namespace ItemImages
             downloadedUrls = new List<string>();
             savedPaths = new List<string>();
             randomSource = new RandomNames.RandomHexSource();
-            uOcgyBRUQejb61GHxH4(this);
             browser = client;
             browser.Referer = "https://item.taobao.com/item.htm";
         }
@@ -313,7 +312,5 @@ namespace ItemImages
             // Random text plus the current tick count keeps names distinct across repeated calls.
             return string.Concat(randomSource.DatedName(32), DateTime.Now.Ticks.ToString());
         }
-
-        static void uOcgyBRUQejb61GHxH4(object o) { }
     }
 }
