@@ -33,7 +33,6 @@ namespace BitmapPipeline
             watermarker = new Watermarker();
             cropper = new Cropper();
             converter = new BitmapHelper();
-            apiClient = new HttpSession();
             apiClient = client;
         }
 
@@ -49,8 +48,8 @@ namespace BitmapPipeline
             try
             {
                 // Conversion and shrinking always run, even when the optional steps below are off.
-                bitmap = (Bitmap)converter.ConvertTo32bpp(bitmap);
-                bitmap = (Bitmap)resizer.ShrinkToPixelLimit(bitmap);
+                bitmap = converter.ConvertTo32bpp(bitmap);
+                bitmap = resizer.ShrinkToPixelLimit(bitmap);
                 // If Completed is false, the picture is returned converted and shrunk but not
                 // watermarked, filtered or cropped.
                 if (!settings.Completed)

@@ -210,7 +210,7 @@ namespace ImageProcessing
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Color ToGrayColor(Color color)
         {
-            int gray = ToInt((double)(0.3 * color.R + 0.59 * color.G + 0.11 * color.B));
+            int gray = ToInt(0.3 * color.R + 0.59 * color.G + 0.11 * color.B);
             return MakeColor(gray, gray, gray);
         }
 
@@ -249,7 +249,7 @@ namespace ImageProcessing
                 image.SelectActiveFrame(dimension, frame);
                 // Files are named frame_0.jpg, frame_1.jpg and so on, joined with a backslash.
                 // Existing files with those names are overwritten by the save.
-                SaveImage(image, ConcatObjects(new object[] { outputFolder, "\\frame_", (object)frame, ".jpg" }), ImageFormat.Jpeg);
+                SaveImage(image, ConcatObjects(new object[] { outputFolder, "\\frame_", frame, ".jpg" }), ImageFormat.Jpeg);
             }
             // Disposing the image releases the source file and its GDI+ resources.
             DisposeImage(image);

@@ -28,7 +28,7 @@ namespace ImageResizing
                 int percent = (int)(Math.Sqrt((double)maxPixels / pixelCount) * 100);
                 int width = bitmap.Width * percent / 100;
                 int height = bitmap.Height * percent / 100;
-                return new Bitmap(bitmap, Convert.ToInt32(width), Convert.ToInt32(height));
+                return new Bitmap(bitmap, width, height);
             }
             return bitmap;
         }
@@ -74,7 +74,7 @@ namespace ImageResizing
             // Width is fitted first and height is then checked against that result. Both ratios
             // use the original size, so the aspect ratio is kept. For 1000x500 in a 400x300 box,
             // the result is 400x200.
-            if ((decimal)image.Width > maxWidth)
+            if (image.Width > maxWidth)
             {
                 newWidth = maxWidth;
                 decimal widthRatio = maxWidth / originalWidth;
@@ -180,7 +180,7 @@ namespace ImageResizing
             // Integer division truncates, so 999 at 50 percent becomes 499.
             int width = image.Width * percent / 100;
             int height = image.Height * percent / 100;
-            return new Bitmap(image, Convert.ToInt32(width), Convert.ToInt32(height));
+            return new Bitmap(image, width, height);
         }
     }
 }

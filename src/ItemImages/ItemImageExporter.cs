@@ -66,7 +66,6 @@ namespace ItemImages
             string name = "";
             string url = "";
             string path = "";
-            new ActivationStatus.ActivationInfo();
 
             for (int position = 0; position < profile.Pictures.Count; position++)
             {
