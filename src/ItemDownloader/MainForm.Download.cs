@@ -224,7 +224,7 @@ namespace ItemDownloader
                         ShowStatus("正在下载宝贝视频,共" + videoCount + "个.", Color.Silver);
                         // Videos are fetched after the record is built, so nothing from this step
                         // is written into the row.
-                        imageExporter.DownloadItemImages(itemData.Options, articleExporter.TargetDirectory);
+                        imageExporter.DownloadItemVideos(itemData.Options, articleExporter.TargetDirectory);
                     }
                 }
 

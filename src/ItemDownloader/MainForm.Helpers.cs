@@ -284,7 +284,7 @@ namespace ItemDownloader
     { return string.Concat(c, i, s); }
 
     internal static void StoreKeyValue(object c, object i, object s)
-    { ((ItemImages.ItemImageExporter)c).DownloadItemImages((Profiles.Profile)i, (string)s); }
+    { ((ItemImages.ItemImageExporter)c).DownloadItemVideos((Profiles.Profile)i, (string)s); }
 
     /// <summary>
     /// Encoding.Unicode is UTF-16 little-endian, not UTF-8.

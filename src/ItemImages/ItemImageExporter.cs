@@ -34,7 +34,7 @@ namespace ItemImages
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void DownloadItemImages(Profile profile, string folder)
+        internal void DownloadItemVideos(Profile profile, string folder)
         {
             for (int index = 0; index < profile.Videos.Count; index++)
             {

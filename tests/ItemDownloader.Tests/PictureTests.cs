@@ -55,7 +55,7 @@ namespace ItemDownloader.Tests
             string index = images.BuildItemIndex(item.Options, csv);
             item = images.BuildDocument(item, assets);
             exporter.RemoveSmallImages(item);
-            images.DownloadItemImages(item.Options, csv);
+            images.DownloadItemVideos(item.Options, csv);
 
             // 4 main pictures, the unservable one, 3 colour pictures; each file is in the CSV folder.
             string[] entries = index.Split(new[] { "|;" }, StringSplitOptions.RemoveEmptyEntries);
