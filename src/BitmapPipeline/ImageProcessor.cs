@@ -91,13 +91,13 @@ namespace BitmapPipeline
         /// left as it was passed in.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public long LoadImage(string path, ref Image image)
+        public long LoadImage(string url, ref Image image)
         {
             long length = 0;
             int attempt = 0;
             while (attempt < 5)
             {
-                ActivationInfo result = new ActivationInfo { Stream = apiClient.DownloadBytes(path) };
+                ActivationInfo result = new ActivationInfo { Stream = apiClient.DownloadBytes(url) };
                 result.k53uJmbdhq = ((MemoryStream)result.Stream).Length > 0 ? 1 : 0;
                 // A zero status counts as a failed try, and the request is repeated.
                 if (result.k53uJmbdhq != 0)
@@ -130,12 +130,12 @@ namespace BitmapPipeline
         /// Returns true on the first nonzero status, and false after five zero results.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool IsFileAvailable(string path, string name)
+        public bool TryDownloadFile(string url, string path)
         {
             int attempt = 0;
             while (attempt < 5)
             {
-                if (apiClient.DownloadFile(path, name).k53uJmbdhq != 0)
+                if (apiClient.DownloadFile(url, path).k53uJmbdhq != 0)
                 {
                     return true;
                 }

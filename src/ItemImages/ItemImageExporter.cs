@@ -156,7 +156,7 @@ namespace ItemImages
             // applies.
             if (!ListingScraper.SharedOptions.FT7p5VxFIH)
             {
-                return processor.IsFileAvailable(url, path);
+                return processor.TryDownloadFile(url, path);
             }
 
             // The 1x1 bitmap is only a placeholder; LoadImage replaces it through the ref
