@@ -199,7 +199,7 @@ namespace ItemDescriptionExport
             ProductScraper.ProductPageParser parser = new ProductScraper.ProductPageParser(html);
             Profiles.Profile pageProfile = (Profiles.Profile)ItemExporter.BuildProductInfo(parser);
             // If one source returns null, the other is used for both. If both are null, the access
-            // to profile.Target below throws a NullReferenceException.
+            // to profile.Price below throws a NullReferenceException.
             if (profile == null)
             {
                 profile = pageProfile;
@@ -208,7 +208,7 @@ namespace ItemDescriptionExport
             {
                 pageProfile = profile;
             }
-            // Target and Source are copied only when they are empty strings; a null value is not
+            // Price and Stock are copied only when they are empty strings; a null value is not
             // treated as empty here.
             if (ItemExporter.StringEquals(profile.Price, ""))
             {

@@ -111,7 +111,7 @@ namespace telraRen.Cot
 					}
 					string pageUrl = "http://list.tmall.com/search_shopitem.htm?s=" + offset.ToString() + "&oq=" + encodedKeyword + "&style=sg&user_id=" + userId + "&stype=search";
 					ActivationInfo pageResult = client.Get(pageUrl);
-					// Pages whose int_0 is not 1 add nothing, but the progress bar has already
+					// Pages whose status is not 1 add nothing, but the progress bar has already
 					// advanced for them.
 					if (pageResult.k53uJmbdhq == 1)
 					{
