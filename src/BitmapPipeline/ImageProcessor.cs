@@ -19,7 +19,7 @@ namespace BitmapPipeline
         #region MyRegion
 
         private ImageResizer resizer;
-        private Filter2 filter;
+        private PictureFilter filter;
         private Watermarker watermarker;
         private Cropper cropper;
         private BitmapHelper converter;
@@ -29,7 +29,7 @@ namespace BitmapPipeline
         public ImageProcessor(HttpSession client)
         {
             resizer = new ImageResizer();
-            filter = new Filter2();
+            filter = new PictureFilter();
             watermarker = new Watermarker();
             cropper = new Cropper();
             converter = new BitmapHelper();

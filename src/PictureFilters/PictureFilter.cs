@@ -5,7 +5,7 @@ namespace PictureFilters
     /// <summary>
     /// The two picture filters: ToGrayscale turns the picture gray, Invert inverts its colours.
     /// </summary>
-    public class Filter2
+    public class PictureFilter
     {
         private ImageProcessing.ImageProcessor pixels = new ImageProcessing.ImageProcessor();
 
